@@ -1,0 +1,11 @@
+/// <summary>
+/// Button sprite kinds.
+/// </summary>
+public enum ButtonSprite
+{
+	BUY = 0,
+	TRY,
+	EQUIP,
+	UPGRADE,
+	SELECT,
+};

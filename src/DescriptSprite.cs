@@ -1,0 +1,7 @@
+/// <summary>
+/// Description sprite kinds.
+/// </summary>
+public enum DescriptSprite
+{
+	FLASHBANG = 0,
+};

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Text kinds for a game mode.
+/// </summary>
+public enum GameModeText
+{
+     Name,
+     Success,
+     Fail,
+};

@@ -1,0 +1,83 @@
+using UnityEngine;
+
+/// <summary>
+/// Drives the in-mission pause panel; once exit has been chosen, further show and pause requests
+/// are ignored.
+/// </summary>
+public class GamePauseHandler : MonoBehaviour {
+
+	public OptionHandler optionHandler;
+	public GameObject pausePanel;
+	public GameObject gamePanel;
+	public GameControlBase gameControl;
+	
+	protected bool isPause = false;
+	protected bool isQuit = false;
+
+	public virtual void showPauseMenu(bool isShow)
+	{
+		// Single-argument form hides the game UI whenever the pause panel is shown, and shows it
+		// again on hide.
+		showPauseMenu(isShow, isShow);
+	}
+	
+	public virtual void showPauseMenu(bool isShow, bool showGameUI)
+	{
+		if(!isQuit)
+		{
+			isPause = isShow;
+			pausePanel.SetActive(isShow);
+			gamePanel.SetActive(showGameUI);
+		}
+	}
+	
+	public virtual void OnButtonPause(GameObject gameObject)
+	{
+		if(!isQuit)
+		{
+			ConstInstance.PlaySound(SoundType.Button);
+			if(Debug.isDebugBuild)
+				Debug.Log("GamePauseHandler OnButtonPause()");
+			
+			(gameControl as GameControlBase).showPauseMenu(true);
+		}
+	}
+	
+	public virtual void OnButtonResume(GameObject gameObject)
+	{
+		ConstInstance.PlaySound(SoundType.Button);
+		if(Debug.isDebugBuild)
+			Debug.Log("GamePauseHandler OnButtonResume()");
+		
+		OnButtonResume();
+	}
+	
+	public virtual void OnButtonResume()
+	{
+		(gameControl as GameControlBase).showPauseMenu(false);
+	}
+	
+	public virtual void OnButtonOption(GameObject gameObject)
+	{
+		ConstInstance.PlaySound(SoundType.Button);
+		if(Debug.isDebugBuild)
+			Debug.Log("GamePauseHandler OnButtonOption()");
+		// Hides the pause panel and the game UI while the options page is open.
+		showPauseMenu(false);
+		optionHandler.setDisplayMode(OptionMode.GamePage);
+		optionHandler.showPage(true);
+	}
+	
+	public virtual void OnButtonExit(GameObject gameObject)
+	{
+		ConstInstance.PlaySound(SoundType.Cancel);
+		if(Debug.isDebugBuild)
+			Debug.Log("GamePauseHandler OnButtonExit()");
+		
+		(gameControl as GameControlBase).setGameOver(false, false);//with false slow motion
+		
+		(gameControl as GameControlBase).showPauseMenu(false);
+		isQuit = true;
+	}
+
+}

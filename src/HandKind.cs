@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Hand that holds a weapon.
+/// </summary>
+public enum HandKind
+{
+    Right,
+    Left,
+    TwoHand,
+};

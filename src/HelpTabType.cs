@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Help tabs.
+/// </summary>
+public enum HelpTabType
+{
+    CONTROL,
+    ITEMS,
+    CREDITS
+};

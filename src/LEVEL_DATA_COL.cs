@@ -1,0 +1,36 @@
+/// <summary>
+/// Column order of level data rows; reordering shifts every column after the change.
+/// </summary>
+public enum LEVEL_DATA_COL
+{
+	LEVEL_GAME_MODE,
+	LEVEL_IS_DYNAMIC,
+	LEVEL_PASS_VALUE1,
+	LEVEL_PASS_VALUE2,
+	WAVE_TOTAL_COUNT,
+	WAVE_MODLE_LIMIT,
+	WAVE_WEIGHT_LIMIT,
+	WAVE_GENERATE_TIME,
+	WAVE_LIMIT_TIME,
+	WAVE_FIXPOINT_PERCENT,
+	WAVE_OVERLAP_COUNT,
+	WAVE_ATTACK_HOSTAGE_WEIGHT,
+	/// <summary>
+	/// Columns from NPC_TYPE_COUNT on describe NPC entries.
+	/// </summary>
+	NPC_TYPE_COUNT,
+	NPC_MODEL,
+	NPC_ANIMATOR_IDX,
+	NPC_EQUIPMENT1,
+	NPC_EQUIPMENT2,
+	NPC_PROFILE,
+	NPC_POINT_KIND,
+	NPC_WAVE_START,
+	NPC_ATTACK,
+	NPC_HP,
+	NPC_COUNT,
+	NPC_COUNT_LIMIT,
+	NPC_WEIGHT,
+	NPC_SCORE,
+	NPC_MONEY,
+};

@@ -1,0 +1,9 @@
+ /// <summary>
+ /// Mission text kinds numbered from 0.
+ /// </summary>
+ public enum Mission_Prefix
+{
+    Stage = 0 ,
+    Success ,
+    Fail ,
+};

@@ -1,0 +1,112 @@
+/// <summary>
+/// Model variants in declaration order from 0; boss entries are mixed in within groups, so the
+/// order differs from EnemyID.
+/// </summary>
+public enum Model
+{
+    M01_BOMB,
+	M01_RIFLE_STAND,
+	M01_RIFLE_AIM,
+	M01_RIFLE_KNEEL,
+	M01_RIFLE_ROLL,
+
+	M02_SNIPER,
+	M02_M249,
+	M02_M249_KNEEL,
+
+	M03_KNIFE,
+	M03_RPG7,
+
+	M04_AK47_STAND,
+	M04_AK47_AIM,
+	M04_AK47_KNEEL,
+	M04_EAGLE_STAND,
+	M04_EAGLE_KNEEL,
+
+	M05_AWP,
+	M05_SHOTGUN,
+
+	M06_BAT,
+	M06_GRENADE,
+	M06_RPG7,
+
+	M07_EAGLE_KNEEL,
+    M07_EAGLE_STAND,
+    M07_GRENADE,
+    M07_RIFLE_AIM,
+    M07_RIFLE_KNEEL,
+
+    M08_THOMPSON,
+    M08_SHOTGUN,
+    
+    M09_AXE,
+    M09_RPG7,
+
+	M10_SAW,
+	M10_GRENADE,
+	M10_RPG7,
+
+	M11_SNIPER,
+	M11_M249,
+	M11_M249_KNEEL,
+
+	M12_AK47_STAND,
+	M12_AK47_AIM,
+	M12_AK47_KNEEL,
+	M12_EAGLE_STAND,
+	M12_EAGLE_KNEEL,
+
+	/// <summary>
+	/// In groups M13 to M18 the entries are in alphabetical order.
+	/// </summary>
+	M13_BOMB,
+	M13_BOMB_BOSS,
+	M13_RIFLE_AIM,
+	M13_RIFLE_KNEEL,
+	M13_RIFLE_ROLL,
+	M13_RIFLE_STAND,
+
+	M14_M249,
+	M14_M249_BOSS,
+	M14_M249_KNEEL,
+	M14_SNIPER,
+
+	M15_KNIFE,
+    M15_RPG7,
+	M15_RPG7_BOSS,
+
+	M16_BOMB,
+	M16_BOMB_BOSS,
+	M16_RIFLE_AIM,
+	M16_RIFLE_KNEEL,
+	M16_RIFLE_ROLL,
+	M16_RIFLE_STAND,
+
+	M17_M249,
+	M17_M249_BOSS,
+	M17_M249_KNEEL,
+	M17_SNIPER,
+
+	M18_KNIFE,
+	M18_RPG7,
+	M18_RPG7_BOSS,
+
+    /// <summary>
+    /// Helicopter, camera, officer and animal models follow the numbered groups.
+    /// </summary>
+    M70_HELICOPTER_NORMAL,
+    M70_HELICOPTER_BOSS,
+
+	M80_CAMERA,
+    M81_OFFICER,
+    M82_PAJAMAS,
+    M83_CAMERA,
+    M84_CAMERA,
+    
+    M90_ANIMAL_BIRD_FLY,
+    M90_ANIMAL_BIRD_RUN,
+    M91_ANIMAL_DOG,
+    M92_ANIMAL_DEER,
+    M93_ANIMAL_DOG2,
+    M94_ANIMAL_Android,
+}

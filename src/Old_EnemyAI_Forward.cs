@@ -1,0 +1,321 @@
+using UnityEngine;
+using System.Collections;
+
+[System.Serializable]
+public class Old_EnemyAI_Forward : Old_EnemyAI_Base
+{
+	public static int ITEM_ID_START_ACTION = 0;
+	public static int ITEM_ID_FORWARD_ACTION = 1;
+	public static int ITEM_ID_FORWARD_SPEED = 2;
+	public static int ITEM_ID_ATTACK_WAIT_TIME = 3;
+	public static int ITEM_ID_ATTACK_PERIOD = 4;
+	public static int ITEM_ID_ATTACK_COUNT = 5;
+	public static int ITEM_ID_BACKWARD_ACTION = 6;
+	public static int ITEM_ID_BACKWARD_SPEED = 7;
+	
+	private static int AI_STATUS_INIT = 0;
+	private static int AI_STATUS_FORWARD = 1;
+	private static int AI_STATUS_WAIT_ATTACK = 2;
+	private static int AI_STATUS_ATTACK = 3;
+	private static int AI_STATUS_BACKWARD = 4;
+	private static int AI_STATUS_RUNAWAY = 5;
+	
+	private static int AI_STATUS_FLASH = 6;
+	
+	
+	private int action_index = 0;	
+	private int action_status = 0;
+	private float action_time = 0f;
+	private float action_totaltime = 0f;
+	
+	private bool attackHandler = false;
+	private float attackTime = 0.5f;
+	
+	private int ai_status = AI_STATUS_INIT;
+	private int attackCount = 0;
+	
+	private bool isInitDirection = false;
+	
+	
+	
+	
+	//--------------------------------------
+	// INIT
+	//--------------------------------------
+	public override void Start () {
+		base.Start();		
+		// Indexed by the ITEM_ID_* constants above, so AI_Data must hold at least eight entries.
+		temp_data = AI_Data.ToBuiltin(typeof(float)) as float[];
+		
+		// Any spawn below ground is lifted to y = 1; a spawn at or above zero keeps its height.
+		if(this.transform.position.y<0){
+			Vector3 pos = this.transform.position;
+			pos.y = 1;
+			this.transform.position = pos;
+			
+		}
+				
+	}		
+	//---------------------------------------
+	// reset action data
+	//---------------------------------------
+	public override void resetActionData(){
+		
+		action_index = 0;	
+		action_status = 0;
+		action_time = 0f;
+		action_totaltime = 0f;
+	}
+	
+	//--------------------------------------
+	// main update
+	//--------------------------------------
+	public override void Update () {
+		if(isPaused) return;
+		
+		// Runs before the state switch, so a flash that begins this frame diverts to
+		// AI_STATUS_FLASH before any wait or attack step runs.
+		if(isFlashed)
+			updateFlashStatus();	
+		int i=0;
+		if ( ai_status == AI_STATUS_INIT){
+			aiAnimation.Play( aiAnimation.getState((int)temp_data[ITEM_ID_START_ACTION]) );		
+			ai_status = AI_STATUS_FORWARD;	
+			
+			PickNextWaypoint( true );
+						
+		}else if( ai_status == AI_STATUS_FORWARD ){
+			
+			if( doMove(temp_data[ITEM_ID_FORWARD_SPEED]) ){			
+				ai_status = AI_STATUS_WAIT_ATTACK;
+				aiAnimation.fixDirection( true );
+				
+				resetActionData();
+			}						
+			if(!isInitDirection) isInitDirection = true;
+			
+		}else if( ai_status == AI_STATUS_WAIT_ATTACK){
+			
+			// Keeps facing the target for the whole wait phase, even after every wait action has
+			// played.
+			RotateTowards(target.position);
+			
+			// The wait phase is bounded by total time, not by action count: once the time runs out
+			// it moves to attack, even in the middle of an action.
+			if(action_totaltime < temp_data[ITEM_ID_ATTACK_WAIT_TIME]){
+				
+				action_time += Time.deltaTime;
+				action_totaltime += Time.deltaTime;
+			
+				// When the wait list runs out before the wait time, the last animation keeps
+				// playing until the timer expires.
+				if(action_index < AI_Attack_Wait_Action.length){
+		
+					switch(action_status){
+						case 0:
+								
+							i = 0;
+							foreach(object item in (IEnumerable)AI_Attack_Wait_Action[action_index])
+								tempArray[i++] = item;
+							
+							temp_wait_action = tempArray.ToBuiltin(typeof(float)) as float[];
+							
+							if(temp_wait_action[1]>0)
+								aiAnimation.CrossFade( aiAnimation.getState((int)temp_wait_action[0]), temp_wait_action[1], (int)temp_wait_action[2] );
+							else
+								aiAnimation.CrossFade( aiAnimation.getState((int)temp_wait_action[0]),0, (int)temp_wait_action[2] );
+								
+											
+							action_status++;	
+							// Starts the clock from the animation's current time rather than zero,
+							// so a clip already partway through ends sooner.
+							action_time = aiAnimation.GetActionTime(); 
+						break;
+						
+						case 1:
+							
+							if( action_time >= aiAnimation.getLength((int)temp_wait_action[0])){
+								
+								action_index++;
+								action_status = 0;
+								action_time = 0f;
+							}
+						break;
+					}
+				}
+			}else{
+				
+				resetActionData();
+				ai_status = AI_STATUS_ATTACK;
+			}			
+			
+		}else if( ai_status == AI_STATUS_ATTACK){
+			
+			// With ATTACK_COUNT 3 there are three rounds; each round ends after ATTACK_PERIOD
+			// seconds, however many actions it managed.
+			if(attackCount < temp_data[ITEM_ID_ATTACK_COUNT]){
+			
+					if(action_totaltime < temp_data[ITEM_ID_ATTACK_PERIOD]){
+				
+					action_time += Time.deltaTime;
+					action_totaltime += Time.deltaTime;
+				
+					if(action_index<AI_Attack_Action.length){
+						
+						switch(action_status){
+							case 0:
+									
+								i = 0;
+								foreach(object item in (IEnumerable)AI_Attack_Action[action_index])
+									tempArray[i++] = item;
+								
+								temp_attack_action = tempArray.ToBuiltin(typeof(float)) as float[];
+								
+								
+								// Queued with PlayNow when the clip is at least as long as the
+								// period, or when it repeats the previous action, so the same
+								// state restarts instead of blending into itself.
+								if(aiAnimation.getLength((int)temp_attack_action[0]) >= temp_data[ITEM_ID_ATTACK_PERIOD] || ( action_index>0 && last_action==temp_attack_action[0] ) ) 
+									aiAnimation.CrossFadeQueued( aiAnimation.getState((int)temp_attack_action[0]), temp_attack_action[1], QueueMode.PlayNow, (int)temp_attack_action[2] );
+								else
+			                                aiAnimation.CrossFade( aiAnimation.getState((int)temp_attack_action[0]), temp_attack_action[1],  (int)temp_attack_action[2] );
+								
+								
+								action_time = aiAnimation.GetActionTime();
+								last_action = (int)temp_attack_action[0];
+								
+								action_status++;
+								
+							break;
+							
+							case 1:
+								if( temp_attack_action[0] == Old_AIAnimation_Forward.ANIMATION_ATTACK){
+																		
+									// attackHandler goes true once the attack clip passes the hit
+									// time in item 3, and it is cleared at each action or round
+									// change.
+									if(!attackHandler && action_time >= temp_attack_action[3] ){
+										attackHandler = true;										
+									}
+									
+									
+									if( action_time >= aiAnimation.getLength((int)temp_attack_action[0]) ){
+										action_index++;
+										action_status = 0;
+										action_time = 0;
+										attackHandler = false;
+									}
+									
+								}else if( action_time >= aiAnimation.getLength((int)temp_attack_action[0]) ){
+									
+									action_index++;
+									action_status = 0;
+									action_time = 0;
+									attackHandler = false;
+								}
+							break;
+						}
+					}					
+				}else{
+										
+					attackHandler = false;
+					resetActionData();
+					// A round ends by resetting the action list, so each round replays
+					// AI_Attack_Action from its first entry.
+					attackCount++;
+				}
+			}else{
+				
+				ai_status = AI_STATUS_BACKWARD;
+				
+				aiAnimation.fixDirection( false );
+							
+				PickNextWaypoint( false );
+			}
+			
+		}else if( ai_status == AI_STATUS_BACKWARD ){
+			
+			if( doMove(temp_data[ITEM_ID_BACKWARD_SPEED]) ){				
+				ai_status = AI_STATUS_RUNAWAY;
+			}
+				
+			
+		}else if( ai_status == AI_STATUS_RUNAWAY ){
+			
+			
+		
+		}else if( ai_status == AI_STATUS_FLASH ){
+			
+			// Cross-fades to the resume action only in the final second of the flash, and only
+			// while the flashed clip is still playing.
+			if(aiAnimation.getCurrentAction() == aiAnimation.getFlashedAction() && flashTime < 1f) //playing flashed action
+				aiAnimation.CrossFade( aiAnimation.getState(aiAnimation.getFlashResumeAction()) );//resume to normal
+		}
+	}
+	
+	public override void setFlashTime(float time) {
+		base.setFlashTime(time);
+		
+	}
+	
+	public override void updateFlashStatus(){
+		
+		base.updateFlashStatus();
+				
+		if(isFlashed){
+			
+			// The state is saved only once per flash; while preStatus is set, later calls do not
+			// overwrite it.
+			if(preStatus == -1)
+			if(ai_status == AI_STATUS_WAIT_ATTACK || ai_status == AI_STATUS_ATTACK){
+				
+				if(preStatus == -1) preStatus = ai_status;
+				if(preAction == -1) preAction = aiAnimation.getCurrentAction();
+				
+				if( ai_status == AI_STATUS_ATTACK){
+										
+					attackHandler = false;
+					resetActionData();
+					// A flash during an attack uses up the current round, so a stunned enemy gets
+					// fewer rounds in total.
+					attackCount++;
+				}
+				
+				ai_status = AI_STATUS_FLASH;
+	
+			}
+			
+			// The flashed animation is restarted each time the base class raises isFlashedReset.
+			if(preStatus!=-1 && isFlashedReset){		
+				isFlashedReset = false;
+				aiAnimation.CrossFade( aiAnimation.getState(aiAnimation.getFlashedAction()) );
+			}
+			
+			
+		}else{
+			
+			// Puts back the saved state and clip; what clears preStatus and preAction is left to
+			// the base class.
+			if(preStatus!=-1) ai_status = preStatus;
+			if(preAction!=-1) aiAnimation.CrossFade( aiAnimation.getState(preAction) );
+			
+		}
+	}
+	
+	
+	//--------------------------
+	// stop attack
+	//--------------------------
+	public override bool Stop(){
+		
+		// An interrupted attack goes back to waiting with the wait timer cleared, but the action
+		// index and attackCount are kept.
+		if(ai_status == AI_STATUS_WAIT_ATTACK || ai_status == AI_STATUS_ATTACK){
+			ai_status = AI_STATUS_WAIT_ATTACK;
+			this.action_totaltime = 0f;
+			return true;
+		}
+		
+		return false;
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Option tabs.
+/// </summary>
+public enum OptionTabType
+{
+    CONTROL,
+    EFFECT,
+    PROFILE
+};

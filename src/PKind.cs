@@ -1,0 +1,7 @@
+using UnityEngine;
+[System.Serializable]
+public enum PKind
+{
+    Bool = 0,
+    Float ,
+};

@@ -1,0 +1,77 @@
+using UnityEngine;
+
+[System.Serializable]
+public class RangeTarget : MonoBehaviour {
+
+	public Transform[] allDummy;
+	public int objNumber;
+	public GameObject[] dummyObj;
+	
+	public virtual void  Start () {		
+		dummyObj = new GameObject[ allDummy.Length];
+		objNumber = 0;
+	}
+	
+	public virtual void Update () {
+		
+	}
+	
+	/// <summary>
+	/// Places _go on a random free dummy; returns false when every slot is counted as taken.
+	/// </summary>
+	public virtual bool setDummyObj( GameObject _go) {
+		int[] notDummy = null;
+		int id = 0;
+		int len = 0;
+		bool isSpawn = false;
+		
+		if( objNumber >= dummyObj.Length)
+			return false;
+		
+		// Free slots are collected up to the count implied by objNumber; if that count exceeds the
+		// real number of null slots, unfilled entries stay 0.
+		notDummy = new int[ dummyObj.Length - objNumber];
+		for( ; id < dummyObj.Length; id++ ) {
+			if( dummyObj[id] == null) {
+				notDummy[ len++] = id;
+				if( len >= notDummy.Length ) {
+					break;
+				}
+			}
+		}
+		
+		// Loops until the random pick hits a null slot.
+		do {			
+			int rnd = notDummy[Random.Range(0, notDummy.Length)];			
+			if( dummyObj[rnd] == null ) {
+				dummyObj[rnd] = _go;
+			
+				_go.transform.parent = allDummy[rnd];
+				_go.transform.localPosition = Vector3.zero;
+				_go.transform.localRotation = Quaternion.identity;
+			
+				// Only the dummy's pose is copied; the object is detached again.
+				_go.transform.parent = null;
+				objNumber++;
+				isSpawn = true;
+				break;
+			}
+			
+		} while(true);
+		
+		
+		
+		
+		return isSpawn;
+
+	}
+	
+	/// <summary>
+	/// Callers must call this when a placed object leaves so objNumber keeps matching the filled
+	/// slots.
+	/// </summary>
+	public virtual void subObjNumber() {
+		objNumber--;
+	}
+	
+}

@@ -1,0 +1,16 @@
+using System;
+using UnityScript.Lang;
+using Boo.Lang;
+
+
+[Serializable()]
+public enum TPYE
+{
+    ARMY,
+    HOSTAGE,
+    CIVILIAN,
+    ITEMDROP,
+    MACHINE,
+    FLY,
+    BOSS,
+}

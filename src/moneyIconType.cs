@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Currency icon kinds.
+/// </summary>
+public enum MoneyIconType
+{
+    Cash,
+    Coin,
+};
