@@ -1,0 +1,44 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Runs the player as its own process, as a user would, with typed commands and a data folder of its own.</summary>
+public static class GameRun
+{
+	public static string NewData()
+	{
+		return Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+	}
+
+	/// <summary>Starts the player on <paramref name="data"/>, types the commands, then quit, and returns all it printed.</summary>
+	public static string Play(string data, bool development, params string[] commands)
+	{
+		var start = new ProcessStartInfo("dotnet")
+		{
+			RedirectStandardInput = true,
+			RedirectStandardOutput = true,
+			RedirectStandardError = true,
+			UseShellExecute = false,
+		};
+		start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "Player.dll"));
+		start.ArgumentList.Add("--data");
+		start.ArgumentList.Add(data);
+		if (development) start.ArgumentList.Add("--development");
+		using (var p = Process.Start(start))
+		{
+			var error = p.StandardError.ReadToEndAsync();
+			foreach (string command in commands) p.StandardInput.WriteLine(command);
+			p.StandardInput.WriteLine("quit");
+			p.StandardInput.Close();
+			string output = p.StandardOutput.ReadToEnd();
+			Assert.True(p.WaitForExit(120000), "the player did not stop");
+			Assert.True(p.ExitCode == 0, "the player failed: " + error.Result);
+			return output + error.Result;
+		}
+	}
+
+	public static string Play(params string[] commands) { return Play(NewData(), false, commands); }
+}
