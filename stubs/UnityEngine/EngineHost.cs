@@ -83,16 +83,11 @@ namespace UnityEngine
 				}
 				coroutines.RemoveAll(c => c.done);
 				Each("LateUpdate");
-				for (bool any = true; any;)
+				for (int i; (i = destroyQueue.FindIndex(d => d.Value <= time + 1e-6)) >= 0;)
 				{
-					any = false;
-					foreach (KeyValuePair<Object, double> d in destroyQueue.ToArray())
-						if (d.Value <= time + 1e-6)
-						{
-							destroyQueue.Remove(d);
-							DestroyNow(d.Key);
-							any = true;
-						}
+					Object o = destroyQueue[i].Key;
+					destroyQueue.RemoveAt(i);
+					DestroyNow(o);
 				}
 				LoadPending();
 			}
