@@ -28,8 +28,8 @@ public static class NGUIMath
 	}
 
 	// Offset that moves the rectangle (minRect..maxRect) so it covers the area when larger than it,
-	// or lies inside it when smaller. The caller passes the area corners as Vector3; z is ignored.
-	public static Vector2 ConstrainRect(Vector2 minRect, Vector2 maxRect, Vector3 minArea, Vector3 maxArea)
+	// or lies inside it when smaller.
+	public static Vector2 ConstrainRect(Vector2 minRect, Vector2 maxRect, Vector2 minArea, Vector2 maxArea)
 	{
 		return new Vector2(Constrain(minRect.x, maxRect.x, minArea.x, maxArea.x),
 			Constrain(minRect.y, maxRect.y, minArea.y, maxArea.y));
