@@ -123,6 +123,34 @@ public class AI_Base : MonoBehaviour
 	{
 	}
 	
+	public virtual void do_INIT() {}
+	public virtual void do_ENTER() {}
+	public virtual void do_FORWARD() {}
+	public virtual void do_IDLE() {}
+	public virtual void do_AWAKE() {}
+	public virtual void do_WAIT_ATTACK() {}
+	public virtual void do_SELECT_TARGET() {}
+	public virtual void do_SELECT_POSTURE() {}
+	public virtual void do_ATTACK() {}
+	public virtual void do_DODGE() {}
+	public virtual void do_SHIFT_DEFENCE() {}
+	public virtual void do_SUPPLY() {}
+	public virtual void do_RELOAD() {}
+	public virtual void do_WITHDRAW() {}
+	public virtual void do_RUNAWAY() {}
+	public virtual void do_INTERRUPT() {}
+	public virtual void do_FLASH() {}
+	public virtual void do_HELP() {}
+	public virtual void do_HIT() {}
+	public virtual void do_AFRAID() {}
+	public virtual void do_THANKS() {}
+	public virtual void goNext() {}
+	public virtual void resetActionData() {}
+	public virtual void resetALL() {}
+	public virtual bool doFlyMove(float speed) { return false; }
+	public virtual int getTargetStatus() { return 0; }
+	public virtual void setTargetStatus(int _targetedStatus) {}
+	
 	public virtual void checkTarget()
 	{
 		if(!target)

@@ -173,6 +173,18 @@ public class AI_ENEMY_BASE : AI_Base {
 	public override void do_INTERRUPT () {}
 	public override void do_FLASH () {}
 	public override void goNext () {}
+	public virtual bool GetUpMove(float speed) { return false; }
+	public virtual bool GetDownMove(float speed) { return false; }
+	public virtual void setPosture() {}
+	public virtual void setRunaway() {}
+	public virtual void checkStatus() {}
+	public virtual void setMotorcycle(AI_MOTORCYCLE _motorcycleAI) {}
+	public virtual void setGunner(AI_MOTOR_GUNNER _gunnerAI) {}
+	public virtual void setGunnerDead() {}
+	public virtual void setRider(AI_MOTOR_RIDER _riderAI) {}
+	public virtual void setRiderDead() {}
+	public virtual void setHostage(AI_HOSTAGE_KIDNAPPED _hostageAI) {}
+	public virtual void setHostageDead() {}
 	
 	public override void setFlashTime (float time) {
 		base.setFlashTime(time);

@@ -127,5 +127,17 @@ public class AI_HOSTAGE_BASE : AI_Base
 	
 	public override void setTargetStatus(int _targetedStatus){targetedStatus = _targetedStatus;}
 	public override int getTargetStatus(){return targetedStatus;}
+	public virtual void Awake() {}
+	public virtual void doStart() {}
+	public virtual void stopAFRAID() {}
+	public virtual int getLeftDistance() { return 0; }
+	public virtual bool GetUpMove(float speed) { return false; }
+	public virtual bool GetDownMove(float speed) { return false; }
+	public virtual void setKidnapper(AI_KIDNAPPER_LIFT _kidnapperAI) {}
+	public virtual void setKidnapperDead() {}
+	public virtual void saveKidnappedPos() {}
+	public virtual void setKidnappedPos() {}
+	public virtual void setWithdraw() {}
+	public virtual void setWithdrawStatus() {}
 
 }

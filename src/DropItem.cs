@@ -13,4 +13,5 @@ public enum DropItem
     Beverages,
     Cash,
     Max,
+    Null = -1,
 }

@@ -24,6 +24,9 @@ public enum EFFECTKIND
     Helmet,
     PowerUp,
     Medic,
+    WeaponHit,
+    ObjectHit,
+    Carom_Smoke,
 
     Max
 };

@@ -11,11 +11,11 @@ public class EffectAmountManager : MonoBehaviour
 	static EffectAmountManager instance;
 	
 	/// <summary>
-	/// Nineteen slots, matching objectArray; a kind whose max is 0 gets no effect at all from
-	/// addObject.
+	/// One slot per EFFECTKIND below Max, matching objectArray; a kind whose max is 0 gets no effect
+	/// at all from addObject.
 	/// </summary>
-	public int[] maxAmounts = new int[] {6, 6, 6, 6, 6, 6, 6, 6, 6, 6, 6, 6, 6, 6, 6, 6, 6, 1, 1};
-	public UnityScript.Lang.Array[] objectArray = new UnityScript.Lang.Array[19];
+	public int[] maxAmounts = new int[] {6, 6, 6, 6, 6, 6, 6, 6, 6, 6, 6, 6, 6, 6, 6, 6, 6, 1, 1, 6, 6, 6};
+	public UnityScript.Lang.Array[] objectArray = new UnityScript.Lang.Array[22];
 	
 	/// <summary>
 	/// Per frame, only the first oneTimeNum effects get a sound; the rest are muted or left silent.

@@ -7,5 +7,6 @@ public enum Effect_Level
 {
   Normal,
   High,
-  Low
+  Low,
+  None = -1
 };

@@ -38,6 +38,8 @@ public class GameControlBase : MonoBehaviour {
 		
 	}
 	
+	public virtual void Update() {}
+	
 	public virtual void updateShot()
 	{
 	}
@@ -147,6 +149,9 @@ public class GameControlBase : MonoBehaviour {
 		temp = null;
 	}
 	
+	public virtual void killNpc(GameObject gameObject, bool updateKill, bool isGunShot) {}
+	public virtual void killNpc(GameObject gameObject, bool updateKill, bool isGunShot, bool isHeadShot) {}
+	public virtual void killNpc(GameObject gameObject, bool updateKill, bool isGunShot, bool isHeadShot, bool isFlashed) {}
 	public virtual void killNpc(GameObject gameObject, bool updateKill, bool isGunShot, bool isHeadShot, bool isFlashed, bool isMGL)
 	{
 	}
@@ -162,6 +167,70 @@ public class GameControlBase : MonoBehaviour {
 	public virtual void setSelectWeapon(bool primaryChange, bool secondaryChange)
 	{
 	}
+	
+	public virtual void InitWaves() {}
+	public virtual void initData() {}
+	public virtual int setNpcPoint(int npcIdx) { return 0; }
+	public virtual int checkPoint(int[] tempArray2) { return 0; }
+	public virtual void setNpctoWave(int NpcIdx, int NpcCount) {}
+	public virtual void setNpctoWave(int NpcIdx) {}
+	public virtual bool chectWaveLimit(int waveID, int newNpcIdx) { return false; }
+	public virtual void checkNpcWeight() {}
+	public virtual bool checkModelLimit(int waveID, int newNpcIdx) { return false; }
+	public virtual int getModelCount(int waveID) { return 0; }
+	public virtual void checkSpecialModelLimit() {}
+	public virtual bool checkSpecialNpc(int AIType) { return false; }
+	public virtual void setMotorcycletoWave(int NpcIdx, int NpcCount) {}
+	public virtual void setMotorcycletoWave(int NpcIdx) {}
+	public virtual void setKidnappertoWave(int NpcIdx, int NpcCount) {}
+	public virtual void setKidnappertoWave(int NpcIdx) {}
+	public virtual void setHostagetoWave(int NpcIdx, int NpcCount) {}
+	public virtual void setHostagetoWave(int NpcIdx) {}
+	public virtual int[] resetNpctoWave(int[] NpcArray, int swapIdx, int start) { return null; }
+	public virtual bool checkWaveInterval(bool setHostage) { return false; }
+	public virtual void setNextWave() {}
+	public virtual void setNextWave(bool setHostage) {}
+	public virtual void addUpWaveGameObject(GameObject _go) {}
+	public virtual int getHostageCount(UnityScript.Lang.Array tempArrayID, bool setHostage) { return 0; }
+	public virtual int getHostageIndex(UnityScript.Lang.Array tempArrayID, int index, bool setHostage) { return 0; }
+	public virtual void prepareGenerateAllNpc() {}
+	public virtual GameObject preGenerateNpc(int index, bool setHostage) { return null; }
+	public virtual void generateNpcCheck(bool setHostage) {}
+	public virtual int generateNpc(bool setHostage, int _pointIdx, UnityScript.Lang.Array tempArray) { return 0; }
+	public virtual int setNpcAI(GameObject model_go, UnityScript.Lang.Array npcData, int _pointIdx) { return 0; }
+	public virtual void eraseNpc(GameObject gameObject) {}
+	public virtual void updateKill(GameObject gameObject, bool updateKill, bool isGunShot, bool isHeadShot, bool isFlashed, bool isMGL) {}
+	public virtual void generateItem(GameObject gameObject) {}
+	public virtual void generateMoneyItem(GameObject gameObject, int money) {}
+	public virtual void updateHostageSave() {}
+	public virtual void updateHostageKill() {}
+	public virtual void updateCivilianKill() {}
+	public virtual void updateLeft() {}
+	public virtual void updateLeft(bool setHostage) {}
+	public virtual void updateGUI() {}
+	public virtual void updateheadShot() {}
+	public virtual void applyStageHitPoint() {}
+	public virtual void doGameOver() {}
+	public virtual void OnDestroy() {}
+	public virtual float GetNpcToPlayerOffset() { return 0; }
+	public virtual void updateHostage(bool add, AI_HOSTAGE_BASE Hostage) {}
+	public virtual AI_HOSTAGE_BASE getHostage(int index) { return null; }
+	public virtual int hasAttackableHostage() { return 0; }
+	public virtual bool isHostageAttackable(GameObject hostageGO) { return false; }
+	public virtual void doGameStart() {}
+	public virtual void doVIP_GameStop() {}
+	public virtual void doVIP_GameOver(bool isDead) {}
+	public virtual void updateMeat(int npcIdx) {}
+	public virtual int getTotalNPCCount() { return 0; }
+	public virtual int getGameStatus() { return 0; }
+	public virtual int[] getLevelData() { return null; }
+	public virtual void addHitPointDummy(GameObject _go, string model_name) {}
+	public virtual void setStageHitPoint(bool y_n) {}
+	public virtual void setPlayerWalk() {}
+	public virtual void setPlayerStop() {}
+	public virtual void ShowStageLevelObject() {}
+	public virtual void DestroyShowStageLevelObject() {}
+	public virtual void AddShowStageLevelObject(int idx) {}
 	
 	
 	

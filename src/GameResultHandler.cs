@@ -263,7 +263,7 @@ public class GameResultHandler : MonoBehaviour {
 		if(!isShowAlert)
 			BuyAmmoButton.UpdateColor(false, true);
 		
-		PlayerEquipInfo equipmentInfo = ConstInstance.playerInfo.getEquipmentInfo();
+		ConstInstance.playerInfo.getEquipmentInfo();
 		
 		ConstInstance.updatePlayerCash(draw_coin);
 		

@@ -239,7 +239,7 @@ public void setLayout(GunShopItem _gunShopItem)
 			property_reload
 			property_stable	
 		*/
-		case (int)GunShopLayout.GUN1:
+		case (int)GunShopLayout.NORMAL_WEAPON:
 			for(int i=0; i<properties.Length; i++)
 			{
 				properties[i].gameObject.SetActive( i < layoutAttributes[layoutIndex].Length ); 
@@ -263,7 +263,7 @@ public void setLayout(GunShopItem _gunShopItem)
 			
 			break;
 			
-		case (int)GunShopLayout.GUN2:
+		case (int)GunShopLayout.M32:
 			for(int i=0; i<properties.Length; i++)
 			{
 				properties[i].gameObject.SetActive( i < layoutAttributes[layoutIndex].Length ); 
@@ -285,7 +285,7 @@ public void setLayout(GunShopItem _gunShopItem)
 			
 			break;	
 			
-		case (int)GunShopLayout.SKILL:
+		case (int)GunShopLayout.GRENADE:
 			for(int i=0; i<properties.Length; i++)
 			{
 				properties[i].gameObject.SetActive( i < layoutAttributes[layoutIndex].Length ); 
@@ -306,7 +306,7 @@ public void setLayout(GunShopItem _gunShopItem)
 			break;
 			
 		// Only the description slot (7) is shown, with a fixed sprite.
-		case (int)GunShopLayout.MAX:
+		case (int)GunShopLayout.FLASHBANG:
 			for(int i=0; i<properties.Length; i++)
 			{
 				properties[i].gameObject.SetActive( i==7 ); 

@@ -10,5 +10,7 @@ public enum HurtKind
     GrenadeBomb,
     OilBomb,
 	MGL,
+    LowExplosion,
+    BucketBomb,
     Max,
 }

@@ -451,7 +451,7 @@ public class ModelHP : MonoBehaviour
 		// The int overload of Random.Range excludes the upper bound, so every index is valid.
 		int index = Random.Range (0, hitPointTF.Length);
 
-		EffectAmountManager.addObject(hitEffectKind , hitParticle, hitPointTF[index].position, hitPointTF[index].rotation);
+		EffectAmountManager.addObject((int)hitEffectKind , hitParticle, hitPointTF[index].position, hitPointTF[index].rotation);
 	}
 	
 	public Transform[] helmetPointTF;
@@ -460,7 +460,7 @@ public class ModelHP : MonoBehaviour
 	{
 		if (helmetPointTF.Length == 0 || helmetParticle == null) return;
 		int index = Random.Range (0, helmetPointTF.Length);
-		EffectAmountManager.addObject(EFFECTKIND.Carom_Smoke , helmetParticle, helmetPointTF[index].position, helmetPointTF[index].rotation);
+		EffectAmountManager.addObject((int)EFFECTKIND.Carom_Smoke , helmetParticle, helmetPointTF[index].position, helmetPointTF[index].rotation);
 	}
 
 }

@@ -125,6 +125,8 @@ public class ModelWeaponBase : MonoBehaviour {
 	//グレネードを出す
 	public virtual void FireGrenade(int _damage, Vector3 target_pos){
 	}
+	public virtual GameObject addITweenGrenadeObject(GameObject dynamic_obj, GameObject grenade_out_obj, Transform weapons_target){ return null; }
+	public virtual void throwGenerateStuff(GameObject dynamic_obj, GameObject grenade_out_obj, Vector3 target_pos, bool is_rocket){}
 	
 	//発射音
 	public virtual void PlayFireSound(){

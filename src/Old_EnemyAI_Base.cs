@@ -113,6 +113,10 @@ public class Old_EnemyAI_Base : MonoBehaviour
 		}
 	}
 	
+	public virtual void Update () {}
+
+	public virtual void resetActionData () {}
+
 	public virtual void PickNextWaypoint ( bool useRange )
 	{
 	}

@@ -112,6 +112,10 @@ public class Old_EnemyAI_Base1 : MonoBehaviour
 		}
 	}
 	
+	public virtual void Update () {}
+
+	public virtual void resetActionData () {}
+
 	public virtual void PickNextWaypoint ( bool useRange )
 	{
 	}

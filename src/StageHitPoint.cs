@@ -15,7 +15,7 @@ public class StageHitPoint : MonoBehaviour
 	/// <summary>
 	/// Indexed by EFFECTKIND, with one particle prefab per kind.
 	/// </summary>
-	GameObject[]				hitParticleObj	= new GameObject[(int)EFFECTKIND.Num];
+	GameObject[]				hitParticleObj	= new GameObject[(int)EFFECTKIND.Max];
 
 	[ContextMenu("setDummyData")]
 	public virtual void setDummyData ()
@@ -60,8 +60,8 @@ public class StageHitPoint : MonoBehaviour
 
 	public virtual EFFECTKIND getHitPointEffectKind (int _idx)
 	{
-		// An out-of-range index returns EFFECTKIND.Num as a "none" value.
-		return (_idx >= hitPoint.Length) ? EFFECTKIND.Num : hitPoint[_idx].effectKind;
+		// An out-of-range index returns EFFECTKIND.Max as a "none" value.
+		return (_idx >= hitPoint.Length) ? EFFECTKIND.Max : hitPoint[_idx].effectKind;
 	}
 	
 	public virtual void setAllHitPointEffectKind (GameObject _particle_obj)

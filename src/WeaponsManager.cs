@@ -823,7 +823,7 @@ public class WeaponsManager : MonoBehaviour
 			}
 			// hp was looked up for these layers above. A null ModelHP on an Enemy or Hostage layer
 			// already throws earlier, at getHP.
-			if (hp.applyDamage(_dmg, !isHitForced, (isHitHead ? HurtKind.Head : HurtKind.General), hit_fly_pow, 0.5f, hit.point, _isForceDodgeLock))
+			if (hp.applyDamage(_dmg, !isHitForced, (isHitHead ? HurtKind.HeadShot : HurtKind.Gun), hit_fly_pow, 0.5f, hit.point, _isForceDodgeLock))
 			{
 				if (!isHitForced)
 				{
