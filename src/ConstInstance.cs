@@ -186,7 +186,7 @@ public class ConstInstance : MonoBehaviour
 
 	public static void PlaySound(SoundType type)
 	{
-		PlaySound((int)(type == SoundType.Cancel ? SoundIdx.Back : SoundIdx.Button));
+		PlaySound((int)type);
 	}
 
 	//-- settings (GameSetting layout)
@@ -378,13 +378,13 @@ public class ConstInstance : MonoBehaviour
 
 	public static string getAllStageStar() { return "" + totalStars(); }
 
-	/// <summary>Stars for a score: one per threshold met among the last three values of the stage's
-	/// LevelData.EvaluateScore row. The best is kept.</summary>
+	/// <summary>Stars for a score: one per star total of the stage's EvaluateScore row that it
+	/// reaches. The best is kept.</summary>
 	public static int updateEvaluateLevel(int total)
 	{
 		int[] score = LevelData.EvaluateScore[mainLevelSelectIndex][subLevelSelectIndex];
 		int stars = 0;
-		for(int i = Mathf.Max(0, score.Length - 3); i < score.Length; i++)
+		for(int i = (int)EvaluateScoreRule.Star1Score; i <= (int)EvaluateScoreRule.Star3Score; i++)
 			if(total >= score[i]) stars++;
 		int[] stage = CampaignLevelData[mainLevelSelectIndex][subLevelSelectIndex];
 		stage[1] = Mathf.Max(stage[1], stars);

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Background music player: holds the music clips and their AudioSource. It keeps which clip plays,
-/// whether it loops and the music volume from the options.
+/// Background music player: holds the music clips and their AudioSource. It keeps which clip was asked for,
+/// whether it loops and the music volume from the options; AudioAmountManager stops its sources.
 /// </summary>
 [System.Serializable]
 public class MusicObject : MonoBehaviour
@@ -10,7 +10,6 @@ public class MusicObject : MonoBehaviour
 	public AudioClip[] musicClips;
 	public int musicIndex = -1;
 	public bool isLoop;
-	public bool isPlaying;
 	public float volume = 1f;
 	private AudioSource audioSource;
 
@@ -24,14 +23,7 @@ public class MusicObject : MonoBehaviour
 	{
 		musicIndex = index;
 		isLoop = loop;
-		isPlaying = true;
 		if(audioSource != null && musicClips != null && index >= 0 && index < musicClips.Length) audioSource.clip = musicClips[index];
-	}
-
-	public virtual void StopMusic()
-	{
-		isPlaying = false;
-		if(audioSource != null) audioSource.Stop();
 	}
 
 	/// <summary>Volume 0..1.</summary>
