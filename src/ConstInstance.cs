@@ -54,7 +54,7 @@ public class ConstInstance : MonoBehaviour
 
 	/// <summary>
 	/// Alpha trial gate, fixed in the build: the title notice says only some levels are open.
-	/// Chapter 0 is the range, 1 and 2 the first two campaign sets; chapters 3-8 repeat chapter 2's
+	/// Chapter 0 is the range, 1 and 2 the first two campaign sets; chapters 3-7 repeat chapter 2's
 	/// stage list ("lv2".."lv6" in LevelResourceLoader) and stay closed.
 	/// </summary>
 	const int LastOpenChapter = 2;
@@ -70,6 +70,14 @@ public class ConstInstance : MonoBehaviour
 		instance = this;
 		DontDestroyOnLoad(gameObject);
 		if(levelLoadFade == null) levelLoadFade = GetComponentInChildren(typeof(LevelLoadFade)) as LevelLoadFade;
+		// A run starts with a clean session, then the saved data over a new game's.
+		isFadeLoadingLevel = isFlurryInit = isShowingAppBrain = openStorefromGame = openTrainingfromStore = false;
+		DebugMode = unDeadMode = dynamicMode = isBetaVersion = false;
+		mainLevelSelectIndex = subLevelSelectIndex = GunShopTryTabIndex = 0;
+		beforeSceneName = "";
+		gameMode = GameMode.Campaign;
+		gameControl = null;
+		staged.Clear();
 		newGame();
 		foreach(StoreDataType type in records) {
 			if(!PreviewLabs.PlayerPrefs.HasKey(type.ToString())) continue;
@@ -92,6 +100,7 @@ public class ConstInstance : MonoBehaviour
 	/// <summary>The state of a new game, from LevelData and the PlayerInfo defaults.</summary>
 	static void newGame()
 	{
+		// GameSetting order: touch control, sensitivities 50 (degree 5), full volumes, the rest 0.
 		gameSetting = new int[] {1, 50, 100, 0, 0, 100, 50, 0, 0, 0};
 		audioVolume = gameSetting[(int)GameSetting.SoundVolume];
 		playerInfo = new PlayerInfo();
