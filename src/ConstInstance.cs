@@ -413,8 +413,8 @@ public class ConstInstance : MonoBehaviour
 	public static int getEvaluateCoefficient() { return 100; }
 
 	/// <summary>
-	/// After a survived mission: unlocks the next stage of the chapter and each chapter whose star
-	/// requirement is now met. Returns {character, weapon, store, level} with 1 for a new level.
+	/// After a survived mission: unlocks the next stage of the chapter and each open chapter whose
+	/// star requirement is now met. Returns {character, weapon, store, level} with 1 for a new level.
 	/// </summary>
 	public static int[] updateLevelProgress()
 	{
@@ -426,7 +426,7 @@ public class ConstInstance : MonoBehaviour
 		}
 		int stars = totalStars();
 		for(int c = 0; c < MainLevelData[0].Length; c++) {
-			if(MainLevelData[0][c] == 1 || stars < MainLevelData[1][c]) continue;
+			if(MainLevelData[0][c] == 1 || stars < MainLevelData[1][c] || !VersionLevelCheck(c)) continue;
 			MainLevelData[0][c] = 1;
 			CampaignLevelData[c][0][0] = 1;
 			unlockPop[3] = 1;
