@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Action slots of the armed enemies (AnimatorData gun tables). Each id is the left slot of a pair;
+/// Action slots of the armed enemies (AnimatorData gun table). Each id is the left slot of a pair;
 /// the right one follows it. The ids are also the animation numbers in the AI attack data.
 /// </summary>
 [Serializable]

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Action slots of the kidnapper who holds a hostage on a lift. Each id is
+/// Action slots of the kidnapper who holds a hostage on a lift (AnimatorData table 9). Each id is
 /// the left slot of a pair; the right one follows it.
 /// </summary>
 [Serializable]

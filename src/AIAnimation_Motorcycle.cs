@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Action slots of the motorcycle, its rider and its gunner. Each id is
+/// Action slots of the motorcycle, its rider and its gunner (AnimatorData table 10). Each id is
 /// the left slot of a pair; the right one follows it.
 /// </summary>
 [Serializable]

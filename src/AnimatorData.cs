@@ -8,34 +8,36 @@ using UnityEngine;
 /// </summary>
 public static class AnimatorData
 {
-	// 0 Rifle, 1 Pistol, 2 Shotgun.
+	// 0 Pistol, 1 Rifle, 2 Shotgun, 7 Rocket, 8 Shield, 9 Kidnapper, 10 Motorcycle, 13 Civilian.
 	public static int Snipe = 3;
 	public static int M60 = 4;
-	public static int Mgl = 5;
-	public static int Grenade = 6;
-	public static int Hostage = 7;
-	public static int Animal = 8;
+	public static int Grenade = 5;
+	public static int Mgl = 6;
+	public static int Hostage = 11;
+	public static int Animal = 12;
 	
 	static string[] controllerName = new string[] {
-		"Rifle", "Pistol", "Shotgun", "Snipe", "M60", "Mgl", "Grenade", "Hostage", "Animal" };
+		"Pistol", "Rifle", "Shotgun", "Snipe", "M60", "Grenade", "Mgl", "Rocket",
+		"Shield", "Kidnapper", "Motorcycle", "Hostage", "Animal", "Civilian" };
 	
 	// Reload, fastest reload, load and fastest load times in seconds. The Reload Speed and Load
 	// Speed parameters (0..1) pick a time between each pair, so a weapon's own times must lie
-	// inside them (a reload other than the shotgun's counts its load too).
+	// inside them.
 	static float[][] clipTime = new float[][] {
-		new float[] {3.0f, 1.0f, 1.0f, 0.2f},
-		new float[] {2.5f, 0.8f, 0.6f, 0.1f},
-		new float[] {1.0f, 0.2f, 1.0f, 0.2f},	// one shell per reload
-		new float[] {4.0f, 1.5f, 1.5f, 0.5f},
-		new float[] {5.0f, 2.0f, 1.0f, 0.2f},
-		new float[] {5.0f, 2.0f, 1.0f, 0.2f},
+		new float[] {2.0f, 0.8f, 1.0f, 0.3f},
+		new float[] {3.0f, 1.0f, 1.2f, 0.4f},
+		new float[] {1.0f, 0.3f, 1.2f, 0.4f},	// one shell per reload
+		new float[] {3.5f, 1.2f, 1.5f, 0.5f},
+		new float[] {4.5f, 1.5f, 1.5f, 0.5f},
 		new float[] {1.0f, 0.3f, 1.0f, 0.3f},
-		new float[] {2.0f, 1.0f, 1.0f, 0.5f} };	// hostages and animals
+		new float[] {4.0f, 1.2f, 1.2f, 0.4f},
+		new float[] {4.0f, 1.2f, 1.2f, 0.4f},
+		new float[] {3.0f, 1.0f, 1.2f, 0.4f} };	// every NPC kind
 	
 	static string[] layerName = new string[] {"Base Layer", "Upper", "Hurt"};
 	
-	static MyAnimatorListSet[] gunList, hostageList, animalList;
-
+	static MyAnimatorListSet[] gunList, hostageList, animalList, civilianList, motorcycleList, kidnapperList;
+	
 	public static string getAnimatorController(int _idx)
 	{
 		return (_idx >= 0 && _idx < controllerName.Length) ? controllerName[_idx] : string.Empty;
@@ -59,27 +61,41 @@ public static class AnimatorData
 	{
 		if(gunList == null)
 		{
-			// Armed NPCs (enemies, shield, kidnapper, motorcycle crew) share the player's tables.
 			gunList = new MyAnimatorListSet[] {
 				param("Giddy"),
 				loop("Aim", 0), loop("Idle", 0), loop("Run Player", 0), loop("Run Left", 0), loop("Run Right", 0),
-				loop("Roll", 0), loop("Lift", 0), loop("Ride", 0), loop("Kneel", 0), loop("Hide", 0), loop("Hide Left", 0), loop("Hide Right", 0),
+				loop("Roll", 0), loop("Lift", 0), loop("Kneel", 0), loop("Hide", 0), loop("Hide Left", 0), loop("Hide Right", 0),
 				once("Hide Over", 0, false), once("Victory", 0, false), once("Die1", 0, false), once("Die2", 0, false), once("Die Over", 0, false),
-				once("Shot", 1, false), once("Change", 1, false), once("Load", 1, false), once("Lanuch", 1, false), once("Hostage Die", 1, false),
+				once("Shot", 1, false), once("Change", 1, false), once("Load", 1, false), once("Lanuch", 1, false),
 				// A reload chambers a round at its end, except the shotgun's, which loads one shell.
 				once("Reload", 1, true, "Reload", "Load"), once("Reload Shotgun", 1, true),
 				once("Hurt1", 2, true), once("Hurt2", 2, true) };
-			// Hostages, the VIP and civilians.
 			hostageList = new MyAnimatorListSet[] {
 				param("Giddy"), param("Run"),
 				loop("Walk", 0), loop("Idle", 0), loop("Idle2", 0), loop("Lift", 0), loop("Hide", 0),
-				once("Thank", 0, false), once("Action", 0, false), once("Action2", 0, false), once("Action3", 0, false),
-				once("Die1", 0, false), once("Die2", 0, false), once("Hurt1", 2, true), once("Hurt2", 2, true) };
+				once("Thank", 0, false), once("Die1", 0, false), once("Die2", 0, false),
+				once("Hurt1", 2, true), once("Hurt2", 2, true) };
 			animalList = new MyAnimatorListSet[] { param("Run") };
+			civilianList = new MyAnimatorListSet[] {
+				param("Giddy"), loop("Run", 0),
+				once("Action", 0, false), once("Action2", 0, false), once("Action3", 0, false),
+				once("Die1", 0, false), once("Die2", 0, false) };
+			motorcycleList = new MyAnimatorListSet[] {
+				param("Giddy"), loop("Ride", 0), loop("Idle", 0), loop("Aim", 0),
+				once("Shot", 1, false), once("Die1", 0, false), once("Die2", 0, false),
+				once("Hurt1", 2, true), once("Hurt2", 2, true) };
+			kidnapperList = new MyAnimatorListSet[] {
+				param("Giddy"), loop("Lift", 0), loop("Idle", 0), loop("Aim", 0),
+				once("Shot", 1, false), once("Reload", 1, true, "Reload", "Load"), once("Hostage Die", 1, false),
+				once("Die1", 0, false), once("Die2", 0, false),
+				once("Hurt1", 2, true), once("Hurt2", 2, true) };
 		}
-		if(_idx >= 0 && _idx < Hostage)	return gunList;
-		if(_idx == Hostage)				return hostageList;
-		if(_idx == Animal)				return animalList;
+		if(_idx >= 0 && _idx <= 8)	return gunList;
+		if(_idx == 9)				return kidnapperList;
+		if(_idx == 10)				return motorcycleList;
+		if(_idx == Hostage)			return hostageList;
+		if(_idx == Animal)			return animalList;
+		if(_idx == 13)				return civilianList;
 		return new MyAnimatorListSet[0];
 	}
 	
