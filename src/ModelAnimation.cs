@@ -40,7 +40,7 @@ public class ModelAnimation : MonoBehaviour
 		AnimationState state = anim ? anim[clip] : null;
 		if(state != null)
 			anim.Play(clip);
-		length = (state != null ? state.length / state.speed : 0) + (add_crossfade_time != 0 ? fade : 0);
+		length = (state != null ? state.length : 0) + (add_crossfade_time != 0 ? fade : 0);
 		playTime = 0;
 		isPlay = true;
 	}
