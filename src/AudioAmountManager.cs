@@ -83,6 +83,7 @@ public static class AudioAmountManager
 		booking.endTime = Time.realtimeSinceStartup + (_clip ? _clip.length : 0);
 		bookings.Add(booking);
 		_source.clip = _clip;
+		_source.Play();
 	}
 	
 	/// <summary>
