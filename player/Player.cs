@@ -60,7 +60,7 @@ public class Player
 				EngineHost.Key(w[1] == "back" ? KeyCode.Escape : (KeyCode)Enum.Parse(typeof(KeyCode), w[1], true));
 				Frames(1); break;
 			case "aim": EngineHost.Aim(F(w[1]), F(w[2])); Frames(1); break;
-			case "wait": Frames((int)Math.Ceiling(F(w[1]) / EngineHost.FrameTime)); break;
+			case "wait": Frames((int)Math.Ceiling(F(w[1]) / 0.02f)); break;
 			case "frames": Frames(int.Parse(w[1])); break;
 			case "quit": quit = true; break;
 			default: Console.WriteLine("unknown command: " + w[0]); break;

@@ -32,7 +32,8 @@ namespace UnityScript.Lang
 		public object this[int index]
 		{
 			get { return items[index]; }
-			set { items[index] = value; }
+			// Writing past the end grows the array, as the scripts rely on.
+			set { while (items.Count <= index) items.Add(null); items[index] = value; }
 		}
 
 		public int length { get { return items.Count; } }

@@ -111,6 +111,7 @@ namespace UnityEngine
 			loadedLevelName = "";
 			Input.Clear();
 			Physics.Reset();
+			Random.Reset();
 		}
 
 		static void Each(string method)
