@@ -3,13 +3,23 @@ using System;
 using System.Reflection;
 using UnityEngine;
 
-public static class Scenes
+public static partial class Scenes
 {
 	public static void Register()
 	{
 		EngineHost.RegisterScene(Player.FirstScene, Title);
 		EngineHost.RegisterScene("MainMenu", MainMenu);
+		RegisterMenus();
+		RegisterShop();
+		RegisterStages();
+		RegisterRange();
 	}
+
+	// Each scene group registers its scenes and prefabs in its own file.
+	static partial void RegisterMenus();
+	static partial void RegisterShop();
+	static partial void RegisterStages();
+	static partial void RegisterRange();
 
 	public static GameObject Obj(string name, GameObject parent)
 	{
