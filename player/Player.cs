@@ -47,7 +47,9 @@ public class Player
 				if (w.Length == 3) EngineHost.Tap(F(w[1]), F(w[2])); else EngineHost.Tap(Screen.width / 2f, Screen.height / 2f);
 				Frames(2); break;
 			case "click":
-				if ((go = Named(w[1])) != null) go.SendMessage("OnClick", null);
+				// NGUI sends no click to a disabled button.
+				if ((go = Named(w[1])) != null && go.GetComponent<UIButton>() is UIButton b && !b.isEnabled) Console.WriteLine("button " + w[1] + " is disabled");
+				else if (go != null) go.SendMessage("OnClick", null);
 				Frames(1); break;
 			case "press":
 			case "release":
@@ -72,7 +74,7 @@ public class Player
 	{
 		Console.WriteLine("scene: " + string.Join(" + ", EngineHost.LoadedScenes));
 		foreach (UILabel label in UnityEngine.Object.FindObjectsOfType(typeof(UILabel)))
-			Console.WriteLine("label " + label.name + ": " + label.text);
+			if (label.enabled) Console.WriteLine("label " + label.name + ": " + label.text);
 		var buttons = new List<string>();
 		foreach (MonoBehaviour mb in UnityEngine.Object.FindObjectsOfType(typeof(MonoBehaviour)))
 			if (mb.enabled && mb.GetType().GetMember("OnClick").Length > 0 && !buttons.Contains(mb.name))

@@ -215,7 +215,7 @@ public static partial class LevelData
 	}
 
 	static readonly float[][][][] AI_ENEMY = {
-		aiSet(new float[]{2,1,2,2,2,30}, new float[]{AIAnimation_Enemy.ANIMATION_ATTACK,0.1f,1,0.3f,0.5f}),			// LIFT
+		aiSet(new float[]{2,1,2,2,10,30}, new float[]{AIAnimation_Enemy.ANIMATION_ATTACK,0.1f,1,0.3f,0.5f}),			// LIFT
 		aiSet(new float[]{30,2,2,2,1,2,2,2,1,30}, new float[]{AIAnimation_Enemy.ANIMATION_ATTACK,0.1f,1,0.3f,0.5f}),	// MOVING
 		aiSet(new float[]{2,2,2,1,2,2,2,30}, new float[]{AIAnimation_Enemy.ANIMATION_ATTACK,0.1f,1,0.3f,0.5f}),		// RUNNING_ATTACK
 		aiSet(new float[]{1,2,2,2,30}, new float[]{AIAnimation_Enemy.ANIMATION_ATTACK,0.1f,1,0.3f,0.5f}),				// AWAKE

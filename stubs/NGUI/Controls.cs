@@ -21,13 +21,24 @@ public class UIButton : UIButtonColor
 	public void UpdateColor(bool shouldBeEnabled, bool immediate) { }
 }
 
-// Forwards the click to target's functionName, passing the clicked object to methods that take one.
+// Forwards the click (or the press or release, by trigger) to target's functionName, passing the
+// button's object to methods that take one.
 public class UIButtonMessage : MonoBehaviour
 {
+	public enum Trigger { OnClick, OnPress, OnRelease }
+
 	public GameObject target;
 	public string functionName;
+	public Trigger trigger = Trigger.OnClick;
 
-	public void OnClick()
+	public void OnClick() { if (trigger == Trigger.OnClick) Send(); }
+
+	public void OnPress(bool isPressed)
+	{
+		if (trigger == (isPressed ? Trigger.OnPress : Trigger.OnRelease)) Send();
+	}
+
+	void Send()
 	{
 		GameObject t = target != null ? target : gameObject;
 		if (!string.IsNullOrEmpty(functionName))

@@ -84,8 +84,10 @@ namespace UnityEngine
 		}
 		public Component GetComponent(string type)
 		{
+			// As the engine does, a script's base class name finds it too (GetComponent("AI_Base")).
 			foreach (Component c in components)
-				if (!c.destroyed && (c.GetType().Name == type || c.GetType().FullName == type)) return c;
+				for (Type t = c.GetType(); !c.destroyed && t != null; t = t.BaseType)
+					if (t.Name == type || t.FullName == type) return c;
 			return null;
 		}
 		public T GetComponent<T>() { return GetComponent(typeof(T)) is T t ? t : default(T); }

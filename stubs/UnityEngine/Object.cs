@@ -90,7 +90,7 @@ namespace UnityEngine
 			try
 			{
 				root = CloneTree(src, null, map);
-				foreach (KeyValuePair<object, object> p in map)
+				foreach (KeyValuePair<object, object> p in new List<KeyValuePair<object, object>>(map))
 					if (p.Key is Component from && !(from is Transform))
 					{
 						var to = (Component)p.Value;
@@ -148,11 +148,33 @@ namespace UnityEngine
 				return copy;
 			}
 			Type vt = v.GetType();
-			if (vt.IsGenericType && vt.GetGenericTypeDefinition() == typeof(List<>))
+			// A copy gets containers of its own, and its own instances of the game's serializable
+			// classes (a hand's weapon dummy, say), as the engine's serialization gives it.
+			if (v is IList && vt.GetConstructor(Type.EmptyTypes) != null)
 			{
 				var list = (IList)Activator.CreateInstance(vt);
 				foreach (object e in (IList)v) list.Add(Remap(e, map));
 				return list;
+			}
+			if (v is UnityScript.Lang.Array ua)
+			{
+				var copy = new UnityScript.Lang.Array();
+				foreach (object e in ua) copy.Add(Remap(e, map));
+				return copy;
+			}
+			if (v is IDictionary && vt.GetConstructor(Type.EmptyTypes) != null)
+			{
+				var dict = (IDictionary)Activator.CreateInstance(vt);
+				foreach (DictionaryEntry e in (IDictionary)v) dict[Remap(e.Key, map)] = Remap(e.Value, map);
+				return dict;
+			}
+			if (vt.IsClass && vt.IsSerializable && vt.Namespace == null)
+			{
+				if (map.TryGetValue(v, out object done)) return done;
+				object copy = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(vt);
+				map[v] = copy;
+				CopyFields(v, copy, map, vt, typeof(object));
+				return copy;
 			}
 			return v;
 		}
