@@ -2,7 +2,6 @@
 // <persistentDataPath>/PlayerPrefs.txt, one "key<TAB>value" line per entry with backslash, tab,
 // CR and LF escaped. Loaded on first use, and again whenever the data folder changes.
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Text;
 
@@ -42,16 +41,6 @@ namespace PreviewLabs
 		}
 
 		public static void SetString(string key, string value) { Data[key] = value ?? ""; }
-
-		public static int GetInt(string key, int defaultValue)
-		{
-			string value;
-			int result;
-			return Data.TryGetValue(key, out value) && int.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out result)
-				? result : defaultValue;
-		}
-
-		public static void SetInt(string key, int value) { Data[key] = value.ToString(CultureInfo.InvariantCulture); }
 
 		public static void Flush()
 		{

@@ -162,7 +162,6 @@ namespace UnityEngine
 
 	public class AsyncOperation : YieldInstruction
 	{
-		public bool isDone { get { return true; } }
 	}
 
 	public class TrackedReference { }

@@ -5,7 +5,6 @@ namespace UnityEngine
 	public class Time
 	{
 		public static float deltaTime { get { return EngineHost.deltaTime; } }
-		public static float fixedDeltaTime { get { return EngineHost.deltaTime; } }
 		public static float time { get { return (float)EngineHost.time; } }
 		public static float realtimeSinceStartup { get { return (float)EngineHost.realtime; } }
 		public static int frameCount { get { return EngineHost.frameCount; } }

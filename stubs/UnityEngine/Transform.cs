@@ -28,19 +28,19 @@ namespace UnityEngine
 			get { return _parent != null ? _parent.rotation * localRotation : localRotation; }
 			set { localRotation = _parent != null ? Quaternion.Inverse(_parent.rotation) * value : value; }
 		}
-		public Vector3 lossyScale { get { return _parent != null ? Mul(_parent.lossyScale, localScale) : localScale; } }
+		internal Vector3 lossyScale { get { return _parent != null ? Mul(_parent.lossyScale, localScale) : localScale; } }
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
 
-		public Vector3 TransformPoint(Vector3 p)
+		internal Vector3 TransformPoint(Vector3 p)
 		{
 			Vector3 v = localPosition + localRotation * Mul(localScale, p);
 			return _parent != null ? _parent.TransformPoint(v) : v;
 		}
-		public Vector3 InverseTransformPoint(Vector3 p)
+		internal Vector3 InverseTransformPoint(Vector3 p)
 		{
 			Vector3 v = _parent != null ? _parent.InverseTransformPoint(p) : p;
 			return Div(Quaternion.Inverse(localRotation) * (v - localPosition), localScale);
