@@ -34,20 +34,27 @@ public class Player
 		return go;
 	}
 
-	/// <summary>Runs one typed command (DESIGN.md: show, tap, click, press, release, slide, key, aim, wait, frames, quit).</summary>
+	/// <summary>Runs one typed command (DESIGN.md: show [NAME], tap, click, press, release, slide, key, aim, wait, frames, quit).</summary>
 	public void Execute(string line)
 	{
 		var w = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
 		if (w.Length == 0) return;
+		string rest = line.Trim().Substring(w[0].Length).Trim();
 		GameObject go;
 		switch (w[0])
 		{
-			case "show": Show(); break;
+			case "show":
+				if (rest.Length == 0) Show();
+				else if ((go = Named(rest)) != null) Detail(go.transform, "");
+				break;
 			case "tap":
 				if (w.Length == 3) EngineHost.Tap(F(w[1]), F(w[2])); else EngineHost.Tap(Screen.width / 2f, Screen.height / 2f);
 				Frames(2); break;
 			case "click":
-				if ((go = Named(w[1])) != null) go.SendMessage("OnClick", null);
+				// An object first, else a GUILayout button drawn in the last frame with that label.
+				if ((go = GameObject.Find(rest)) == null) { if (!EngineHost.PressGUI(rest)) Named(rest); }
+				else if (Disabled(go)) Console.WriteLine(rest + " is disabled");
+				else go.SendMessage("OnClick", null);
 				Frames(1); break;
 			case "press":
 			case "release":
@@ -75,8 +82,38 @@ public class Player
 			Console.WriteLine("label " + label.name + ": " + label.text);
 		var buttons = new List<string>();
 		foreach (MonoBehaviour mb in UnityEngine.Object.FindObjectsOfType(typeof(MonoBehaviour)))
-			if (mb.enabled && mb.GetType().GetMember("OnClick").Length > 0 && !buttons.Contains(mb.name))
-				buttons.Add(mb.name);
+		{
+			// NGUI's camera sends OnClick without an argument; OnClick(GameObject) receives forwarded messages.
+			string name = mb.name + (Disabled(mb.gameObject) ? " (disabled)" : "");
+			if (mb.enabled && mb.GetType().GetMethod("OnClick", Type.EmptyTypes) != null && !buttons.Contains(name))
+				buttons.Add(name);
+		}
 		if (buttons.Count > 0) Console.WriteLine("buttons: " + string.Join(", ", buttons));
+		if (EngineHost.GUIButtons.Count > 0) Console.WriteLine("gui buttons: " + string.Join(" | ", EngineHost.GUIButtons));
+	}
+
+	// NGUI delivers no click to a disabled button.
+	static bool Disabled(GameObject go)
+	{
+		var button = go.GetComponent<UIButton>();
+		return button != null && !button.isEnabled;
+	}
+
+	/// <summary>Prints an object and its active children, one a line, with their widgets' state.</summary>
+	static void Detail(Transform t, string indent)
+	{
+		GameObject go = t.gameObject;
+		if (!go.activeSelf) return;
+		string s = indent + go.name;
+		var label = go.GetComponent<UILabel>();
+		if (label != null) s += ": " + label.text;
+		var sprite = go.GetComponent<UISprite>();
+		if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName)) s += " sprite " + sprite.spriteName;
+		if (sprite != null && !sprite.color.Equals(Color.white)) s += " tint " + sprite.color;
+		var slider = go.GetComponent<UISlider>();
+		if (slider != null) s += " value " + slider.sliderValue.ToString("0.00", CultureInfo.InvariantCulture);
+		if (Disabled(go)) s += " (disabled)";
+		Console.WriteLine(s);
+		foreach (Transform child in t) Detail(child, indent + "  ");
 	}
 }

@@ -185,10 +185,13 @@ public class ConstInstance : MonoBehaviour
 	}
 
 	//-- sound
-	/// <summary>Puts the SoundIdx clip on this object's AudioSource at the applied volume; nothing is played here.</summary>
+	/// <summary>Puts the SoundIdx clip on this object's AudioSource at the applied volume; nothing is played
+	/// here (a development build names the sound).</summary>
 	public static void PlaySound(int index)
 	{
-		if(instance == null || audioVolume <= 0 || instance.soundClips == null || index < 0 || index >= instance.soundClips.Length) return;
+		if(instance == null || audioVolume <= 0) return;
+		if(Debug.isDebugBuild) Debug.Log("sound " + (SoundIdx)index);
+		if(instance.soundClips == null || index < 0 || index >= instance.soundClips.Length) return;
 		AudioSource source = instance.GetComponent(typeof(AudioSource)) as AudioSource;
 		if(source != null) source.clip = instance.soundClips[index];
 	}

@@ -150,6 +150,9 @@ public class OptionHandler : MonoBehaviour {
 	}
 	
 	public virtual void OnButtonBack() {
+		// Leaving without Accept drops the volumes the sliders applied live, as Cancel does.
+		ConstInstance.setAudioVolume(ConstInstance.getAudioVolume());
+		ConstInstance.setMusicVolume(ConstInstance.getMusicVolume());
 		showPage(false);
 		switch (displayMode) {
 			case OptionMode.MainPage:		(prePageHandler as MainMenuHandler).showPage(true,true); break;

@@ -53,6 +53,14 @@ namespace UnityEngine
 		public static void Release() { Input.Release(); }
 		public static void Aim(float x, float y) { Input.Aim(x, y); }
 		public static void Key(KeyCode key) { Input.Key(key); }
+		// The GUILayout buttons drawn in the last frame; PressGUI presses one of them in the next frame.
+		public static IReadOnlyList<string> GUIButtons { get { return GUILayout.drawn; } }
+		public static bool PressGUI(string label)
+		{
+			if (!GUILayout.drawn.Contains(label)) return false;
+			GUILayout.pressed = label;
+			return true;
+		}
 
 		public static void Step()
 		{
@@ -83,6 +91,13 @@ namespace UnityEngine
 				}
 				coroutines.RemoveAll(c => c.done);
 				Each("LateUpdate");
+				// A frame with a GUI press has the event pass, then a repaint pass that draws its effect.
+				for (int pass = GUILayout.pressed != null ? 2 : 1; pass > 0; pass--)
+				{
+					GUILayout.drawn.Clear();
+					Each("OnGUI");
+					GUILayout.pressed = null;
+				}
 				for (int i; (i = destroyQueue.FindIndex(d => d.Value <= time + 1e-6)) >= 0;)
 				{
 					Object o = destroyQueue[i].Key;
@@ -102,7 +117,7 @@ namespace UnityEngine
 		{
 			foreach (GameObject go in scene) MarkDestroyed(go);
 			scene.Clear(); coroutines.Clear(); destroyQueue.Clear(); pendingLoads.Clear();
-			scenes.Clear(); sceneOrder.Clear(); loaded.Clear(); resources.Clear(); assets.Clear();
+			scenes.Clear(); sceneOrder.Clear(); loaded.Clear(); resources.Clear(); assets.Clear(); GUILayout.drawn.Clear();
 			suspend = assetDepth = frameCount = 0;
 			inFrame = loading = QuitRequested = false;
 			time = realtime = 0;

@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine's sound, rendering, particles, immediate-mode GUI, gizmos and editor
-// attributes: nothing is drawn or played; components only hold the values they are given.
+// attributes: nothing is drawn or played; components only hold the values they are given; a
+// GUILayout button can be pressed by its label.
 using System;
 
 namespace UnityEngine
@@ -80,7 +81,17 @@ namespace UnityEngine
 		public static void BeginHorizontal(params GUILayoutOption[] options) { }
 		public static void EndHorizontal() { }
 		public static void Label(string text, params GUILayoutOption[] options) { }
-		public static bool Button(string text, params GUILayoutOption[] options) { return false; }
+		// A button is pressed by its label (EngineHost.PressGUI): it returns true once, in the next
+		// frame that draws it. The labels drawn in the last frame are kept for the host to show.
+		internal static readonly System.Collections.Generic.List<string> drawn = new System.Collections.Generic.List<string>();
+		internal static string pressed;
+		public static bool Button(string text, params GUILayoutOption[] options)
+		{
+			drawn.Add(text);
+			if (text != pressed) return false;
+			pressed = null;
+			return true;
+		}
 	}
 
 	public class Gizmos
