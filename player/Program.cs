@@ -11,22 +11,12 @@ public static class Program
 		{
 			if (args[i] == "--data" && i + 1 < args.Length) data = args[++i];
 			else if (args[i] == "--development") development = true;
-			else if (args[i] == "--use" && i + 1 < args.Length && Use(args[++i])) { }
-			else { Console.Error.WriteLine("usage: player [--data DIR] [--development] [--use SERVICE]..."); return 2; }
+			else { Console.Error.WriteLine("usage: player [--data DIR] [--development]"); return 2; }
 		}
 		var player = new Player(data, development);
 		string line;
 		while (!player.Quit && (line = Console.ReadLine()) != null)
 			player.Execute(line);
 		return 0;
-	}
-
-	// A build with one more ad, offer-wall or analytics service switched on: ConstInstance.use<SERVICE>.
-	static bool Use(string service)
-	{
-		var flag = typeof(ConstInstance).GetField("use" + service);
-		if (flag == null || flag.FieldType != typeof(bool)) return false;
-		flag.SetValue(null, true);
-		return true;
 	}
 }

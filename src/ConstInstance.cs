@@ -20,8 +20,10 @@ public class ConstInstance : MonoBehaviour
 	public static string bundleVersion = "0.1";
 	public static string bundleVersionCode = "1";
 	public static bool isPaidVersion, isXperiaPlayPaid, isBetaVersion, showAdMobDebug;
+	// This Android build uses the AppBrain cross-promotion and the Tapjoy offer wall; the others are off.
+	public static bool useAppBrain = true, useTapJoy = true;
 	public static bool useAdMob, useAdwo, useUmeng, useUmengExchange, useDianJinOfferBanner, useDianJinOfferWall,
-		useYijifenOfferWall, useTNKOfferWall, useTapJoy, useAppBrain, useSMAAD, useFlurry, useGCM;
+		useYijifenOfferWall, useTNKOfferWall, useSMAAD, useFlurry, useGCM;
 
 	// Session state.
 	public static bool isFadeLoadingLevel, isFlurryInit, isShowingAppBrain, openStorefromGame, openTrainingfromStore;

@@ -16,12 +16,6 @@ public static class GameRun
 	/// <summary>Starts the player on <paramref name="data"/>, types the commands, then quit, and returns all it printed.</summary>
 	public static string Play(string data, bool development, params string[] commands)
 	{
-		return Play(data, development ? new[] { "--development" } : new string[0], commands);
-	}
-
-	/// <summary>As above, with the player's options (e.g. --development, --use SERVICE).</summary>
-	public static string Play(string data, string[] options, params string[] commands)
-	{
 		var start = new ProcessStartInfo("dotnet")
 		{
 			RedirectStandardInput = true,
@@ -32,7 +26,7 @@ public static class GameRun
 		start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "Player.dll"));
 		start.ArgumentList.Add("--data");
 		start.ArgumentList.Add(data);
-		foreach (string option in options) start.ArgumentList.Add(option);
+		if (development) start.ArgumentList.Add("--development");
 		using (var p = Process.Start(start))
 		{
 			var error = p.StandardError.ReadToEndAsync();

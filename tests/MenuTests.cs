@@ -33,15 +33,15 @@ public class MenuTests
 	[Fact]
 	public void TitleLeadsToMainMenuWhoseQuitButtonQuits()
 	{
-		string output = GameRun.Play(Then(ToMenu, "show", "click QuitGame"));
-		Assert.Contains("buttons: PlayGame, Option, Help, QuitGame, Facebook, Mail, GunStrike, Twitter\n", output);
-		Assert.EndsWith("Quit\n", output);
+		string output = GameRun.Play(Then(ToMenu, "show", "click QuitGame", "wait 1"));
+		Assert.Contains("buttons: PlayGame, Option, Help, QuitGame, Facebook, Mail, GunStrike, Twitter, MoreGame, MoreCash\n", output);
+		Assert.EndsWith("AppBrain: showInterstitial\nQuit\n", output);
 	}
 
 	[Fact]
 	public void BackQuitsOnlyOnceTheMenuHasSettled()
 	{
-		string output = GameRun.Play("tap", "frames 11", "key back", "show", "wait 0.2", "key back");
+		string output = GameRun.Play("tap", "frames 11", "key back", "show", "wait 0.2", "key back", "wait 1");
 		Assert.Contains("scene: MainMenu + MainMenuButton", output);
 		Assert.EndsWith("Quit\n", output);
 	}
@@ -87,7 +87,7 @@ public class MenuTests
 		Assert.Contains("buttons: Control, Items, Credits, Back\n", output);
 		Assert.Contains("buttons: Control, Items, Credits, Mail, Back\n", output);
 		Assert.Contains("OpenURL: " + MainMenuHandler.webURL[2], output);
-		Assert.EndsWith("buttons: PlayGame, Option, Help, QuitGame, Facebook, Mail, GunStrike, Twitter\n", output);
+		Assert.EndsWith("buttons: PlayGame, Option, Help, QuitGame, Facebook, Mail, GunStrike, Twitter, MoreGame, MoreCash\n", output);
 	}
 
 	[Fact]
@@ -100,10 +100,9 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void MoreGamesAndMoreCashReachTheOfferWallsInABuildThatUsesThem()
+	public void MoreGamesAndMoreCashReachTheOfferWalls()
 	{
-		string output = GameRun.Play(GameRun.NewData(), new[] {"--use", "AppBrain", "--use", "TapJoy"},
-			Then(ToMenu, "click MoreGame", "click MoreCash", "wait 1.5", "click QuitGame"));
+		string output = GameRun.Play(Then(ToMenu, "click MoreGame", "click MoreCash", "wait 1.5", "click QuitGame"));
 		Assert.Contains("AppBrain: showOfferWall\nTapjoy: init\nTapjoy: showOffers\nTapjoy: getTapPoints\n", output);
 		// The wall was shown, so quitting shows no interstitial.
 		Assert.DoesNotContain("showInterstitial", output);
