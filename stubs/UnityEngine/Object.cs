@@ -90,7 +90,7 @@ namespace UnityEngine
 			try
 			{
 				root = CloneTree(src, null, map);
-				foreach (KeyValuePair<object, object> p in new List<KeyValuePair<object, object>>(map))
+				foreach (KeyValuePair<object, object> p in map)
 					if (p.Key is Component from && !(from is Transform))
 					{
 						var to = (Component)p.Value;
@@ -148,14 +148,13 @@ namespace UnityEngine
 				return copy;
 			}
 			Type vt = v.GetType();
-			// A copy gets containers of its own, and its own instances of the game's serializable
-			// classes (a hand's weapon dummy, say), as the engine's serialization gives it.
-			if (v is IList && vt.GetConstructor(Type.EmptyTypes) != null)
+			if (vt.IsGenericType && vt.GetGenericTypeDefinition() == typeof(List<>))
 			{
 				var list = (IList)Activator.CreateInstance(vt);
 				foreach (object e in (IList)v) list.Add(Remap(e, map));
 				return list;
 			}
+			// A copy gets containers of its own (a GameControl's tables of the waves, say).
 			if (v is UnityScript.Lang.Array ua)
 			{
 				var copy = new UnityScript.Lang.Array();
@@ -168,11 +167,10 @@ namespace UnityEngine
 				foreach (DictionaryEntry e in (IDictionary)v) dict[Remap(e.Key, map)] = Remap(e.Value, map);
 				return dict;
 			}
-			if (vt.IsClass && vt.IsSerializable && vt.Namespace == null)
+			// A serializable class of the game's (e.g. MyHandWeapon) is copied by value, as Unity serializes it.
+			if (vt.IsClass && vt.IsDefined(typeof(SerializableAttribute), false) && !vt.FullName.StartsWith("System."))
 			{
-				if (map.TryGetValue(v, out object done)) return done;
-				object copy = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(vt);
-				map[v] = copy;
+				object copy = Activator.CreateInstance(vt, true);
 				CopyFields(v, copy, map, vt, typeof(object));
 				return copy;
 			}
@@ -184,7 +182,6 @@ namespace UnityEngine
 
 	public class AsyncOperation : YieldInstruction
 	{
-		public bool isDone { get { return true; } }
 	}
 
 	public class TrackedReference { }
