@@ -386,7 +386,7 @@ public static partial class Scenes
 		var body = go.AddComponent<ModelBodyAnimator>();
 		go.AddComponent<ModelHP>();
 		body.modelObj = new MyModels[0];
-		// The biped bones the ragdoll and the hit points are built on.
+		// Biped bones the ragdoll and the hit points are built on (the ragdoll's legs and arms are art).
 		var pelvis = Part("Bip001 Pelvis", go, new Vector3(0f, 0.9f, 0f));
 		var spine = Part("Bip001 Spine1", Part("Bip001 Spine", pelvis, new Vector3(0f, 0.05f, 0f)), new Vector3(0f, 0.05f, 0f));
 		body.hitCollider = Box(spine, Vector3.zero, new Vector3(0.6f, 0.9f, 0.4f));
@@ -394,14 +394,8 @@ public static partial class Scenes
 		head.AddComponent<SphereCollider>().radius = 0.15f;
 		head.AddComponent<Renderer>();
 		body.headObj = head;
-		foreach (string side in new[] { "L", "R" })
-		{
-			float x = side == "L" ? -1f : 1f;
-			var arm = Part("Bip001 " + side + " Forearm", Part("Bip001 " + side + " UpperArm", spine, new Vector3(0.25f * x, 0.35f, 0f)), new Vector3(0.1f * x, -0.25f, 0.1f));
-			var hand = Hand(Part("Bip001 " + side + " Hand", arm, new Vector3(0f, -0.1f, 0.1f)));
-			if (side == "L") body.lHandObj = hand; else body.rHandObj = hand;
-			Part("Bip001 " + side + " Calf", Part("Bip001 " + side + " Thigh", pelvis, new Vector3(0.15f * x, -0.05f, 0f)), new Vector3(0f, -0.45f, 0f));
-		}
+		body.lHandObj = Hand(Part("Bip001 L Hand", spine, new Vector3(-0.3f, 0.1f, 0.3f)));
+		body.rHandObj = Hand(Part("Bip001 R Hand", spine, new Vector3(0.3f, 0.1f, 0.3f)));
 		var trigger = Part("NpcCollider", go, Vector3.zero);
 		trigger.tag = "NPC";
 		trigger.layer = Layer("Ignore Raycast");
