@@ -87,11 +87,9 @@ public static partial class Scenes
 		point.randomRange = 0f;
 	}
 
-	static UILabel Label(string name, GameObject parent, string text = "")
+	static UILabel Label(string name, GameObject parent)
 	{
-		var label = Obj(name, parent).AddComponent<UILabel>();
-		label.text = text;
-		return label;
+		return Obj(name, parent).AddComponent<UILabel>();
 	}
 
 	static UISprite Sprite(string name, GameObject parent)
@@ -219,6 +217,7 @@ public static partial class Scenes
 			}
 		}
 		input.guiJoystick = Sprite("TouchPanel", hud);
+		// InputControl knows its buttons by these names.
 		string[] names = { "WeaponFire", "WeaponReload", "WeaponA", "WeaponB", "WeaponC", "Grenade", "Skill", "WeaponSelect" };
 		for (int i = 0; i < names.Length; i++)
 		{
@@ -262,7 +261,7 @@ public static partial class Scenes
 		return tips;
 	}
 
-	/// <summary>The pause menu and, under it, the options page in its in-game mode.</summary>
+	/// <summary>The pause menu, and the options page it opens.</summary>
 	static GamePauseHandler PauseMenu(GameObject ui, GameObject hud, GameControl control)
 	{
 		var pause = Obj("PauseMenu", ui).AddComponent<GamePauseHandler>();
@@ -274,53 +273,9 @@ public static partial class Scenes
 		Button("Exit", pause.pausePanel, pause, "OnButtonExit");
 		pause.pausePanel.SetActive(false);
 		Button("Pause", hud, pause, "OnButtonPause");
-		pause.optionHandler = Options(ui, pause.gameObject);
+		pause.optionHandler = OptionPage(pause.gameObject);
+		pause.optionHandler.transform.parent = ui.transform;
 		return pause;
-	}
-
-	static ButtonGroupHandler Group(GameObject page, string name, OptionHandler options, string function, params string[] tabs)
-	{
-		var group = Obj(name, page).AddComponent<ButtonGroupHandler>();
-		group.Tabs = new GameObject[tabs.Length];
-		for (int i = 0; i < tabs.Length; i++)
-		{
-			group.Tabs[i] = Button(tabs[i], group.gameObject, group, "OnClick").gameObject;
-			Sprite(tabs[i] + "Sprite", group.Tabs[i]);
-			if (function != null) Message(group.Tabs[i], options.gameObject, function, UIButtonMessage.Trigger.OnClick);
-		}
-		return group;
-	}
-
-	static UISlider Slider(GameObject page, string name, OptionHandler options, string function)
-	{
-		var slider = Obj(name, page).AddComponent<UISlider>();
-		slider.eventReceiver = options.gameObject;
-		slider.functionName = function;
-		return slider;
-	}
-
-	static OptionHandler Options(GameObject ui, GameObject pauseMenu)
-	{
-		var options = Obj("Options", ui).AddComponent<OptionHandler>();
-		var page = options.gameObject;
-		options.optionPanel = page.AddComponent<UIPanel>();
-		options.prePageObject = pauseMenu;
-		options.control_Mode = Group(page, "ControlMode", options, "OnButtonMode", "Relative", "Touch");
-		options.control_Sensitivity = Slider(page, "Sensitivity", options, "OnSliderSensitivity");
-		options.control_AntiShake_Label = Sprite("AntiShakeLabel", page);
-		options.control_AntiShake = Group(page, "AntiShake", options, "OnButtonAntiShake", "Shake0", "Shake1", "Shake2", "Shake3");
-		options.effect_Level = Group(page, "EffectLevel", options, "OnButtonEffect", "EffectNormal", "EffectHigh", "EffectLow");
-		options.effect_Sound = Slider(page, "Sound", options, "OnSliderSound");
-		options.effect_Music = Slider(page, "Music", options, "OnSliderMusic");
-		options.profile_Name = Obj("Name", page).AddComponent<UIInput>();
-		options.profile_Country = Group(page, "Country", options, "OnButtonCountry", "Country0", "Country1");
-		options.profile_CloudSave = Group(page, "CloudSave", options, "OnButtonCloudSave", "CloudOff", "CloudOn");
-		options.testBG = Sprite("DebugPage", page);
-		Button("Accept", page, options, "OnButtonAccept");
-		Button("Cancel", page, options, "OnButtonCancel");
-		Button("Back", page, options, "OnButtonBack");
-		page.SetActive(false);
-		return options;
 	}
 
 	/// <summary>The result screen and, beside it, the post-mission ammo store.</summary>
