@@ -341,6 +341,9 @@ public static partial class Scenes
 		var body = go.AddComponent<ModelBodyAnimator>();
 		go.AddComponent<ModelHP>();
 		body.modelObj = new MyModels[0];
+		// The hands' weapon dummies first, named as the gun shop's preview shows them.
+		body.rHandObj = Hand(Part("RightHand", go, new Vector3(0.3f, 1.1f, 0.3f)));
+		body.lHandObj = Hand(Part("LeftHand", go, new Vector3(-0.3f, 1.1f, 0.3f)));
 		// Biped bones the ragdoll and the hit points are built on (the ragdoll's legs and arms are art).
 		var pelvis = Part("Bip001 Pelvis", go, new Vector3(0f, 0.9f, 0f));
 		var spine = Part("Bip001 Spine1", Part("Bip001 Spine", pelvis, new Vector3(0f, 0.05f, 0f)), new Vector3(0f, 0.05f, 0f));
@@ -349,8 +352,6 @@ public static partial class Scenes
 		head.AddComponent<SphereCollider>().radius = 0.15f;
 		head.AddComponent<Renderer>();
 		body.headObj = head;
-		body.lHandObj = Hand(Part("Bip001 L Hand", spine, new Vector3(-0.3f, 0.1f, 0.3f)));
-		body.rHandObj = Hand(Part("Bip001 R Hand", spine, new Vector3(0.3f, 0.1f, 0.3f)));
 		var trigger = Part("NpcCollider", go, Vector3.zero);
 		trigger.tag = "NPC";
 		trigger.layer = Layer("Ignore Raycast");
@@ -368,9 +369,8 @@ public static partial class Scenes
 		return go;
 	}
 
-	static MyHandWeapon Hand(GameObject hand)
+	static MyHandWeapon Hand(GameObject dummy)
 	{
-		var dummy = Part(hand.name + " Weapon", hand, Vector3.zero);
 		var held = new MyHandWeapon();
 		held.weaponObj.dummy = dummy.transform;
 		return held;
