@@ -47,7 +47,9 @@ public class Player
 				if (w.Length == 3) EngineHost.Tap(F(w[1]), F(w[2])); else EngineHost.Tap(Screen.width / 2f, Screen.height / 2f);
 				Frames(2); break;
 			case "click":
-				if ((go = Named(w[1])) != null) go.SendMessage("OnClick", null);
+				// NGUI gives a disabled button's collider no click.
+				if ((go = Named(w[1])) != null && Disabled(go)) Console.WriteLine(w[1] + " is disabled");
+				else if (go != null) go.SendMessage("OnClick", null);
 				Frames(1); break;
 			case "press":
 			case "release":
@@ -67,16 +69,39 @@ public class Player
 		}
 	}
 
-	/// <summary>Prints the loaded scenes, then each active label's text and each active button's name.</summary>
+	static bool Disabled(GameObject go)
+	{
+		UIButton button = go.GetComponent<UIButton>();
+		return button != null && !button.isEnabled;
+	}
+
+	// An object's name, after its parent's when the parent's siblings hold the same name (a row of items).
+	static string Name(Component c)
+	{
+		Transform p = c.transform.parent;
+		if (p != null && p.parent != null)
+			foreach (Transform s in p.parent)
+				if (s != p && s.Find(c.name) != null) return p.name + "/" + c.name;
+		return c.name;
+	}
+
+	/// <summary>Prints the loaded scenes, then each active label's text (red ones marked), each active sprite's
+	/// picture, each model with the weapons it holds, and each active button's name.</summary>
 	public static void Show()
 	{
 		Console.WriteLine("scene: " + string.Join(" + ", EngineHost.LoadedScenes));
 		foreach (UILabel label in UnityEngine.Object.FindObjectsOfType(typeof(UILabel)))
-			Console.WriteLine("label " + label.name + ": " + label.text);
+			Console.WriteLine("label " + Name(label) + ": " + label.text + (label.color.Equals(Color.red) ? " (red)" : ""));
+		foreach (UISprite sprite in UnityEngine.Object.FindObjectsOfType(typeof(UISprite)))
+			if (sprite.spriteName != "") Console.WriteLine("sprite " + Name(sprite) + ": " + sprite.spriteName);
+		foreach (ModelBodyAnimator model in UnityEngine.Object.FindObjectsOfType(typeof(ModelBodyAnimator)))
+			Console.WriteLine("model " + model.name + ": " + string.Join(", ", Array.ConvertAll(model.GetComponentsInChildren<ModelWeaponBase>(), w => w.name)));
 		var buttons = new List<string>();
 		foreach (MonoBehaviour mb in UnityEngine.Object.FindObjectsOfType(typeof(MonoBehaviour)))
-			if (mb.enabled && mb.GetType().GetMember("OnClick").Length > 0 && !buttons.Contains(mb.name))
-				buttons.Add(mb.name);
+		{
+			string name = mb.name + (Disabled(mb.gameObject) ? " (disabled)" : "");
+			if (mb.enabled && mb.GetType().GetMember("OnClick").Length > 0 && !buttons.Contains(name)) buttons.Add(name);
+		}
 		if (buttons.Count > 0) Console.WriteLine("buttons: " + string.Join(", ", buttons));
 	}
 }

@@ -504,7 +504,8 @@ public void OnClickButton1(GameObject gameObject)
 	}
 	
 	// 設定武器配置
-	gunShopItemHandler.setItemProperty(tabIndex, itemIndex, true);
+	// Every item is redrawn, so that each price colour follows the new balance.
+	for(int t=0; t<ConstInstance.StoreItemData.Length; t++) for(int i=0; i<ConstInstance.StoreItemData[t].Length; i++) gunShopItemHandler.setItemProperty(t, i, true);
 	
 	// Runs after the status change so the buttons and price show the new state.
 	setLayout(gunShopItem);
@@ -642,6 +643,7 @@ public void OnClickBuyAmmo(GameObject gameObject)
 		ConstInstance.setPlayerCash( -( gunShopSubInfo.getAmmoCost() ) );
 		
 		updateCash();
+		for(int t=0; t<ConstInstance.StoreItemData.Length; t++) for(int i=0; i<ConstInstance.StoreItemData[t].Length; i++) gunShopItemHandler.setItemProperty(t, i, true);
 	}
 }
 

@@ -154,6 +154,13 @@ namespace UnityEngine
 				foreach (object e in (IList)v) list.Add(Remap(e, map));
 				return list;
 			}
+			// A serializable class of the game's (e.g. MyHandWeapon) is copied by value, as Unity serializes it.
+			if (vt.IsClass && vt.IsDefined(typeof(SerializableAttribute), false) && !vt.FullName.StartsWith("System."))
+			{
+				object copy = Activator.CreateInstance(vt, true);
+				CopyFields(v, copy, map, vt, typeof(object));
+				return copy;
+			}
 			return v;
 		}
 	}
