@@ -34,22 +34,27 @@ public class Player
 		return go;
 	}
 
-	/// <summary>Runs one typed command (DESIGN.md: show, tap, click, press, release, slide, key, aim, wait, frames, quit).</summary>
+	/// <summary>Runs one typed command (DESIGN.md: show [NAME], tap, click, press, release, slide, key, aim, wait, frames, quit).</summary>
 	public void Execute(string line)
 	{
 		var w = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
 		if (w.Length == 0) return;
+		string rest = line.Trim().Substring(w[0].Length).Trim();
 		GameObject go;
 		switch (w[0])
 		{
-			case "show": Show(); break;
+			case "show":
+				if (rest.Length == 0) Show();
+				else if ((go = Named(rest)) != null) Detail(go.transform, "");
+				break;
 			case "tap":
 				if (w.Length == 3) EngineHost.Tap(F(w[1]), F(w[2])); else EngineHost.Tap(Screen.width / 2f, Screen.height / 2f);
 				Frames(2); break;
 			case "click":
-				// NGUI gives a disabled button's collider no click.
-				if ((go = Named(w[1])) != null && Disabled(go)) Console.WriteLine(w[1] + " is disabled");
-				else if (go != null) go.SendMessage("OnClick", null);
+				// An object first, else a GUILayout button drawn in the last frame with that label.
+				if ((go = GameObject.Find(rest)) == null) { if (!EngineHost.PressGUI(rest)) Named(rest); }
+				else if (Disabled(go)) Console.WriteLine(rest + " is disabled");
+				else go.SendMessage("OnClick", null);
 				Frames(1); break;
 			case "press":
 			case "release":
@@ -69,39 +74,47 @@ public class Player
 		}
 	}
 
-	static bool Disabled(GameObject go)
-	{
-		UIButton button = go.GetComponent<UIButton>();
-		return button != null && !button.isEnabled;
-	}
-
-	// An object's name, after its parent's when the parent's siblings hold the same name (a row of items).
-	static string Name(Component c)
-	{
-		Transform p = c.transform.parent;
-		if (p != null && p.parent != null)
-			foreach (Transform s in p.parent)
-				if (s != p && s.Find(c.name) != null) return p.name + "/" + c.name;
-		return c.name;
-	}
-
-	/// <summary>Prints the loaded scenes, then each active label's text (red ones marked), each active sprite's
-	/// picture, each model with the weapons it holds, and each active button's name.</summary>
+	/// <summary>Prints the loaded scenes, then each active label's text and each active button's name.</summary>
 	public static void Show()
 	{
 		Console.WriteLine("scene: " + string.Join(" + ", EngineHost.LoadedScenes));
 		foreach (UILabel label in UnityEngine.Object.FindObjectsOfType(typeof(UILabel)))
-			Console.WriteLine("label " + Name(label) + ": " + label.text + (label.color.Equals(Color.red) ? " (red)" : ""));
-		foreach (UISprite sprite in UnityEngine.Object.FindObjectsOfType(typeof(UISprite)))
-			if (sprite.spriteName != "") Console.WriteLine("sprite " + Name(sprite) + ": " + sprite.spriteName);
-		foreach (ModelBodyAnimator model in UnityEngine.Object.FindObjectsOfType(typeof(ModelBodyAnimator)))
-			Console.WriteLine("model " + model.name + ": " + string.Join(", ", Array.ConvertAll(model.GetComponentsInChildren<ModelWeaponBase>(), w => w.name)));
+			Console.WriteLine("label " + label.name + ": " + label.text);
 		var buttons = new List<string>();
 		foreach (MonoBehaviour mb in UnityEngine.Object.FindObjectsOfType(typeof(MonoBehaviour)))
 		{
+			// NGUI's camera sends OnClick without an argument; OnClick(GameObject) receives forwarded messages.
 			string name = mb.name + (Disabled(mb.gameObject) ? " (disabled)" : "");
-			if (mb.enabled && mb.GetType().GetMember("OnClick").Length > 0 && !buttons.Contains(name)) buttons.Add(name);
+			if (mb.enabled && mb.GetType().GetMethod("OnClick", Type.EmptyTypes) != null && !buttons.Contains(name))
+				buttons.Add(name);
 		}
 		if (buttons.Count > 0) Console.WriteLine("buttons: " + string.Join(", ", buttons));
+		if (EngineHost.GUIButtons.Count > 0) Console.WriteLine("gui buttons: " + string.Join(" | ", EngineHost.GUIButtons));
+	}
+
+	// NGUI delivers no click to a disabled button.
+	static bool Disabled(GameObject go)
+	{
+		var button = go.GetComponent<UIButton>();
+		return button != null && !button.isEnabled;
+	}
+
+	/// <summary>Prints an object and its active children, one a line, with their widgets' state.</summary>
+	static void Detail(Transform t, string indent)
+	{
+		GameObject go = t.gameObject;
+		if (!go.activeSelf) return;
+		string s = indent + go.name;
+		var label = go.GetComponent<UILabel>();
+		if (label != null) s += ": " + label.text;
+		var sprite = go.GetComponent<UISprite>();
+		if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName)) s += " sprite " + sprite.spriteName;
+		var widget = go.GetComponent<UIWidget>();
+		if (widget != null && !widget.color.Equals(Color.white)) s += " tint " + widget.color;
+		var slider = go.GetComponent<UISlider>();
+		if (slider != null) s += " value " + slider.sliderValue.ToString("0.00", CultureInfo.InvariantCulture);
+		if (Disabled(go)) s += " (disabled)";
+		Console.WriteLine(s);
+		foreach (Transform child in t) Detail(child, indent + "  ");
 	}
 }

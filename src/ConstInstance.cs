@@ -20,8 +20,10 @@ public class ConstInstance : MonoBehaviour
 	public static string bundleVersion = "0.1";
 	public static string bundleVersionCode = "1";
 	public static bool isPaidVersion, isXperiaPlayPaid, isBetaVersion, showAdMobDebug;
+	// This Android build uses the AppBrain cross-promotion and the Tapjoy offer wall; the others are off.
+	public static bool useAppBrain = true, useTapJoy = true;
 	public static bool useAdMob, useAdwo, useUmeng, useUmengExchange, useDianJinOfferBanner, useDianJinOfferWall,
-		useYijifenOfferWall, useTNKOfferWall, useTapJoy, useAppBrain, useSMAAD, useFlurry, useGCM;
+		useYijifenOfferWall, useTNKOfferWall, useSMAAD, useFlurry, useGCM;
 
 	// Session state.
 	public static bool isFadeLoadingLevel, isFlurryInit, isShowingAppBrain, openStorefromGame, openTrainingfromStore;
@@ -185,10 +187,13 @@ public class ConstInstance : MonoBehaviour
 	}
 
 	//-- sound
-	/// <summary>Puts the SoundIdx clip on this object's AudioSource at the applied volume; nothing is played here.</summary>
+	/// <summary>Puts the SoundIdx clip on this object's AudioSource at the applied volume; nothing is played
+	/// here (a development build names the sound).</summary>
 	public static void PlaySound(int index)
 	{
-		if(instance == null || audioVolume <= 0 || instance.soundClips == null || index < 0 || index >= instance.soundClips.Length) return;
+		if(instance == null || audioVolume <= 0) return;
+		if(Debug.isDebugBuild) Debug.Log("sound " + (SoundIdx)index);
+		if(instance.soundClips == null || index < 0 || index >= instance.soundClips.Length) return;
 		AudioSource source = instance.GetComponent(typeof(AudioSource)) as AudioSource;
 		if(source != null) source.clip = instance.soundClips[index];
 	}

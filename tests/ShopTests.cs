@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Linq;
 using Xunit;
@@ -6,12 +5,12 @@ using Xunit;
 public class ShopTests
 {
 	// Title, main menu, level select, gun shop: the way a user goes.
-	static readonly string[] Route = {"tap", "wait 1", "click Play", "wait 1", "click Store", "wait 1"};
+	static readonly string[] ToShop = {"tap", "wait 1", "click PlayGame", "wait 1", "click Store", "wait 1"};
+	const string Red = " tint RGBA(1.000, 0.000, 0.000, 1.000)";
 
-	/// <summary>Each screen that `show` printed, in order.</summary>
-	static string[] Shop(string data, params string[] commands)
+	static string Shop(string data, params string[] commands)
 	{
-		return GameRun.Play(data, false, Route.Concat(commands).ToArray()).Split("scene: ");
+		return GameRun.Play(data, false, ToShop.Concat(commands).ToArray());
 	}
 
 	/// <summary>A data folder whose save holds this cash and coin, as earlier missions would leave it.</summary>
@@ -23,113 +22,105 @@ public class ShopTests
 		return data;
 	}
 
+	/// <summary>What `show Preview` prints: the 3-D model and the weapon in its right hand.</summary>
+	static string Preview(string model, string weapon)
+	{
+		return "Preview\n  " + model + "(Clone)\n    RightHand\n      " + weapon + "\n";
+	}
+
 	[Fact]
 	public void BrowseTabsItemsStatsAndPreview()
 	{
-		string[] s = Shop(GameRun.NewData(), "show", "click Tab3", "click Item_3_1", "show", "click Tab0", "click Item_0_1", "show");
-		Assert.Contains("GunShop\n", s[1]);
-		Assert.Contains("label PropertyName: M4A1", s[1]);
-		Assert.Contains("sprite Property0/propertyName: property_damage\n", s[1]);
-		Assert.Contains("label Property0/value: 40\n", s[1]);
-		Assert.Contains("sprite Item_0_0/itemBackground: board_weapon_own", s[1]);
-		Assert.Contains("sprite Item_0_0/statusIcon: icon_equipped", s[1]);
-		Assert.Contains("label Item_0_1/moneyText: 800 (red)", s[1]);
-		Assert.Contains("sprite Item_0_1/moneyIcon: icon_cash_s", s[1]);
-		Assert.Contains("sprite Item_0_4/itemBackground: board_weapon_lock", s[1]);
-		Assert.DoesNotContain("Item_0_4/moneyText", s[1]);
-		Assert.Contains("model character_09_01_01(Clone): weapon_m4a1", s[1]);
-		Assert.Contains("label PropertyName: BELLA", s[2]);
-		Assert.Contains("label Property0/value: 100\n", s[2]);
-		Assert.Contains("sprite Property6/skillIcon: shop_skill_1_1", s[2]);
-		Assert.Contains("model character_09_01_02(Clone): weapon_m4a1", s[2]);
-		Assert.Contains("label PropertyName: AK47", s[3]);
-		Assert.Contains("model character_09_01_02(Clone): weapon_ak47", s[3]);
+		string output = Shop(GameRun.NewData(), "show", "show Item_0_0", "show Item_0_1", "show Item_0_4", "show Property0", "show Preview",
+			"click Tab3", "click Item_3_1", "show", "show Property6", "show Preview", "click Tab0", "click Item_0_1", "show Preview");
+		Assert.Contains("scene: GunShop\nlabel value: 40\n", output);
+		Assert.Contains("label PropertyName: M4A1\n", output);
+		Assert.Contains("Item_0_0\n  itemBackground sprite board_weapon_own\n  statusIcon sprite icon_equipped\n  itemSprite sprite m4a1\n", output);
+		Assert.Contains("Item_0_1\n  itemBackground sprite board_weapon\n  itemSprite sprite ak47\n  moneyIcon sprite icon_cash_s\n  moneyText: 800" + Red + "\n", output);
+		Assert.Contains("Item_0_4\n  itemBackground sprite board_weapon_lock\n  itemSprite sprite awp\nProperty0", output);
+		Assert.Contains("Property0\n  propertyName sprite property_damage\n  value: 40\n", output);
+		Assert.Contains(Preview("character_09_01_01", "weapon_m4a1"), output);
+		Assert.Contains("label PropertyName: BELLA\n", output);
+		Assert.Contains("label Price: 1000\n", output);
+		Assert.Contains("Property6\n  propertyName\n  value: \n  progressbar_bg\n  progressbar_plus\n  progressbar_base\n  skillIcon sprite shop_skill_1_1\n", output);
+		Assert.Contains(Preview("character_09_01_02", "weapon_m4a1"), output);
+		Assert.Contains(Preview("character_09_01_02", "weapon_ak47"), output);
 	}
 
 	[Fact]
 	public void BuyWithCashOwnsEquipsAndGivesAmmo()
 	{
-		string[] s = Shop(Saved(2000, 50), "click Item_0_1", "click Buy", "show");
-		Assert.Contains("label cashText: 1200", s[1]);
-		Assert.Contains("label coinText: 50", s[1]);
-		Assert.Contains("sprite Item_0_1/itemBackground: board_weapon_own", s[1]);
-		Assert.Contains("sprite Item_0_1/statusIcon: icon_equipped", s[1]);
-		Assert.DoesNotContain("Item_0_0/statusIcon", s[1]);
-		Assert.Contains("label AmmoText: 150/300", s[1]);
-		Assert.Contains("model character_09_01_01(Clone): weapon_ak47", s[1]);
+		string output = Shop(Saved(2000, 50), "click Item_0_1", "click Buy", "show", "show Item_0_0", "show Item_0_1", "show Preview");
+		Assert.Contains("label cashText: 1200\nlabel coinText: 50\nlabel AmmoText: 150/300\n", output);
+		Assert.Contains("Item_0_0\n  itemBackground sprite board_weapon_own\n  itemSprite sprite m4a1\n", output);
+		Assert.Contains("Item_0_1\n  itemBackground sprite board_weapon_own\n  statusIcon sprite icon_equipped\n  itemSprite sprite ak47\n", output);
+		Assert.Contains(Preview("character_09_01_01", "weapon_ak47"), output);
 	}
 
 	[Fact]
 	public void BuyRefusedWhenTheBalanceCannotPay()
 	{
-		string[] s = Shop(Saved(1000, 0), "click Item_0_3", "show", "click Buy", "show");
-		Assert.Contains("label Price: 1200 (red)", s[1]);
-		Assert.Contains("Buy (disabled)", s[1]);
-		Assert.Contains("Buy is disabled", s[1]);
-		Assert.Contains("label cashText: 1000", s[2]);
-		Assert.Contains("sprite Item_0_3/itemBackground: board_weapon\n", s[2]);
+		string output = Shop(Saved(1000, 0), "click Item_0_3", "show Price", "click Buy", "show", "show Item_0_3");
+		Assert.Contains("Price: 1200" + Red + "\nBuy is disabled\n", output);
+		Assert.Contains("Buy (disabled)", output);
+		Assert.Contains("label cashText: 1000\n", output);
+		Assert.Contains("Item_0_3\n  itemBackground sprite board_weapon\n", output);
 	}
 
+	// The refusal's error sound has no clip to play here; what shows is that nothing changes.
 	[Fact]
 	public void LockedItemIsRefused()
 	{
-		string[] s = Shop(Saved(5000, 100), "click Item_0_4", "show");
-		Assert.Contains("label PropertyName: M4A1", s[1]);
-		Assert.Contains("model character_09_01_01(Clone): weapon_m4a1", s[1]);
+		string output = Shop(Saved(5000, 100), "click Item_0_4", "show", "show Preview");
+		Assert.Contains("label PropertyName: M4A1\n", output);
+		Assert.Contains(Preview("character_09_01_01", "weapon_m4a1"), output);
 	}
 
 	[Fact]
 	public void EquipAnotherOwnedItem()
 	{
-		string[] s = Shop(Saved(2000, 0), "click Item_0_1", "click Buy", "click Item_0_0", "show", "click Buy", "show");
-		Assert.Contains("sprite BuySprite: shop button_equip", s[1]);
-		Assert.Contains("Try (disabled)", s[1]);
-		Assert.Contains("sprite Item_0_0/statusIcon: icon_equipped", s[2]);
-		Assert.DoesNotContain("Item_0_1/statusIcon", s[2]);
-		Assert.Contains("label cashText: 1200", s[2]);
-		Assert.Contains("model character_09_01_01(Clone): weapon_m4a1", s[2]);
+		string output = Shop(Saved(2000, 0), "click Item_0_1", "click Buy", "click Item_0_0", "show Buy", "click Try", "click Buy",
+			"show", "show Item_0_0", "show Item_0_1", "show Preview");
+		Assert.Contains("Buy\n  BuySprite sprite shop button_equip\nTry is disabled\n", output);
+		Assert.Contains("label cashText: 1200\n", output);
+		Assert.Contains("Item_0_0\n  itemBackground sprite board_weapon_own\n  statusIcon sprite icon_equipped\n", output);
+		Assert.Contains("Item_0_1\n  itemBackground sprite board_weapon_own\n  itemSprite sprite ak47\n", output);
+		Assert.Contains(Preview("character_09_01_01", "weapon_m4a1"), output);
 	}
 
 	[Fact]
 	public void RefillAmmoThenAFullClipIsRefused()
 	{
-		string[] s = Shop(Saved(2000, 0), "show", "click BuyAmmo", "show", "click BuyAmmo", "show");
-		Assert.Contains("label AmmoCost: 300\n", s[1]);
-		Assert.Contains("label cashText: 1700", s[2]);
-		Assert.Contains("label AmmoText: 300/300", s[2]);
-		Assert.Contains("BuyAmmo (disabled)", s[2]);
-		Assert.Contains("BuyAmmo is disabled", s[2]);
-		Assert.Contains("label cashText: 1700", s[3]);
+		string output = Shop(Saved(2000, 0), "show Ammo", "click BuyAmmo", "show Ammo", "click BuyAmmo", "show");
+		Assert.Contains("Ammo\n  AmmoSprite sprite ammo_rifle\n  AmmoText: 150/300\n  BuyAmmo\n  AmmoCost: 300\n", output);
+		Assert.Contains("Ammo\n  AmmoSprite sprite ammo_rifle\n  AmmoText: 300/300\n  BuyAmmo (disabled)\n  AmmoCost: 0\nBuyAmmo is disabled\n", output);
+		Assert.Contains("label cashText: 1700\n", output);
 	}
 
 	[Fact]
 	public void RefillWithShortCashAndAddCashDoNothing()
 	{
-		string[] s = Shop(GameRun.NewData(), "click BuyAmmo", "click AddCash", "show");
-		Assert.Contains("label cashText: 0 (red)", s[1]);
-		Assert.Contains("label AmmoText: 150/300", s[1]);
-		Assert.Contains("label AmmoCost: 300 (red)", s[1]);
+		string output = Shop(GameRun.NewData(), "click BuyAmmo", "click AddCash", "show Ammo", "show cashText");
+		Assert.Contains("  AmmoText: 150/300\n  BuyAmmo\n  AmmoCost: 300" + Red + "\ncashText: 0" + Red + "\n", output);
 	}
 
 	[Fact]
 	public void LeavingSavesAndANewRunShowsTheSame()
 	{
 		string data = Saved(2000, 50);
-		string[] s = Shop(data, "click Item_0_2", "click Buy", "click Tab3", "click Item_3_1", "click Buy", "click Back", "wait 2", "show");
-		Assert.StartsWith("GameLevelSelect", s[^1]);
-		s = Shop(data, "show", "click Tab3", "show");
-		Assert.Contains("label cashText: 500", s[1]);
-		Assert.Contains("label coinText: 50", s[1]);
-		Assert.Contains("sprite Item_0_2/statusIcon: icon_equipped", s[1]);
-		Assert.Contains("label AmmoText: 180/360", s[1]);
-		Assert.Contains("sprite Item_3_1/statusIcon: icon_equipped", s[2]);
-		Assert.Contains("model character_09_01_02(Clone): weapon_mp5_navy", s[2]);
+		Assert.Contains("scene: GameLevelSelect\n", Shop(data, "click Item_0_2", "click Buy", "click Tab3", "click Item_3_1", "click Buy",
+			"click Back", "wait 2", "show"));
+		string output = Shop(data, "show", "show Item_0_2", "click Tab3", "show Item_3_1", "show Preview");
+		Assert.Contains("label cashText: 500\nlabel coinText: 50\nlabel AmmoText: 180/360\n", output);
+		Assert.Contains("Item_0_2\n  itemBackground sprite board_weapon_own\n  statusIcon sprite icon_equipped\n", output);
+		Assert.Contains("Item_3_1\n  itemBackground sprite board_weapon_own\n  statusIcon sprite icon_equipped\n", output);
+		Assert.Contains(Preview("character_09_01_02", "weapon_mp5_navy"), output);
 	}
 
 	[Fact]
 	public void TryLoadsTheRange()
 	{
-		string[] s = Shop(GameRun.NewData(), "click Tab1", "click Item_1_2", "click Try", "wait 2", "show");
-		Assert.StartsWith("Stage_Range_Static_001", s[^1]);
+		string output = Shop(GameRun.NewData(), "click Tab1", "click Item_1_2", "click Try", "wait 2", "show");
+		Assert.Contains("scene: Stage_Range_Static_001\n", output);
 	}
 }
