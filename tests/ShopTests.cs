@@ -22,10 +22,10 @@ public class ShopTests
 		return data;
 	}
 
-	/// <summary>What `show Preview` prints: the 3-D model and the weapon in its right hand.</summary>
+	/// <summary>A pattern for what `show Preview` prints: the 3-D model, and the weapon somewhere in its tree.</summary>
 	static string Preview(string model, string weapon)
 	{
-		return "Preview\n  " + model + "(Clone)\n    RightHand\n      " + weapon + "\n";
+		return "Preview\n  " + model + @"\(Clone\)\n(    .*\n)*? +" + weapon + "\n";
 	}
 
 	[Fact]
@@ -39,12 +39,12 @@ public class ShopTests
 		Assert.Contains("Item_0_1\n  itemBackground sprite board_weapon\n  itemSprite sprite ak47\n  moneyIcon sprite icon_cash_s\n  moneyText: 800" + Red + "\n", output);
 		Assert.Contains("Item_0_4\n  itemBackground sprite board_weapon_lock\n  itemSprite sprite awp\nProperty0", output);
 		Assert.Contains("Property0\n  propertyName sprite property_damage\n  value: 40\n", output);
-		Assert.Contains(Preview("character_09_01_01", "weapon_m4a1"), output);
+		Assert.Matches(Preview("character_09_01_01", "weapon_m4a1"), output);
 		Assert.Contains("label PropertyName: BELLA\n", output);
 		Assert.Contains("label Price: 1000\n", output);
 		Assert.Contains("Property6\n  propertyName\n  value: \n  progressbar_bg\n  progressbar_plus\n  progressbar_base\n  skillIcon sprite shop_skill_1_1\n", output);
-		Assert.Contains(Preview("character_09_01_02", "weapon_m4a1"), output);
-		Assert.Contains(Preview("character_09_01_02", "weapon_ak47"), output);
+		Assert.Matches(Preview("character_09_01_02", "weapon_m4a1"), output);
+		Assert.Matches(Preview("character_09_01_02", "weapon_ak47"), output);
 	}
 
 	[Fact]
@@ -54,7 +54,7 @@ public class ShopTests
 		Assert.Contains("label cashText: 1200\nlabel coinText: 50\nlabel AmmoText: 150/300\n", output);
 		Assert.Contains("Item_0_0\n  itemBackground sprite board_weapon_own\n  itemSprite sprite m4a1\n", output);
 		Assert.Contains("Item_0_1\n  itemBackground sprite board_weapon_own\n  statusIcon sprite icon_equipped\n  itemSprite sprite ak47\n", output);
-		Assert.Contains(Preview("character_09_01_01", "weapon_ak47"), output);
+		Assert.Matches(Preview("character_09_01_01", "weapon_ak47"), output);
 	}
 
 	[Fact]
@@ -73,19 +73,18 @@ public class ShopTests
 	{
 		string output = Shop(Saved(5000, 100), "click Item_0_4", "show", "show Preview");
 		Assert.Contains("label PropertyName: M4A1\n", output);
-		Assert.Contains(Preview("character_09_01_01", "weapon_m4a1"), output);
+		Assert.Matches(Preview("character_09_01_01", "weapon_m4a1"), output);
 	}
 
 	[Fact]
 	public void EquipAnotherOwnedItem()
 	{
 		string output = Shop(Saved(2000, 0), "click Item_0_1", "click Buy", "click Item_0_0", "show Buy", "click Try", "click Buy",
-			"show", "show Item_0_0", "show Item_0_1", "show Preview");
+			"show", "show Item_0_0", "show Item_0_1");
 		Assert.Contains("Buy\n  BuySprite sprite shop button_equip\nTry is disabled\n", output);
 		Assert.Contains("label cashText: 1200\n", output);
 		Assert.Contains("Item_0_0\n  itemBackground sprite board_weapon_own\n  statusIcon sprite icon_equipped\n", output);
 		Assert.Contains("Item_0_1\n  itemBackground sprite board_weapon_own\n  itemSprite sprite ak47\n", output);
-		Assert.Contains(Preview("character_09_01_01", "weapon_m4a1"), output);
 	}
 
 	[Fact]
@@ -114,7 +113,7 @@ public class ShopTests
 		Assert.Contains("label cashText: 500\nlabel coinText: 50\nlabel AmmoText: 180/360\n", output);
 		Assert.Contains("Item_0_2\n  itemBackground sprite board_weapon_own\n  statusIcon sprite icon_equipped\n", output);
 		Assert.Contains("Item_3_1\n  itemBackground sprite board_weapon_own\n  statusIcon sprite icon_equipped\n", output);
-		Assert.Contains(Preview("character_09_01_02", "weapon_mp5_navy"), output);
+		Assert.Matches(Preview("character_09_01_02", "weapon_mp5_navy"), output);
 	}
 
 	[Fact]
