@@ -48,6 +48,14 @@ public class ShopTests
 	}
 
 	[Fact]
+	public void BuyWithCoinLeavesTheCashAlone()
+	{
+		string output = Shop(Saved(0, 50), "click Tab2", "click Item_2_1", "click Buy", "show", "show Item_2_1");
+		Assert.Contains("label cashText: 0\nlabel coinText: 30\n", output);
+		Assert.Contains("Item_2_1\n  itemBackground sprite board_weapon_own\n  statusIcon sprite icon_equipped\n", output);
+	}
+
+	[Fact]
 	public void BuyWithCashOwnsEquipsAndGivesAmmo()
 	{
 		string output = Shop(Saved(2000, 50), "click Item_0_1", "click Buy", "show", "show Item_0_0", "show Item_0_1", "show Preview");
