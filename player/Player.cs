@@ -109,7 +109,8 @@ public class Player
 		if (label != null) s += ": " + label.text;
 		var sprite = go.GetComponent<UISprite>();
 		if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName)) s += " sprite " + sprite.spriteName;
-		if (sprite != null && !sprite.color.Equals(Color.white)) s += " tint " + sprite.color;
+		var widget = go.GetComponent<UIWidget>();
+		if (widget != null && !widget.color.Equals(Color.white)) s += " tint " + widget.color;
 		var slider = go.GetComponent<UISlider>();
 		if (slider != null) s += " value " + slider.sliderValue.ToString("0.00", CultureInfo.InvariantCulture);
 		if (Disabled(go)) s += " (disabled)";
