@@ -12,6 +12,8 @@ public static partial class Scenes
 		RegisterMenus();
 		RegisterShop();
 		RegisterStages();
+		RegisterWeapons();
+		RegisterModes();
 		RegisterRange();
 	}
 
@@ -19,6 +21,8 @@ public static partial class Scenes
 	static partial void RegisterMenus();
 	static partial void RegisterShop();
 	static partial void RegisterStages();
+	static partial void RegisterWeapons();
+	static partial void RegisterModes();
 	static partial void RegisterRange();
 
 	public static GameObject Obj(string name, GameObject parent)
