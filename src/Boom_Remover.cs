@@ -140,7 +140,7 @@ public class Boom_Remover : MonoBehaviour {
 							
 							if(boomKind == BOOMKIND.Flash){
 								if(mhs.hp > 0){
-									aiScript = obj.GetComponent(typeof(AI_Base)) as AI_Base;
+									aiScript = obj2.GetComponent(typeof(AI_Base)) as AI_Base;
 									if(aiScript!=null) aiScript.setFlashTime(damage);
 								}
 							} else {

@@ -1,0 +1,82 @@
+// The weapons' prefabs a stage loads beyond the stage's own: the guns with their spent shells, the
+// hand grenades with the projectile they throw, the blasts, and the air strike's bomb. Art stays blank.
+using UnityEngine;
+
+public static partial class Scenes
+{
+	const string EffectPath = "Prefab/particles/WeaponEffect/";
+
+	static partial void RegisterWeapons()
+	{
+		for (int tab = 0; tab < 2; tab++)
+			for (int i = 0; i < LevelData.ItemFullData[tab].Length; i++)
+			{
+				string gun = LevelData.getItemDataPrefabName(tab, i);
+				EngineHost.RegisterResource("prefab/weapons/" + gun, () => Gun(gun));
+			}
+		for (int i = 0; i < LevelData.ItemFullData[2].Length; i++)
+		{
+			string name = LevelData.getItemDataPrefabName(2, i);
+			EngineHost.RegisterResource("prefab/weapons/" + name, () => HandGrenade(name));
+		}
+		foreach (string low in new[] { "", "_low" })
+		{
+			EngineHost.RegisterResource(EffectPath + "explosion_grenade" + low, () => Blast("explosion_grenade", BOOMKIND.Normal));
+			EngineHost.RegisterResource(EffectPath + "explosion_flash" + low, () => Blast("explosion_flash", BOOMKIND.Flash));
+			EngineHost.RegisterResource(EffectPath + "explosion_bomb" + low, () => Blast("explosion_bomb", BOOMKIND.BigBomb));
+		}
+		EngineHost.RegisterResource(LevelData.BigBomb_Prefab, BigBomb);
+	}
+
+	/// <summary>A gun of the shop, as the stage builds it, that ejects a shell at each shot.</summary>
+	static GameObject Gun(string name)
+	{
+		var go = Weapon(name);
+		var shell = Obj("shell", null);
+		shell.layer = Layer("Weapon");
+		shell.AddComponent<Rigidbody>();
+		Box(shell, Vector3.zero, new Vector3(0.02f, 0.02f, 0.05f));
+		go.GetComponent<ModelWeapon>().goShell = shell;
+		return go;
+	}
+
+	/// <summary>A hand grenade: the thrower holds it, and throws (or lobs, for an enemy) a live copy.</summary>
+	static GameObject HandGrenade(string name)
+	{
+		var go = Weapon(name);
+		bool flash = name.Contains("flash");
+		// The thrown grenade: its root carries the enemies' lob, its child the body that falls and bursts.
+		var thrown = Obj("grenade_" + name.Substring(name.IndexOf('_') + 1), null);
+		thrown.AddComponent<Bomb>();
+		var live = Obj("Grenade", thrown);
+		live.layer = thrown.layer = Layer("StageWeapon");
+		live.AddComponent<Rigidbody>();
+		live.AddComponent<SphereCollider>().radius = 0.1f;
+		live.AddComponent<Grenade_Remover>().boomKind = flash ? BOOMKIND.Flash : BOOMKIND.Normal;
+		go.GetComponent<ModelWeaponGrenade>().outGrenadeObject = thrown;
+		return go;
+	}
+
+	/// <summary>A blast: what lies in its radius on the layers it reaches is hurt, stunned, set off or picked up.</summary>
+	static GameObject Blast(string name, BOOMKIND kind)
+	{
+		var boom = Obj(name, null).AddComponent<Boom_Remover>();
+		boom.boomKind = kind;
+		foreach (string layer in new[] { "Player", "Enemy", "Hostage", "Item", "StageWeapon", "PlayerWeapon", "RangeTarget" })
+			boom.layerMask.value |= 1 << Layer(layer);
+		return boom.gameObject;
+	}
+
+	/// <summary>The air strike's bomb: it falls where GameControl drops it and bursts on what it meets.</summary>
+	static GameObject BigBomb()
+	{
+		var bomb = Obj("item_bigbomb", null);
+		bomb.layer = Layer("StageWeapon");
+		bomb.AddComponent<Rigidbody>();
+		bomb.AddComponent<SphereCollider>().radius = 0.3f;
+		var remover = bomb.AddComponent<Grenade_Remover>();
+		remover.boomKind = BOOMKIND.BigBomb;
+		remover.isRocket = true;
+		return bomb;
+	}
+}
