@@ -21,9 +21,10 @@ public static partial class Scenes
 		}
 		foreach (string low in new[] { "", "_low" })
 		{
-			EngineHost.RegisterResource(EffectPath + "explosion_grenade" + low, () => Blast("explosion_grenade", BOOMKIND.Normal));
-			EngineHost.RegisterResource(EffectPath + "explosion_flash" + low, () => Blast("explosion_flash", BOOMKIND.Flash));
-			EngineHost.RegisterResource(EffectPath + "explosion_bomb" + low, () => Blast("explosion_bomb", BOOMKIND.BigBomb));
+			EngineHost.RegisterResource(EffectPath + "explosion_grenade" + low, () => Blast("explosion_grenade", BOOMKIND.Normal, 3.5f));
+			EngineHost.RegisterResource(EffectPath + "explosion_flash" + low, () => Blast("explosion_flash", BOOMKIND.Flash, 3.5f));
+			// GameControl drops the air strike's bomb 15 units behind itself, so its blast reaches the whole field.
+			EngineHost.RegisterResource(EffectPath + "explosion_bomb" + low, () => Blast("explosion_bomb", BOOMKIND.BigBomb, 30f));
 		}
 		EngineHost.RegisterResource(LevelData.BigBomb_Prefab, BigBomb);
 	}
@@ -58,10 +59,11 @@ public static partial class Scenes
 	}
 
 	/// <summary>A blast: what lies in its radius on the layers it reaches is hurt, stunned, set off or picked up.</summary>
-	static GameObject Blast(string name, BOOMKIND kind)
+	static GameObject Blast(string name, BOOMKIND kind, float radius)
 	{
 		var boom = Obj(name, null).AddComponent<Boom_Remover>();
 		boom.boomKind = kind;
+		boom.radius = radius;
 		foreach (string layer in new[] { "Player", "Enemy", "Hostage", "Item", "StageWeapon", "PlayerWeapon", "RangeTarget" })
 			boom.layerMask.value |= 1 << Layer(layer);
 		return boom.gameObject;

@@ -119,9 +119,9 @@ public class StageTests
 		string[] clear = {"tap", "wait 2", "press WeaponFire", "wait 16", "release WeaponFire", "wait 8"};
 		string data = GameRun.NewData();
 		string store = Play(data, ToStage, clear, Run("click BuyAmmo", "frames 2", "show", "click Buy1", "click Buy2", "show", "click Back", "show"));
-		Assert.Contains("label Cash: 146\nlabel AmmoCount1: 150/300\nlabel Price1: 300\nlabel AmmoCount2: 3/5\nlabel Price2: 100\n", store);
+		Assert.Contains("label Cash: 146\nlabel AmmoCount1: 210/300\nlabel Price1: 180\nlabel AmmoCount2: 3/5\nlabel Price2: 100\n", store);
 		// The rifle's refill costs more than the cash, so only the grenades are bought.
-		Assert.Contains("label Cash: 46\nlabel AmmoCount1: 150/300\nlabel Price1: 300\nlabel AmmoCount2: 5/5\nlabel Price2: 0\n", store);
+		Assert.Contains("label Cash: 46\nlabel AmmoCount1: 210/300\nlabel Price1: 180\nlabel AmmoCount2: 5/5\nlabel Price2: 0\n", store);
 		Assert.Contains("buttons: Retry, Next, LevelSelect, Store, BuyAmmo\n", store.Substring(store.LastIndexOf("scene:")));
 		Assert.Contains("PlayerInfo\t46,", File.ReadAllText(Path.Combine(data, "PlayerPrefs.txt")));
 		Assert.EndsWith("scene: Stage_Dust_Static_001\nlabel MissionStage: [FFCC00]關卡 1-1[-]\n",

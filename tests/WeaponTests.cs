@@ -1,0 +1,309 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Weapons, drop items and skills in a campaign stage (1-1 unless said), and the rules they rest on.</summary>
+public class WeaponTests
+{
+	static readonly string[] ToLevelSelect = {"tap", "wait 1", "click PlayGame", "wait 1"};
+	static readonly string[] FromLevelSelect = {"click Level_2", "click SubLevel_1_0", "click Play", "wait 1", "tap"};
+	// The crosshair goes to (x, y) with a touch at (x/2.1 + 10, y/2.1 + 10) (README): the sky, a head, a chest.
+	const string AimSky = "tap 57.62 200.48", AimHead = "tap 200.476 133.81", AimChest = "tap 200.476 124.286";
+	static readonly string[] Shot = {"press WeaponFire", "release WeaponFire"};
+
+	static string[] Cat(params string[][] parts)
+	{
+		var all = new List<string>();
+		foreach (string[] part in parts) all.AddRange(part);
+		return all.ToArray();
+	}
+
+	static string[] Run(params string[] commands) { return commands; }
+
+	static string Play(params string[][] parts) { return GameRun.Play(Cat(parts)); }
+
+	static string Saved(int cash, int coin)
+	{
+		string data = GameRun.NewData();
+		Directory.CreateDirectory(data);
+		File.WriteAllText(Path.Combine(data, "PlayerPrefs.txt"), "PlayerInfo\t" + cash + "," + coin + ",3,0,0,0,0\n");
+		return data;
+	}
+
+	static readonly string[] ToShop = Cat(ToLevelSelect, Run("click Store", "wait 1"));
+	static readonly string[] ShopToStage = Cat(Run("click Back", "wait 2"), FromLevelSelect);
+
+	/// <summary>Stage 1-1 from a save holding this cash and coin (as earlier missions leave it), after a purchase in the gun shop.</summary>
+	static string Bought(int cash, int coin, bool development, string[] purchase, params string[][] then)
+	{
+		return GameRun.Play(Saved(cash, coin), development, Cat(ToShop, purchase, ShopToStage, Cat(then)));
+	}
+
+	[Fact]
+	public void ReloadByTheButtonAndOnAnEmptyMagazineSpendsTheReserve()
+	{
+		string output = Play(ToLevelSelect, FromLevelSelect, Run("wait 3", AimSky), Shot, Run("wait 0.2"), Shot, Run("wait 0.2", "show Ammo0",
+			"press WeaponReload", "release WeaponReload", "wait 1", "show Ammo0", "wait 1.1", "show Ammo0",
+			"press WeaponFire", "wait 4.5", "release WeaponFire", "show Ammo0", "wait 1", "show Ammo0", "wait 1.1", "show Ammo0"));
+		// Two shots, a reload of 2 s that takes two rounds from the reserve; then the emptied magazine reloads by itself.
+		Assert.Contains("Ammo0: 28/120\nAmmo0: 28/120\nAmmo0: 30/118\nAmmo0: 0/118\nAmmo0: 0/118\nAmmo0: 30/88\n", output);
+	}
+
+	[Fact]
+	public void TheGunButtonSwitchesToTheOtherGunAndAPistolReloadKeepsItsReserve()
+	{
+		string output = Play(ToLevelSelect, FromLevelSelect, Run("wait 3", AimSky, "press WeaponA", "wait 1", "show"), Shot, Run("wait 0.5",
+			"show Ammo1", "press WeaponReload", "release WeaponReload", "wait 1.6", "show Ammo1", "press WeaponB", "wait 1", "show"), Shot, Run("wait 0.2", "show Ammo0"));
+		// Only the held gun's button shows.
+		Assert.Contains("buttons: WeaponFire, WeaponReload, WeaponB, WeaponC, Pause\nAmmo1: 6/99\nAmmo1: 7/99\n", output);
+		Assert.Contains("buttons: WeaponFire, WeaponReload, WeaponA, WeaponC, Pause\nAmmo0: 29/120\n", output);
+	}
+
+	[Fact]
+	public void AShotgunShotFiresItsPellets()
+	{
+		string output = Bought(1200, 0, false, Run("click Item_0_3", "click Buy"), Run("wait 3", "show", AimChest), Shot, Run("wait 0.2", "show"));
+		Assert.Contains("label Enemies: En:3\nlabel Wave: W:1\nlabel TotalEnemies: 005\n", output);
+		Assert.Contains("label Ammo0: 6/24\n", output);
+		// One shell kills the pistolman and the rifleman before him, and its last pellets pick up the helmet the pistolman dropped.
+		Assert.Contains("label Enemies: En:1\nlabel Wave: W:1\nlabel TotalEnemies: 003\nlabel Hits: TH:1\nlabel Shots: TS:1\nlabel HitRate: HR:100%\r\nBH:0,SM:0,G:1,P:0\n", output);
+		Assert.Contains("label Ammo0: 5/24\n", output);
+	}
+
+	[Fact]
+	public void AFragGrenadeThrownAtTheEnemiesKillsThem()
+	{
+		string output = Play(ToLevelSelect, FromLevelSelect, Run("wait 3", "press WeaponC", "release WeaponC", "wait 0.5", "show", "wait 3.5", "show"));
+		string[] screens = output.Split("scene: ");
+		// Thrown: grenade mode holds no reload; then the blast kills both riflemen.
+		Assert.Contains("label Enemies: En:2\nlabel Wave: W:1\nlabel TotalEnemies: 005\nlabel Hits: \nlabel Shots: TS:1\n", screens[1]);
+		Assert.Contains("WeaponReload (disabled)", screens[1]);
+		Assert.Contains("label Enemies: En:0\nlabel Wave: W:1\nlabel TotalEnemies: 003\n", screens[2]);
+		Assert.Contains("label Ammo2: 2\n", screens[2]);
+	}
+
+	[Fact]
+	public void AFlashbangStunsTheEnemiesSoAKillCountsAsFlashed()
+	{
+		// Bought for coin, with its grenades for cash.
+		string output = Bought(200, 20, true, Run("click Tab2", "click Item_2_1", "click Buy", "click BuyAmmo"),
+			Run("wait 3", "press WeaponC", "release WeaponC", "wait 3.5", "show HPBar", "wait 2", "show HPBar", AimHead), Shot, Run("wait 0.2"));
+		// Stunned, the enemies hold their fire; the head shot's kill is a flashed kill.
+		Assert.Contains("HPBar\n  HP: 096\nHPBar\n  HP: 096\n", output);
+		Assert.Contains("be killed!\ncurrentFlashedKillCombo = 1\n", output);
+	}
+
+	[Fact]
+	public void ShootingTheItemASupplyDropperLeftPicksItUp()
+	{
+		// The pistolman dies at the ninth second of fire; his ammo box comes to rest on the head of the rifleman behind him.
+		string output = Play(ToLevelSelect, FromLevelSelect, Run("wait 2", AimHead, "press WeaponFire", "wait 8.9", "release WeaponFire", "wait 2",
+			"show Ammo0", "tap 199.71 139"), Shot, Run("wait 0.2", "show Ammo0"));
+		Assert.Contains("Ammo0: 9/90\nAmmo0: 8/150\n", output);
+	}
+
+	[Fact]
+	public void TheSkillButtonHealsThenWaitsOutItsCooldown()
+	{
+		// Bella heals 30 every 20 s at most.
+		string[] skill = {"show HPBar", "press Skill", "release Skill", "show HPBar"};
+		string output = Bought(1000, 0, false, Run("click Tab3", "click Item_3_1", "click Buy"), Run("wait 30"), skill, Run("wait 10"), skill, Run("wait 10.5"), skill);
+		Assert.Contains("HP: 052\nHPBar\n  HP: 082\n", output);
+		Assert.Contains("HP: 073\nHPBar\n  HP: 073\n", output);
+		Assert.Contains("HP: 050\nHPBar\n  HP: 080\n", output);
+	}
+
+	[Fact]
+	public void ShootingAnIncomingGrenadeBurstsItWhereItIs()
+	{
+		// Stage 1-5 (opened by the debug page): the grenadier comes in the third wave and lobs his first grenade at the 23rd second.
+		string output = GameRun.Play(GameRun.NewData(), true, Cat(Run("tap", "wait 1", "click Option", "click Unlock AllMap", "click Accept",
+			"click PlayGame", "wait 1", "click Level_2", "click SubLevel_1_4", "click Play", "wait 1", "tap", "wait 2", AimHead,
+			"press WeaponFire", "wait 15.5", "release WeaponFire", "press WeaponReload", "release WeaponReload", "tap 199.52 139.29", "wait 2", "frames 22"),
+			Shot, Run("wait 2", "show HPBar")));
+		// It bursts over the heads of the grenadier and the man beside him, and the items in reach are picked up.
+		Assert.Contains("onButtonRelease = WeaponFire\ncharacter_02_01_010_3-1** applyDamage HP : 100 , damage : 58.4", output);
+		Assert.Contains("character_03_01_010_3-2** applyDamage HP : 100 , damage : 58.4", output);
+		Assert.Contains(" hitItem : Helmet\n", output);
+		Assert.DoesNotContain("Hit Player Damage", output);
+		Assert.EndsWith("HPBar\n  HP: 100\n", output);
+	}
+
+	// ---- Rules, in the test's own process.
+
+	/// <summary>A new run on a save holding this cash, after these commands.</summary>
+	static Player Live(int cash, params string[][] commands)
+	{
+		var player = new Player(Saved(cash, 0), false);
+		foreach (string command in Cat(commands)) player.Execute(command);
+		return player;
+	}
+
+	static T Find<T>() where T : Object { return (T)Object.FindObjectOfType(typeof(T)); }
+
+	static string Label(string name) { return GameObject.Find(name).GetComponent<UILabel>().text; }
+
+	/// <summary>An enemy as the stage builds them: a tagged root holding the hp, hit on an untagged part.</summary>
+	static ModelHP Target(Vector3 at, float hp, Vector3 size)
+	{
+		var root = new GameObject("Target") { layer = LayerMask.NameToLayer("Enemy"), tag = "Tag_Blood" };
+		root.transform.position = at;
+		var part = new GameObject("Bip001 Spine1") { layer = root.layer };
+		part.transform.parent = root.transform;
+		part.transform.localPosition = Vector3.zero;
+		part.AddComponent<BoxCollider>().size = size;
+		var model = root.AddComponent<ModelHP>();
+		model.hp = hp;
+		return model;
+	}
+
+	[Fact]
+	public void FivePelletsOfAShotgunShellGoToTheAimAndSixPixelsAroundIt()
+	{
+		Player player = Live(1200, ToShop, Run("click Item_0_3", "click Buy"), ShopToStage, Run("wait 3", AimChest));
+		var targets = new List<ModelHP>();
+		foreach (Vector2 at in new[] { new Vector2(400, 240), new Vector2(406, 240), new Vector2(394, 240), new Vector2(400, 246), new Vector2(400, 234) })
+			targets.Add(Target(Camera.main.ScreenToWorldPoint(new Vector3(at.x, at.y, 5f)), 1000, Vector3.one * 0.02f));
+		foreach (string command in Shot) player.Execute(command);
+		// Each takes one pellet: the least damage, 10, times 1.5 for a pellet.
+		foreach (ModelHP target in targets) Assert.Equal(985f, target.hp);
+	}
+
+	[Fact]
+	public void TheScopeViewFollowsTheAimAndShotsComeFromItsCentre()
+	{
+		Player player = Live(0, ToLevelSelect, FromLevelSelect, Run("wait 3", AimSky));
+		// No gun on sale in this build has a scope (the AWP is locked), so the rifle's row is given the scope flag here.
+		var input = Find<InputControl>();
+		((int[])typeof(InputControl).GetField("isSinper", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(input))[0] = 1;
+		input.setWeaponMode();
+		Assert.True(input.sniperCamera.enabled && input.sniperAimCurser.enabled);
+		Assert.False(input.aimCtrScript.aimCurser.gameObject.activeSelf);
+		// The 200 x 202 view stays on the screen, and centres on the aim.
+		player.Execute(AimSky);
+		Assert.Equal("(x:0.00, y:278.40, width:200.00, height:201.60)", input.sniperCamera.pixelRect.ToString());
+		player.Execute(AimHead);
+		Assert.Equal("(x:300.00, y:159.20, width:200.00, height:201.60)", input.sniperCamera.pixelRect.ToString());
+		Assert.True(Vector3.Angle(input.sniperCamera.transform.forward, Camera.main.ScreenPointToRay(new Vector3(400, 260, 0)).direction) < 0.1f);
+		// The crosshair still points at the sky; the shot goes through the view's centre, to the head.
+		Assert.Equal("(100.0, 400.0)", input.aimCurserPos.ToString());
+		foreach (string command in Shot) player.Execute(command);
+		Assert.Equal("HS:1", Label("HeadShots"));
+	}
+
+	static Boom_Remover Blast(string name, float enemyDamage)
+	{
+		EngineHost.Reset();
+		Scenes.Register();
+		var boom = ((GameObject)Object.Instantiate(Resources.Load("Prefab/particles/WeaponEffect/" + name))).GetComponent<Boom_Remover>();
+		boom.SetbombEnemyDamage(enemyDamage);
+		return boom;
+	}
+
+	[Fact]
+	public void AFragBlastHurtsWhatIsInItsRadiusTheLessTheFarther()
+	{
+		Boom_Remover boom = Blast("explosion_grenade", 100);
+		var targets = new List<ModelHP>();
+		foreach (float x in new[] { 0.5f, 1.75f, 3f, 4f }) targets.Add(Target(new Vector3(x, 0, 0), 200, Vector3.one * 0.2f));
+		boom.Boom();
+		// 100 x (3.5 - distance) / 3.5; the last is out of reach.
+		float[] hurt = { 85.714f, 50f, 14.286f, 0f };
+		for (int i = 0; i < hurt.Length; i++) Assert.Equal(hurt[i], 200 - targets[i].hp, 3);
+	}
+
+	class Stunned : AI_Base { public float Left { get { return flashTime; } } }
+
+	[Fact]
+	public void AFlashBlastStunsForItsStrengthLessTheReductionButNoLessThanTheMinimum()
+	{
+		Boom_Remover boom = Blast("explosion_flash", 5);
+		var stunned = new List<Stunned>();
+		foreach (float x in new[] { 0.7f, 2.8f })
+		{
+			var ai = Target(new Vector3(x, 0, 0), 100, Vector3.one * 0.2f).gameObject.AddComponent<Stunned>();
+			ai.flashedTimeMin = 2;
+			ai.flashedTimeReduction = 1;
+			stunned.Add(ai);
+		}
+		boom.Boom();
+		// Strength 5 x (3.5 - distance) / 3.5: 4 and 1; less 1, at least 2; no one is hurt.
+		Assert.Equal(new[] { 3f, 2f }, stunned.ConvertAll(s => s.Left).ToArray());
+		Assert.True(stunned.TrueForAll(s => s.isFlashed && s.GetComponent<ModelHP>().hp == 100));
+	}
+
+	[Fact]
+	public void ARocketBurstsWhereItHitsWhileAThrownGrenadeWaitsItsTime()
+	{
+		EngineHost.Reset();
+		Scenes.Register();
+		var floor = new GameObject("Floor") { layer = LayerMask.NameToLayer("Floor") }.AddComponent<BoxCollider>();
+		floor.center = new Vector3(0, -0.5f, 10);
+		floor.size = new Vector3(40, 1, 40);
+		ModelHP enemy = Target(new Vector3(0, 1, 8), 1000, new Vector3(1, 2, 0.4f));
+		// The same grenade, launched as a rocket at the enemy, and thrown far beside him.
+		foreach (bool rocket in new[] { true, false })
+		{
+			var hand = (GameObject)Object.Instantiate(Resources.Load("prefab/weapons/weapon_m67"));
+			hand.transform.position = new Vector3(rocket ? 0 : -8, 1, 0);
+			var weapon = hand.GetComponent<ModelWeaponGrenade>();
+			weapon.throwGenerateStuff(hand, weapon.outGrenadeObject, hand.transform.position + new Vector3(0, 0, 10), rocket);
+		}
+		for (int i = 0; i < 40; i++) EngineHost.Step();
+		var left = (Grenade_Remover)Object.FindObjectOfType(typeof(Grenade_Remover));
+		Assert.False(left.isRocket);
+		Assert.Single(Object.FindObjectsOfType(typeof(Grenade_Remover)));
+		var burst = Find<Boom_Remover>();
+		Assert.InRange(burst.transform.position.z, 7f, 7.8f);
+		Assert.True(enemy.hp < 1000);
+		for (int i = 0; i < 120; i++) EngineHost.Step();
+		Assert.Empty(Object.FindObjectsOfType(typeof(Grenade_Remover)));
+		Assert.Equal(2, Object.FindObjectsOfType(typeof(Boom_Remover)).Length);
+	}
+
+	[Fact]
+	public void EachDroppedItemHasItsEffect()
+	{
+		Player player = Live(0, ToLevelSelect, FromLevelSelect, Run("wait 3"));
+		var control = Find<GameControl>();
+		PlayerInfo info = ConstInstance.getPlayerInfo();
+		System.Action<DropItem, int> pick = (item, money) => control.hitItem(item, new GameObject("item"), money);
+		info.hp = 50;
+		pick(DropItem.Medic, 0);
+		Assert.Equal("090", Label("HP"));
+		pick(DropItem.Medic, 0);
+		Assert.Equal(100f, info.hp);
+		// The rifle's supply is 60, the pistol's none; a grenade is one.
+		pick(DropItem.Ammo, 0);
+		Assert.Equal("30/180 7/99", Label("Ammo0") + " " + Label("Ammo1"));
+		pick(DropItem.Grenade, 0);
+		Assert.Equal("4", Label("Ammo2"));
+		pick(DropItem.Cash, 10);
+		Assert.Equal(20, info.killMoney);
+		// Big heads for the enemies only.
+		pick(DropItem.Scope, 0);
+		foreach (ModelBodyAnimator body in Object.FindObjectsOfType(typeof(ModelBodyAnimator)))
+			Assert.Equal(body.isPlayer ? 1f : 1.5f, body.getBigHeadSize());
+		pick(DropItem.Helmet, 0);
+		control.applyDamage(30);
+		Assert.Equal(100f, info.hp);
+		pick(DropItem.Beverages, 0);
+		Assert.True(control.getPowerUpMode());
+		Assert.Equal(0.5f, control.getPowerUpModeNumber());
+		// Half speed for 5 real seconds; the power-up lasts 10.
+		pick(DropItem.SlowMotion, 0);
+		Assert.Equal(0.5f, Time.timeScale);
+		player.Execute("wait 4.9");
+		Assert.Equal(0.5f, Time.timeScale);
+		player.Execute("wait 0.2");
+		Assert.Equal(1f, Time.timeScale);
+		Assert.True(control.getPowerUpMode());
+		// The air strike's bomb hits every enemy on the field for 50.
+		pick(DropItem.WalkieTalkie, 0);
+		player.Execute("wait 2");
+		foreach (ModelHP model in Object.FindObjectsOfType(typeof(ModelHP)))
+			Assert.Equal(model.gameObject.layer == LayerMask.NameToLayer("Player") ? 100f : 50f, model.hp);
+	}
+}
