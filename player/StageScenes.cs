@@ -119,23 +119,13 @@ public static partial class Scenes
 		return c;
 	}
 
-	/// <summary>The camera rig: the main camera, the object holding GameControl and InputControl
-	/// (tagged Player, the enemies' target), the enemies' attack zones and every screen of a stage.</summary>
+	/// <summary>The camera rig: the cameras and controls of Rig, the enemies' attack zones and every
+	/// screen of a stage.</summary>
 	static GameObject CameraRig()
 	{
-		var rig = Obj("CameraPrefabs", null);
-		var camera = Obj("Main Camera", rig);
-		camera.tag = "MainCamera";
-		camera.AddComponent<Camera>();
-		camera.AddComponent<GameObjectMove>().moveTarget = rig;
-		var sniper = Obj("SniperCamera", rig).AddComponent<Camera>();
-		sniper.rect = new Rect(0.375f, 0.29f, 0.25f, 0.42f);
-		sniper.gameObject.AddComponent<AdjustSniperCamera>();
-		var holder = Obj("GameControl", rig);
-		holder.tag = "Player";
-		var input = holder.AddComponent<InputControl>();
-		var control = holder.AddComponent<GameControl>();
-		input.weaponMgrScript = holder.AddComponent<WeaponsManager>();
+		GameControl control;
+		InputControl input;
+		var rig = Rig(out control, out input);
 		foreach (bool left in new[] { true, false })
 		{
 			var zone = Obj(left ? "AttackZoneLeft" : "AttackZoneRight", rig);
@@ -146,21 +136,13 @@ public static partial class Scenes
 			body.useGravity = false;
 			zone.AddComponent<AttackColliderDetect>().isLeft = left;
 		}
-		input.lookAtControl = Obj("LookAt", rig).AddComponent<LookAtControl>();
-		control.lookAtDummyScript = input.lookAtControl;
-		input.sniperCamera = sniper;
-		input.sniperDummy = Obj("SniperDummy", rig);
-		input.sniperDummy.transform.position = new Vector3(0f, 0f, 10f);
-		input.aimCurserPos = new Vector2(Screen.width / 2f, Screen.height / 2f);
-		foreach (string layer in new[] { "Default", "Water", "Enemy", "Hostage", "Item", "Floor", "StageWeapon", "RangeTarget", "DeadObject", "Machine" })
-			input.fireLayerMask.value |= 1 << Layer(layer);
 
 		var ui = Obj("UI", rig);
 		var hud = Obj("HUD", ui);
 		control.gamePanel = hud.AddComponent<UIPanel>();
 		Hud(hud, control, input);
 		control.missionTipsHandler = MissionTips(ui, control);
-		control.gamePauseHandler = PauseMenu(ui, hud, control);
+		control.gamePauseHandler = PauseMenu<GamePauseHandler>(ui, hud, control);
 		control.gameResultHandler = Results(ui, control);
 		control.gameResultText = Label("ResultText", ui);
 
@@ -173,6 +155,35 @@ public static partial class Scenes
 		control.showStageLevelDummy = Obj("BannerDummy", rig).transform;
 		control.showStageLevelDummy.localPosition = new Vector3(0f, 0f, 5f);
 		control.showStageLevelObject = new[] { Banner("StageStart", true), null, Banner("StageFailed", false), Banner("StageClear", false) };
+		return rig;
+	}
+
+	/// <summary>The main and sniper cameras and the object holding the game control T (tagged Player,
+	/// the enemies' target; first, so that its Start sets the game mode before InputControl's),
+	/// InputControl and WeaponsManager.</summary>
+	static GameObject Rig<T>(out T control, out InputControl input) where T : GameControlBase
+	{
+		var rig = Obj("CameraPrefabs", null);
+		var camera = Obj("Main Camera", rig);
+		camera.tag = "MainCamera";
+		camera.AddComponent<Camera>();
+		camera.AddComponent<GameObjectMove>().moveTarget = rig;
+		var sniper = Obj("SniperCamera", rig).AddComponent<Camera>();
+		sniper.rect = new Rect(0.375f, 0.29f, 0.25f, 0.42f);
+		sniper.gameObject.AddComponent<AdjustSniperCamera>();
+		var holder = Obj("GameControl", rig);
+		holder.tag = "Player";
+		control = holder.AddComponent<T>();
+		input = holder.AddComponent<InputControl>();
+		input.weaponMgrScript = holder.AddComponent<WeaponsManager>();
+		input.lookAtControl = Obj("LookAt", rig).AddComponent<LookAtControl>();
+		control.lookAtDummyScript = input.lookAtControl;
+		input.sniperCamera = sniper;
+		input.sniperDummy = Obj("SniperDummy", rig);
+		input.sniperDummy.transform.position = new Vector3(0f, 0f, 10f);
+		input.aimCurserPos = new Vector2(Screen.width / 2f, Screen.height / 2f);
+		foreach (string layer in new[] { "Default", "Water", "Enemy", "Hostage", "Item", "Floor", "StageWeapon", "RangeTarget", "DeadObject", "Machine" })
+			input.fireLayerMask.value |= 1 << Layer(layer);
 		return rig;
 	}
 
@@ -216,6 +227,13 @@ public static partial class Scenes
 				control.gui_gameModeText2[mode] = Label(name + "2", hud);
 			}
 		}
+		Controls(hud, input);
+		input.weaponButton[InputControl.WEAPON_SELECT].gameObject.SetActive(false);	// the range's
+	}
+
+	/// <summary>The HUD's controls: touch panel, InputControl's buttons, ammo, tips and crosshair.</summary>
+	static void Controls(GameObject hud, InputControl input)
+	{
 		input.guiJoystick = Sprite("TouchPanel", hud);
 		// InputControl knows its buttons by these names.
 		string[] names = { "WeaponFire", "WeaponReload", "WeaponA", "WeaponB", "WeaponC", "Grenade", "Skill", "WeaponSelect" };
@@ -228,7 +246,6 @@ public static partial class Scenes
 			else if (i >= InputControl.WEAPON_BUTTON_A && i <= InputControl.WEAPON_BUTTON_C) button.gameObject.AddComponent<UITexture>();
 			input.weaponButton[i] = button;
 		}
-		input.weaponButton[InputControl.WEAPON_SELECT].gameObject.SetActive(false);	// the range's
 		input.skillMask = Sprite("SkillMask", input.weaponButton[InputControl.SKILL].gameObject);
 		for (int i = 0; i < input.bulletText.Length; i++) input.bulletText[i] = Label("Ammo" + i, hud);
 		input.reloadAnimation = Obj("ReloadIcon", hud);
@@ -262,9 +279,9 @@ public static partial class Scenes
 	}
 
 	/// <summary>The pause menu, and the options page it opens.</summary>
-	static GamePauseHandler PauseMenu(GameObject ui, GameObject hud, GameControl control)
+	static T PauseMenu<T>(GameObject ui, GameObject hud, GameControlBase control) where T : GamePauseHandler
 	{
-		var pause = Obj("PauseMenu", ui).AddComponent<GamePauseHandler>();
+		var pause = Obj("PauseMenu", ui).AddComponent<T>();
 		pause.gameControl = control;
 		pause.gamePanel = hud;
 		pause.pausePanel = Obj("PausePanel", pause.gameObject);

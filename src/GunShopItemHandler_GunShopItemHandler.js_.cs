@@ -48,7 +48,7 @@ public class GunShopItemHandler : MonoBehaviour
             // A trial opened from the store restores the trial selection for the active tab once,
             // and the flag is cleared so later tabs and later visits fall through to the normal
             // rules.
-            if ((i == this.tabHandler.getTabIndex()) && ConstInstance.openTrainingfromStore)
+            if (this.isGunShop && (i == this.tabHandler.getTabIndex()) && ConstInstance.openTrainingfromStore)
             {
                 ConstInstance.openTrainingfromStore = false;
                 this.currentItemIndex[i] = ConstInstance.GunShopTryItemIndex[i];

@@ -608,6 +608,8 @@ public void OnClickButton2(GameObject gameObject)
 		ConstInstance.GunShopTryItemIndex[ ConstInstance.GunShopTryTabIndex ] = gunShopItemHandler.getItemIndex();
 
 		ConstInstance.openTrainingfromStore 	= 	true;
+		// The range reads its level row from the selected level, as level select sets it.
+		ConstInstance.mainLevelSelectIndex = ConstInstance.subLevelSelectIndex = 0;
 		
 		ConstInstance.instance.levelLoadFade.FadeAndLoadLevel( 	LevelResourceLoader.getLevelName(0,0) );
 	}

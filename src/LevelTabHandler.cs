@@ -181,9 +181,10 @@ public class LevelTabHandler : MonoBehaviour {
         if(tabIndex==0)
         {
         	// On tab 0, the gun shop trial selection is reset to the player's item in equipment
-        	// slot 0.
+        	// slots 0 and 1.
         	ConstInstance.GunShopTryTabIndex=0;
         	ConstInstance.GunShopTryItemIndex[0]=ConstInstance.playerInfo.EquipmentIndex[0];
+        	ConstInstance.GunShopTryItemIndex[1]=ConstInstance.playerInfo.EquipmentIndex[1];
         	ConstInstance.openTrainingfromStore=false;
         }
         
