@@ -40,9 +40,12 @@ public class RangeTarget : MonoBehaviour {
 			}
 		}
 		
+		// Targets still falling hold their slots, so only the len free slots found are picked from.
+		if( len == 0 )
+			return false;
 		// Loops until the random pick hits a null slot.
 		do {			
-			int rnd = notDummy[Random.Range(0, notDummy.Length)];			
+			int rnd = notDummy[Random.Range(0, len)];			
 			if( dummyObj[rnd] == null ) {
 				dummyObj[rnd] = _go;
 			
