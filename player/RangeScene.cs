@@ -5,7 +5,7 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-	// Shots lose no power at this distance, so the stands are set on an arc this far from the camera.
+	// Shots lose power only beyond 15 units, so the stands are set on an arc this far from the camera.
 	const float RangeDistance = 15f;
 
 	static partial void RegisterRange()
