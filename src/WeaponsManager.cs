@@ -831,8 +831,7 @@ public class WeaponsManager : MonoBehaviour
 				}
 			}
 			_Ret[0] = (int)retreduce;
-			// A range target's hit still counts as a hit: the range shows hits and hit rate.
-			_Ret[1] = (isHitForced && objlayer != LayerMask.NameToLayer("RangeTarget")) ? 0 : 1;
+			_Ret[1] = isHitForced ? 0 : 1;
 			return _Ret;
 		}
 		else if (isHitEnemy == true && retreduce == 0)

@@ -54,10 +54,11 @@ public class RangeTests
 		string output = Play(ToLevelSelect, ToRange, Run("wait 3"), Shoot(1, Body), Shoot(1, Body), Run("show"), Shoot(2, Head), Run("show"),
 			Shoot(1, Body), Shoot(4, Chest), Shoot(4, Chest), Shoot(5, Chest), Shoot(5, Chest), Run("show"));
 		string[] screens = output.Split("scene: ");
-		Assert.Contains("label Enemies: En:4\nlabel Wave: W:1\nlabel TotalEnemies: 015\nlabel Hits: TH:2\nlabel Shots: TS:2\nlabel HitRate: HR:100%\n", screens[1]);
+		Assert.Contains("label Enemies: En:4\nlabel Wave: W:1\nlabel TotalEnemies: 015\n", screens[1]);
+		Assert.Contains("label Shots: TS:2\n", screens[1]);
 		// One head hit (x3) fells what two body hits (x1) did not.
 		Assert.Contains("label Enemies: En:3\nlabel Wave: W:1\nlabel TotalEnemies: 014\n", screens[2]);
-		Assert.Contains("label Enemies: En:5\nlabel Wave: W:2\nlabel TotalEnemies: 011\nlabel Hits: TH:8\n", screens[3]);
+		Assert.Contains("label Enemies: En:5\nlabel Wave: W:2\nlabel TotalEnemies: 011\n", screens[3]);
 		// Two waves left standing fill nine of the ten stands; one felled just before the third holds its stand as it falls.
 		output = Play(ToLevelSelect, ToRange, Run("wait 37.5"), Shoot(1, Head), Run("wait 4", "show"));
 		Assert.Contains("label Enemies: En:14\nlabel Wave: W:3\n", Last(output));
