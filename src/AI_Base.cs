@@ -27,7 +27,7 @@ public class AI_Base : MonoBehaviour
 	protected bool target_z_Flag;
 	protected Vector3 randomRange;
 	protected bool isReverse;
-	protected UnityScript.Lang.Array waypointGroup;
+	protected UnityScript.Lang.Array waypointGroup = new UnityScript.Lang.Array();
 	public int NpcID;
 	protected int[] Npc_Profile_Data;
 	protected AIAnimation_Base aiAnimation;

@@ -216,7 +216,7 @@ public class AI_HOSTAGE_KIDNAPPED : AI_HOSTAGE_BASE
 	public override void setKidnapper(AI_KIDNAPPER_LIFT _kidnapperAI) {
 		kidnapperAI = _kidnapperAI;
 		// The animation keeps running even when culled.
-		aiAnimation.setAnimatorCullingModeAlways();//人質のアニメーションは必ず動かしておきたいので、Animatorの設定をAlwaysAnimateに変更
+		(GetComponent(typeof(AIAnimation_Base)) as AIAnimation_Base).setAnimatorCullingModeAlways();//人質のアニメーションは必ず動かしておきたいので、Animatorの設定をAlwaysAnimateに変更
 	}
 	
 	/// <summary>

@@ -259,7 +259,7 @@ return false;
 public override void setHostage(AI_HOSTAGE_KIDNAPPED _hostageAI){
 hostageAI = _hostageAI;
 // The animator always runs, even off screen, so that the carried hostage follows the hand.
-aiAnimation.setAnimatorCullingModeAlways();
+(GetComponent(typeof(AIAnimation_Base)) as AIAnimation_Base).setAnimatorCullingModeAlways();
 }
 public override void setHostageDead(){
 if (Debug.isDebugBuild) Debug.LogWarning(name + "->setHostageDead");

@@ -88,13 +88,13 @@ public static partial class LevelData
 
 	static readonly int[][][] LEVELS = {
 		new int[][]{TRAIN},
-		new int[][]{CAMP1, CAMP2, CAMP2, HOST1, CAMP3, ASLT1},
-		new int[][]{CAMP2, CAMP3, SURV, HUNT1, HOST1, VIP1},
-		new int[][]{CAMP3, CAMP4, CAMP3, HUNT1, HOST2, VIP1, HOST1, VIP2},
+		new int[][]{CAMP1, CAMP2, CAMP2, HOST1, BOSS, ASLT1},
+		new int[][]{CAMP2, CAMP3, SURV, HUNT1, HOST2, VIP1},
+		new int[][]{CAMP3, CAMP4, CAMP3, HUNT1, HOST1, VIP1, HOST1, VIP2},
 		new int[][]{CAMP3, CAMP4, CAMP4, HUNT1, HOST2, VIP2, HOST2, VIP1},
 		new int[][]{CAMP4, CAMP3, SURV, HUNT1, HOST2, VIP2, HOST1, VIP2},
 		new int[][]{CAMP4, CAMP4, CAMP3, HUNT1, HOST2, VIP2, HOST2, VIP2, HUNT1, HOST2},
-		new int[][]{CAMP4, CAMP4, BOSS, HUNT1, HOST2, VIP2, HOST2, VIP2, HUNT1, HOST2},
+		new int[][]{CAMP4, CAMP4, CAMP3, HUNT1, HOST2, VIP2, HOST2, VIP2, HUNT1, HOST2},
 	};
 
 	// Coefficients, then star totals; indexed by EvaluateScoreRule.

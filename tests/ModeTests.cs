@@ -1,0 +1,241 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+/// <summary>A stage of each other mode from level select to its clear and its fail, and the rules they rest on.
+/// Stages: 1-4 Hostage, 1-5 Boss, 1-6 Assault, 2-3 Survival, 2-4 Hunting, 2-5 Hostage with a kidnapper, 2-6 VIP.</summary>
+public class ModeTests
+{
+	// The results' buttons after a clear (the next stage opened) and after a fail.
+	const string Cleared = "buttons: Retry, Next, LevelSelect", Failed = "buttons: Retry, Next (disabled), LevelSelect";
+	static readonly object[] Fire = {"press WeaponFire", "wait 1.2", "release WeaponFire"};
+
+	/// <summary>A data folder whose save opens chapter c up to its stage s (counted from 1), not the next.</summary>
+	static string Open(int c, int s)
+	{
+		string data = GameRun.NewData();
+		EngineHost.Reset();
+		EngineHost.DataPath = data;
+		new GameObject("ConstInstance").AddComponent<ConstInstance>();
+		ConstInstance.MainLevelData[0][c] = 1;
+		for (int i = 0; i < s; i++) ConstInstance.CampaignLevelData[c][i][0] = 1;
+		ConstInstance.storeData(StoreDataType.StageStatus, true);
+		ConstInstance.storeData(StoreDataType.LevleStatus, true);
+		ConstInstance.writeFile();
+		return data;
+	}
+
+	/// <summary>From the title through level select into stage c-s, past its briefing.</summary>
+	static string[] To(int c, int s)
+	{
+		return new[] {"tap", "wait 1", "click PlayGame", "wait 1", "click Level_" + (c + 1), "click SubLevel_" + c + "_" + (s - 1), "click Play", "wait 1", "tap"};
+	}
+
+	static void Flatten(List<string> all, object[] commands)
+	{
+		foreach (object o in commands) if (o is object[] a) Flatten(all, a); else all.Add((string)o);
+	}
+
+	static string data;
+
+	static string Play(int c, int s, params object[] commands)
+	{
+		var all = new List<string>(To(c, s));
+		Flatten(all, commands);
+		string output = GameRun.Play(data = Open(c, s), false, all.ToArray());
+		Assert.DoesNotContain("Exception", output);
+		return output;
+	}
+
+	/// <summary>Whether the last stage played was cleared: only a clear saves the count of stages passed.</summary>
+	static bool WasCleared() { return File.ReadAllText(Path.Combine(data, "PlayerPrefs.txt")).Contains("Rating\t"); }
+
+	static string Last(string output) { return output.Substring(output.LastIndexOf("scene:")); }
+
+	[Fact]
+	public void SurvivalIsClearedWhenItsTimeRunsOutAndLeavingItFails()
+	{
+		string output = Play(2, 3, "wait 2", "show", "wait 38", "show");
+		Assert.Contains("label Survival: 0:29\n", output);
+		Assert.Contains(Cleared, Last(output));
+		Assert.Contains(Failed, Last(Play(2, 3, "wait 5", "click Pause", "click Exit", "wait 8", "show")));
+	}
+
+	[Fact]
+	public void AssaultIsClearedWhenItsTimeRunsOutAndLeavingItFails()
+	{
+		string output = Play(1, 6, "wait 2", "show", "wait 45", "show");
+		Assert.Contains("label Assault: 039\n", output);
+		Assert.Contains("label StageName: 1-6\n", Last(output));
+		Assert.True(WasCleared());
+		Play(1, 6, "wait 5", "click Pause", "click Exit", "wait 8");
+		Assert.False(WasCleared());
+	}
+
+	[Fact]
+	public void HostagesWhoWalkOutAreSavedAndClearTheStage()
+	{
+		string output = Play(1, 4, "wait 40", "show", "wait 30", "show");
+		Assert.Contains("label Hostage: 0/2\nlabel Hostage2: 01/02\n", output);
+		Assert.Contains("label KillScore: 600\n", output);
+		Assert.Contains("label Kills: 2\n", output);
+		Assert.Contains(Cleared, Last(output));
+	}
+
+	[Fact]
+	public void ShootingTwoHostagesFailsTheStage()
+	{
+		// Each hostage crosses the middle of the view at z 11 or 12, where a bullet kills it.
+		string output = Play(1, 4, "wait 2", "tap 200.476 100.476", "wait 14", Fire, "wait 16.4", Fire, "wait 8", "show");
+		Assert.Contains("label CasualtyScore: -200\n", output);
+		Assert.Contains("label Kills: 0\n", output);
+		Assert.Contains("label Casualties: 2\n", output);
+		Assert.Contains(Failed, Last(output));
+	}
+
+	[Fact]
+	public void AKidnappedHostageIsSavedOnlyOnceItsKidnapperIsDead()
+	{
+		// The kidnapper holds his hostage on the lift at x 3, z 13.9.
+		string shot = Play(2, 5, "wait 2", "tap 244.29 124.29", "wait 2", "press WeaponFire", "wait 0.6", "release WeaponFire", "wait 6", "show");
+		Assert.Contains("label Hostage2: 01/02\n", shot);
+		string spared = Play(2, 5, "wait 25", "show");
+		Assert.Contains("label Hostage2: 00/02\n", spared);
+	}
+
+	[Fact]
+	public void TheVipEscortedToTheExitClearsTheStageAndItsDeathFails()
+	{
+		string output = Play(2, 6, "wait 2", "show", "wait 28", "show");
+		Assert.Contains("label VIP: 022\nlabel VIP2: 100\n", output);
+		Assert.Contains("label KillScore: 500\n", output);
+		Assert.Contains("label Kills: 100\nlabel Accuracy: 0%\n", output);
+		Assert.True(WasCleared());
+		// Escorted, it walks 3 units ahead of the camera; the player's burst kills it.
+		output = Play(2, 6, "wait 2", "tap 146 97.05", "wait 7", "press WeaponFire", "wait 0.3", "release WeaponFire", "wait 8", "show");
+		Assert.Contains("label Kills: 0\n", output);
+		Assert.Contains("label Casualties: 1\n", output);
+		Assert.False(WasCleared());
+	}
+
+	[Fact]
+	public void ABossStageGoesOnOnceItsWavesAreGoneAndDyingFailsIt()
+	{
+		string output = Play(1, 5, "wait 2", "press WeaponFire", "wait 14", "release WeaponFire", "wait 60", "show");
+		Assert.Contains("label Boss: 000\n", Last(output));
+		Assert.Contains("buttons: WeaponFire", Last(output));
+		output = Play(1, 5, "wait 120", "show");
+		// The result's row of a boss stage shows its time column, which nothing counts down.
+		Assert.Contains("label Kills: 60\n", output);
+		Assert.Contains(Failed, Last(output));
+	}
+
+	static readonly object[] Hunt = {"wait 2", "tap 200.476 102.857", "wait 7.5", Fire, "wait 10.4", Fire};
+
+	[Fact]
+	public void HuntingIsClearedWithEnoughMeatWhenTheTimeEndsAndAShotCivilianIsACasualty()
+	{
+		// Deer cross the middle of the view at z 12 and 13.5; the walker stops at x -6.6, z 12.
+		string output = Play(2, 4, Hunt, "wait 8", "tap 91.62 102.857", "wait 2", "press WeaponFire", "wait 0.5", "release WeaponFire", "wait 20", "show");
+		Assert.Contains("label Kills: 30\n", output);
+		Assert.Contains("label LifeScore: -100\n", output);
+		Assert.Contains("label Hurt: 1\n", output);
+		Assert.Contains(Cleared, Last(output));
+		output = Play(2, 4, "wait 50", "show");
+		Assert.Contains("label Kills: 0\n", output);
+		Assert.Contains(Failed, Last(output));
+	}
+
+	static Player Start(int c, int s)
+	{
+		string data = Open(c, s);
+		EnemyWayPoint.clear();
+		var player = new Player(data, false);
+		foreach (string command in To(c, s)) player.Execute(command);
+		return player;
+	}
+
+	static T Field<T>(object o, string name)
+	{
+		return (T)typeof(GameControl).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+	}
+
+	[Fact]
+	public void EnemyShotsHurtByTheirChanceUnlessTheHelmetOrTheUndeadSwitchIsOn()
+	{
+		string lift = LevelData.NPC_AI_NAME[0][0];
+		LevelData.NPC_AI_NAME[0][0] = typeof(CountingLift).Name;
+		try
+		{
+			CountingLift.Hits = CountingLift.Misses = 0;
+			Player player = Start(1, 5);
+			PlayerInfo info = ConstInstance.getPlayerInfo();
+			player.Execute("wait 60");
+			// The riflemen and the boss hit with the chance of their profile's attack row.
+			float chance = (float)((UnityScript.Lang.Array)((UnityScript.Lang.Array)LevelData.getAIData(LevelData.getNpcProfileData(5)[2], 0)[2])[0])[3];
+			Assert.Equal(0.3f, chance);
+			int shots = CountingLift.Hits + CountingLift.Misses;
+			Assert.True(shots >= 30, shots + " shots, " + CountingLift.Hits + " hits, hurt " + info.totalHurt);
+			Assert.InRange(CountingLift.Hits / (float)shots, chance - 0.1f, chance + 0.1f);
+			Assert.InRange(info.totalHurt, 5 * CountingLift.Hits, 8 * CountingLift.Hits);
+			Assert.Equal(100 - info.totalHurt, info.hp);
+			// The helmet (here as the skill gives it, for 20 s) and the debug page's undead switch let nothing through.
+			var control = (GameControl)ConstInstance.gameControl;
+			control.hitItem(DropItem.Helmet, null, 0, true, 20, 0);
+			float hp = info.hp;
+			int hits = CountingLift.Hits;
+			player.Execute("wait 19");
+			Assert.True(CountingLift.Hits > hits, "no hits under the helmet");
+			ConstInstance.unDeadMode = true;
+			hits = CountingLift.Hits;
+			player.Execute("wait 25");
+			Assert.True(CountingLift.Hits > hits, "no hits while undead");
+			Assert.Equal(hp, info.hp);
+			ConstInstance.unDeadMode = false;
+			player.Execute("wait 15");
+			Assert.True(info.hp < hp);
+		}
+		finally { LevelData.NPC_AI_NAME[0][0] = lift; }
+	}
+
+	[Fact]
+	public void TheHuntingComboCountsKillsUntilAnAnimalGetsAway()
+	{
+		Player player = Start(2, 4);
+		var commands = new List<string>();
+		Flatten(commands, Hunt);
+		foreach (string command in commands) player.Execute(command);
+		var control = (GameControl)ConstInstance.gameControl;
+		// One deer, then two more together, all shot; the duck beside them flies on.
+		Assert.Equal(3, Field<int>(control, "currentHuntingCombo"));
+		Assert.Equal(0, Field<int>(control, "bestHuntingCombo"));
+		Assert.Equal(30, Field<int>(control, "huntingMeat"));
+		player.Execute("wait 3");
+		Assert.Equal(0, Field<int>(control, "currentHuntingCombo"));
+		Assert.Equal(3, Field<int>(control, "bestHuntingCombo"));
+	}
+
+	[Fact]
+	public void DyingBeforeTheTimeRunsOutFailsSurvivalAndAssault()
+	{
+		foreach (int[] stage in new[] { new[] {2, 3}, new[] {1, 6} })
+		{
+			Player player = Start(stage[0], stage[1]);
+			ConstInstance.getPlayerInfo().hp = 4;
+			player.Execute("wait 30");
+			Assert.Equal(0f, ConstInstance.getPlayerInfo().hp);
+			Assert.False(GameObject.Find("Next").GetComponent<UIButton>().isEnabled);
+		}
+	}
+}
+
+/// <summary>A lift enemy that counts its shots that hurt and those that miss (the game adds it by name).</summary>
+public class CountingLift : AI_ENEMY_LIFT
+{
+	public static int Hits, Misses;
+	public override void applyDamage(float damage) { Hits++; base.applyDamage(damage); }
+	public override void applyStageHitPoint(int mode) { Misses++; base.applyStageHitPoint(mode); }
+}
