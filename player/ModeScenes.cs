@@ -57,6 +57,8 @@ public static partial class Scenes
 		var fixedPoints = Obj("Fixed", root);
 		for (int route = 1; route <= 4; route++)
 			Route(follow, route, Walk, (int)EnemyAI_Type.RUNNING_ATTACK, new Vector3(-23f, FloorTop, 12f + route), new Vector3(23f, FloorTop, 12f + route));
+		// A motorcycle drives in to the far side, turns back and leaves.
+		Route(follow, 8, (int)NPC_TYPE.MOTORCYCLE, 0, new Vector3(-23f, FloorTop, 17f), new Vector3(8f, FloorTop, 17f));
 		for (int route = 5; route <= 7; route++)
 		{
 			float x = -20f * (route - 4);
