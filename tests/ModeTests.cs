@@ -151,7 +151,7 @@ public class ModeTests
 
 	static Player Start(int c, int s)
 	{
-		string data = Open(c, s);
+		data = Open(c, s);
 		EnemyWayPoint.clear();
 		var player = new Player(data, false);
 		foreach (string command in To(c, s)) player.Execute(command);
@@ -225,9 +225,10 @@ public class ModeTests
 		{
 			Player player = Start(stage[0], stage[1]);
 			ConstInstance.getPlayerInfo().hp = 4;
-			player.Execute("wait 30");
+			player.Execute("wait 40");
 			Assert.Equal(0f, ConstInstance.getPlayerInfo().hp);
-			Assert.False(GameObject.Find("Next").GetComponent<UIButton>().isEnabled);
+			Assert.NotNull(GameObject.Find("Result"));
+			Assert.False(WasCleared());
 		}
 	}
 }
