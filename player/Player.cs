@@ -111,6 +111,7 @@ public class Player
 		if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName)) s += " sprite " + sprite.spriteName;
 		var widget = go.GetComponent<UIWidget>();
 		if (widget != null && !widget.color.Equals(Color.white)) s += " tint " + widget.color;
+		if (widget != null && !widget.enabled) s += " (hidden)";
 		var slider = go.GetComponent<UISlider>();
 		if (slider != null) s += " value " + slider.sliderValue.ToString("0.00", CultureInfo.InvariantCulture);
 		if (Disabled(go)) s += " (disabled)";

@@ -1,5 +1,6 @@
 // The weapons' prefabs a stage loads beyond the stage's own: the guns with their spent shells, the
-// hand grenades with the projectile they throw, the blasts, and the air strike's bomb. Art stays blank.
+// launchers and hand grenades with the rounds they fire or throw, the blasts, and the air strike's
+// bomb. Art stays blank.
 using UnityEngine;
 
 public static partial class Scenes
@@ -12,7 +13,11 @@ public static partial class Scenes
 			for (int i = 0; i < LevelData.ItemFullData[tab].Length; i++)
 			{
 				string gun = LevelData.getItemDataPrefabName(tab, i);
-				EngineHost.RegisterResource("prefab/weapons/" + gun, () => Gun(gun));
+				// Shot kind 4 fires a rocket, which only a thrown weapon's script launches.
+				if (System.Convert.ToInt32(LevelData.Weapons_Data_List[tab][i][2]) == 4)
+					EngineHost.RegisterResource("prefab/weapons/" + gun, () => Launcher(gun));
+				else
+					EngineHost.RegisterResource("prefab/weapons/" + gun, () => Gun(gun));
 			}
 		for (int i = 0; i < LevelData.ItemFullData[2].Length; i++)
 		{
@@ -45,17 +50,34 @@ public static partial class Scenes
 	static GameObject HandGrenade(string name)
 	{
 		var go = Weapon(name);
-		bool flash = name.Contains("flash");
-		// The thrown grenade: its root carries the enemies' lob, its child the body that falls and bursts.
-		var thrown = Obj("grenade_" + name.Substring(name.IndexOf('_') + 1), null);
-		thrown.AddComponent<Bomb>();
-		var live = Obj("Grenade", thrown);
-		live.layer = thrown.layer = Layer("StageWeapon");
+		go.GetComponent<ModelWeaponGrenade>().outGrenadeObject = Round(name, name.Contains("flash") ? BOOMKIND.Flash : BOOMKIND.Normal);
+		return go;
+	}
+
+	/// <summary>A grenade launcher: a thrown weapon (built as the first hand grenade is) whose rounds leave its muzzle as rockets.</summary>
+	static GameObject Launcher(string name)
+	{
+		var go = Weapon(LevelData.getItemDataPrefabName(2, 0));
+		go.name = name;
+		var weapon = go.GetComponent<ModelWeaponGrenade>();
+		// The muzzle is ahead of the holder's body, so the round does not burst on it.
+		weapon.dummyGunFire = Obj("Muzzle", go).transform;
+		weapon.dummyGunFire.localPosition = new Vector3(0f, 0f, 0.5f);
+		weapon.outGrenadeObject = Round(name, BOOMKIND.Normal);
+		return go;
+	}
+
+	/// <summary>A live round: its root carries the enemies' lob, its child the body that flies and bursts.</summary>
+	static GameObject Round(string name, BOOMKIND kind)
+	{
+		var round = Obj("grenade_" + name.Substring(name.IndexOf('_') + 1), null);
+		round.AddComponent<Bomb>();
+		var live = Obj("Grenade", round);
+		live.layer = round.layer = Layer("StageWeapon");
 		live.AddComponent<Rigidbody>();
 		live.AddComponent<SphereCollider>().radius = 0.1f;
-		live.AddComponent<Grenade_Remover>().boomKind = flash ? BOOMKIND.Flash : BOOMKIND.Normal;
-		go.GetComponent<ModelWeaponGrenade>().outGrenadeObject = thrown;
-		return go;
+		live.AddComponent<Grenade_Remover>().boomKind = kind;
+		return round;
 	}
 
 	/// <summary>A blast: what lies in its radius on the layers it reaches is hurt, stunned, set off or picked up.</summary>

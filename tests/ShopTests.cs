@@ -31,13 +31,13 @@ public class ShopTests
 	[Fact]
 	public void BrowseTabsItemsStatsAndPreview()
 	{
-		string output = Shop(GameRun.NewData(), "show", "show Item_0_0", "show Item_0_1", "show Item_0_4", "show Property0", "show Preview",
+		string output = Shop(GameRun.NewData(), "show", "show Item_0_0", "show Item_0_1", "show Item_0_5", "show Property0", "show Preview",
 			"click Tab3", "click Item_3_1", "show", "show Property6", "show Preview", "click Tab0", "click Item_0_1", "show Preview");
 		Assert.Contains("scene: GunShop\nlabel value: 40\n", output);
 		Assert.Contains("label PropertyName: M4A1\n", output);
 		Assert.Contains("Item_0_0\n  itemBackground sprite board_weapon_own\n  statusIcon sprite icon_equipped\n  itemSprite sprite m4a1\n", output);
 		Assert.Contains("Item_0_1\n  itemBackground sprite board_weapon\n  itemSprite sprite ak47\n  moneyIcon sprite icon_cash_s\n  moneyText: 800" + Red + "\n", output);
-		Assert.Contains("Item_0_4\n  itemBackground sprite board_weapon_lock\n  itemSprite sprite awp\nProperty0", output);
+		Assert.Contains("Item_0_5\n  itemBackground sprite board_weapon_lock\n  itemSprite sprite m249\nProperty0", output);
 		Assert.Contains("Property0\n  propertyName sprite property_damage\n  value: 40\n", output);
 		Assert.Matches(Preview("character_09_01_01", "weapon_m4a1"), output);
 		Assert.Contains("label PropertyName: BELLA\n", output);
@@ -79,7 +79,7 @@ public class ShopTests
 	[Fact]
 	public void LockedItemIsRefused()
 	{
-		string output = Shop(Saved(5000, 100), "click Item_0_4", "show", "show Preview");
+		string output = Shop(Saved(5000, 100), "click Item_0_5", "show", "show Preview");
 		Assert.Contains("label PropertyName: M4A1\n", output);
 		Assert.Matches(Preview("character_09_01_01", "weapon_m4a1"), output);
 	}

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -131,6 +130,33 @@ public class WeaponTests
 		Assert.EndsWith("HPBar\n  HP: 100\n", output);
 	}
 
+	[Fact]
+	public void TheSniperRifleAimsThroughItsScopeAndShootsFromItsCentre()
+	{
+		string output = Bought(3000, 0, false, Run("click Item_0_4", "click Buy"), Run("wait 3", "show Crosshair", "show SniperCursor", AimSky), Shot,
+			Run("wait 2.5", "show Enemies", AimHead), Shot, Run("wait 0.2", "show"));
+		// The scope shows in place of the crosshair, which stays hidden where it started, on the first enemy's chest.
+		Assert.Contains("Crosshair\nSniperCursor\n  SniperCursorIn\n", output);
+		// Aimed at the sky the shot misses; aimed at a head it goes through three.
+		Assert.Contains("\nEnemies: En:3\n", output);
+		Assert.Contains("label Enemies: En:0\nlabel Wave: W:1\nlabel TotalEnemies: 002\nlabel Hits: TH:1\nlabel Shots: TS:2\n", output);
+		Assert.Contains("label HeadShots: HS:3\n", output);
+	}
+
+	[Fact]
+	public void ALauncherRoundBurstsOnContactAndHurtsWhatIsInItsRadius()
+	{
+		string output = Bought(0, 50, true, Run("click Item_0_6", "click Buy"), Run("wait 3", AimChest), Shot, Run("frames 10", "show Enemies", "wait 0.3", "show"));
+		// It leaves the muzzle a tenth of a second after the press and bursts on the first enemy, well before a grenade's 3 s.
+		int shown = output.IndexOf("\nEnemies: En:3\n");
+		Assert.InRange(shown, 0, output.IndexOf("** applyDamage"));
+		// The three enemies at the firing spot are hurt the less the farther they stand, and die.
+		Assert.Contains("character_01_01_010_1-0** applyDamage HP : 100 , damage : 236.80", output);
+		Assert.Contains("character_01_01_0101_1-2** applyDamage HP : 100 , damage : 211.75", output);
+		Assert.Contains("label HP: 100\nlabel Enemies: En:0\nlabel Wave: W:1\nlabel TotalEnemies: 002\n", output);
+		Assert.Contains("label Ammo0: 5/6\n", output);
+	}
+
 	// ---- Rules, in the test's own process.
 
 	/// <summary>A new run on a save holding this cash, after these commands.</summary>
@@ -169,28 +195,6 @@ public class WeaponTests
 		foreach (string command in Shot) player.Execute(command);
 		// Each takes one pellet: the least damage, 10, times 1.5 for a pellet.
 		foreach (ModelHP target in targets) Assert.Equal(985f, target.hp);
-	}
-
-	[Fact]
-	public void TheScopeViewFollowsTheAimAndShotsComeFromItsCentre()
-	{
-		Player player = Live(0, ToLevelSelect, FromLevelSelect, Run("wait 3", AimSky));
-		// No gun on sale in this build has a scope (the AWP is locked), so the rifle's row is given the scope flag here.
-		var input = Find<InputControl>();
-		((int[])typeof(InputControl).GetField("isSinper", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(input))[0] = 1;
-		input.setWeaponMode();
-		Assert.True(input.sniperCamera.enabled && input.sniperAimCurser.enabled);
-		Assert.False(input.aimCtrScript.aimCurser.gameObject.activeSelf);
-		// The 200 x 202 view stays on the screen, and centres on the aim.
-		player.Execute(AimSky);
-		Assert.Equal("(x:0.00, y:278.40, width:200.00, height:201.60)", input.sniperCamera.pixelRect.ToString());
-		player.Execute(AimHead);
-		Assert.Equal("(x:300.00, y:159.20, width:200.00, height:201.60)", input.sniperCamera.pixelRect.ToString());
-		Assert.True(Vector3.Angle(input.sniperCamera.transform.forward, Camera.main.ScreenPointToRay(new Vector3(400, 260, 0)).direction) < 0.1f);
-		// The crosshair still points at the sky; the shot goes through the view's centre, to the head.
-		Assert.Equal("(100.0, 400.0)", input.aimCurserPos.ToString());
-		foreach (string command in Shot) player.Execute(command);
-		Assert.Equal("HS:1", Label("HeadShots"));
 	}
 
 	static Boom_Remover Blast(string name, float enemyDamage)
@@ -232,35 +236,6 @@ public class WeaponTests
 		// Strength 5 x (3.5 - distance) / 3.5: 4 and 1; less 1, at least 2; no one is hurt.
 		Assert.Equal(new[] { 3f, 2f }, stunned.ConvertAll(s => s.Left).ToArray());
 		Assert.True(stunned.TrueForAll(s => s.isFlashed && s.GetComponent<ModelHP>().hp == 100));
-	}
-
-	[Fact]
-	public void ARocketBurstsWhereItHitsWhileAThrownGrenadeWaitsItsTime()
-	{
-		EngineHost.Reset();
-		Scenes.Register();
-		var floor = new GameObject("Floor") { layer = LayerMask.NameToLayer("Floor") }.AddComponent<BoxCollider>();
-		floor.center = new Vector3(0, -0.5f, 10);
-		floor.size = new Vector3(40, 1, 40);
-		ModelHP enemy = Target(new Vector3(0, 1, 8), 1000, new Vector3(1, 2, 0.4f));
-		// The same grenade, launched as a rocket at the enemy, and thrown far beside him.
-		foreach (bool rocket in new[] { true, false })
-		{
-			var hand = (GameObject)Object.Instantiate(Resources.Load("prefab/weapons/weapon_m67"));
-			hand.transform.position = new Vector3(rocket ? 0 : -8, 1, 0);
-			var weapon = hand.GetComponent<ModelWeaponGrenade>();
-			weapon.throwGenerateStuff(hand, weapon.outGrenadeObject, hand.transform.position + new Vector3(0, 0, 10), rocket);
-		}
-		for (int i = 0; i < 40; i++) EngineHost.Step();
-		var left = (Grenade_Remover)Object.FindObjectOfType(typeof(Grenade_Remover));
-		Assert.False(left.isRocket);
-		Assert.Single(Object.FindObjectsOfType(typeof(Grenade_Remover)));
-		var burst = Find<Boom_Remover>();
-		Assert.InRange(burst.transform.position.z, 7f, 7.8f);
-		Assert.True(enemy.hp < 1000);
-		for (int i = 0; i < 120; i++) EngineHost.Step();
-		Assert.Empty(Object.FindObjectsOfType(typeof(Grenade_Remover)));
-		Assert.Equal(2, Object.FindObjectsOfType(typeof(Boom_Remover)).Length);
 	}
 
 	[Fact]
