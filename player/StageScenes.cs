@@ -359,8 +359,9 @@ public static partial class Scenes
 		go.AddComponent<ModelHP>();
 		body.modelObj = new MyModels[0];
 		// The hands' weapon dummies first, named as the gun shop's preview shows them.
-		body.rHandObj = Hand(Part("RightHand", go, new Vector3(0.3f, 1.1f, 0.3f)));
-		body.lHandObj = Hand(Part("LeftHand", go, new Vector3(-0.3f, 1.1f, 0.3f)));
+		// They are held ahead of the body box, so a grenade lobbed from them clears the thrower.
+		body.rHandObj = Hand(Part("RightHand", go, new Vector3(0.3f, 1.1f, 0.4f)));
+		body.lHandObj = Hand(Part("LeftHand", go, new Vector3(-0.3f, 1.1f, 0.4f)));
 		// Biped bones the ragdoll and the hit points are built on (the ragdoll's legs and arms are art).
 		var pelvis = Part("Bip001 Pelvis", go, new Vector3(0f, 0.9f, 0f));
 		var spine = Part("Bip001 Spine1", Part("Bip001 Spine", pelvis, new Vector3(0f, 0.05f, 0f)), new Vector3(0f, 0.05f, 0f));
@@ -416,7 +417,9 @@ public static partial class Scenes
 		{
 			var gun = go.AddComponent<ModelWeapon>();
 			gun.goModScope = gun.goModMuffier = gun.goModGrenade = gun.goModMagazine = new GameObject[0];
-			gun.dummyGunFire = gun.dummyShell = gun.dummyGrenade = go.transform;
+			gun.dummyGunFire = gun.dummyGrenade = go.transform;
+			// The ejection port is on the gun's side, clear of a grenade thrown from the same hand.
+			gun.dummyShell = Part("ShellPort", go, new Vector3(0.2f, 0f, 0f)).transform;
 			weapon = gun;
 		}
 		weapon.allCollider = new Collider[] { box };

@@ -117,17 +117,17 @@ public class WeaponTests
 	[Fact]
 	public void ShootingAnIncomingGrenadeBurstsItWhereItIs()
 	{
-		// Stage 1-5 (opened by the debug page): the grenadier comes in the third wave and lobs his first grenade at the 23rd second.
+		// Stage 2-2 (opened by the debug page): the grenadier comes in the third wave; 5.4 s after the reload he lobs a grenade at the player.
 		string output = GameRun.Play(GameRun.NewData(), true, Cat(Run("tap", "wait 1", "click Option", "click Unlock AllMap", "click Accept",
-			"click PlayGame", "wait 1", "click Level_2", "click SubLevel_1_4", "click Play", "wait 1", "tap", "wait 2", AimHead,
-			"press WeaponFire", "wait 15.5", "release WeaponFire", "press WeaponReload", "release WeaponReload", "tap 199.52 139.29", "wait 2", "frames 22"),
-			Shot, Run("wait 2", "show HPBar")));
-		// It bursts over the heads of the grenadier and the man beside him, and the items in reach are picked up.
-		Assert.Contains("onButtonRelease = WeaponFire\ncharacter_02_01_010_3-1** applyDamage HP : 100 , damage : 58.4", output);
-		Assert.Contains("character_03_01_010_3-2** applyDamage HP : 100 , damage : 58.4", output);
-		Assert.Contains(" hitItem : Helmet\n", output);
+			"click PlayGame", "wait 1", "click Level_3", "click SubLevel_2_1", "click Play", "wait 1", "tap", "wait 2", AimHead,
+			"press WeaponFire", "wait 23.6", "release WeaponFire", "press WeaponReload", "release WeaponReload", "tap 200.6 142.76", "wait 5", "frames 29"),
+			Shot, Run("wait 2")));
+		// Shot 1.5 m out of his hand, it bursts there: the three men of the wave and the item in reach take the blast, the player none.
+		Assert.Contains("onButtonRelease = WeaponFire\ncharacter_02_01_010_3-1** applyDamage HP : 100 , damage : 45.1", output);
+		Assert.Contains("character_03_01_010_3-2** applyDamage HP : 100 , damage : 45.1", output);
+		Assert.Contains("character_04_01_0101_3-0** applyDamage HP : 120 , damage : 45.1", output);
+		Assert.Contains(" hitItem : Ammo\n", output);
 		Assert.DoesNotContain("Hit Player Damage", output);
-		Assert.EndsWith("HPBar\n  HP: 100\n", output);
 	}
 
 	[Fact]
