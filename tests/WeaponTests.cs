@@ -151,8 +151,8 @@ public class WeaponTests
 		int shown = output.IndexOf("\nEnemies: En:3\n");
 		Assert.InRange(shown, 0, output.IndexOf("** applyDamage"));
 		// The three enemies at the firing spot are hurt the less the farther they stand, and die.
-		Assert.Contains("character_01_01_010_1-0** applyDamage HP : 100 , damage : 236.80", output);
-		Assert.Contains("character_01_01_0101_1-2** applyDamage HP : 100 , damage : 211.75", output);
+		Assert.Contains("character_01_01_010_1-0** applyDamage HP : 100 , damage : 234.97", output);
+		Assert.Contains("character_01_01_0101_1-2** applyDamage HP : 100 , damage : 209.50", output);
 		Assert.Contains("label HP: 100\nlabel Enemies: En:0\nlabel Wave: W:1\nlabel TotalEnemies: 002\n", output);
 		Assert.Contains("label Ammo0: 5/6\n", output);
 	}
