@@ -504,8 +504,7 @@ public void OnClickButton1(GameObject gameObject)
 	}
 	
 	// 設定武器配置
-	// Every item is redrawn, so that each price colour follows the new balance.
-	for(int t=0; t<ConstInstance.StoreItemData.Length; t++) for(int i=0; i<ConstInstance.StoreItemData[t].Length; i++) gunShopItemHandler.setItemProperty(t, i, true);
+	setAllItemProperty();
 	
 	// Runs after the status change so the buttons and price show the new state.
 	setLayout(gunShopItem);
@@ -645,7 +644,7 @@ public void OnClickBuyAmmo(GameObject gameObject)
 		ConstInstance.setPlayerCash( -( gunShopSubInfo.getAmmoCost() ) );
 		
 		updateCash();
-		for(int t=0; t<ConstInstance.StoreItemData.Length; t++) for(int i=0; i<ConstInstance.StoreItemData[t].Length; i++) gunShopItemHandler.setItemProperty(t, i, true);
+		setAllItemProperty();
 	}
 }
 
@@ -671,6 +670,12 @@ public void OnClickAddCash(GameObject gameObject)
  * 子程式：儲存顯示現金的Text物件
  *
  */
+// Every item is redrawn, so that each price colour follows the new balance.
+public void setAllItemProperty()
+{
+	for(int t=0; t<ConstInstance.StoreItemData.Length; t++) for(int i=0; i<ConstInstance.StoreItemData[t].Length; i++) gunShopItemHandler.setItemProperty(t, i, true);
+}
+
 public void updateCash()
 {
 	currentCash			=	ConstInstance.getPlayerCash();
