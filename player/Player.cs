@@ -34,7 +34,7 @@ public class Player
 		return go;
 	}
 
-	/// <summary>Runs one typed command (DESIGN.md: show [NAME], tap, click, press, release, slide, key, aim, wait, frames, quit).</summary>
+	/// <summary>Runs one typed command, as the README's table gives them: show [NAME], tap, click, press, release, slide, key, aim, wait, frames, quit.</summary>
 	public void Execute(string line)
 	{
 		var w = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);

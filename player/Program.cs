@@ -1,5 +1,6 @@
 // The start: a console program that plays the Unity player's part for the game's scripts.
 using System;
+using UnityEngine;
 
 public static class Program
 {
@@ -17,6 +18,7 @@ public static class Program
 		string line;
 		while (!player.Quit && (line = Console.ReadLine()) != null)
 			player.Execute(line);
+		EngineHost.Close();
 		return 0;
 	}
 }

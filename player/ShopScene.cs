@@ -1,5 +1,5 @@
-// The gun shop scene (GunShop) and the prefabs it instantiates or loads: the item board, and the
-// 3-D preview's characters, animator controllers and weapons.
+// The gun shop scene (GunShop) and the prefabs it instantiates or loads: the item board and the 3-D
+// preview's animator controllers (its characters and weapons are the stage's, StageScenes.cs).
 using UnityEngine;
 
 public static partial class Scenes
@@ -14,7 +14,6 @@ public static partial class Scenes
 		for (int c = 0; c < items[3].Length; c++)
 		{
 			string model = LevelData.getCharacterData(c)[0];
-			EngineHost.RegisterResource("Prefab/npc/" + model, () => ShopCharacterPrefab(model));
 			for (int kind = 0; kind < 3; kind++)
 				for (int i = 0; i < items[kind].Length; i++)
 				{
@@ -22,13 +21,6 @@ public static partial class Scenes
 					EngineHost.RegisterResource(controller, () => new RuntimeAnimatorController { name = controller });
 				}
 		}
-		for (int kind = 0; kind < 3; kind++)
-			for (int i = 0; i < items[kind].Length; i++)
-			{
-				string weapon = LevelData.getItemDataPrefabName(kind, i);
-				bool grenade = kind == 2;
-				EngineHost.RegisterResource("prefab/weapons/" + weapon, () => ShopWeaponPrefab(weapon, grenade));
-			}
 	}
 
 	static UIButton ShopButton(string name, GameObject parent, Component target, string function)
@@ -125,31 +117,6 @@ public static partial class Scenes
 		item.itemBackground = ShopSprite("itemBackground", go, "board_weapon_lock");
 		item.statusIcon = ShopSprite("statusIcon", go, "icon_equipped");
 		Wire(item);
-		return go;
-	}
-
-	/// <summary>A character model: animator (3 layers), body with hands, head and hit collider.</summary>
-	static Object ShopCharacterPrefab(string name)
-	{
-		GameObject go = new GameObject(name);
-		go.AddComponent<Animator>().layerCount = 3;
-		ModelBodyAnimator body = go.AddComponent<ModelBodyAnimator>();
-		go.AddComponent<ModelAnimator>();
-		body.modelObj = new MyModels[0];
-		body.rHandObj = new MyHandWeapon();
-		body.rHandObj.weaponObj.dummy = Obj("RightHand", go).transform;
-		body.lHandObj = new MyHandWeapon();
-		body.lHandObj.weaponObj.dummy = Obj("LeftHand", go).transform;
-		body.headObj = Obj("Head", go);
-		body.hitCollider = Obj("Hit", go).AddComponent<BoxCollider>();
-		return go;
-	}
-
-	static Object ShopWeaponPrefab(string name, bool grenade)
-	{
-		GameObject go = new GameObject(name);
-		ModelWeaponBase weapon = grenade ? (ModelWeaponBase)go.AddComponent<ModelWeaponGrenade>() : go.AddComponent<ModelWeapon>();
-		weapon.allCollider = new Collider[0];
 		return go;
 	}
 }

@@ -1,6 +1,7 @@
 // The stage scenes (each Stage_* map of LevelResourceLoader but the range) and the prefabs a stage
 // loads: its enemy points, the camera rig that holds the game's controls and screens, the NPC and
-// player models, the weapons, the drop items and the banners. Art stays blank.
+// player models (ModeScenes.cs registers these three with what the other modes add), the weapons,
+// the drop items and the banners. Art stays blank.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -20,14 +21,10 @@ public static partial class Scenes
 		foreach (string[][] chapter in LevelResourceLoader.level_name)
 			foreach (string[] stage in chapter)
 			{
-				string map = stage[0], points = GameLevelPath + "EnemyPoints_" + map + stage[1];
+				string map = stage[0];
 				if (map == "Range_Static_001") continue;
 				EngineHost.RegisterScene(LevelResourceLoader.level_name_prefix + map, () => Stage(map));
-				EngineHost.RegisterResource(points, () => EnemyPoints(points));
 			}
-		EngineHost.RegisterResource(GameLevelPath + "CameraPrefabs", CameraRig);
-		foreach (string model in Enum.GetNames(typeof(MODEL)))
-			EngineHost.RegisterResource("Prefab/npc/" + model, () => Character(model));
 		var weapons = new List<string>();
 		foreach (string equipment in Enum.GetNames(typeof(EQUIPMENT))) weapons.Add("weapon_" + equipment.ToLower());
 		for (int tab = 0; tab < 3; tab++)
@@ -136,6 +133,13 @@ public static partial class Scenes
 			body.useGravity = false;
 			zone.AddComponent<AttackColliderDetect>().isLeft = left;
 		}
+		// The player's body as a blast finds it (Boom_Remover): a collider the game leaves in place, at
+		// the spine of the player's model (GameControlBase sets that model at -0.5, -2.47, 10.14); a
+		// trigger, so the grenades the player throws past it keep their course.
+		var spine = Obj("Bip001 Spine", rig);
+		spine.layer = Layer("Player");
+		spine.transform.localPosition = new Vector3(-0.5f, -1.52f, 10.14f);
+		Box(spine, Vector3.zero, new Vector3(0.6f, 0.9f, 0.4f)).isTrigger = true;
 
 		var ui = Obj("UI", rig);
 		var hud = Obj("HUD", ui);
@@ -201,7 +205,15 @@ public static partial class Scenes
 		var banner = Obj(name, null);
 		banner.AddComponent<Animation>();
 		banner.AddComponent<AnimationCloseDelMySelf>();
-		if (start) banner.AddComponent<ShowStageEvent>();
+		if (start)
+		{
+			// The chapter's and the stage's numbers go on the two dummies, one digit prefab a number.
+			var show = banner.AddComponent<ShowStageEvent>();
+			show.DummyLevelBig = Obj("DummyLevelBig", banner).transform;
+			show.DummyLevelSmall = Obj("DummyLevelSmall", banner).transform;
+			show.LevelNumberObject = new GameObject[9];
+			for (int i = 0; i < show.LevelNumberObject.Length; i++) show.LevelNumberObject[i] = Obj((i + 1).ToString(), null);
+		}
 		return banner;
 	}
 

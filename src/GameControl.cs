@@ -665,6 +665,8 @@ public class GameControl : GameControlBase
 								}
 								case GameMode.Boss:
 								{
+									this.timeLeft -= Time.deltaTime;
+									this.updateGUI();
 									break;
 								}
 								case GameMode.Hunting:
@@ -716,11 +718,11 @@ public class GameControl : GameControlBase
 								}
 								else
 								{
-									// After the last wave only campaign ends on an empty field.
+									// After the last wave campaign and boss end on an empty field.
 									// The other modes end on their own conditions above.
 									if(this.currentNpcCount <= 0 && !this.isHostageMode)
 									{
-										if(ConstInstance.gameMode == GameMode.Campaign)
+										if(ConstInstance.gameMode == GameMode.Campaign || ConstInstance.gameMode == GameMode.Boss)
 										{
 											this.gameResult = GameControl.GAME_RESULT.LEVEL_CLEAR;
 											this.doGameOver();

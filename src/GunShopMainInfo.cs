@@ -670,12 +670,6 @@ public void OnClickAddCash(GameObject gameObject)
  * 子程式：儲存顯示現金的Text物件
  *
  */
-// Every item is redrawn, so that each price colour follows the new balance.
-public void setAllItemProperty()
-{
-	for(int t=0; t<ConstInstance.StoreItemData.Length; t++) for(int i=0; i<ConstInstance.StoreItemData[t].Length; i++) gunShopItemHandler.setItemProperty(t, i, true);
-}
-
 public void updateCash()
 {
 	currentCash			=	ConstInstance.getPlayerCash();
@@ -684,6 +678,18 @@ public void updateCash()
 		
 	// Red marks an empty balance.
 	cashText.color 		= 	currentCash!=0? Color.white: Color.red;
+}
+
+// Every item is redrawn, so that each price colour follows the new balance.
+public void setAllItemProperty()
+{
+	for(int t=0; t<ConstInstance.StoreItemData.Length; t++)
+	{
+		for(int i=0; i<ConstInstance.StoreItemData[t].Length; i++)
+		{
+			gunShopItemHandler.setItemProperty(t, i, true);
+		}
+	}
 }
 
 

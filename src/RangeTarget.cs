@@ -28,8 +28,8 @@ public class RangeTarget : MonoBehaviour {
 		if( objNumber >= dummyObj.Length)
 			return false;
 		
-		// Free slots are collected up to the count implied by objNumber; if that count exceeds the
-		// real number of null slots, unfilled entries stay 0.
+		// Free slots are collected, at most as many as objNumber leaves; targets still falling hold
+		// their slots, so fewer may be found.
 		notDummy = new int[ dummyObj.Length - objNumber];
 		for( ; id < dummyObj.Length; id++ ) {
 			if( dummyObj[id] == null) {
@@ -40,10 +40,9 @@ public class RangeTarget : MonoBehaviour {
 			}
 		}
 		
-		// Targets still falling hold their slots, so only the len free slots found are picked from.
 		if( len == 0 )
 			return false;
-		// Loops until the random pick hits a null slot.
+		// Only the len free slots found are picked from, so the first pick is a null slot.
 		do {			
 			int rnd = notDummy[Random.Range(0, len)];			
 			if( dummyObj[rnd] == null ) {

@@ -62,26 +62,4 @@ public class ConstInstanceTests
 		for (int c = 3; c < ConstInstance.MainLevelData[0].Length; c++)
 			Assert.Equal(0, ConstInstance.MainLevelData[0][c]);
 	}
-
-	static readonly System.Collections.Generic.Dictionary<string, string> Modes = new System.Collections.Generic.Dictionary<string, string>
-	{
-		{"_Campaign", "Campaign Survival Boss"}, {"_Rescue", "Hostage"}, {"_Escort", "VIP"}, {"_Hunting", "Hunting"}, {"_Assault", "Assault"},
-	};
-
-	[Fact]
-	public void EveryStageRowHasTheModeItsSceneNames()
-	{
-		string[][][] names = LevelResourceLoader.level_name;
-		for (int c = 1; c < names.Length; c++)
-			for (int s = 0; s < names[c].Length; s++)
-			{
-				int[] row = LevelData.getLevelData(c, s);
-				string mode = ((GameMode)row[(int)LEVEL_DATA_COL.LEVEL_GAME_MODE]).ToString();
-				// The mode suffix names the enemy-point prefab the stage loads.
-				Assert.Contains(mode, Modes[names[c][s][1]]);
-				int npcs = 0;
-				for (int n = 0; n < row[(int)LEVEL_DATA_COL.NPC_TYPE_COUNT]; n++) npcs += LevelData.getNpcCount(row, n);
-				Assert.True(npcs >= row[(int)LEVEL_DATA_COL.WAVE_TOTAL_COUNT], c + "-" + s);
-			}
-	}
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -41,4 +42,25 @@ public static class GameRun
 	}
 
 	public static string Play(params string[] commands) { return Play(NewData(), false, commands); }
+
+	/// <summary>A data folder whose save holds what change makes of a new game's records, written as the game writes them.</summary>
+	public static string Saved(Action change)
+	{
+		string data = NewData();
+		EngineHost.Reset();
+		EngineHost.DataPath = data;
+		new GameObject("ConstInstance").AddComponent<ConstInstance>();
+		change();
+		ConstInstance.storeData(StoreDataType.PlayerInfo, true);
+		ConstInstance.storeData(StoreDataType.StageStatus, true);
+		ConstInstance.storeData(StoreDataType.LevleStatus, true);
+		ConstInstance.writeFile();
+		return data;
+	}
+
+	/// <summary>A data folder whose save holds this cash and coin, as earlier missions would leave it.</summary>
+	public static string Saved(int cash, int coin)
+	{
+		return Saved(() => { ConstInstance.updatePlayerCash(cash); ConstInstance.updatePlayerCoin(coin); });
+	}
 }

@@ -1,5 +1,3 @@
-using System;
-using UnityEngine;
 using Xunit;
 
 /// <summary>The menus from the title: main menu, options and its debug page, help, links, level select.</summary>
@@ -14,20 +12,6 @@ public class MenuTests
 		start.CopyTo(all, 0);
 		commands.CopyTo(all, start.Length);
 		return all;
-	}
-
-	/// <summary>A data folder whose save holds the progress that change makes to a new game's.</summary>
-	static string Saved(Action change)
-	{
-		string data = GameRun.NewData();
-		EngineHost.Reset();
-		EngineHost.DataPath = data;
-		new GameObject("ConstInstance").AddComponent<ConstInstance>();
-		change();
-		ConstInstance.storeData(StoreDataType.StageStatus, true);
-		ConstInstance.storeData(StoreDataType.LevleStatus, true);
-		ConstInstance.writeFile();
-		return data;
 	}
 
 	[Fact]
@@ -131,7 +115,7 @@ public class MenuTests
 	[Fact]
 	public void LevelSelectShowsSavedStarsAndLocks()
 	{
-		string data = Saved(() =>
+		string data = GameRun.Saved(() =>
 		{
 			ConstInstance.CampaignLevelData[1][0] = new[] {1, 3, 900};
 			ConstInstance.CampaignLevelData[1][1] = new[] {1, 1, 100};
@@ -165,7 +149,7 @@ public class MenuTests
 	[Fact]
 	public void TrialGateKeepsLaterChaptersClosedWhateverTheSaveSays()
 	{
-		string data = Saved(() =>
+		string data = GameRun.Saved(() =>
 		{
 			for (int c = 0; c < ConstInstance.CampaignLevelData.Length; c++)
 			{
@@ -185,7 +169,7 @@ public class MenuTests
 	[Fact]
 	public void PlayingAnOpenStageSetsItsIndexesAndLoadsItsScene()
 	{
-		string data = Saved(() => ConstInstance.CampaignLevelData[1][2][0] = 1);
+		string data = GameRun.Saved(() => ConstInstance.CampaignLevelData[1][2][0] = 1);
 		string output = GameRun.Play(data, true, Then(ToLevelSelect, "click Level_2", "click SubLevel_1_2", "click Play", "wait 1", "show"));
 		Assert.Contains("LevelTabHandler LoadLevel() main = 1,sub = 2\n", output);
 		Assert.Contains("scene: " + LevelResourceLoader.getLevelName(1, 2) + "\n", output);

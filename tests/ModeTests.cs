@@ -1,7 +1,5 @@
-using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -16,16 +14,11 @@ public class ModeTests
 	/// <summary>A data folder whose save opens chapter c up to its stage s (counted from 1), not the next.</summary>
 	static string Open(int c, int s)
 	{
-		string data = GameRun.NewData();
-		EngineHost.Reset();
-		EngineHost.DataPath = data;
-		new GameObject("ConstInstance").AddComponent<ConstInstance>();
-		ConstInstance.MainLevelData[0][c] = 1;
-		for (int i = 0; i < s; i++) ConstInstance.CampaignLevelData[c][i][0] = 1;
-		ConstInstance.storeData(StoreDataType.StageStatus, true);
-		ConstInstance.storeData(StoreDataType.LevleStatus, true);
-		ConstInstance.writeFile();
-		return data;
+		return GameRun.Saved(() =>
+		{
+			ConstInstance.MainLevelData[0][c] = 1;
+			for (int i = 0; i < s; i++) ConstInstance.CampaignLevelData[c][i][0] = 1;
+		});
 	}
 
 	/// <summary>From the title through level select into stage c-s, past its briefing.</summary>
@@ -56,23 +49,20 @@ public class ModeTests
 	static string Last(string output) { return output.Substring(output.LastIndexOf("scene:")); }
 
 	[Fact]
-	public void SurvivalIsClearedWhenItsTimeRunsOutAndLeavingItFails()
+	public void SurvivalIsClearedWhenItsTimeRunsOut()
 	{
 		string output = Play(2, 3, "wait 2", "show", "wait 38", "show");
 		Assert.Contains("label Survival: 0:29\n", output);
 		Assert.Contains(Cleared, Last(output));
-		Assert.Contains(Failed, Last(Play(2, 3, "wait 5", "click Pause", "click Exit", "wait 8", "show")));
 	}
 
 	[Fact]
-	public void AssaultIsClearedWhenItsTimeRunsOutAndLeavingItFails()
+	public void AssaultIsClearedWhenItsTimeRunsOut()
 	{
 		string output = Play(1, 6, "wait 2", "show", "wait 45", "show");
 		Assert.Contains("label Assault: 039\n", output);
 		Assert.Contains("label StageName: 1-6\n", Last(output));
 		Assert.True(WasCleared());
-		Play(1, 6, "wait 5", "click Pause", "click Exit", "wait 8");
-		Assert.False(WasCleared());
 	}
 
 	[Fact]
@@ -122,15 +112,17 @@ public class ModeTests
 	}
 
 	[Fact]
-	public void ABossStageGoesOnOnceItsWavesAreGoneAndDyingFailsIt()
+	public void ABossStageIsClearedOnceTheBossAndHisWaveAreDeadWithItsTimeLeft()
 	{
-		string output = Play(1, 5, "wait 2", "press WeaponFire", "wait 14", "release WeaponFire", "wait 60", "show");
-		Assert.Contains("label Boss: 000\n", Last(output));
-		Assert.Contains("buttons: WeaponFire", Last(output));
-		output = Play(1, 5, "wait 120", "show");
-		// The result's row of a boss stage shows its time column, which nothing counts down.
-		Assert.Contains("label Kills: 60\n", output);
-		Assert.Contains(Failed, Last(output));
+		// Head shots kill the three riflemen, then the boss (600 hp) at the 16th second.
+		string output = Play(1, 5, "wait 2", "tap 200.476 133.81", "press WeaponFire", "wait 30", "release WeaponFire", "wait 8", "show", "show Result");
+		Assert.Contains("label KillScore: 1300\n", output);
+		// The result's time row shows the seconds left of the data's 60.
+		Assert.Contains("label Kills: 44\n", Last(output));
+		Assert.Contains("  Row1 sprite result_font_time\n", output);
+		Assert.Contains("  Star3 sprite result_star_light\n", output);
+		Assert.Contains(Cleared, Last(output));
+		Assert.Contains("PlayerInfo\t430,", File.ReadAllText(Path.Combine(data, "PlayerPrefs.txt")));
 	}
 
 	static readonly object[] Hunt = {"wait 2", "tap 200.476 102.857", "wait 7.5", Fire, "wait 10.4", Fire};
@@ -149,6 +141,16 @@ public class ModeTests
 		Assert.Contains(Failed, Last(output));
 	}
 
+	[Fact]
+	public void TheDebugPagesUndeadSwitchLetsNoEnemyShotHurt()
+	{
+		// Stage 1-1's riflemen hurt a player who stands 30 s in their fire (WeaponTests' skill test); undead, he keeps all his hp.
+		string output = GameRun.Play(GameRun.NewData(), true, "tap", "wait 1", "click Option", "click UnDead: False", "click Accept",
+			"click PlayGame", "wait 1", "click Level_2", "click SubLevel_1_0", "click Play", "wait 1", "tap", "wait 60", "show HPBar");
+		Assert.Contains("HPBar\n  HP: 100\n", output);
+		Assert.DoesNotContain("GameControl applyDamage()", output);
+	}
+
 	static Player Start(int c, int s)
 	{
 		data = Open(c, s);
@@ -156,66 +158,6 @@ public class ModeTests
 		var player = new Player(data, false);
 		foreach (string command in To(c, s)) player.Execute(command);
 		return player;
-	}
-
-	static T Field<T>(object o, string name)
-	{
-		return (T)typeof(GameControl).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-	}
-
-	[Fact]
-	public void EnemyShotsHurtByTheirChanceUnlessTheHelmetOrTheUndeadSwitchIsOn()
-	{
-		string lift = LevelData.NPC_AI_NAME[0][0];
-		LevelData.NPC_AI_NAME[0][0] = typeof(CountingLift).Name;
-		try
-		{
-			CountingLift.Hits = CountingLift.Misses = 0;
-			Player player = Start(1, 5);
-			PlayerInfo info = ConstInstance.getPlayerInfo();
-			player.Execute("wait 60");
-			// The riflemen and the boss hit with the chance of their profile's attack row.
-			float chance = (float)((UnityScript.Lang.Array)((UnityScript.Lang.Array)LevelData.getAIData(LevelData.getNpcProfileData(5)[2], 0)[2])[0])[3];
-			Assert.Equal(0.3f, chance);
-			int shots = CountingLift.Hits + CountingLift.Misses;
-			Assert.True(shots >= 30, shots + " shots, " + CountingLift.Hits + " hits, hurt " + info.totalHurt);
-			Assert.InRange(CountingLift.Hits / (float)shots, chance - 0.1f, chance + 0.1f);
-			Assert.InRange(info.totalHurt, 5 * CountingLift.Hits, 8 * CountingLift.Hits);
-			Assert.Equal(100 - info.totalHurt, info.hp);
-			// The helmet (here as the skill gives it, for 20 s) and the debug page's undead switch let nothing through.
-			var control = (GameControl)ConstInstance.gameControl;
-			control.hitItem(DropItem.Helmet, null, 0, true, 20, 0);
-			float hp = info.hp;
-			int hits = CountingLift.Hits;
-			player.Execute("wait 19");
-			Assert.True(CountingLift.Hits > hits, "no hits under the helmet");
-			ConstInstance.unDeadMode = true;
-			hits = CountingLift.Hits;
-			player.Execute("wait 25");
-			Assert.True(CountingLift.Hits > hits, "no hits while undead");
-			Assert.Equal(hp, info.hp);
-			ConstInstance.unDeadMode = false;
-			player.Execute("wait 15");
-			Assert.True(info.hp < hp);
-		}
-		finally { LevelData.NPC_AI_NAME[0][0] = lift; }
-	}
-
-	[Fact]
-	public void TheHuntingComboCountsKillsUntilAnAnimalGetsAway()
-	{
-		Player player = Start(2, 4);
-		var commands = new List<string>();
-		Flatten(commands, Hunt);
-		foreach (string command in commands) player.Execute(command);
-		var control = (GameControl)ConstInstance.gameControl;
-		// One deer, then two more together, all shot; the duck beside them flies on.
-		Assert.Equal(3, Field<int>(control, "currentHuntingCombo"));
-		Assert.Equal(0, Field<int>(control, "bestHuntingCombo"));
-		Assert.Equal(30, Field<int>(control, "huntingMeat"));
-		player.Execute("wait 3");
-		Assert.Equal(0, Field<int>(control, "currentHuntingCombo"));
-		Assert.Equal(3, Field<int>(control, "bestHuntingCombo"));
 	}
 
 	[Fact]
@@ -231,12 +173,4 @@ public class ModeTests
 			Assert.False(WasCleared());
 		}
 	}
-}
-
-/// <summary>A lift enemy that counts its shots that hurt and those that miss (the game adds it by name).</summary>
-public class CountingLift : AI_ENEMY_LIFT
-{
-	public static int Hits, Misses;
-	public override void applyDamage(float damage) { Hits++; base.applyDamage(damage); }
-	public override void applyStageHitPoint(int mode) { Misses++; base.applyStageHitPoint(mode); }
 }

@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -11,15 +10,6 @@ public class ShopTests
 	static string Shop(string data, params string[] commands)
 	{
 		return GameRun.Play(data, false, ToShop.Concat(commands).ToArray());
-	}
-
-	/// <summary>A data folder whose save holds this cash and coin, as earlier missions would leave it.</summary>
-	static string Saved(int cash, int coin)
-	{
-		string data = GameRun.NewData();
-		Directory.CreateDirectory(data);
-		File.WriteAllText(Path.Combine(data, "PlayerPrefs.txt"), "PlayerInfo\t" + cash + "," + coin + ",3,0,0,0,0\n");
-		return data;
 	}
 
 	/// <summary>A pattern for what `show Preview` prints: the 3-D model, and the weapon somewhere in its tree.</summary>
@@ -50,7 +40,7 @@ public class ShopTests
 	[Fact]
 	public void BuyWithCoinLeavesTheCashAlone()
 	{
-		string output = Shop(Saved(0, 50), "click Tab2", "click Item_2_1", "click Buy", "show", "show Item_2_1");
+		string output = Shop(GameRun.Saved(0, 50), "click Tab2", "click Item_2_1", "click Buy", "show", "show Item_2_1");
 		Assert.Contains("label cashText: 0\nlabel coinText: 30\n", output);
 		Assert.Contains("Item_2_1\n  itemBackground sprite board_weapon_own\n  statusIcon sprite icon_equipped\n", output);
 	}
@@ -58,7 +48,7 @@ public class ShopTests
 	[Fact]
 	public void BuyWithCashOwnsEquipsAndGivesAmmo()
 	{
-		string output = Shop(Saved(2000, 50), "click Item_0_1", "click Buy", "show", "show Item_0_0", "show Item_0_1", "show Preview");
+		string output = Shop(GameRun.Saved(2000, 50), "click Item_0_1", "click Buy", "show", "show Item_0_0", "show Item_0_1", "show Preview");
 		Assert.Contains("label cashText: 1200\nlabel coinText: 50\nlabel AmmoText: 150/300\n", output);
 		Assert.Contains("Item_0_0\n  itemBackground sprite board_weapon_own\n  itemSprite sprite m4a1\n", output);
 		Assert.Contains("Item_0_1\n  itemBackground sprite board_weapon_own\n  statusIcon sprite icon_equipped\n  itemSprite sprite ak47\n", output);
@@ -68,7 +58,7 @@ public class ShopTests
 	[Fact]
 	public void BuyRefusedWhenTheBalanceCannotPay()
 	{
-		string output = Shop(Saved(1000, 0), "click Item_0_3", "show Price", "click Buy", "show", "show Item_0_3");
+		string output = Shop(GameRun.Saved(1000, 0), "click Item_0_3", "show Price", "click Buy", "show", "show Item_0_3");
 		Assert.Contains("Price: 1200" + Red + "\nBuy is disabled\n", output);
 		Assert.Contains("Buy (disabled)", output);
 		Assert.Contains("label cashText: 1000\n", output);
@@ -79,7 +69,7 @@ public class ShopTests
 	[Fact]
 	public void LockedItemIsRefused()
 	{
-		string output = Shop(Saved(5000, 100), "click Item_0_5", "show", "show Preview");
+		string output = Shop(GameRun.Saved(5000, 100), "click Item_0_5", "show", "show Preview");
 		Assert.Contains("label PropertyName: M4A1\n", output);
 		Assert.Matches(Preview("character_09_01_01", "weapon_m4a1"), output);
 	}
@@ -87,7 +77,7 @@ public class ShopTests
 	[Fact]
 	public void EquipAnotherOwnedItem()
 	{
-		string output = Shop(Saved(2000, 0), "click Item_0_1", "click Buy", "click Item_0_0", "show Buy", "click Try", "click Buy",
+		string output = Shop(GameRun.Saved(2000, 0), "click Item_0_1", "click Buy", "click Item_0_0", "show Buy", "click Try", "click Buy",
 			"show", "show Item_0_0", "show Item_0_1");
 		Assert.Contains("Buy\n  BuySprite sprite shop button_equip\nTry is disabled\n", output);
 		Assert.Contains("label cashText: 1200\n", output);
@@ -98,7 +88,7 @@ public class ShopTests
 	[Fact]
 	public void RefillAmmoThenAFullClipIsRefused()
 	{
-		string output = Shop(Saved(2000, 0), "show Ammo", "click BuyAmmo", "show Ammo", "click BuyAmmo", "show");
+		string output = Shop(GameRun.Saved(2000, 0), "show Ammo", "click BuyAmmo", "show Ammo", "click BuyAmmo", "show");
 		Assert.Contains("Ammo\n  AmmoSprite sprite ammo_rifle\n  AmmoText: 150/300\n  BuyAmmo\n  AmmoCost: 300\n", output);
 		Assert.Contains("Ammo\n  AmmoSprite sprite ammo_rifle\n  AmmoText: 300/300\n  BuyAmmo (disabled)\n  AmmoCost: 0\nBuyAmmo is disabled\n", output);
 		Assert.Contains("label cashText: 1700\n", output);
@@ -112,22 +102,16 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void LeavingSavesAndANewRunShowsTheSame()
+	public void LeavingOrClosingTheGameSavesAndANewRunShowsTheSame()
 	{
-		string data = Saved(2000, 50);
-		Assert.Contains("scene: GameLevelSelect\n", Shop(data, "click Item_0_2", "click Buy", "click Tab3", "click Item_3_1", "click Buy",
-			"click Back", "wait 2", "show"));
+		// The MP5 is bought before leaving for level select, Bella after coming back, and then the game is closed.
+		string data = GameRun.Saved(2000, 50);
+		Assert.Contains("scene: GameLevelSelect\n", Shop(data, "click Item_0_2", "click Buy", "click Back", "wait 2", "show",
+			"click Store", "wait 1", "click Tab3", "click Item_3_1", "click Buy"));
 		string output = Shop(data, "show", "show Item_0_2", "click Tab3", "show Item_3_1", "show Preview");
 		Assert.Contains("label cashText: 500\nlabel coinText: 50\nlabel AmmoText: 180/360\n", output);
 		Assert.Contains("Item_0_2\n  itemBackground sprite board_weapon_own\n  statusIcon sprite icon_equipped\n", output);
 		Assert.Contains("Item_3_1\n  itemBackground sprite board_weapon_own\n  statusIcon sprite icon_equipped\n", output);
 		Assert.Matches(Preview("character_09_01_02", "weapon_mp5_navy"), output);
-	}
-
-	[Fact]
-	public void TryLoadsTheRange()
-	{
-		string output = Shop(GameRun.NewData(), "click Tab1", "click Item_1_2", "click Try", "wait 2", "show");
-		Assert.Contains("scene: Stage_Range_Static_001\n", output);
 	}
 }

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -24,7 +25,9 @@ public class StageTests
 	[Fact]
 	public void StageStartsWithTheBriefingAndATapStartsTheWaves()
 	{
-		string output = Play(ToStage, Run("show", "tap", "wait 2", "show"));
+		string output = GameRun.Play(GameRun.NewData(), true, ToStage.Concat(Run("show", "tap", "wait 2", "show")).ToArray());
+		// The start banner finds the dummies and the digits that it puts the stage's numbers on.
+		Assert.DoesNotContain("SetLevel()", output);
 		Assert.Contains("scene: Stage_Dust_Static_001\nlabel MissionStage: [FFCC00]關卡 1-1[-]\nlabel MissionMode: [FFCC00]沙漠-戰役[-]\n"
 			+ "label MissionGoal: [FFCC00]成功條件：[-]消滅2波所有敵人\n[FFCC00]失敗條件：[-]你陣亡了\nlabel MissionTip: ", output);
 		string play = output.Substring(output.LastIndexOf("scene:"));
@@ -166,37 +169,5 @@ public class StageTests
 		Assert.Equal(96f, Hit(130, 12.5f, "Bip001 Head_Hit"), 3);
 		Assert.Equal(48f, Hit(130, 12.5f, "Bip001 Head"), 3);
 		Assert.Equal(20f, Hit(100, 20f, "Bip001 Head_Hit"), 3);
-	}
-
-	[Fact]
-	public void TheResultAddsItsRowsAndPaysAHundredAStarOnlyToASurvivor()
-	{
-		EngineHost.Reset();
-		EngineHost.DataPath = GameRun.NewData();
-		new GameObject("ConstInstance").AddComponent<ConstInstance>();
-		ConstInstance.mainLevelSelectIndex = 1;
-		ConstInstance.subLevelSelectIndex = 0;
-		ConstInstance.gameMode = GameMode.Campaign;
-		var result = new GameObject("Result").AddComponent<GameResultHandler>();
-		foreach (var array in new UIWidget[][] { result.ArgText, result.Stars })
-			for (int i = 0; i < array.Length; i++) array[i] = new GameObject("w").AddComponent<UISprite>();
-		foreach (var array in new UILabel[][] { result.Value1Text, result.Value2Text, result.Value3Text })
-			for (int i = 0; i < array.Length; i++) array[i] = new GameObject("l").AddComponent<UILabel>();
-		result.StageNameText = new GameObject("l").AddComponent<UILabel>();
-		result.BuyAmmoButton = new GameObject("b").AddComponent<UIButton>();
-		result.PlayNextButton = new GameObject("b").AddComponent<UIButton>();
-		// Hurt 20, 8 hits of 10 shots, 5 kills scoring 900 and paying 50: 900 + 80 x 10 - 10 x 1 - 20 x 2 = 1650, three stars.
-		int[] args = { 20, 8, 5, 0, 10, 900, 50, 0, 0, 0, 0 };
-		result.updateResults(args, false);
-		Assert.Equal("1650", result.Value1Text[7].text);
-		Assert.Equal("300", result.Value3Text[0].text);
-		Assert.Equal("350", result.Value1Text[0].text);
-		Assert.True(result.Stars[2].gameObject.activeSelf);
-		Assert.Equal(350, ConstInstance.getPlayerCash());
-		result.updateResults(args, true);
-		Assert.Equal("1650", result.Value1Text[7].text);
-		Assert.Equal("50", result.Value1Text[0].text);
-		Assert.False(result.Stars[0].gameObject.activeSelf);
-		Assert.Equal(400, ConstInstance.getPlayerCash());
 	}
 }

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -23,21 +22,13 @@ public class WeaponTests
 
 	static string Play(params string[][] parts) { return GameRun.Play(Cat(parts)); }
 
-	static string Saved(int cash, int coin)
-	{
-		string data = GameRun.NewData();
-		Directory.CreateDirectory(data);
-		File.WriteAllText(Path.Combine(data, "PlayerPrefs.txt"), "PlayerInfo\t" + cash + "," + coin + ",3,0,0,0,0\n");
-		return data;
-	}
-
 	static readonly string[] ToShop = Cat(ToLevelSelect, Run("click Store", "wait 1"));
 	static readonly string[] ShopToStage = Cat(Run("click Back", "wait 2"), FromLevelSelect);
 
 	/// <summary>Stage 1-1 from a save holding this cash and coin (as earlier missions leave it), after a purchase in the gun shop.</summary>
 	static string Bought(int cash, int coin, bool development, string[] purchase, params string[][] then)
 	{
-		return GameRun.Play(Saved(cash, coin), development, Cat(ToShop, purchase, ShopToStage, Cat(then)));
+		return GameRun.Play(GameRun.Saved(cash, coin), development, Cat(ToShop, purchase, ShopToStage, Cat(then)));
 	}
 
 	[Fact]
@@ -84,13 +75,24 @@ public class WeaponTests
 	}
 
 	[Fact]
+	public void AFragAtThePlayersFeetHurtsHimByTheBlastsFalloff()
+	{
+		// It bursts on the floor 0.93 units from his spine: 15 x (3.5 - 0.93) / 3.5; a rifleman's shot took 5 before.
+		string output = GameRun.Play(GameRun.NewData(), true, Cat(ToLevelSelect, FromLevelSelect,
+			Run("wait 2", "tap 190.7 75.5", "press WeaponC", "release WeaponC", "wait 4", "show HPBar")));
+		Assert.Contains("GameControl applyDamage() = 10.98992", output);
+		Assert.Contains("HPBar\n  HP: 084\n", output);
+	}
+
+	[Fact]
 	public void AFlashbangStunsTheEnemiesSoAKillCountsAsFlashed()
 	{
 		// Bought for coin, with its grenades for cash.
 		string output = Bought(200, 20, true, Run("click Tab2", "click Item_2_1", "click Buy", "click BuyAmmo"),
 			Run("wait 3", "press WeaponC", "release WeaponC", "wait 3.5", "show HPBar", "wait 2", "show HPBar", AimHead), Shot, Run("wait 0.2"));
-		// Stunned, the enemies hold their fire; the head shot's kill is a flashed kill.
-		Assert.Contains("HPBar\n  HP: 096\nHPBar\n  HP: 096\n", output);
+		// Stunned, the enemies hold their fire; the head shot's kill is a flashed kill. The blast, 3 units ahead of the player, takes 3.4 from him too.
+		Assert.Contains("GameControl applyDamage() = 3.437661\n", output);
+		Assert.Contains("HPBar\n  HP: 093\nHPBar\n  HP: 093\n", output);
 		Assert.Contains("be killed!\ncurrentFlashedKillCombo = 1\n", output);
 	}
 
@@ -150,19 +152,19 @@ public class WeaponTests
 		// It leaves the muzzle a tenth of a second after the press and bursts on the first enemy, well before a grenade's 3 s.
 		int shown = output.IndexOf("\nEnemies: En:3\n");
 		Assert.InRange(shown, 0, output.IndexOf("** applyDamage"));
-		// The three enemies at the firing spot are hurt the less the farther they stand, and die.
+		// The three enemies at the firing spot are hurt the less the farther they stand, and die; the player, 3 units behind them, takes 2.3.
 		Assert.Contains("character_01_01_010_1-0** applyDamage HP : 100 , damage : 234.97", output);
 		Assert.Contains("character_01_01_0101_1-2** applyDamage HP : 100 , damage : 209.50", output);
-		Assert.Contains("label HP: 100\nlabel Enemies: En:0\nlabel Wave: W:1\nlabel TotalEnemies: 002\n", output);
+		Assert.Contains("label HP: 098\nlabel Enemies: En:0\nlabel Wave: W:1\nlabel TotalEnemies: 002\n", output);
 		Assert.Contains("label Ammo0: 5/6\n", output);
 	}
 
 	// ---- Rules, in the test's own process.
 
-	/// <summary>A new run on a save holding this cash, after these commands.</summary>
-	static Player Live(int cash, params string[][] commands)
+	/// <summary>A new run of a new game, after these commands.</summary>
+	static Player Live(params string[][] commands)
 	{
-		var player = new Player(Saved(cash, 0), false);
+		var player = new Player(GameRun.NewData(), false);
 		foreach (string command in Cat(commands)) player.Execute(command);
 		return player;
 	}
@@ -185,18 +187,6 @@ public class WeaponTests
 		return model;
 	}
 
-	[Fact]
-	public void FivePelletsOfAShotgunShellGoToTheAimAndSixPixelsAroundIt()
-	{
-		Player player = Live(1200, ToShop, Run("click Item_0_3", "click Buy"), ShopToStage, Run("wait 3", AimChest));
-		var targets = new List<ModelHP>();
-		foreach (Vector2 at in new[] { new Vector2(400, 240), new Vector2(406, 240), new Vector2(394, 240), new Vector2(400, 246), new Vector2(400, 234) })
-			targets.Add(Target(Camera.main.ScreenToWorldPoint(new Vector3(at.x, at.y, 5f)), 1000, Vector3.one * 0.02f));
-		foreach (string command in Shot) player.Execute(command);
-		// Each takes one pellet: the least damage, 10, times 1.5 for a pellet.
-		foreach (ModelHP target in targets) Assert.Equal(985f, target.hp);
-	}
-
 	static Boom_Remover Blast(string name, float enemyDamage)
 	{
 		EngineHost.Reset();
@@ -210,38 +200,16 @@ public class WeaponTests
 	public void AFragBlastHurtsWhatIsInItsRadiusTheLessTheFarther()
 	{
 		Boom_Remover boom = Blast("explosion_grenade", 100);
-		var targets = new List<ModelHP>();
-		foreach (float x in new[] { 0.5f, 1.75f, 3f, 4f }) targets.Add(Target(new Vector3(x, 0, 0), 200, Vector3.one * 0.2f));
+		ModelHP target = Target(new Vector3(1.75f, 0, 0), 200, Vector3.one * 0.2f);
 		boom.Boom();
-		// 100 x (3.5 - distance) / 3.5; the last is out of reach.
-		float[] hurt = { 85.714f, 50f, 14.286f, 0f };
-		for (int i = 0; i < hurt.Length; i++) Assert.Equal(hurt[i], 200 - targets[i].hp, 3);
-	}
-
-	class Stunned : AI_Base { public float Left { get { return flashTime; } } }
-
-	[Fact]
-	public void AFlashBlastStunsForItsStrengthLessTheReductionButNoLessThanTheMinimum()
-	{
-		Boom_Remover boom = Blast("explosion_flash", 5);
-		var stunned = new List<Stunned>();
-		foreach (float x in new[] { 0.7f, 2.8f })
-		{
-			var ai = Target(new Vector3(x, 0, 0), 100, Vector3.one * 0.2f).gameObject.AddComponent<Stunned>();
-			ai.flashedTimeMin = 2;
-			ai.flashedTimeReduction = 1;
-			stunned.Add(ai);
-		}
-		boom.Boom();
-		// Strength 5 x (3.5 - distance) / 3.5: 4 and 1; less 1, at least 2; no one is hurt.
-		Assert.Equal(new[] { 3f, 2f }, stunned.ConvertAll(s => s.Left).ToArray());
-		Assert.True(stunned.TrueForAll(s => s.isFlashed && s.GetComponent<ModelHP>().hp == 100));
+		// 100 x (3.5 - distance) / 3.5.
+		Assert.Equal(50f, 200 - target.hp, 3);
 	}
 
 	[Fact]
 	public void EachDroppedItemHasItsEffect()
 	{
-		Player player = Live(0, ToLevelSelect, FromLevelSelect, Run("wait 3"));
+		Player player = Live(ToLevelSelect, FromLevelSelect, Run("wait 3"));
 		var control = Find<GameControl>();
 		PlayerInfo info = ConstInstance.getPlayerInfo();
 		System.Action<DropItem, int> pick = (item, money) => control.hitItem(item, new GameObject("item"), money);

@@ -1,6 +1,5 @@
 // Stands in for UnityEngine.Camera: projection between the world and the screen (Screen.width x
-// Screen.height pixels) from the camera's transform. Perspective by default; orthographic for the
-// widget cameras that the scenes set up so.
+// Screen.height pixels) from the camera's transform, in perspective.
 using System;
 
 namespace UnityEngine
@@ -8,8 +7,6 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float fieldOfView = 60f;
-		public bool orthographic;
-		public float orthographicSize = 1f;
 		const float nearClipPlane = 0.3f;
 
 		// The viewport, as fractions of the screen.
@@ -36,13 +33,13 @@ namespace UnityEngine
 
 		public static Camera mainCamera { get { return main; } }
 
-		// Half the view's extent at depth 1 (perspective) or at any depth (orthographic).
+		// Half the view's extent at depth 1.
 		Vector2 HalfExtent
 		{
 			get
 			{
 				Rect p = pixelRect;
-				float h = orthographic ? orthographicSize : MathF.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+				float h = MathF.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
 				return new Vector2(h * p.width / p.height, h);
 			}
 		}
@@ -53,8 +50,7 @@ namespace UnityEngine
 			Rect p = pixelRect;
 			Vector2 e = HalfExtent;
 			float nx = (screen.x - p.x) / p.width * 2f - 1f, ny = (screen.y - p.y) / p.height * 2f - 1f;
-			float k = orthographic ? 1f : z;
-			return new Vector3(nx * e.x * k, ny * e.y * k, z);
+			return new Vector3(nx * e.x * z, ny * e.y * z, z);
 		}
 
 		public Vector3 ScreenToWorldPoint(Vector3 position)
@@ -65,8 +61,7 @@ namespace UnityEngine
 		public Ray ScreenPointToRay(Vector3 position)
 		{
 			Vector3 near = ScreenToWorldPoint(new Vector3(position.x, position.y, nearClipPlane));
-			Vector3 dir = orthographic ? transform.rotation * Vector3.forward : near - transform.position;
-			return new Ray(near, dir);
+			return new Ray(near, near - transform.position);
 		}
 
 		// x, y in pixels; z is the depth in front of the camera.
@@ -75,7 +70,7 @@ namespace UnityEngine
 			Vector3 c = Quaternion.Inverse(transform.rotation) * (position - transform.position);
 			Rect p = pixelRect;
 			Vector2 e = HalfExtent;
-			float k = orthographic || c.z == 0f ? 1f : c.z;
+			float k = c.z == 0f ? 1f : c.z;
 			return new Vector3(p.x + (c.x / (e.x * k) + 1f) * 0.5f * p.width, p.y + (c.y / (e.y * k) + 1f) * 0.5f * p.height, c.z);
 		}
 	}

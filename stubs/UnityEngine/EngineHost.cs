@@ -49,8 +49,6 @@ namespace UnityEngine
 		public static void RegisterResource(string path, Func<Object> build) { resources[path] = build; }
 
 		public static void Tap(float x, float y) { Input.Tap(x, y); }
-		public static void Press(float x, float y) { Input.Press(x, y); }
-		public static void Release() { Input.Release(); }
 		public static void Aim(float x, float y) { Input.Aim(x, y); }
 		public static void Key(KeyCode key) { Input.Key(key); }
 		// The GUILayout buttons drawn in the last frame; PressGUI presses one of them in the next frame.
@@ -111,6 +109,15 @@ namespace UnityEngine
 				inFrame = false;
 				Input.EndFrame();
 			}
+		}
+
+		// The application closes (the host's quit, the end of its input, or Application.Quit): every
+		// loaded object, kept ones too, is destroyed, so each OnDestroy runs once, as on Unity's quit.
+		public static void Close()
+		{
+			foreach (GameObject go in SceneObjects())
+				if (!go.destroyed && go.transform.parent == null) DestroyNow(go);
+			loaded.Clear();
 		}
 
 		public static void Reset()

@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine.Input: one touch (finger 0) and keys, fed by EngineHost.Tap/Press/
-// Release/Aim/Key between frames and moved on at the end of each frame.
+// Stand-in for UnityEngine.Input: one touch (finger 0) and keys, fed by EngineHost.Tap/Aim/Key
+// between frames and moved on at the end of each frame.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -17,7 +17,7 @@ namespace UnityEngine
 	public class Input
 	{
 		static Touch touch;
-		static bool touching, held;
+		static bool touching;
 		static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
 		static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
 		static readonly HashSet<KeyCode> oneFrame = new HashSet<KeyCode>();
@@ -29,29 +29,16 @@ namespace UnityEngine
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 		public static bool GetButtonDown(string buttonName) { return false; }
 
-		static void Begin(float x, float y)
+		internal static void Tap(float x, float y)
 		{
 			mousePosition = new Vector3(x, y, 0f);
 			touch = new Touch { fingerId = 0, position = new Vector2(x, y), phase = TouchPhase.Began };
 			touching = true;
 			down.Add(KeyCode.Mouse0);
 			keys.Add(KeyCode.Mouse0);
+			oneFrame.Add(KeyCode.Mouse0);
 		}
-		internal static void Tap(float x, float y) { Begin(x, y); held = false; oneFrame.Add(KeyCode.Mouse0); }
-		internal static void Press(float x, float y) { Begin(x, y); held = true; oneFrame.Remove(KeyCode.Mouse0); }
-		internal static void Release()
-		{
-			if (touching) touch.phase = TouchPhase.Ended;
-			held = false;
-			keys.Remove(KeyCode.Mouse0);
-		}
-		internal static void Aim(float x, float y)
-		{
-			mousePosition = new Vector3(x, y, 0f);
-			if (!touching || !held) return;
-			touch.position = new Vector2(x, y);
-			if (touch.phase != TouchPhase.Began) touch.phase = TouchPhase.Moved;
-		}
+		internal static void Aim(float x, float y) { mousePosition = new Vector3(x, y, 0f); }
 		internal static void Key(KeyCode key) { down.Add(key); keys.Add(key); oneFrame.Add(key); }
 
 		internal static void EndFrame()
@@ -61,12 +48,11 @@ namespace UnityEngine
 			oneFrame.Clear();
 			if (!touching) return;
 			if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled) touching = false;
-			else if (held) touch.phase = TouchPhase.Stationary;
 			else touch.phase = TouchPhase.Ended;
 		}
 		internal static void Clear()
 		{
-			touching = held = false;
+			touching = false;
 			down.Clear(); keys.Clear(); oneFrame.Clear();
 			mousePosition = Vector3.zero;
 		}
