@@ -88,7 +88,7 @@ public class Boom_Remover : MonoBehaviour {
 							// Falloff uses the distance to the object's pivot, and Lerp clamps the
 							// fraction to 0..1. With radius 3.5, distance 1, min 0 and max 100:
 							// 2.5 / 3.5 ≈ 0.71, so about 71 damage.
-							damage = Mathf.Lerp(bombDamageMin,bombDamage,Mathf.Abs(radius-distance)/radius);
+							damage = Mathf.Lerp(bombDamageMin,bombDamage,(radius-distance)/radius);
 							
 							// Flash blasts pass the value to setFlashTime instead of dealing
 							// damage, and only to targets with hp above 0.
@@ -114,7 +114,7 @@ public class Boom_Remover : MonoBehaviour {
 							
 							// BigBomb deals full enemy damage at any distance.
 							if(boomKind == BOOMKIND.BigBomb) damage = bombEnemyDamage;
-							else damage = Mathf.Lerp(bombDamageMin,bombEnemyDamage,Mathf.Abs(radius-distance)/radius);
+							else damage = Mathf.Lerp(bombDamageMin,bombEnemyDamage,(radius-distance)/radius);
 							
 							if(boomKind == BOOMKIND.Flash){
 								if(mhs.hp > 0){
@@ -136,7 +136,7 @@ public class Boom_Remover : MonoBehaviour {
 							distance = Vector3.Distance(transform.position, obj2.transform.position);
 							
 							if(boomKind == BOOMKIND.BigBomb) damage = bombEnemyDamage;
-							else damage = Mathf.Lerp(bombDamageMin,bombEnemyDamage,Mathf.Abs(radius-distance)/radius);
+							else damage = Mathf.Lerp(bombDamageMin,bombEnemyDamage,(radius-distance)/radius);
 							
 							if(boomKind == BOOMKIND.Flash){
 								if(mhs.hp > 0){
@@ -180,7 +180,7 @@ public class Boom_Remover : MonoBehaviour {
 					// Only the spine collider counts for the player. The damage is applied once,
 					// after the loop.
 					distance = Vector3.Distance(transform.position, obj.transform.position);
-					playerDamage = Mathf.Lerp(bombDamageMin,bombDamage,Mathf.Abs(radius-distance)/radius);
+					playerDamage = Mathf.Lerp(bombDamageMin,bombDamage,(radius-distance)/radius);
 				}	
 				
 				// Force goes to the redirected object once for each of its colliders in range.

@@ -64,8 +64,7 @@ public class ModelBody : MonoBehaviour
 				go.transform.localRotation = Quaternion.identity ;
 
 				// Splits on the first character of "_", so a spawned "Head_01(Clone)" gives "Head"
-				// as s[0]. Split always returns at least one element, so the equipment branch
-				// below never runs.
+				// as s[0]; any other part takes the equipment material.
 				string[] s = go.name.ToString().Split("_"[0]);
 				if(s.Length > 0)
 				{
@@ -77,13 +76,13 @@ public class ModelBody : MonoBehaviour
 						// gets its own material instance.
 						if(headObj.renderer.material != models.headMaterials[textutrIndex])
 							headObj.renderer.material = models.headMaterials[textutrIndex];
-					}
-				}else{
-					//装備を付ける
-					if(models.equipMaterials.Length > 0)
-					{
-						if(go.renderer.material != models.equipMaterials[textutrIndex])
-							go.renderer.material = models.equipMaterials[textutrIndex];
+					}else{
+						//装備を付ける
+						if(models.equipMaterials.Length > 0)
+						{
+							if(go.renderer.material != models.equipMaterials[textutrIndex])
+								go.renderer.material = models.equipMaterials[textutrIndex];
+						}
 					}
 				}
 			}

@@ -123,15 +123,14 @@ public class ModelBodyAnimator : MonoBehaviour
 							// entry share one asset and no per-instance copy is made.
 							if(headObj.renderer.sharedMaterial != models.headMaterials[textutrIndex])
 								headObj.renderer.sharedMaterial = models.headMaterials[textutrIndex];
+						}else{
+							//装備を付ける
+							if(models.equipMaterials.Length > 0)
+							{
+								if(go.renderer.sharedMaterial != models.equipMaterials[textutrIndex])
+									go.renderer.sharedMaterial = models.equipMaterials[textutrIndex];
+							}
 						}
-					}else{
-						//装備を付ける
-						if(models.equipMaterials.Length > 0)
-						{
-							if(go.renderer.sharedMaterial != models.equipMaterials[textutrIndex])
-								go.renderer.sharedMaterial = models.equipMaterials[textutrIndex];
-						}
-					
 					}
 				}
 				
@@ -468,19 +467,22 @@ public class ModelBodyAnimator : MonoBehaviour
 		if(animatorScript && animatorScript.gunChangeHand == 1)
 		{
 			// State 1 means swap requested and 2 means swapped. Setting 2 first makes the swap run
-			// once instead of every frame. Only local position is kept, so the weapon keeps its
-			// offset from the old hand.
+			// once instead of every frame. The weapon sits at the new hand's dummy, as on return.
 			animatorScript.gunChangeHand = 2;
 			GameObject go = null;
 			if(handKind == HandKind.Right)
 			{
 				go = rHandObj.dynamicWeaponObj;
 				go.transform.parent = lHandObj.weaponObj.dummy;
+				go.transform.localPosition = Vector3.zero;
+				go.transform.localRotation = Quaternion.identity;
 			}
 			if(handKind == HandKind.Left)
 			{
 				go = lHandObj.dynamicWeaponObj;
 				go.transform.parent = rHandObj.weaponObj.dummy;
+				go.transform.localPosition = Vector3.zero;
+				go.transform.localRotation = Quaternion.identity;
 			}
 		}
 	}

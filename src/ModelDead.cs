@@ -14,7 +14,7 @@ public class ModelDead : MonoBehaviour
 	public virtual void  Start (){
 
 		// Only a prefab already marked dead when it starts pushes itself here. Otherwise
-		// ModelHP.dead sets isDead and calls the five-argument forceEffect.
+		// ModelHP.dead calls the five-argument forceEffect.
 		if(isDead){//最初から死体だった場合、衝撃を加える
 		forceEffect();
 		}

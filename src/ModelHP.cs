@@ -80,7 +80,8 @@ public class ModelHP : MonoBehaviour
 				bigHeadTimeCnt = 0;
 				isBigHeadMode = false;
 				//head戻
-				bodyScript.setBigHeadSize( originalBigHeadSize );			
+				if(bodyScript)
+					bodyScript.setBigHeadSize( originalBigHeadSize );			
 			}
 		}
 
@@ -375,7 +376,6 @@ public class ModelHP : MonoBehaviour
 			deadScript = deadObject.GetComponent<ModelDead> ();
 			if (deadScript) {
 				deadScript.isHitFly = isHitFly;
-				deadScript.isDead = true;
 				RecursiveDeepActivation (transform, deadObject.transform);
 				
 				//force加算
@@ -390,7 +390,7 @@ public class ModelHP : MonoBehaviour
 		} else {//ラグドールを使用しない
 			Destroy (gameObject);
 		}
-		aiScript.do_DEAD();
+		if(aiScript) aiScript.do_DEAD();
 		
 		// 敵死亡ボイスを再生する
 		if( AudioAmountManager.canPlayEnemyDeadSound() || bodyScript.isPlayer ){

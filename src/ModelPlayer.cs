@@ -100,14 +100,13 @@ public class ModelPlayer : MonoBehaviour {
 		loadTimeMaxSpeed	=AnimatorData.getTimeLoad(_animator_data_idx)-AnimatorData.getTimeLoadMax(_animator_data_idx);
 		// Example: 0.8 over a max span of 1.2-0.6 = 0.6 gives a load speed of about 1.33.
 		loadSpeed[_weaponMode] 		=loadTimeSpeed/loadTimeMaxSpeed;
-		animatorScript.SetLoadSpeed(loadSpeed[_weaponMode]);		// load speed를 넣어 준다.
+		if (_weaponMode == weaponMode)	animatorScript.SetLoadSpeed(loadSpeed[_weaponMode]);		// load speed를 넣어 준다.
 	}
 
 	// Update is called once per frame
 	public virtual void Update () {
-		// Entries are removed inside this loop without stepping the index back, so the entry after
-		// a removed one waits until the next frame. Entries added while the loop runs are reached
-		// in the same pass.
+		// The index steps back after a removal, so the entry after a removed one is counted in the
+		// same frame. Entries added while the loop runs are reached in the same pass.
 		for (int i=0;i<timeToSetAniArray.length;i++){		// 설정된 타이머 처리
 			TimeToSetAnimator	timeToSetAnimatorTimer		=timeToSetAniArray[i] as TimeToSetAnimator;
 			timeToSetAnimatorTimer.timeCnt		=timeToSetAnimatorTimer.timeCnt+Time.deltaTime;		// 시간 카운트 시작
@@ -154,6 +153,7 @@ public class ModelPlayer : MonoBehaviour {
 				}
 				timeToSetAnimatorTimer	=null;
 				timeToSetAniArray.RemoveAt(i);
+				i--;
 			}
 		}
 		// timeCnt is reset by every aniPlay and setAnimatorTime call, so it measures the time

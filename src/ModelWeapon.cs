@@ -187,8 +187,7 @@ public class ModelWeapon : ModelWeaponBase {
 		
 		GameObject go =null;
 		
-		// dummyGrenade is read here before the null check below.
-		Vector3 pos = dummyGrenade.transform.position;
+		Vector3 pos = dummyGrenade ? dummyGrenade.transform.position : Vector3.zero;
 		
 		if(goGrenade && dummyGrenade){
 			go = Instantiate (goGrenade , pos, dummyGrenade.rotation ) as GameObject;
@@ -281,6 +280,7 @@ public class ModelWeapon : ModelWeaponBase {
 		} 
 		
 		// Restarts every particle system under the reused effect on each shot.
+		if (dynamicGunFire == null) return;
 		ParticleSystem[] objs = dynamicGunFire.GetComponentsInChildren<ParticleSystem >();
 		for(int i=0;i < objs.Length;++i)
 			if(objs[i] != null)

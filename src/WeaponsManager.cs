@@ -664,7 +664,7 @@ public class WeaponsManager : MonoBehaviour
 		{
 			if (leafParticle)
 			{
-				// Leaf and dust both spawn with pool id 13 here. Awake preloads dust under 14.
+				// Leaf spawns with pool id 13 and dust with 14, the ids Awake preloads them under.
 				if(openLeafEffect)effect = EffectAmountManager.addObject(13, leafParticle, hitpos, Quaternion.FromToRotation(Vector3.forward, effectrot));
 			}
 			retreduce = GetColliderReduce(objtag);
@@ -673,7 +673,7 @@ public class WeaponsManager : MonoBehaviour
 		{
 			if (dustParticle)
 			{
-				if(openDustEffect)effect = EffectAmountManager.addObject(13, dustParticle, hitpos, Quaternion.FromToRotation(Vector3.forward, effectrot));
+				if(openDustEffect)effect = EffectAmountManager.addObject(14, dustParticle, hitpos, Quaternion.FromToRotation(Vector3.forward, effectrot));
 			}
 			retreduce = GetColliderReduce(objtag);
 		}
@@ -727,13 +727,12 @@ public class WeaponsManager : MonoBehaviour
 			{
 				hp = obj.GetComponent(typeof(ModelHP)) as ModelHP;
 				// For range targets, the part after the first underscore of a "collider" child's
-				// name overrides head_damage_rate. If it doesn't parse, TryParse sets _rate to 0,
-				// so the hit deals 0 damage.
+				// name overrides head_damage_rate. If it doesn't parse, the passed rate stays.
 				string[] _splitname = hit.transform.name.Split("_"[0]);
 				if (_splitname.Length > 1)
 				{
 					int _rate = (int)head_damage_rate;
-					int.TryParse(_splitname[1], out _rate);
+					if (!int.TryParse(_splitname[1], out _rate)) _rate = (int)head_damage_rate;
 					isHitHead = true;
 					head_damage_rate = _rate;
 					isHitEnemy = true;
