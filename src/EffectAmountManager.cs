@@ -180,7 +180,7 @@ public class EffectAmountManager : MonoBehaviour
 		GameObject obj = null;
 		for (int i = 0; i < instance.objectArray.Length; i++)
         {
-			if(instance.objectArray[i].length > 0)
+			if(instance.objectArray[i] != null && instance.objectArray[i].length > 0)
 			{
 				for(int j = 0; j < instance.objectArray[i].length; j++)
 				{

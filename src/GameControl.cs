@@ -984,12 +984,12 @@ public class GameControl : GameControlBase
 				// If the seeded NPC may not appear this early, an entry from past the first
 				// WaveCount positions is swapped in. Entries inside the seeding range are never
 				// used as swap candidates.
-				if(level < LevelData.getNpcWaveStart(this.current_level_data, allNpcID[level]))
+				if(level < LevelData.getNpcWaveStart(this.current_level_data, allNpcID[startIdx]))
 				{
-					allNpcID = this.resetNpctoWave(allNpcID, level, this.current_level_data[4]);
+					allNpcID = this.resetNpctoWave(allNpcID, startIdx, this.current_level_data[4]);
 				}
-				wave_npcs.Add(allNpcID[level]);
-				((int[])this.usedModel[level])[allNpcID[level]] = 1;
+				wave_npcs.Add(allNpcID[startIdx]);
+				((int[])this.usedModel[level])[allNpcID[startIdx]] = 1;
 				startIdx++;
 			}
 		}
@@ -1537,7 +1537,7 @@ public class GameControl : GameControlBase
 		{
 			UnityEngine.Debug.LogWarning((object)RuntimeServices.op_Addition(RuntimeServices.op_Addition("setMotorcycle NpcIdx ", (object)NpcIdx), " can not set to any Wave"));
 		}
-		if(UnityEngine.Debug.isDebugBuild)
+		else if(UnityEngine.Debug.isDebugBuild)
 		{
 			UnityEngine.Debug.Log((object)RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("setMotorcycle NpcIdx,Rider,Shooter: ", (object)NpcIdx), ","), (object)LevelData.getNpcEquipment1(this.current_level_data, NpcIdx)), ","), (object)LevelData.getNpcEquipment2(this.current_level_data, NpcIdx)), " at wave "), (object)randomWaveID[i]));
 		}
@@ -2597,6 +2597,7 @@ public class GameControl : GameControlBase
 		if(itemModel.renderer != null)
 		{
 			itemHandler = ((ItemHandler)itemModel.AddComponent(typeof(ItemHandler))) as ItemHandler;
+			itemHandler.itemType = ((DropItem)itemIdx);
 		} 
 		else
 		{
@@ -3113,7 +3114,7 @@ public class GameControl : GameControlBase
 		if((bool)this.gui_hitRate)
 		{
 			// Integer percentage: 2 hits of 3 shots gives 200 / 3 = 66.
-			this.gui_hitRate.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("HR:", this.playerInfo.totalShotCount <= 0 ? "0" : ((object)Mathf.RoundToInt(((float)(playerInfo.hitCount * 100 / playerInfo.totalShotCount))))), "%");
+			this.gui_hitRate.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("HR:", this.playerInfo.totalShotCount <= 0 ? "0" : ((object)Mathf.RoundToInt(((float)(playerInfo.hitCount * 100f / playerInfo.totalShotCount))))), "%");
 		}
 	}
 
@@ -3128,7 +3129,7 @@ public class GameControl : GameControlBase
 			}
 			if((bool)this.gui_hitRate)
 			{
-				this.gui_hitRate.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("HR:", this.playerInfo.totalShotCount <= 0 ? "0" : ((object)Mathf.RoundToInt(((float)(playerInfo.hitCount * 100 / playerInfo.totalShotCount))))), "%");
+				this.gui_hitRate.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("HR:", this.playerInfo.totalShotCount <= 0 ? "0" : ((object)Mathf.RoundToInt(((float)(playerInfo.hitCount * 100f / playerInfo.totalShotCount))))), "%");
 			}
 		}
 		if((bool)this.gui_hitRate)

@@ -247,7 +247,8 @@ public class GameControlBase : MonoBehaviour {
 		if(Debug.isDebugBuild)
 			Debug.Log("                    ,store_item_idx[0]: " + store_item_idx[0] + " ,[1]:" + store_item_idx[1] + " ,[2]:" + store_item_idx[2]);
 
-		GameObject model = GameObject.Instantiate(Resources.Load("Prefab/npc/" + model_name)) as GameObject;
+		UnityEngine.Object prefab = Resources.Load("Prefab/npc/" + model_name);
+		GameObject model = prefab ? GameObject.Instantiate(prefab) as GameObject : null;
 		
 		if(model != null)
 		{

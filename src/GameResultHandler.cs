@@ -189,8 +189,8 @@ public class GameResultHandler : MonoBehaviour {
 		Value1Text[1].text = "" + totalByLevel;
 		
 		// Accuracy as an integer percentage; with no bullets fired it is 0 rather than a division
-		// by zero. For example 30 hits out of 40 bullets gives 75.
-		int hitAp = (args[4]<=0)?0:Mathf.RoundToInt(((args[1]*100)/args[4]));
+		// by zero. For example 30 hits out of 40 bullets gives 75, and 2 out of 3 gives 67.
+		int hitAp = (args[4]<=0)?0:Mathf.RoundToInt(((args[1]*100f)/args[4]));
 		Value2Text[2].text = hitAp + "%";
 		totalByLevel = hitAp * score[(int)EvaluateScoreRule.HitApCoefficient];
 		total += totalByLevel;

@@ -11,7 +11,7 @@ public class ShellAmountManager : MonoBehaviour
 	
 	public System.Object ClearAllObject = null;
 	public int maxAmounts = 20;
-	public UnityScript.Lang.Array objectArray = null;
+	public UnityScript.Lang.Array objectArray = new UnityScript.Lang.Array();
 	
 	/// <summary>
 	/// Shells whose z lies beyond this depth (below -10) are refused by getDistanceCanAdd.

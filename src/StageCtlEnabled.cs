@@ -78,8 +78,7 @@ public class StageCtlEnabled : MonoBehaviour
 			// 開く処理
 			if (targetTF.localPosition.x <  openDistance[lp])
 			{
-				// closeGO[lp] gets no null check here, unlike the way loop below.
-				if (! closeGO[lp].active) closeGO[lp].SetActiveRecursively (true);
+				if (closeGO[lp] && ! closeGO[lp].active) closeGO[lp].SetActiveRecursively (true);
 			}
 		}
 		

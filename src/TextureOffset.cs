@@ -34,15 +34,15 @@ public class TextureOffset : MonoBehaviour {
 	
 	//テクスチャOFFSET用
 	public virtual void  offsetTexture (){
-		// Each step wraps back to 0 once it reaches 1; with offsetX 0.3 the sequence runs 0.3,
-		// 0.6, 0.9, then 0.
+		// Each step wraps by 1 once it reaches 1; with offsetX 0.3 the sequence runs 0.3,
+		// 0.6, 0.9, then 0.2.
 		baseX += this.offsetX;
 		if (baseX >= 1) {
-			baseX = 0;
+			baseX -= 1;
 		}
 		baseY += this.offsetY;
 		if (baseY >= 1) {
-			baseY = 0;
+			baseY -= 1;
 		}
 		// The shared material changes every renderer using it, while material gives this renderer
 		// its own instance.

@@ -215,6 +215,7 @@ public class TrainingGameControl : GameControlBase {
 					rangeTargetScript[rangeTargetKind].setDummyObj(tso.go);
 					timeToShowObj.RemoveAt(i);
 					length = timeToShowObj.Count;
+					i--;
 				}
 			}
 			switch(ConstInstance.gameMode){
@@ -441,7 +442,7 @@ public class TrainingGameControl : GameControlBase {
 			gui_totalShot.text = "TS:" + playerInfo.totalShotCount;
 		// With zero shots the label shows 0% instead of dividing by zero.
 		if (gui_hitRate)
-			gui_hitRate.text = "HR:" + ((playerInfo.totalShotCount <= 0) ? 0 : Mathf.RoundToInt(playerInfo.hitCount * 100 / playerInfo.totalShotCount)) + "%";
+			gui_hitRate.text = "HR:" + ((playerInfo.totalShotCount <= 0) ? 0 : Mathf.RoundToInt(playerInfo.hitCount * 100f / playerInfo.totalShotCount)) + "%";
 	}
 	
 	public override void updateHit(bool isHit) {
@@ -450,7 +451,7 @@ public class TrainingGameControl : GameControlBase {
 			if (gui_totalHit)
 				gui_totalHit.text = "TH:" + playerInfo.hitCount;
 			if (gui_hitRate)
-				gui_hitRate.text = "HR:" + ((playerInfo.totalShotCount <= 0) ? 0 : Mathf.RoundToInt(playerInfo.hitCount * 100 / playerInfo.totalShotCount)) + "%";
+				gui_hitRate.text = "HR:" + ((playerInfo.totalShotCount <= 0) ? 0 : Mathf.RoundToInt(playerInfo.hitCount * 100f / playerInfo.totalShotCount)) + "%";
 		}
 	}
 	

@@ -46,10 +46,10 @@ public class StageTests
 		// The first shot leaves the rifleman standing; the second kills him.
 		Assert.Contains("En:2\nlabel Wave: W:1\nlabel TotalEnemies: 005\nlabel Hits: TH:1\nlabel Shots: TS:1\nlabel HitRate: HR:100%", screens[screens.Length - 4]);
 		Assert.Contains("En:1\nlabel Wave: W:1\nlabel TotalEnemies: 004\nlabel Hits: TH:2\nlabel Shots: TS:2\n", screens[screens.Length - 3]);
-		Assert.Contains("En:1\nlabel Wave: W:1\nlabel TotalEnemies: 004\nlabel Hits: TH:2\nlabel Shots: TS:3\nlabel HitRate: HR:66%", screens[screens.Length - 2]);
+		Assert.Contains("En:1\nlabel Wave: W:1\nlabel TotalEnemies: 004\nlabel Hits: TH:2\nlabel Shots: TS:3\nlabel HitRate: HR:67%", screens[screens.Length - 2]);
 		Assert.Contains("label Ammo0: 27/120\n", screens[screens.Length - 2]);
 		Assert.Contains("label KillScore: 100\n", screens[screens.Length - 1]);
-		Assert.Contains("label PickedMoney: 10\nlabel Kills: 1\nlabel Accuracy: 66%\nlabel Bullets: 3\n", screens[screens.Length - 1]);
+		Assert.Contains("label PickedMoney: 10\nlabel Kills: 1\nlabel Accuracy: 67%\nlabel Bullets: 3\n", screens[screens.Length - 1]);
 	}
 
 	[Fact]
