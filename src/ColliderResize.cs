@@ -21,8 +21,7 @@ public class ColliderResize : MonoBehaviour {
 			temp_Width = mcollider.size.x * Screen.width / Base_ScreenSize;
 			mcollider.size = new Vector3(temp_Width,mcollider.size.y,mcollider.size.z);
 		} else {
-			// The centre is scaled by the screen width and the size by the screen height.
-			float temp_Height = mcollider.center.y* Screen.width  / Base_ScreenSize;
+			float temp_Height = mcollider.center.y* Screen.height  / Base_ScreenSize;
 			mcollider.center = new Vector3(mcollider.center.x,temp_Height,mcollider.center.z);
 			
 			temp_Height = mcollider.size.y  *Screen.height  / Base_ScreenSize;

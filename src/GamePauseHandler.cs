@@ -16,8 +16,8 @@ public class GamePauseHandler : MonoBehaviour {
 
 	public virtual void showPauseMenu(bool isShow)
 	{
-		// Single-argument form hides the game UI whenever the pause panel is shown, and shows it
-		// again on hide.
+		// Single-argument form shows or hides the pause panel and the game UI together; the options
+		// page uses it to hide both.
 		showPauseMenu(isShow, isShow);
 	}
 	

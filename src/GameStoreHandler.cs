@@ -15,7 +15,7 @@ public class GameStoreHandler : MonoBehaviour
     public GameResultHandler gameResultHandler;
 
     private PlayerInfo playerInfo;
-    private int currentCash;
+    private int currentCash = -1;
     private bool isPause = false;
 
     public virtual void Awake()
@@ -82,8 +82,8 @@ public class GameStoreHandler : MonoBehaviour
 
     public virtual void updateCash()
     {
-        // The label is rewritten only when the cash has changed. currentCash starts at 0, so zero
-        // cash at Start leaves the label untouched.
+        // The label is rewritten only when the cash has changed. currentCash starts at -1, so
+        // Start always writes it.
         if (this.currentCash!=ConstInstance.getPlayerCash())
         {
             this.currentCash = ConstInstance.getPlayerCash();

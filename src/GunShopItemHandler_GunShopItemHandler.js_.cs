@@ -203,7 +203,7 @@ public class GunShopItemHandler : MonoBehaviour
                         Debug.Log(RuntimeServices.op_Addition("item_column=", this.item_column));
                     }
                     this.arrowRight.gameObject.SetActive(this.currentItemIndex[this.currentTabIndex] < ((this.itemsGroup[this.currentTabIndex] as Array).length - this.item_column));
-                    this.arrowLeft.gameObject.SetActive(this.currentItemIndex[this.currentTabIndex] > this.item_column);
+                    this.arrowLeft.gameObject.SetActive(this.currentItemIndex[this.currentTabIndex] >= this.item_column);
                 }
             }
         }

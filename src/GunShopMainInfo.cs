@@ -574,7 +574,7 @@ public void doEquip()
 	
 	if(Debug.isDebugBuild)	Debug.Log("doEquip() preEquip Index ="+preEquip);
 	
-	// The new index is stored only when something was already equipped, so a tab at -1 keeps -1.
+	// The previous item, when there is one, goes back to TRY; the new index is stored either way.
 	if(preEquip!=-1)
 	{
 		// 原有的取消
@@ -582,9 +582,8 @@ public void doEquip()
 		
 		// 重繪一次，改變UI外觀
 		gunShopItemHandler.setItemProperty(tabIndex, preEquip, true);
-		
-		ConstInstance.playerInfo.EquipmentIndex[tabIndex]		=	itemIndex;
 	}
+	ConstInstance.playerInfo.EquipmentIndex[tabIndex]		=	itemIndex;
 	
 }// end of doEquip()
 

@@ -95,7 +95,7 @@ public class GunShopProperty : MonoBehaviour
 	
 	public void setSkillValue(string skillIconName, string descriptionName)
 	{
-		if(skillIcon!=null && (object)skillIcon!=string.Empty)
+		if(skillIcon!=null && !string.IsNullOrEmpty(skillIconName))
 		{
 			gameObject.SetActive(true);
 			

@@ -109,7 +109,7 @@ public class MainMenuHandler : MonoBehaviour
 	{
 		// The provider flags are tried in order, and the first one set decides which viewer gets
 		// created.
-		if(adViewer == null)
+		if(adViewer == null && adViewer2 == null)
 			if(ConstInstance.useAdMob)
 				adViewer = new AdMobViewer((int)ConstInstance.operatorChannel, (int)ConstInstance.buildLocal, true);
 			else if(ConstInstance.useAdwo)
@@ -197,6 +197,7 @@ public class MainMenuHandler : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator OnButtonQuitGame ()
 	{
+		isPause = true;
 		AudioAmountManager.StopMusic();
 		if(ConstInstance.useDianJinOfferBanner)
 		{

@@ -78,8 +78,8 @@ public class SubLevelHandler : MonoBehaviour {
 		GameObject go = null;
 		
 		item_column = (int)subLevelLayout[currentTabIndex][0];
-		// This is integer division before CeilToInt, so 7 items in 3 columns gives 2 rows, not 3.
-		item_row = Mathf.CeilToInt(num_of_items/item_column);
+		// A part row counts, so 7 items in 3 columns gives 3 rows.
+		item_row = Mathf.CeilToInt((float)num_of_items/item_column);
 		
 		float item_width = item_width_base*subLevelLayout[currentTabIndex][1];
 		float item_height = item_height_base*subLevelLayout[currentTabIndex][1];
