@@ -48,9 +48,9 @@ public class AI_CIVILIAN_MOVING : AI_CIVILIAN_BASE {
 					case 0:
 					tempArray = (UnityScript.Lang.Array)AI_Attack_Action[action_index];
 					temp_attack_action = (float[])tempArray.ToBuiltin(typeof(float));
-					// Step 0 is not replayed because do_FORWARD already started the action
-					// animation.
-					if (action_index != 0) aiAnimation.Play(aiAnimation.getState((int)temp_attack_action[0]));
+					// Step 0 of the first round is not replayed because do_FORWARD already
+					// started the action animation.
+					if (action_index != 0 || attackCount != 0) aiAnimation.Play(aiAnimation.getState((int)temp_attack_action[0]));
 					last_action = (int)temp_attack_action[0];
 					action_status++;
 					break;
@@ -69,7 +69,10 @@ public class AI_CIVILIAN_MOVING : AI_CIVILIAN_BASE {
 					break;
 				}
 			}
-			else attackCount++;
+			else {
+				attackCount++;
+				action_index = 0;
+			}
 		}
 		else if (!aiAnimation.isPlaying()) {
 			curWayPoint = FindNext(enemyWayPointID, enemyWayPointStepID, isReverse);

@@ -275,9 +275,9 @@ public class AI_ENEMY_LIFT : AI_ENEMY_BASE
 						else if( temp_attack_action[0] == AIAnimation_Enemy.ANIMATION_LOAD && !attackHandler && action_time >= temp_attack_action[1] ){
 							// A load step with element 2 equal to 5 ejects a shell once, guarded
 							// by attackHandler.
+							attackHandler = true;
 							if( temp_attack_action[2] == 5 ){
 								//射撃音
-								attackHandler = true;
 								aiAnimation.outShell();
 							}
 						}
@@ -544,7 +544,8 @@ public class AI_ENEMY_LIFT : AI_ENEMY_BASE
         // and return false.
         if(ai_status == STATUS_WAIT_ATTACK || ai_status== STATUS_ATTACK){
         	ai_status = STATUS_WAIT_ATTACK;
-        	action_totaltime=0;
+        	resetActionData();
+        	attackHandler = false;
         	return true;
         }
         return false;

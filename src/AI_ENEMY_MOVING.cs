@@ -289,9 +289,9 @@ public class AI_ENEMY_MOVING : AI_ENEMY_BASE
 							}
 						}
 						else if( temp_attack_action[0] == AIAnimation_Enemy.ANIMATION_LOAD && !attackHandler && action_time >= temp_attack_action[1] ){
+							attackHandler = true;
 							if( temp_attack_action[2] == 5 ){
 								//射撃音
-								attackHandler = true;
 								aiAnimation.outShell();
 							}
 						}
@@ -395,7 +395,7 @@ public class AI_ENEMY_MOVING : AI_ENEMY_BASE
 				action_time += Time.deltaTime;
 
 				//追加時間が0以下で呼吸などが行われる可能性あるので判定
-				if( action_time >= temp_data[ITEM_ID_ATTACK_PERIOD] ){
+				if( action_time >= temp_data[ITEM_ID_DODGE_TIME] ){
 				
 					//回避行動用の起点を選ぶ
 					aiAnimation.fixDirection(false);
@@ -576,7 +576,7 @@ public class AI_ENEMY_MOVING : AI_ENEMY_BASE
 	{
 		//この行動の中で撃つ姿勢
 		
-		if( (curWayPoint.flags_Restrict_Action & 1) != 1 && UnityEngine.Random.Range(0,1) == 0 ){
+		if( (curWayPoint.flags_Restrict_Action & 1) != 1 && UnityEngine.Random.Range(0,2) == 0 ){
 			//移動アニメ設定
 			aiAnimation.Play(aiAnimation.getState(AIAnimation_Enemy.ANIMATION_ATTACK_POSTURE));
 			ai_status = STATUS_SELECT_POSTURE;

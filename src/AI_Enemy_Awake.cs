@@ -142,8 +142,8 @@ public class AI_ENEMY_AWAKE : AI_ENEMY_BASE {
 						else if (temp_attack_action[0] == AIAnimation_Enemy.ANIMATION_LOAD && !attackHandler && action_time >= temp_attack_action[1]) {
 							// Only a load step whose slot 2 equals 5 ejects a shell, at most once
 							// per step because of attackHandler.
+							attackHandler = true;
 							if (temp_attack_action[2] == 5) {
-								attackHandler = true;
 								aiAnimation.outShell();
 							}
 						}

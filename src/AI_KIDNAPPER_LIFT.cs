@@ -250,7 +250,8 @@ return false;
 public  override bool Stop(){
 if(ai_status == STATUS_WAIT_ATTACK || ai_status == STATUS_ATTACK){
 ai_status = STATUS_WAIT_ATTACK;
-action_totaltime = 0;
+resetActionData();
+attackHandler = false;
 return true;
 }else{
 return false;

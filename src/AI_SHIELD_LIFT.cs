@@ -329,7 +329,7 @@ public class AI_SHIELD_LIFT : AI_ENEMY_BASE
 	}
 
 	/// <summary>
-	/// An interrupted attack or wait goes back to the start of the wait phase with its timer
+	/// An interrupted attack or wait goes back to the start of the wait phase with its step data
 	/// cleared. In any other state, false is returned and nothing changes.
 	/// </summary>
 	public override bool Stop()
@@ -337,7 +337,8 @@ public class AI_SHIELD_LIFT : AI_ENEMY_BASE
 		if (ai_status == AI_ENEMY_BASE.STATUS_WAIT_ATTACK || ai_status == AI_ENEMY_BASE.STATUS_ATTACK)
 		{
 			ai_status = AI_ENEMY_BASE.STATUS_WAIT_ATTACK;
-			action_totaltime = 0f;
+			resetActionData();
+			attackHandler = false;
 			return true;
 		}
 		return false;

@@ -41,26 +41,25 @@ public class AI_VIP : AI_HOSTAGE_BASE
 		modelHP.setHP((float)data[2]);
 		setProfile(LevelData.getNpcProfileData(27));
 		setAIData(0);
-		// FindWithTag throws on a null result if no object carries the tag, so each marker needs a
-		// tagged object or an inspector assignment.
+		// A marker with neither a tagged object nor an inspector assignment keeps its fallback X.
 		if(!start_point)
-			start_point = GameObject.FindWithTag("Vip_Start_Point").transform;
+			start_point = GameObject.FindWithTag("Vip_Start_Point")?.transform;
 		if(start_point)
 			start_point_X = start_point.position.x;
 		if(!left_bound)
-			left_bound = GameObject.FindWithTag("Vip_Left_Bound").transform;
+			left_bound = GameObject.FindWithTag("Vip_Left_Bound")?.transform;
 		if(left_bound)
 			left_bound_X = left_bound.position.x;
 		if(!right_bound)
-			right_bound = GameObject.FindWithTag("Vip_Right_Bound").transform;
+			right_bound = GameObject.FindWithTag("Vip_Right_Bound")?.transform;
 		if(right_bound)
 			right_bound_X = right_bound.position.x;
 		if(!escapt_point)
-			escapt_point = GameObject.FindWithTag("Vip_Escapt_Point").transform;
+			escapt_point = GameObject.FindWithTag("Vip_Escapt_Point")?.transform;
 		if(escapt_point)
 			escapt_point_X = escapt_point.position.x;
 		if(!exit_point)
-			exit_point = GameObject.FindWithTag("Vip_Exit_Point").transform;
+			exit_point = GameObject.FindWithTag("Vip_Exit_Point")?.transform;
 		if(exit_point)
 			exit_point_X = exit_point.position.x;
 		//Escort_Distance

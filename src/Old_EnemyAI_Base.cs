@@ -78,9 +78,7 @@ public class Old_EnemyAI_Base : MonoBehaviour
 		}
 		aiAnimation = GetComponent(typeof(Old_AIAnimation_Base)) as Old_AIAnimation_Base;
 		transform.LookAt(target.transform);
-		if (Debug.isDebugBuild) {
-			setAIData();
-		}
+		setAIData();
 	}
 
 	public virtual void setAIData ()

@@ -77,9 +77,7 @@ public class Old_EnemyAI_Base1 : MonoBehaviour
 		}
 		aiAnimation = GetComponent(typeof(Old_AIAnimation_Base1)) as Old_AIAnimation_Base1;
 		transform.LookAt(target.transform);
-		if (Debug.isDebugBuild) {
-			setAIData();
-		}
+		setAIData();
 	}
 
 	public virtual void setAIData ()

@@ -308,11 +308,12 @@ public class Old_EnemyAI_Forward : Old_EnemyAI_Base
 	//--------------------------
 	public override bool Stop(){
 		
-		// An interrupted attack goes back to waiting with the wait timer cleared, but the action
-		// index and attackCount are kept.
+		// An interrupted attack goes back to the start of waiting with its step data reset, but
+		// attackCount is kept.
 		if(ai_status == AI_STATUS_WAIT_ATTACK || ai_status == AI_STATUS_ATTACK){
 			ai_status = AI_STATUS_WAIT_ATTACK;
-			this.action_totaltime = 0f;
+			resetActionData();
+			attackHandler = false;
 			return true;
 		}
 		

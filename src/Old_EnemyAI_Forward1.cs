@@ -298,10 +298,12 @@ public class Old_EnemyAI_Forward1 : Old_EnemyAI_Base1
 	//--------------------------
 	public override bool Stop(){
 		
-		// Sends the enemy back to waiting with the timer reset; progress through rounds is kept.
+		// Sends the enemy back to the start of waiting with its step data reset; progress through
+		// rounds is kept.
 		if(ai_status == AI_STATUS_WAIT_ATTACK || ai_status == AI_STATUS_ATTACK){
 			ai_status = AI_STATUS_WAIT_ATTACK;
-			this.action_totaltime = 0f;
+			resetActionData();
+			attackHandler = false;
 			return true;
 		}
 		
