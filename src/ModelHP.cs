@@ -376,6 +376,9 @@ public class ModelHP : MonoBehaviour
 			deadScript = deadObject.GetComponent<ModelDead> ();
 			if (deadScript) {
 				deadScript.isHitFly = isHitFly;
+				// A ragdoll that is already active has run its Start and is marked dead; an inactive
+				// one is not, or its first Start would see isDead and push it a second time.
+				deadScript.isDead = deadObject.active;
 				RecursiveDeepActivation (transform, deadObject.transform);
 				
 				//force加算

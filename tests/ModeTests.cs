@@ -94,6 +94,10 @@ public class ModeTests
 		Assert.Contains("label Hostage2: 01/02\n", shot);
 		string spared = Play(2, 5, "wait 25", "show");
 		Assert.Contains("label Hostage2: 00/02\n", spared);
+		// The kidnapper, his hostage and the hostage fill wave 0; each of the four others (two of each kind) is seeded
+		// to a later wave or spread once, so the last wave holds one of each kind.
+		string waves = GameRun.Play(Open(2, 5), true, To(2, 5));
+		Assert.Contains("[ Wave ID 2 ] = UnityScript.Lang.Array, used models = 2", waves);
 	}
 
 	[Fact]
