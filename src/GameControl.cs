@@ -3113,7 +3113,7 @@ public class GameControl : GameControlBase
 		}
 		if((bool)this.gui_hitRate)
 		{
-			// Integer percentage: 2 hits of 3 shots gives 200 / 3 = 66.
+			// Whole percentage, rounded: 2 hits of 3 shots gives 67.
 			this.gui_hitRate.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("HR:", this.playerInfo.totalShotCount <= 0 ? "0" : ((object)Mathf.RoundToInt(((float)(playerInfo.hitCount * 100f / playerInfo.totalShotCount))))), "%");
 		}
 	}
