@@ -280,7 +280,7 @@ public class GameControl : GameControlBase
 		// Scene movers stay disabled until doGameStart and are disabled again on game over or VIP
 		// stop.
 		this.movegameobjects = (GameObjectMove[])UnityEngine.Object.FindObjectsOfType(typeof(GameObjectMove));
-		for (int i = 0; i < UnityScript.Lang.Extensions.get_length((System.Array)(this.movegameobjects)); i++)
+		for (int i = 0; i < this.movegameobjects.Length; i++)
 		{
 			this.movegameobjects[i].enabled = false;
 		}
@@ -309,7 +309,7 @@ public class GameControl : GameControlBase
 		if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log("GameControl Start()");
 		this.inputControl = ((InputControl)this.GetComponent(typeof(InputControl)));
 		this.current_level_data = LevelData.getLevelData(ConstInstance.mainLevelSelectIndex, ConstInstance.subLevelSelectIndex);
-		if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log((object)RuntimeServices.op_Addition("GameControl ConstInstance.subLevelSelectIndex = ", (object)ConstInstance.subLevelSelectIndex));
+		if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log("GameControl ConstInstance.subLevelSelectIndex = " + ConstInstance.subLevelSelectIndex);
 		ConstInstance.gameMode = (GameMode)this.current_level_data[0];
 		ConstInstance.dynamicMode = this.current_level_data[1] == 1;
 		// Column 2 is the time limit for timed modes. Hostage mode reads the same column as the
@@ -322,7 +322,7 @@ public class GameControl : GameControlBase
 		this.current_level_waves_id = new Hashtable();
 		this.current_level_waves_data = new Hashtable();
 		this.setStageHitPoint(ConstInstance.dynamicMode);
-		for (int i = 0; i < UnityScript.Lang.Extensions.get_length((System.Array)(this.gui_gameModeTexture1)); i++)
+		for (int i = 0; i < this.gui_gameModeTexture1.Length; i++)
 		{
 			this.gui_gameModeTexture1[i].active = i == (int)ConstInstance.gameMode;
 			this.gui_gameModeText1[i].active = i == (int)ConstInstance.gameMode;
@@ -369,7 +369,7 @@ public class GameControl : GameControlBase
 		((GameObject)this.gui_hitTexture.gameObject).active = false;
 		this.resetEffect();
 		FlurryUtil.FlurryPlayGame();
-		if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log((object)RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("GameControl GameMode = ", (object)ConstInstance.gameMode), ", generateOverlap_count="), (object)this.generateOverlap_count));
+		if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log("GameControl GameMode = " + ConstInstance.gameMode + ", generateOverlap_count=" + this.generateOverlap_count);
 	}
 
 	public override void showPauseMenu(bool isShowMenu)
@@ -498,11 +498,11 @@ public class GameControl : GameControlBase
 						{
 							if(itemIdx == (int)DropItem.Grenade)
 							{
-								Resources.Load(RuntimeServices.op_Addition(LevelData.Drop_Item_Path, LevelData.Drop_Item_Grenade_Prefab[ConstInstance.getLevelDataEquipmentID(2)]));
+								Resources.Load(LevelData.Drop_Item_Path + LevelData.Drop_Item_Grenade_Prefab[ConstInstance.getLevelDataEquipmentID(2)]);
 							}
 							else
 							{
-								Resources.Load(RuntimeServices.op_Addition(LevelData.Drop_Item_Path, LevelData.Drop_Item_Prefab[itemIdx]));
+								Resources.Load(LevelData.Drop_Item_Path + LevelData.Drop_Item_Prefab[itemIdx]);
 							}
 						} 
 						Resources.Load(LevelData.BigBomb_Prefab);
@@ -842,7 +842,7 @@ public class GameControl : GameControlBase
 				special = npcProfileData[1];
 				if(this.checkSpecialNpc(special))
 				{
-					if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.LogWarning((object)RuntimeServices.op_Addition("InitWave LoadModelPrefab specialNpcAIType = ", (object)special));
+					if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.LogWarning("InitWave LoadModelPrefab specialNpcAIType = " + special);
 					switch(special)
 					{
 						case (int)SPECIAL_NPC_AI.MOTORCYCLE :
@@ -911,7 +911,7 @@ public class GameControl : GameControlBase
 			special = npcProfileData[1];
 			if(this.checkSpecialNpc(special))
 			{
-				if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.LogWarning((object)RuntimeServices.op_Addition("InitWave setNpctoWave specialNpcAIType = ", (object)special));
+				if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.LogWarning("InitWave setNpctoWave specialNpcAIType = " + special);
 				weight = LevelData.getNpcCount(this.current_level_data, level);
 				switch(special)
 				{
@@ -969,7 +969,7 @@ public class GameControl : GameControlBase
 		// were used this way.
 		for(; level < this.current_level_data[4]; level++)
 		{
-			if(level < UnityScript.Lang.Extensions.get_length((System.Array)allNpcID))
+			if(level < allNpcID.Length)
 			{
 				object waveObject = this.current_level_waves_id[level];
 				if(!(waveObject is UnityScript.Lang.Array))
@@ -1007,7 +1007,7 @@ public class GameControl : GameControlBase
 			level = System.Convert.ToInt32(waveKeys.Current);
 			if(UnityEngine.Debug.isDebugBuild)
 			{
-				UnityEngine.Debug.Log((object)RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("[ Wave ID ", (object)level), " ] = "), (object)this.current_level_waves_id[level]), ", used models = "), (object)this.getModelCount(level)));
+				UnityEngine.Debug.Log("[ Wave ID " + level + " ] = " + this.current_level_waves_id[level] + ", used models = " + this.getModelCount(level));
 				UnityRuntimeServices.Update(waveKeys, level);
 			}
 			object waveObject = this.current_level_waves_id[level];
@@ -1019,9 +1019,9 @@ public class GameControl : GameControlBase
 			UnityRuntimeServices.Update(waveKeys, level);
 			this.generateTotalNpcCount += npcData_tmp.length;
 		}
-		if(generateTotalNpcCount < UnityScript.Lang.Extensions.get_length((System.Array)allNpcID))
+		if(generateTotalNpcCount < allNpcID.Length)
 		{
-			if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.LogWarning((object)RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("LeveData set (", (object)UnityScript.Lang.Extensions.get_length((System.Array)allNpcID)), ")Npcs, but current assign only ("), (object)this.generateTotalNpcCount), ")"));
+			if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.LogWarning("LeveData set (" + allNpcID.Length + ")Npcs, but current assign only (" + this.generateTotalNpcCount + ")");
 		}
 		this.updateGUI();
 		if(!ConstInstance.dynamicMode)
@@ -1070,13 +1070,13 @@ public class GameControl : GameControlBase
 					// logged inside setNpcPoint.
 					if(UnityEngine.Debug.isDebugBuild && pointIndex == -2)
 					{
-						UnityEngine.Debug.LogError((object)RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition((object)level, "-"), (object)idIndex), "-> Error!!! Can not find any waypoint"));
+						UnityEngine.Debug.LogError(level + "-" + idIndex + "-> Error!!! Can not find any waypoint");
 					}
 					npcProfileData = LevelData.getNpcProfileData(LevelData.getNpcProfile(this.current_level_data, RuntimeServices.UnboxInt32(npcData_tmp[idIndex])));
 					special = npcProfileData[1];
 					if(this.checkSpecialNpc(special))
 					{
-						if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.LogWarning((object)RuntimeServices.op_Addition("InitWave setNpcPoint specialNpcAIType = ", (object)special));
+						if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.LogWarning("InitWave setNpcPoint specialNpcAIType = " + special);
 						switch(special)
 						{
 							case (int)SPECIAL_NPC_AI.MOTORCYCLE :
@@ -1109,7 +1109,7 @@ public class GameControl : GameControlBase
 						npcPoints.Add(pointIndex);
 					}
 				}
-				if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log((object)RuntimeServices.op_Addition(RuntimeServices.op_Addition((object)level, "->Npc_point = "), (object)npcPoints));
+				if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log(level + "->Npc_point = " + npcPoints);
 			}
 			waveData = new Hashtable();
 			idIndex = 0;
@@ -1169,7 +1169,7 @@ public class GameControl : GameControlBase
 		{
 			if(UnityEngine.Debug.isDebugBuild)
 			{
-				UnityEngine.Debug.LogWarning((object)RuntimeServices.op_Addition((object)npcIdx, "-> Warning!!! No waypoint or no need set"));
+				UnityEngine.Debug.LogWarning(npcIdx + "-> Warning!!! No waypoint or no need set");
 			}
 			result = -1;
 		} 
@@ -1195,7 +1195,7 @@ public class GameControl : GameControlBase
 				{
 					if(UnityEngine.Debug.isDebugBuild)
 					{
-						UnityEngine.Debug.Log((object)RuntimeServices.op_Addition("fixPointArray=", (object)fixPointArray));
+						UnityEngine.Debug.Log("fixPointArray=" + fixPointArray);
 					}
 					points = new int[fixPointArray.length];
 					j = 0;
@@ -1209,16 +1209,16 @@ public class GameControl : GameControlBase
 						this.generateFixPoint_count--;
 						return fixPoint;
 					}
-					if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.LogWarning((object)RuntimeServices.op_Addition("Can not find useable Fix waypoint!!! npcIdx= ", (object)npcIdx));
+					if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.LogWarning("Can not find useable Fix waypoint!!! npcIdx= " + npcIdx);
 				}
 				else
 				{
-					if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.LogWarning((object)"No Fix waypoint!!!");
+					if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.LogWarning("No Fix waypoint!!!");
 				}
 			}
 			points = new int[pointArray.length];
 			int i = 0;
-			for (; i < UnityScript.Lang.Extensions.get_length((System.Array)points); i++)
+			for (; i < points.Length; i++)
 			{
 				points[i] = RuntimeServices.UnboxInt32(pointArray[i]);
 			}
@@ -1231,11 +1231,11 @@ public class GameControl : GameControlBase
 			{
 				if(UnityEngine.Debug.isDebugBuild)
 				{
-					UnityEngine.Debug.LogWarning((object)"Can not find useable Follow waypoint!!!");
+					UnityEngine.Debug.LogWarning("Can not find useable Follow waypoint!!!");
 				}
 				// After the copy loop `i` equals the array length, so a failed pick here returns
 				// -2, which callers tell apart from the -1 of an empty candidate list.
-				result = i != UnityScript.Lang.Extensions.get_length((System.Array)points) ? -1 : -2;
+				result = i != points.Length ? -1 : -2;
 			}
 		}
 		return result;
@@ -1248,7 +1248,7 @@ public class GameControl : GameControlBase
 	public override int checkPoint(int[] tempArray2)
 	{
 		tempArray2 = Utility.Shuffle(tempArray2);
-		for (int i = 0; i < UnityScript.Lang.Extensions.get_length((System.Array)tempArray2); i++)
+		for (int i = 0; i < tempArray2.Length; i++)
 		{
 			bool isFreeOverlap = this.isWaveOverlap;
 			if(isFreeOverlap)
@@ -1321,7 +1321,7 @@ public class GameControl : GameControlBase
 		}
 		if(i == this.current_level_data[4])
 		{
-			if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.LogError((object)RuntimeServices.op_Addition(RuntimeServices.op_Addition("NpcIdx ", (object)NpcIdx), " can not set to any Wave"));
+			if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.LogError("NpcIdx " + NpcIdx + " can not set to any Wave");
 		}
 	}
 
@@ -1334,7 +1334,7 @@ public class GameControl : GameControlBase
 	{
 		if(waveID < LevelData.getNpcWaveStart(this.current_level_data, newNpcIdx))
 		{
-			if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log((object)RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("chectWaveLimit: Can not set NpcIdx ", (object)newNpcIdx), " at wave "), (object)waveID), "(Wave Start:"), (object)LevelData.getNpcWaveStart(this.current_level_data, newNpcIdx)), ")"));
+			if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log("chectWaveLimit: Can not set NpcIdx " + newNpcIdx + " at wave " + waveID + "(Wave Start:" + LevelData.getNpcWaveStart(this.current_level_data, newNpcIdx) + ")");
 			return false;
 		}
 		int total_cnt = 0;
@@ -1382,7 +1382,7 @@ public class GameControl : GameControlBase
 			weight = LevelData.getNpcWeight(this.current_level_data, level);
 			if((weight > this.current_level_data[6]))
 			{
-				if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.LogError((object)RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("NPC Index ", (object)level), " weight("), (object)weight), ") must smaller than wave limit("), (object)this.current_level_data[6]), ")"));
+				if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.LogError("NPC Index " + level + " weight(" + weight + ") must smaller than wave limit(" + this.current_level_data[6] + ")");
 			}
 		}
 	}
@@ -1400,7 +1400,7 @@ public class GameControl : GameControlBase
 		} 
 		else if(this.getModelCount(waveID) >= this.current_level_data[5])
 		{
-			if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log((object)RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("checkModelLimit: Wave ", (object)waveID), " has up to ModelLimit = "), (object)this.current_level_data[5]));
+			if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log("checkModelLimit: Wave " + waveID + " has up to ModelLimit = " + this.current_level_data[5]);
 			result = 0;
 		} 
 		else
@@ -1419,7 +1419,7 @@ public class GameControl : GameControlBase
 		}
 		int[] _usedModel = (int[])usedObject;
 		int count = 0;
-		for (int i = 0; i < UnityScript.Lang.Extensions.get_length((System.Array)(_usedModel)); i++)
+		for (int i = 0; i < _usedModel.Length; i++)
 		{
 			if(_usedModel[i] == 1)
 			{
@@ -1447,7 +1447,7 @@ public class GameControl : GameControlBase
 						// per-wave type limit has to be at least 3 (2 for a kidnapper).
 						if(this.current_level_data[5] < 3)
 						{
-							if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.LogError((object)RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("checkSpecialModelLimit() wave model limit(", (object)this.current_level_data[5]), ") must equal or larger than MOTORCYCLE idx "), (object)level), " model(3)"));
+							if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.LogError("checkSpecialModelLimit() wave model limit(" + this.current_level_data[5] + ") must equal or larger than MOTORCYCLE idx " + level + " model(3)");
 						}
 						break;
 					}
@@ -1455,7 +1455,7 @@ public class GameControl : GameControlBase
 					{
 						if(this.current_level_data[5] < 2)
 						{
-							if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.LogError((object)RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("checkSpecialModelLimit() wave model limit(", (object)this.current_level_data[5]), ") must equal or larger than KIDNAPPED idx "), (object)level), " model(2)"));
+							if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.LogError("checkSpecialModelLimit() wave model limit(" + this.current_level_data[5] + ") must equal or larger than KIDNAPPED idx " + level + " model(2)");
 						}
 						break;
 					}
@@ -1516,7 +1516,7 @@ public class GameControl : GameControlBase
 				} 
 				else
 				{
-					if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.LogError((object)RuntimeServices.op_Addition(RuntimeServices.op_Addition("setMotorcycle Equipment1 extraIdx ", (object)extraNpcIdx), " is not enought to set!"));
+					if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.LogError("setMotorcycle Equipment1 extraIdx " + extraNpcIdx + " is not enought to set!");
 				}
 				extraNpcIdx = LevelData.getNpcEquipment2(this.current_level_data, NpcIdx);
 				if(LevelData.getNpcCount(this.current_level_data, extraNpcIdx) > 0)
@@ -1527,7 +1527,7 @@ public class GameControl : GameControlBase
 				} 
 				else
 				{
-					if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.LogError((object)RuntimeServices.op_Addition(RuntimeServices.op_Addition("setMotorcycle Equipment2 extraIdx ", (object)extraNpcIdx), " is not enought to set!"));
+					if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.LogError("setMotorcycle Equipment2 extraIdx " + extraNpcIdx + " is not enought to set!");
 				}
 				break;
 			}
@@ -1535,11 +1535,11 @@ public class GameControl : GameControlBase
 		bool isDebug = UnityEngine.Debug.isDebugBuild;
 		if((i == this.current_level_data[4]) && (isDebug))
 		{
-			UnityEngine.Debug.LogWarning((object)RuntimeServices.op_Addition(RuntimeServices.op_Addition("setMotorcycle NpcIdx ", (object)NpcIdx), " can not set to any Wave"));
+			UnityEngine.Debug.LogWarning("setMotorcycle NpcIdx " + NpcIdx + " can not set to any Wave");
 		}
 		else if(UnityEngine.Debug.isDebugBuild)
 		{
-			UnityEngine.Debug.Log((object)RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("setMotorcycle NpcIdx,Rider,Shooter: ", (object)NpcIdx), ","), (object)LevelData.getNpcEquipment1(this.current_level_data, NpcIdx)), ","), (object)LevelData.getNpcEquipment2(this.current_level_data, NpcIdx)), " at wave "), (object)randomWaveID[i]));
+			UnityEngine.Debug.Log("setMotorcycle NpcIdx,Rider,Shooter: " + NpcIdx + "," + LevelData.getNpcEquipment1(this.current_level_data, NpcIdx) + "," + LevelData.getNpcEquipment2(this.current_level_data, NpcIdx) + " at wave " + randomWaveID[i]);
 		}
 	}
 
@@ -1584,14 +1584,14 @@ public class GameControl : GameControlBase
 				} 
 				else
 				{
-					if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.LogError((object)RuntimeServices.op_Addition(RuntimeServices.op_Addition("setKidnappertoWave Equipment2 extraIdx ", (object)extraNpcIdx), " is not enought to set!"));
+					if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.LogError("setKidnappertoWave Equipment2 extraIdx " + extraNpcIdx + " is not enought to set!");
 				}
 				break;
 			}
 		}
 		if(i == this.current_level_data[4])
 		{
-			if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.LogWarning((object)RuntimeServices.op_Addition(RuntimeServices.op_Addition("NpcIdx ", (object)NpcIdx), " can not set to any Wave"));
+			if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.LogWarning("NpcIdx " + NpcIdx + " can not set to any Wave");
 		}
 	}
 
@@ -1655,7 +1655,7 @@ public class GameControl : GameControlBase
 		}
 		if(i == this.current_level_data[4])
 		{
-			if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.LogWarning((object)RuntimeServices.op_Addition(RuntimeServices.op_Addition("NpcIdx ", (object)NpcIdx), " can not set to any Wave"));
+			if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.LogWarning("NpcIdx " + NpcIdx + " can not set to any Wave");
 		}
 	}
 
@@ -1666,11 +1666,11 @@ public class GameControl : GameControlBase
 	public override int[] resetNpctoWave(int[] NpcArray, int swapIdx, int start)
 	{
 		int i = start;
-		for (; i < UnityScript.Lang.Extensions.get_length((System.Array)NpcArray); i++)
+		for (; i < NpcArray.Length; i++)
 		{
 			if(swapIdx >= LevelData.getNpcWaveStart(this.current_level_data, NpcArray[i]))
 			{
-				if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log((object)RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("resetNpc: Swap NpcID ", (object)NpcArray[swapIdx]), " to "), (object)NpcArray[i]));
+				if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log("resetNpc: Swap NpcID " + NpcArray[swapIdx] + " to " + NpcArray[i]);
 				int tmpID = NpcArray[swapIdx];
 				NpcArray[swapIdx] = NpcArray[i];
 				NpcArray[i] = tmpID;
@@ -1679,7 +1679,7 @@ public class GameControl : GameControlBase
 		}
 		if(UnityEngine.Debug.isDebugBuild)
 		{
-			UnityEngine.Debug.LogWarning((object)"resetNpc: Can not find a legal ID");
+			UnityEngine.Debug.LogWarning("resetNpc: Can not find a legal ID");
 		}
 		return NpcArray;
 	}
@@ -1743,7 +1743,7 @@ public class GameControl : GameControlBase
 			this.generateHostageCount = this.getHostageCount(npcArray, true);
 			if(UnityEngine.Debug.isDebugBuild)
 			{
-				UnityEngine.Debug.Log((object)RuntimeServices.op_Addition(RuntimeServices.op_Addition(npcArray, ", generateHostageCount = "), (object)this.generateHostageCount));
+				UnityEngine.Debug.Log(npcArray + ", generateHostageCount = " + this.generateHostageCount);
 			}
 		} 
 		else
@@ -1753,7 +1753,7 @@ public class GameControl : GameControlBase
 			this.generateNpcCount = !this.isHostageMode ? npcArray.length : this.getHostageCount(npcArray, false);
 			if(UnityEngine.Debug.isDebugBuild)
 			{
-				UnityEngine.Debug.Log((object)RuntimeServices.op_Addition(RuntimeServices.op_Addition(npcArray, ", generateNpcCount = "), (object)this.generateNpcCount));
+				UnityEngine.Debug.Log(npcArray + ", generateNpcCount = " + this.generateNpcCount);
 			}
 		}
 		// Share of this wave's NPCs that must start on fixed (non camera-following) waypoints.
@@ -1763,7 +1763,7 @@ public class GameControl : GameControlBase
 		this.generateFixPoint_count = this.generateNpcCount * this.current_level_data[9] / 100;
 		if(UnityEngine.Debug.isDebugBuild)
 		{
-			UnityEngine.Debug.Log((object)RuntimeServices.op_Addition("generateFixPoint_count = ", (object)this.generateFixPoint_count));
+			UnityEngine.Debug.Log("generateFixPoint_count = " + this.generateFixPoint_count);
 		}
 		if(setHostage)
 		{
@@ -1775,11 +1775,11 @@ public class GameControl : GameControlBase
 		}
 		if((bool)this.gui_leftCount)
 		{
-			this.gui_leftCount.text = RuntimeServices.op_Addition("En:", (object)this.LeftNpcCount);
+			this.gui_leftCount.text = "En:" + this.LeftNpcCount;
 		}
 		if((bool)this.gui_waveCount)
 		{
-			this.gui_waveCount.text = RuntimeServices.op_Addition("W:", (object)this.currentWaveIndex);
+			this.gui_waveCount.text = "W:" + this.currentWaveIndex;
 		}
 		if((bool)this.gui_totalEnemy)
 		{
@@ -1837,7 +1837,7 @@ public class GameControl : GameControlBase
 	public override void addUpWaveGameObject(GameObject _go)
 	{
 		if(_go == null) return;
-		for (int i = 0; i < ((System.Array)this.saveUpWaveEnemyGameObject).Length; i++)
+		for (int i = 0; i < this.saveUpWaveEnemyGameObject.Length; i++)
 		{
 			if((bool)this.saveUpWaveEnemyGameObject[i])
 			{
@@ -1874,7 +1874,7 @@ public class GameControl : GameControlBase
 		}
 		if(UnityEngine.Debug.isDebugBuild)
 		{
-			UnityEngine.Debug.LogWarning((object)RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("getHostageCount setHostage=", (object)setHostage), ",count="), (object)count));
+			UnityEngine.Debug.LogWarning("getHostageCount setHostage=" + setHostage + ",count=" + count);
 		}
 		return count;
 	}
@@ -1926,7 +1926,7 @@ public class GameControl : GameControlBase
 	/// </summary>
 	public override void prepareGenerateAllNpc()
 	{
-		if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log((object)"prepareGenerateAllNpc");
+		if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log("prepareGenerateAllNpc");
 		this.NpcModelIdx = new int[this.current_level_data[12]];
 		int[] checkNewNpcSpecial = new int[this.current_level_data[12]];
 		int waveID;
@@ -2019,11 +2019,11 @@ public class GameControl : GameControlBase
 		int npcID = RuntimeServices.UnboxInt32(npcArray[1]);
 		if(UnityEngine.Debug.isDebugBuild)
 		{
-			UnityEngine.Debug.Log((object)RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("preGenerateNpc index = ", (object)index), ", modelIdx = "), (object)this.NpcModelIdx[npcID]));
+			UnityEngine.Debug.Log("preGenerateNpc index = " + index + ", modelIdx = " + this.NpcModelIdx[npcID]);
 		}
 		if(UnityEngine.Debug.isDebugBuild)
 		{
-			UnityEngine.Debug.Log((object)RuntimeServices.op_Addition("preGenerateNpc NpcID = ", (object)npcID));
+			UnityEngine.Debug.Log("preGenerateNpc NpcID = " + npcID);
 		}
 		int[] npcProfileData = LevelData.getNpcProfileData(LevelData.getNpcProfile(this.current_level_data, npcID));
 		GameObject newNpcModel = (this.NpcModel[npcID] as UnityScript.Lang.Array)[this.NpcModelIdx[npcID]] as GameObject;
@@ -2093,7 +2093,7 @@ public class GameControl : GameControlBase
 			// spawn delay.
 			if(!((setHostage ? this.generateHostageTime : this.generateNpcTime) <= nextGenerateTime))
 			{
-				if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log((object)RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("generateNpc setHostage=", (object)setHostage), ",tempArray = "), (object)npcArray));
+				if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log("generateNpc setHostage=" + setHostage + ",tempArray = " + npcArray);
 				int[] npcProfileData = LevelData.getNpcProfileData(LevelData.getNpcProfile(this.current_level_data, RuntimeServices.UnboxInt32(npcArray[1])));
 				int special = ((int)npcProfileData[1]);
 				// -3 tells setNpcAI to look the waypoint up. Group members reuse the leader's
@@ -2101,7 +2101,7 @@ public class GameControl : GameControlBase
 				int pointIndex = -3;
 				if(this.checkSpecialNpc(special))
 				{
-					if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.LogWarning((object)RuntimeServices.op_Addition("generateNpcCheck specialNpcAIType = ", (object)special));
+					if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.LogWarning("generateNpcCheck specialNpcAIType = " + special);
 					switch(special)
 					{
 						case (int)SPECIAL_NPC_AI.MOTORCYCLE :
@@ -2240,7 +2240,7 @@ public class GameControl : GameControlBase
 		{
 			if(UnityEngine.Debug.isDebugBuild)
 			{
-				UnityEngine.Debug.LogError((object)"generateNpc Failed! ");
+				UnityEngine.Debug.LogError("generateNpc Failed! ");
 			}
 			npcHP = npcModel.GetComponent<ModelHP>();
 			if((bool)npcHP)
@@ -2262,7 +2262,7 @@ public class GameControl : GameControlBase
 			this.generateNpcCount--;
 			this.currentNpcIndex++;
 		}
-		if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log((object)(!setHostage ? RuntimeServices.op_Addition("generateNpc generateNpcCount = ", (object)this.generateNpcCount) : RuntimeServices.op_Addition("generateHostage generateHostageCount = ", (object)this.generateHostageCount)));
+		if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log(!setHostage ? "generateNpc generateNpcCount = " + this.generateNpcCount : "generateHostage generateHostageCount = " + this.generateHostageCount);
 		return NpcPointIdx;
 	}
 
@@ -2270,11 +2270,11 @@ public class GameControl : GameControlBase
 	{
 		int[] npcProfileData = LevelData.getNpcProfileData(LevelData.getNpcProfile(this.current_level_data, RuntimeServices.UnboxInt32(npcData[1])));
 		int npcType = ((int)npcProfileData[1]);
-		if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log((object)RuntimeServices.op_Addition("setNpcAI NpcAIType = ", (object)npcType));
+		if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log("setNpcAI NpcAIType = " + npcType);
 		// Point source: the caller's value, or else the point stored at wave build time (fixed
 		// mode), or else a fresh pick (dynamic mode).
 		int pointIdx = RuntimeServices.UnboxInt32(_pointIdx == -3 ? (!ConstInstance.dynamicMode ? npcData[2] : (object)this.setNpcPoint(RuntimeServices.UnboxInt32(npcData[1]))) : (object)_pointIdx);
-		if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log((object)RuntimeServices.op_Addition("setNpcAI pointIdx = ", (object)pointIdx));
+		if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log("setNpcAI pointIdx = " + pointIdx);
 		if(pointIdx < 0)
 		{
 			return pointIdx;
@@ -2301,7 +2301,7 @@ public class GameControl : GameControlBase
 					int subAIType = System.Convert.ToInt32(typeEnumerator.Current);
 					if(UnityEngine.Debug.isDebugBuild)
 					{
-						UnityEngine.Debug.Log((object)RuntimeServices.op_Addition("subAIType =", (object)subAIType));
+						UnityEngine.Debug.Log("subAIType =" + subAIType);
 						UnityRuntimeServices.Update(typeEnumerator, subAIType);
 					}
 					AITypeSub[m] = subAIType;
@@ -2312,27 +2312,27 @@ public class GameControl : GameControlBase
 				rndAI = Utility.Shuffle(rndAI);
 				if(UnityEngine.Debug.isDebugBuild)
 				{
-					UnityEngine.Debug.Log((object)RuntimeServices.op_Addition("setNpcAI NpcAI ID = ", (object)AITypeSub[rndAI[0]]));
+					UnityEngine.Debug.Log("setNpcAI NpcAI ID = " + AITypeSub[rndAI[0]]);
 				}
 				// A random set flag is converted to its bit position, which selects the AI pair.
 				AIIndex = Util.getPowerof2(AITypeSub[rndAI[0]]);
 			} 
 			else
 			{
-				if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.LogError((object)"Can not get AIType on this point!");
+				if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.LogError("Can not get AIType on this point!");
 			}
 		}
-		if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log((object)RuntimeServices.op_Addition("setNpcAI NpcAI name = ", LevelData.NPC_AI_NAME[npcType][AIIndex * 2]));
+		if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log("setNpcAI NpcAI name = " + LevelData.NPC_AI_NAME[npcType][AIIndex * 2]);
 		// NPC_AI_NAME holds component name pairs per variant: AIIndex*2 is the AI script, and
 		// AIIndex*2 + 1 is added last as its companion.
 		this.NpcAI = ((UnityEngine.Object)model_go.AddComponent(LevelData.NPC_AI_NAME[npcType][AIIndex * 2])) as AI_Base;
-		if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log((object)RuntimeServices.op_Addition("setNpcAI NpcAI = ", (object)this.NpcAI));
+		if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log("setNpcAI NpcAI = " + this.NpcAI);
 		this.NpcAI.isflashable = npcProfileData[3] == 1;
 		this.NpcAI.flashedTimeMin = ((int)npcProfileData[4]);
 		this.NpcAI.flashedTimeReduction = ((int)npcProfileData[5]);
 		if(UnityEngine.Debug.isDebugBuild)
 		{
-			UnityEngine.Debug.Log((object)RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("setNpcAI isflashable = ", (object)this.NpcAI.isflashable), ",flashedTimeMin = "), (object)this.NpcAI.flashedTimeMin), ",flashedTimeReduction = "), (object)this.NpcAI.flashedTimeReduction));
+			UnityEngine.Debug.Log("setNpcAI isflashable = " + this.NpcAI.isflashable + ",flashedTimeMin = " + this.NpcAI.flashedTimeMin + ",flashedTimeReduction = " + this.NpcAI.flashedTimeReduction);
 		}
 		this.NpcAI.NpcID = RuntimeServices.UnboxInt32(npcData[1]);
 		this.NpcAI.setProfile(LevelData.getNpcProfileData(LevelData.getNpcProfile(this.current_level_data, RuntimeServices.UnboxInt32(npcData[1]))));
@@ -2361,7 +2361,7 @@ public class GameControl : GameControlBase
 
 	public override void killNpc(UnityEngine.GameObject gameObject, bool updateKill, bool isGunShot, bool isHeadShot, bool isFlashed, bool isMGL)
 	{
-		if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log((object)RuntimeServices.op_Addition(((UnityEngine.Object)gameObject).name, " be killed!"));
+		if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log(gameObject.name + " be killed!");
 		// Hostages are told apart by layer, and only in hostage mode.
 		if(this.isHostageMode && gameObject.layer == LayerMask.NameToLayer("Hostage"))
 		{
@@ -2384,7 +2384,7 @@ public class GameControl : GameControlBase
 
 	public override void eraseNpc(UnityEngine.GameObject gameObject)
 	{
-		if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log((object)RuntimeServices.op_Addition(((UnityEngine.Object)gameObject).name, " run away!!"));
+		if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log(gameObject.name + " run away!!");
 		if(this.isHostageMode && gameObject.layer == LayerMask.NameToLayer("Hostage"))
 		{
 			this.currentHostageCount--;
@@ -2430,7 +2430,7 @@ public class GameControl : GameControlBase
 					playerInfo.weaponKills[2] = playerInfo.weaponKills[2] + 1;
 					if(UnityEngine.Debug.isDebugBuild)
 					{
-						UnityEngine.Debug.Log((object)RuntimeServices.op_Addition("currentFlashedKillCombo = ", (object)playerInfo.currentFlashedKillCombo));
+						UnityEngine.Debug.Log("currentFlashedKillCombo = " + playerInfo.currentFlashedKillCombo);
 					}
 				}
 			} 
@@ -2442,7 +2442,7 @@ public class GameControl : GameControlBase
 					playerInfo.weaponKills[2] = playerInfo.weaponKills[2] + 1;
 					if(UnityEngine.Debug.isDebugBuild)
 					{
-						UnityEngine.Debug.Log((object)RuntimeServices.op_Addition("currentFlashedKillCombo = ", (object)playerInfo.currentFlashedKillCombo));
+						UnityEngine.Debug.Log("currentFlashedKillCombo = " + playerInfo.currentFlashedKillCombo);
 					}
 				}
 				playerInfo.weaponKills[0] = playerInfo.weaponKills[0] + 1;
@@ -2503,7 +2503,7 @@ public class GameControl : GameControlBase
 		}
 		if(UnityEngine.Debug.isDebugBuild)
 		{
-			UnityEngine.Debug.Log((object)RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("generateNpc killScore = ", (object)reward[0]), ", killMoney = "), (object)reward[1]));
+			UnityEngine.Debug.Log("generateNpc killScore = " + reward[0] + ", killMoney = " + reward[1]);
 		}
 		// Negative rewards show as red score and orange money text. Otherwise only a headshot
 		// shows text.
@@ -2512,12 +2512,12 @@ public class GameControl : GameControlBase
 			hitScoreText = ((TextMesh)UnityEngine.Object.Instantiate(this.gui_hitScore));
 			hitScoreText.gameObject.active = true;
 			((Component)hitScoreText).transform.position = gameObject.transform.position;
-			hitScoreText.text = RuntimeServices.op_Addition(string.Empty, (object)reward[0]);
+			hitScoreText.text = string.Empty + reward[0];
 			((Component)hitScoreText).renderer.material.color = Color.red;
 			hitMoneyText = ((TextMesh)UnityEngine.Object.Instantiate(this.gui_hitMoney));
 			hitMoneyText.gameObject.active = true;
 			((Component)hitMoneyText).transform.position = gameObject.transform.position;
-			hitMoneyText.text = RuntimeServices.op_Addition("$", (object)reward[1]);
+			hitMoneyText.text = "$" + reward[1];
 			((Component)hitMoneyText).renderer.material.color = new Color(1, 0.5f, 0);
 		} 
 		else
@@ -2583,13 +2583,13 @@ public class GameControl : GameControlBase
 		GameObject itemModel = null;
 		if(itemIdx == (int)DropItem.Grenade)
 		{
-			itemModel = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load(RuntimeServices.op_Addition(LevelData.Drop_Item_Path, LevelData.Drop_Item_Grenade_Prefab[ConstInstance.getLevelDataEquipmentID(2)]))));
+			itemModel = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load(LevelData.Drop_Item_Path + LevelData.Drop_Item_Grenade_Prefab[ConstInstance.getLevelDataEquipmentID(2)])));
 		} 
 		else
 		{
-			itemModel = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load(RuntimeServices.op_Addition(LevelData.Drop_Item_Path, LevelData.Drop_Item_Prefab[itemIdx]))));
+			itemModel = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load(LevelData.Drop_Item_Path + LevelData.Drop_Item_Prefab[itemIdx])));
 		}
-		((UnityEngine.Object)itemModel).name = RuntimeServices.op_Addition("Item_", LevelData.Drop_Item_Prefab[itemIdx]);
+		itemModel.name = "Item_" + LevelData.Drop_Item_Prefab[itemIdx];
 		itemModel.transform.position = gameObject.transform.position + Vector3.up;
 		ItemHandler itemHandler = null;
 		Transform[] children;
@@ -2643,13 +2643,13 @@ public class GameControl : GameControlBase
 		GameObject itemModel = null;
 		if(itemIdx == (int)DropItem.Grenade)
 		{
-			itemModel = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load(RuntimeServices.op_Addition(LevelData.Drop_Item_Path, LevelData.Drop_Item_Grenade_Prefab[ConstInstance.getLevelDataEquipmentID(2)]))));
+			itemModel = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load(LevelData.Drop_Item_Path + LevelData.Drop_Item_Grenade_Prefab[ConstInstance.getLevelDataEquipmentID(2)])));
 		} 
 		else
 		{
-			itemModel = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load(RuntimeServices.op_Addition(LevelData.Drop_Item_Path, LevelData.Drop_Item_Prefab[itemIdx]))));
+			itemModel = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load(LevelData.Drop_Item_Path + LevelData.Drop_Item_Prefab[itemIdx])));
 		}
-		((UnityEngine.Object)itemModel).name = RuntimeServices.op_Addition("Item_", LevelData.Drop_Item_Prefab[itemIdx]);
+		itemModel.name = "Item_" + LevelData.Drop_Item_Prefab[itemIdx];
 		itemModel.transform.position = gameObject.transform.position + Vector3.up;
 		ItemHandler itemHandler = null;
 		Transform[] children;
@@ -2698,7 +2698,7 @@ public class GameControl : GameControlBase
 			animated3DText.targetTransform = gameObject.transform;
 			animated3DText.posShift = new Vector3(0, 0.5f, 0);
 		}
-		if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log((object)RuntimeServices.op_Addition(" hitItem : ", (object)_itemType));
+		if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log(" hitItem : " + _itemType);
 		switch(_itemType)
 		{
 			case DropItem.Medic :
@@ -2706,7 +2706,7 @@ public class GameControl : GameControlBase
 				if(!is_use)
 				{
 					// A picked-up medic restores 40% of MAX_HP. With MAX_HP 100 that is +40.
-					scoreText.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("+", (object)Mathf.RoundToInt(PlayerInfo.MAX_HP * 40 / 100)), LevelData.Item_Text[(int)ConstInstance.buildLocal][0]);
+					scoreText.text = "+" + Mathf.RoundToInt(PlayerInfo.MAX_HP * 40 / 100) + LevelData.Item_Text[(int)ConstInstance.buildLocal][0];
 					((Component)scoreText).renderer.material.color = Color.red;
 					this.playerInfo.updateHP(PlayerInfo.MAX_HP * 40 / 100);
 				} 
@@ -2744,7 +2744,7 @@ public class GameControl : GameControlBase
 			{
 				if(!is_use)
 				{
-					scoreText.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("+", (object)LevelData.ItemFullData[2][ConstInstance.getLevelDataEquipmentID(2)][LevelData.ITEM_SUBITEM_SUPPLY]), LevelData.Item_Text[(int)ConstInstance.buildLocal][2]);
+					scoreText.text = "+" + LevelData.ItemFullData[2][ConstInstance.getLevelDataEquipmentID(2)][LevelData.ITEM_SUBITEM_SUPPLY] + LevelData.Item_Text[(int)ConstInstance.buildLocal][2];
 					((Component)scoreText).renderer.material.color = new Color(1, 0.5f, 0);
 				}
 				playerInfo.addSupplyBullet(2);
@@ -2771,7 +2771,7 @@ public class GameControl : GameControlBase
 				if(this.isHostageMode)
 				{
 					key = 0;
-					for (; key < UnityScript.Lang.Extensions.get_length((System.Array)(this.HostageObject)); key++)
+					for (; key < this.HostageObject.Length; key++)
 					{
 						if((bool)this.HostageObject[key])
 						{
@@ -2792,7 +2792,7 @@ public class GameControl : GameControlBase
 					}
 				}
 				key = 0;
-				for (; key < UnityScript.Lang.Extensions.get_length((System.Array)(this.NpcObject)); key++)
+				for (; key < this.NpcObject.Length; key++)
 				{
 					if((bool)this.NpcObject[key])
 					{
@@ -2809,7 +2809,7 @@ public class GameControl : GameControlBase
 					}
 				}
 				key = 0;
-				for (; key < ((System.Array)this.saveUpWaveEnemyGameObject).Length; key++)
+				for (; key < this.saveUpWaveEnemyGameObject.Length; key++)
 				{
 					if((bool)this.saveUpWaveEnemyGameObject[key])
 					{
@@ -2922,7 +2922,7 @@ public class GameControl : GameControlBase
 			{
 				if(!is_use)
 				{
-					scoreText.text = RuntimeServices.op_Addition(string.Empty, (object)(money * 2));
+					scoreText.text = string.Empty + (money * 2);
 					((Component)scoreText).renderer.material.color = new Color(1, 0.5f, 0);
 					MeshFilter cashIcon = ((MeshFilter)UnityEngine.Object.Instantiate(this.gui_hitTexture_icon));
 					cashIcon.gameObject.active = true;
@@ -2983,7 +2983,7 @@ public class GameControl : GameControlBase
 		}
 		if((bool)this.gui_leftCount)
 		{
-			this.gui_leftCount.text = RuntimeServices.op_Addition("En:", (object)this.LeftNpcCount);
+			this.gui_leftCount.text = "En:" + this.LeftNpcCount;
 		}
 		// The total counts down for enemies and hostages alike.
 		this.generateTotalNpcCount--;
@@ -3045,13 +3045,13 @@ public class GameControl : GameControlBase
 				int timeLeftInt = ((int)this.timeLeft);
 				// Whole seconds as m:ss: 125 shows as "2:05". A negative time truncates toward
 				// zero.
-				this.gui_gameModeText1[(int)ConstInstance.gameMode].text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(System.String.Format("{0:0}", (timeLeftInt / 60)), ":"), ((object)System.String.Format("{0:00}", (timeLeftInt % 60))));
+				this.gui_gameModeText1[(int)ConstInstance.gameMode].text = System.String.Format("{0:0}", (timeLeftInt / 60)) + ":" + System.String.Format("{0:00}", (timeLeftInt % 60));
 				break;
 			}
 			case GameMode.Hostage:
 			{
-				this.gui_gameModeText1[(int)ConstInstance.gameMode].text = System.String.Format(RuntimeServices.op_Addition("{0:0}/", (object)this.current_level_data[3]), this.hostageKillCount);
-				this.gui_gameModeText2[(int)ConstInstance.gameMode].text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(System.String.Format("{0:00}", this.hostageSaveCount), "/"), ((object)System.String.Format("{0:00}", this.current_level_data[2])));
+				this.gui_gameModeText1[(int)ConstInstance.gameMode].text = System.String.Format("{0:0}/" + this.current_level_data[3], this.hostageKillCount);
+				this.gui_gameModeText2[(int)ConstInstance.gameMode].text = System.String.Format("{0:00}", this.hostageSaveCount) + "/" + System.String.Format("{0:00}", this.current_level_data[2]);
 				break;
 			}
 			case GameMode.VIP:
@@ -3071,8 +3071,8 @@ public class GameControl : GameControlBase
 			case GameMode.Hunting:
 			{
 				int timeLeftInt = ((int)this.timeLeft);
-				this.gui_gameModeText1[(int)ConstInstance.gameMode].text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(System.String.Format("{0:0}", (timeLeftInt / 60)), ":"), ((object)System.String.Format("{0:00}", (timeLeftInt % 60))));
-				this.gui_gameModeText2[(int)ConstInstance.gameMode].text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(System.String.Format("{0:00}", this.huntingMeat), "/"), ((object)System.String.Format("{0:00}", this.current_level_data[3])));
+				this.gui_gameModeText1[(int)ConstInstance.gameMode].text = System.String.Format("{0:0}", (timeLeftInt / 60)) + ":" + System.String.Format("{0:00}", (timeLeftInt % 60));
+				this.gui_gameModeText2[(int)ConstInstance.gameMode].text = System.String.Format("{0:00}", this.huntingMeat) + "/" + System.String.Format("{0:00}", this.current_level_data[3]);
 				break;
 			}
 			case GameMode.Assault:
@@ -3093,7 +3093,7 @@ public class GameControl : GameControlBase
 		} 
 		else
 		{
-			if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log((object)RuntimeServices.op_Addition("GameControl applyDamage() = ", (object)damage));
+			if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log("GameControl applyDamage() = " + damage);
 			if(!this.playerInfo.applyDamage(damage))
 			{
 				this.gameResult = GameControl.GAME_RESULT.LEVEL_FAIL;
@@ -3109,12 +3109,12 @@ public class GameControl : GameControlBase
 		this.playerInfo.updateShot();
 		if((bool)this.gui_totalShot)
 		{
-			this.gui_totalShot.text = RuntimeServices.op_Addition("TS:", (object)playerInfo.totalShotCount);
+			this.gui_totalShot.text = "TS:" + playerInfo.totalShotCount;
 		}
 		if((bool)this.gui_hitRate)
 		{
 			// Whole percentage, rounded: 2 hits of 3 shots gives 67.
-			this.gui_hitRate.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("HR:", this.playerInfo.totalShotCount <= 0 ? "0" : ((object)Mathf.RoundToInt(((float)(playerInfo.hitCount * 100f / playerInfo.totalShotCount))))), "%");
+			this.gui_hitRate.text = "HR:" + (this.playerInfo.totalShotCount <= 0 ? "0" : (object)Mathf.RoundToInt(playerInfo.hitCount * 100f / playerInfo.totalShotCount)) + "%";
 		}
 	}
 
@@ -3125,16 +3125,16 @@ public class GameControl : GameControlBase
 		{
 			if((bool)this.gui_totalHit)
 			{
-				this.gui_totalHit.text = RuntimeServices.op_Addition("TH:", (object)playerInfo.hitCount);
+				this.gui_totalHit.text = "TH:" + playerInfo.hitCount;
 			}
 			if((bool)this.gui_hitRate)
 			{
-				this.gui_hitRate.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("HR:", this.playerInfo.totalShotCount <= 0 ? "0" : ((object)Mathf.RoundToInt(((float)(playerInfo.hitCount * 100f / playerInfo.totalShotCount))))), "%");
+				this.gui_hitRate.text = "HR:" + (this.playerInfo.totalShotCount <= 0 ? "0" : (object)Mathf.RoundToInt(playerInfo.hitCount * 100f / playerInfo.totalShotCount)) + "%";
 			}
 		}
 		if((bool)this.gui_hitRate)
 		{
-			this.gui_hitRate.text = RuntimeServices.op_Addition(this.gui_hitRate.text, RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("\r\nBH:", !this.isBigHeadMode ? "0" : "1"), ",SM:"), !this.isSlowMotionMode ? "0" : "1"), ",G:"), !this.isGodMode ? "0" : "1"), ",P:"), !this.isPowerUpMode ? "0" : "1"));
+			this.gui_hitRate.text = this.gui_hitRate.text + "\r\nBH:" + (!this.isBigHeadMode ? "0" : "1") + ",SM:" + (!this.isSlowMotionMode ? "0" : "1") + ",G:" + (!this.isGodMode ? "0" : "1") + ",P:" + (!this.isPowerUpMode ? "0" : "1");
 		}
 	}
 
@@ -3143,7 +3143,7 @@ public class GameControl : GameControlBase
 		this.playerInfo.updateheadShot();
 		if((bool)this.gui_headShot)
 		{
-			this.gui_headShot.text = RuntimeServices.op_Addition("HS:", (object)playerInfo.headShotCount);
+			this.gui_headShot.text = "HS:" + playerInfo.headShotCount;
 		}
 	}
 
@@ -3174,7 +3174,7 @@ public class GameControl : GameControlBase
 			Time.timeScale = isDead ? 0.3f : 0.5f;
 		}
 		this.slowMotionTimeCnt = 0;
-		for (int i = 0; i < UnityScript.Lang.Extensions.get_length((System.Array)(this.movegameobjects)); i++)
+		for (int i = 0; i < this.movegameobjects.Length; i++)
 		{
 			this.movegameobjects[i].enabled = false;
 		}
@@ -3253,7 +3253,7 @@ public class GameControl : GameControlBase
 			aiObjects = RuntimeServices.Coerce(aiObjects, typeof(AI_Base[]));
 		}
 		AI_Base[] aiList = (AI_Base[])aiObjects;
-		for (int i = 0; i < UnityScript.Lang.Extensions.get_length((System.Array)(aiList)); i++)
+		for (int i = 0; i < aiList.Length; i++)
 		{
 			if((bool)aiList[i])
 			{
@@ -3279,7 +3279,7 @@ public class GameControl : GameControlBase
 
 	public override void OnDestroy()
 	{
-		if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log((object)RuntimeServices.op_Addition(((UnityEngine.Object)this).name, "-> OnDestroy"));
+		if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log(this.name + "-> OnDestroy");
 		EnemyWayPoint.clear();
 		this.reset();
 	}
@@ -3313,8 +3313,8 @@ public class GameControl : GameControlBase
 		}
 		if(UnityEngine.Debug.isDebugBuild)
 		{
-			UnityEngine.Debug.LogWarning((object)RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("updateHostage ", !add ? "remove" : "add"), " ,hostage_objects : "), (object)this.hostage_objects));
-			UnityEngine.Debug.LogWarning((object)RuntimeServices.op_Addition("updateHostage hostage_objects.length=", (object)this.hostage_objects.length));
+			UnityEngine.Debug.LogWarning("updateHostage " + (!add ? "remove" : "add") + " ,hostage_objects : " + this.hostage_objects);
+			UnityEngine.Debug.LogWarning("updateHostage hostage_objects.length=" + this.hostage_objects.length);
 		}
 	}
 
@@ -3393,7 +3393,7 @@ public class GameControl : GameControlBase
 
 	public override void doGameStart()
 	{
-		for (int i = 0; i < UnityScript.Lang.Extensions.get_length((System.Array)(this.movegameobjects)); i++)
+		for (int i = 0; i < this.movegameobjects.Length; i++)
 		{
 			this.movegameobjects[i].enabled = true;
 		}
@@ -3426,7 +3426,7 @@ public class GameControl : GameControlBase
 
 	public override void doVIP_GameStop()
 	{
-		for (int i = 0; i < UnityScript.Lang.Extensions.get_length((System.Array)(this.movegameobjects)); i++)
+		for (int i = 0; i < this.movegameobjects.Length; i++)
 		{
 			this.movegameobjects[i].enabled = false;
 		}
@@ -3436,7 +3436,7 @@ public class GameControl : GameControlBase
 			enemyObjects = RuntimeServices.Coerce(enemyObjects, typeof(AI_ENEMY_BASE[]));
 		}
 		AI_ENEMY_BASE[] enemies = (AI_ENEMY_BASE[])enemyObjects;
-		for (int i = 0; i < UnityScript.Lang.Extensions.get_length((System.Array)(enemies)); i++)
+		for (int i = 0; i < enemies.Length; i++)
 		{
 			enemies[i].do_RUNAWAY();
 		}
@@ -3446,7 +3446,7 @@ public class GameControl : GameControlBase
 
 	public override void doVIP_GameOver(bool isDead)
 	{
-		if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.LogWarning((object)" doVIP_GameOver ");
+		if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.LogWarning(" doVIP_GameOver ");
 		this.gameResult = isDead ? GameControl.GAME_RESULT.LEVEL_FAIL : GameControl.GAME_RESULT.LEVEL_CLEAR;
 		// On VIP death the status returns to RUN so that the VIP case in Update sees HP at zero or
 		// below and runs the normal fail path.
@@ -3582,9 +3582,9 @@ public class GameControl : GameControlBase
 
 	public override void AddShowStageLevelObject(int idx)
 	{
-		if(idx >= ((System.Array)this.showStageLevelObject).Length)
+		if(idx >= this.showStageLevelObject.Length)
 		{
-			if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.LogError((object)RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(" *GameControl - AddShowStageLevelObject - idx(", (object)idx), ") >= showStageLevelObject.Length("), (object)((System.Array)this.showStageLevelObject).Length), ")"));
+			if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.LogError(" *GameControl - AddShowStageLevelObject - idx(" + idx + ") >= showStageLevelObject.Length(" + this.showStageLevelObject.Length + ")");
 		} 
 		else
 		{
@@ -3617,7 +3617,7 @@ public class GameControl : GameControlBase
 			{
 				if(UnityEngine.Debug.isDebugBuild)
 				{
-					UnityEngine.Debug.LogError((object)" *GameControl - Start - showStageLevelObject is Empty !");
+					UnityEngine.Debug.LogError(" *GameControl - Start - showStageLevelObject is Empty !");
 				}
 			}
 		}
@@ -3630,7 +3630,7 @@ public class GameControl : GameControlBase
 		int i = 0;
 		bool isKilled = false;
 		i = 0;
-		for (; i < UnityScript.Lang.Extensions.get_length((System.Array)(this.NpcObject)); i++)
+		for (; i < this.NpcObject.Length; i++)
 		{
 			if((bool)this.NpcObject[i] && this.NpcObject[i].active)
 			{
@@ -3651,7 +3651,7 @@ public class GameControl : GameControlBase
 		}
 		if(isKilled) return;
 		i = 0;
-		for (; i < ((System.Array)this.saveUpWaveEnemyGameObject).Length; i++)
+		for (; i < this.saveUpWaveEnemyGameObject.Length; i++)
 		{
 			if((bool)this.saveUpWaveEnemyGameObject[i] && this.saveUpWaveEnemyGameObject[i].active)
 			{
