@@ -814,7 +814,7 @@ public class GameControl : GameControlBase
 	{
 
 		UnityScript.Lang.Array wave_npcs = null;
-		UnityScript.Lang.Array npcData_tmp = null;
+		UnityScript.Lang.Array waveNpcIDs = null;
 		int level = 0;
 		for (; level < this.current_level_data[4]; level++)
 		{
@@ -826,7 +826,7 @@ public class GameControl : GameControlBase
 		npcModel_parent.name = "NpcModel";
 		npcModel_parent.transform.position = new Vector3(25f, 1f, 0);
 		int[] npcProfileData = null;
-		int weight = default(Int32);
+		int npcCount = 0;
 		int special = default(Int32);
 		for (level = 0; level < this.current_level_data[12]; level++)
 		{
@@ -912,7 +912,7 @@ public class GameControl : GameControlBase
 			if(this.checkSpecialNpc(special))
 			{
 				if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.LogWarning("InitWave setNpctoWave specialNpcAIType = " + special);
-				weight = LevelData.getNpcCount(this.current_level_data, level);
+				npcCount = LevelData.getNpcCount(this.current_level_data, level);
 				switch(special)
 				{
 					case (int)SPECIAL_NPC_AI.MOTORCYCLE :
@@ -921,20 +921,20 @@ public class GameControl : GameControlBase
 						// by its equipment fields) and a kidnapper fills two. Those slots are
 						// taken out of the normal pool so allNpcID gets exactly one entry per
 						// normal NPC.
-						generateAllNpcCount -= weight * 3;
-						this.setMotorcycletoWave(level, weight);
+						generateAllNpcCount -= npcCount * 3;
+						this.setMotorcycletoWave(level, npcCount);
 						break;
 					}
 					case (int)SPECIAL_NPC_AI.KIDNAPPED :
 					{
-						generateAllNpcCount -= weight * 2;
-						this.setKidnappertoWave(level, weight);
+						generateAllNpcCount -= npcCount * 2;
+						this.setKidnappertoWave(level, npcCount);
 						break;
 					}
 					case (int)SPECIAL_NPC_AI.HOSTAGE :
 					{
-						generateAllNpcCount -= weight;
-						this.setHostagetoWave(level, weight);
+						generateAllNpcCount -= npcCount;
+						this.setHostagetoWave(level, npcCount);
 						break;
 					}
 				}
@@ -951,11 +951,10 @@ public class GameControl : GameControlBase
 		if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log(">>Wave Normal NpcCount = " + generateAllNpcCount);
 		int[] allNpcID = new int[generateAllNpcCount];
 		int idIndex = 0;
-		weight = default(Int32);
 		for (; level < this.current_level_data[12]; level++)
 		{
-			weight = LevelData.getNpcCount(this.current_level_data, level);
-			for (int n = 0; n < weight; n++)
+			npcCount = LevelData.getNpcCount(this.current_level_data, level);
+			for (int n = 0; n < npcCount; n++)
 			{
 				allNpcID[idIndex] = level;
 				idIndex += 1;
@@ -1015,9 +1014,9 @@ public class GameControl : GameControlBase
 			{
 				waveObject = RuntimeServices.Coerce(waveObject, typeof(UnityScript.Lang.Array));
 			}
-			npcData_tmp = (UnityScript.Lang.Array)waveObject;
+			waveNpcIDs = (UnityScript.Lang.Array)waveObject;
 			UnityRuntimeServices.Update(waveKeys, level);
-			this.generateTotalNpcCount += npcData_tmp.length;
+			this.generateTotalNpcCount += waveNpcIDs.length;
 		}
 		if(generateTotalNpcCount < allNpcID.Length)
 		{
@@ -1040,9 +1039,9 @@ public class GameControl : GameControlBase
 			{
 				waveObject = RuntimeServices.Coerce(waveObject, typeof(UnityScript.Lang.Array));
 			}
-			npcData_tmp = (UnityScript.Lang.Array)waveObject;
+			waveNpcIDs = (UnityScript.Lang.Array)waveObject;
 			idIndex = 0;
-			for (; idIndex < npcData_tmp.length; idIndex++)
+			for (; idIndex < waveNpcIDs.length; idIndex++)
 			{
 				// Spawn delays are random in [0, column 7) seconds. They are sorted so that entry
 				// n is always due no earlier than entry n-1, and generateNpcCheck consumes them in
@@ -1063,16 +1062,16 @@ public class GameControl : GameControlBase
 				}
 				this.WayPointCheck = new Hashtable();
 				idIndex = 0;
-				for (; idIndex < npcData_tmp.length; idIndex++)
+				for (; idIndex < waveNpcIDs.length; idIndex++)
 				{
-					int pointIndex = this.setNpcPoint(RuntimeServices.UnboxInt32(npcData_tmp[idIndex]));
+					int pointIndex = this.setNpcPoint(RuntimeServices.UnboxInt32(waveNpcIDs[idIndex]));
 					// -2 means candidate points existed but all were taken. -1 (no candidates) is
 					// logged inside setNpcPoint.
 					if(UnityEngine.Debug.isDebugBuild && pointIndex == -2)
 					{
 						UnityEngine.Debug.LogError(level + "-" + idIndex + "-> Error!!! Can not find any waypoint");
 					}
-					npcProfileData = LevelData.getNpcProfileData(LevelData.getNpcProfile(this.current_level_data, RuntimeServices.UnboxInt32(npcData_tmp[idIndex])));
+					npcProfileData = LevelData.getNpcProfileData(LevelData.getNpcProfile(this.current_level_data, RuntimeServices.UnboxInt32(waveNpcIDs[idIndex])));
 					special = npcProfileData[1];
 					if(this.checkSpecialNpc(special))
 					{
@@ -1113,11 +1112,11 @@ public class GameControl : GameControlBase
 			}
 			waveData = new Hashtable();
 			idIndex = 0;
-			for (; idIndex < npcData_tmp.length; idIndex++)
+			for (; idIndex < waveNpcIDs.length; idIndex++)
 			{
 				UnityScript.Lang.Array npcEntry = new UnityScript.Lang.Array();
 				npcEntry.Add(generateTimes[idIndex]);
-				npcEntry.Add(npcData_tmp[idIndex]);
+				npcEntry.Add(waveNpcIDs[idIndex]);
 				if(!ConstInstance.dynamicMode)
 				{
 					// Third element is present only in fixed mode. In dynamic mode setNpcAI
@@ -1245,41 +1244,41 @@ public class GameControl : GameControlBase
 	/// Returns a random free waypoint from the list and marks it as taken, or -1. With overlap on,
 	/// a point counts as taken if this wave or either of the two previous waves used it.
 	/// </summary>
-	public override int checkPoint(int[] tempArray2)
+	public override int checkPoint(int[] candidatePoints)
 	{
-		tempArray2 = Utility.Shuffle(tempArray2);
-		for (int i = 0; i < tempArray2.Length; i++)
+		candidatePoints = Utility.Shuffle(candidatePoints);
+		for (int i = 0; i < candidatePoints.Length; i++)
 		{
 			bool isFreeOverlap = this.isWaveOverlap;
 			if(isFreeOverlap)
 			{
-				bool isUnused = !this.WayPointCheck.Contains(tempArray2[i]);
+				bool isUnused = !this.WayPointCheck.Contains(candidatePoints[i]);
 				if(isUnused)
 				{
-					isUnused = !this.preFirstWaveWayPointCheck.Contains(tempArray2[i]);
+					isUnused = !this.preFirstWaveWayPointCheck.Contains(candidatePoints[i]);
 				}
 				if(isUnused)
 				{
-					isUnused = !this.preSecondWaveWayPointCheck.Contains(tempArray2[i]);
+					isUnused = !this.preSecondWaveWayPointCheck.Contains(candidatePoints[i]);
 				}
 				isFreeOverlap = isUnused;
 			}
 			bool isFreeSingle = !this.isWaveOverlap;
 			if(isFreeSingle)
 			{
-				isFreeSingle = !this.WayPointCheck.Contains(tempArray2[i]);
+				isFreeSingle = !this.WayPointCheck.Contains(candidatePoints[i]);
 			}
 			if((isFreeOverlap) || (isFreeSingle))
 			{
-				this.WayPointCheck.Add(tempArray2[i], 1);
-				EnemyWayPoint wayPoint = EnemyWayPoint.Find((tempArray2[i]));
+				this.WayPointCheck.Add(candidatePoints[i], 1);
+				EnemyWayPoint wayPoint = EnemyWayPoint.Find(candidatePoints[i]);
 				// A two-way point also reserves its matching point, so no other NPC of the same
 				// wave gets the opposite end.
 				if(((bool)wayPoint) && wayPoint.TwoWay_Support && !this.WayPointCheck.Contains(wayPoint.TwoWay_Support_matchPoint))
 				{
 					this.WayPointCheck.Add(wayPoint.TwoWay_Support_matchPoint, 1);
 				}
-				return tempArray2[i];
+				return candidatePoints[i];
 			}
 		}
 		return -1;
@@ -1350,8 +1349,8 @@ public class GameControl : GameControlBase
 		{
 			waveObject = RuntimeServices.Coerce(waveObject, typeof(UnityScript.Lang.Array));
 		}
-		UnityScript.Lang.Array npcData_tmp = (UnityScript.Lang.Array)waveObject;
-		IEnumerator npcEnumerator = UnityRuntimeServices.GetEnumerator(npcData_tmp);
+		UnityScript.Lang.Array waveNpcIDs = (UnityScript.Lang.Array)waveObject;
+		IEnumerator npcEnumerator = UnityRuntimeServices.GetEnumerator(waveNpcIDs);
 		while(npcEnumerator.MoveNext())
 		{
 			int npcID = System.Convert.ToInt32(npcEnumerator.Current);
@@ -1393,21 +1392,21 @@ public class GameControl : GameControlBase
 	/// </summary>
 	public override bool checkModelLimit(int waveID, int newNpcIdx)
 	{
-		int result;
+		bool isAccepted;
 		if(((int[])this.usedModel[waveID])[newNpcIdx] == 1)
 		{
-			result = 1;
+			isAccepted = true;
 		} 
 		else if(this.getModelCount(waveID) >= this.current_level_data[5])
 		{
 			if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log("checkModelLimit: Wave " + waveID + " has up to ModelLimit = " + this.current_level_data[5]);
-			result = 0;
+			isAccepted = false;
 		} 
 		else
 		{
-			result = 1;
+			isAccepted = true;
 		}
-		return result != 0;
+		return isAccepted;
 	}
 
 	public override int getModelCount(int waveID)
@@ -1848,14 +1847,14 @@ public class GameControl : GameControlBase
 		}
 	}
 
-	public override int getHostageCount(UnityScript.Lang.Array tempArrayID, bool setHostage)
+	public override int getHostageCount(UnityScript.Lang.Array waveNpcIDs, bool setHostage)
 	{
 		int count = 0;
 		int[] npcProfileData = null;
 		int npcAIType = default(Int32);
-		for (int i = 0; i < tempArrayID.length; i++)
+		for (int i = 0; i < waveNpcIDs.length; i++)
 		{
-			npcProfileData = LevelData.getNpcProfileData(LevelData.getNpcProfile(this.current_level_data, RuntimeServices.UnboxInt32(tempArrayID[i])));
+			npcProfileData = LevelData.getNpcProfileData(LevelData.getNpcProfile(this.current_level_data, RuntimeServices.UnboxInt32(waveNpcIDs[i])));
 			npcAIType = ((int)npcProfileData[1]);
 			if(setHostage)
 			{
@@ -1883,15 +1882,15 @@ public class GameControl : GameControlBase
 	/// Returns the position in the wave list of the index-th hostage (or non-hostage) entry. If
 	/// there are fewer matches it returns the list length.
 	/// </summary>
-	public override int getHostageIndex(UnityScript.Lang.Array tempArrayID, int index, bool setHostage)
+	public override int getHostageIndex(UnityScript.Lang.Array waveNpcIDs, int index, bool setHostage)
 	{
 		int count = 0;
 		int[] npcProfileData = null;
 		int npcAIType = default(Int32);
 		int i = 0;
-		for (; i < tempArrayID.length; i++)
+		for (; i < waveNpcIDs.length; i++)
 		{
-			npcProfileData = LevelData.getNpcProfileData(LevelData.getNpcProfile(this.current_level_data, RuntimeServices.UnboxInt32(tempArrayID[i])));
+			npcProfileData = LevelData.getNpcProfileData(LevelData.getNpcProfile(this.current_level_data, RuntimeServices.UnboxInt32(waveNpcIDs[i])));
 			npcAIType = ((int)npcProfileData[1]);
 			if(setHostage)
 			{
@@ -2192,7 +2191,7 @@ public class GameControl : GameControlBase
 		}
 	}
 
-	public override int generateNpc(bool setHostage, int _pointIdx, UnityScript.Lang.Array tempArray)
+	public override int generateNpc(bool setHostage, int _pointIdx, UnityScript.Lang.Array npcData)
 	{
 		// Kill and erase callbacks can push the live count below zero, so it is clamped before it
 		// is used.
@@ -2218,7 +2217,7 @@ public class GameControl : GameControlBase
 				npcHP.setBigHeadMode(this.bigHeadTime - this.bigHeadTimeCnt);
 			}
 		}
-		int NpcPointIdx = ((int)this.setNpcAI(npcModel, tempArray, _pointIdx));
+		int NpcPointIdx = this.setNpcAI(npcModel, npcData, _pointIdx);
 		if(NpcPointIdx >= 0)
 		{
 			Animator animator = npcModel.GetComponent<Animator>();
@@ -2881,8 +2880,8 @@ public class GameControl : GameControlBase
 				// The drop point is shifted by 1.5 units when the first mover has a positive move
 				// distance. This reads movegameobjects[0], so the scene needs at least one
 				// GameObjectMove.
-				bool isMovingRight = (movegameobjects[0].moveDistance <= 0 ? 0 : 1) != 0;
-				bomb.transform.position = this.transform.position + new Vector3(-4.7f + (!isMovingRight ? 0 : -1.5f), 10, -15);
+				bool isSceneMoving = !(movegameobjects[0].moveDistance <= 0);
+				bomb.transform.position = this.transform.position + new Vector3(-4.7f + (!isSceneMoving ? 0 : -1.5f), 10, -15);
 				bomb.rigidbody.velocity = new Vector3(3, 0, 0);
 				if(is_use)
 				{

@@ -171,7 +171,7 @@ public class GameControlBase : MonoBehaviour {
 	public virtual void InitWaves() {}
 	public virtual void initData() {}
 	public virtual int setNpcPoint(int npcIdx) { return 0; }
-	public virtual int checkPoint(int[] tempArray2) { return 0; }
+	public virtual int checkPoint(int[] candidatePoints) { return 0; }
 	public virtual void setNpctoWave(int NpcIdx, int NpcCount) {}
 	public virtual void setNpctoWave(int NpcIdx) {}
 	public virtual bool chectWaveLimit(int waveID, int newNpcIdx) { return false; }
@@ -191,12 +191,12 @@ public class GameControlBase : MonoBehaviour {
 	public virtual void setNextWave() {}
 	public virtual void setNextWave(bool setHostage) {}
 	public virtual void addUpWaveGameObject(GameObject _go) {}
-	public virtual int getHostageCount(UnityScript.Lang.Array tempArrayID, bool setHostage) { return 0; }
-	public virtual int getHostageIndex(UnityScript.Lang.Array tempArrayID, int index, bool setHostage) { return 0; }
+	public virtual int getHostageCount(UnityScript.Lang.Array waveNpcIDs, bool setHostage) { return 0; }
+	public virtual int getHostageIndex(UnityScript.Lang.Array waveNpcIDs, int index, bool setHostage) { return 0; }
 	public virtual void prepareGenerateAllNpc() {}
 	public virtual GameObject preGenerateNpc(int index, bool setHostage) { return null; }
 	public virtual void generateNpcCheck(bool setHostage) {}
-	public virtual int generateNpc(bool setHostage, int _pointIdx, UnityScript.Lang.Array tempArray) { return 0; }
+	public virtual int generateNpc(bool setHostage, int _pointIdx, UnityScript.Lang.Array npcData) { return 0; }
 	public virtual int setNpcAI(GameObject model_go, UnityScript.Lang.Array npcData, int _pointIdx) { return 0; }
 	public virtual void eraseNpc(GameObject gameObject) {}
 	public virtual void updateKill(GameObject gameObject, bool updateKill, bool isGunShot, bool isHeadShot, bool isFlashed, bool isMGL) {}
