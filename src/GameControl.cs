@@ -337,7 +337,7 @@ public class GameControl : GameControlBase
 		}
 		if(ConstInstance.gameMode == GameMode.VIP && !this.ai_VIP)
 		{
-			this.ai_VIP = ((UnityEngine.Object)UnityEngine.Object.FindObjectOfType(typeof(AI_VIP)) as AI_VIP);
+			this.ai_VIP = UnityEngine.Object.FindObjectOfType(typeof(AI_VIP)) as AI_VIP;
 			bool isDebug = UnityEngine.Debug.isDebugBuild;
 			if(!this.ai_VIP && isDebug)
 			{
@@ -360,13 +360,13 @@ public class GameControl : GameControlBase
 		this.isHuntingMode = ConstInstance.gameMode == GameMode.Hunting;
 		if(this.isHuntingMode)
 		{
-			((GameObject)((Transform)this.gui_playerHP.transform.parent).gameObject).SetActive(false);
+			this.gui_playerHP.transform.parent.gameObject.SetActive(false);
 		}
 		this.gameResultHandler.showGameResult(false);
-		((GameObject)this.gui_hitMoney.gameObject).active = false;
-		((GameObject)this.gui_hitScore.gameObject).active = false;
-		((GameObject)this.gui_hitTexture_icon.gameObject).active = false;
-		((GameObject)this.gui_hitTexture.gameObject).active = false;
+		this.gui_hitMoney.gameObject.active = false;
+		this.gui_hitScore.gameObject.active = false;
+		this.gui_hitTexture_icon.gameObject.active = false;
+		this.gui_hitTexture.gameObject.active = false;
 		this.resetEffect();
 		FlurryUtil.FlurryPlayGame();
 		if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log("GameControl GameMode = " + ConstInstance.gameMode + ", generateOverlap_count=" + this.generateOverlap_count);
@@ -445,7 +445,7 @@ public class GameControl : GameControlBase
 									{
 										deadbody = ((GameObject)UnityEngine.Object.Instantiate(hp.deadObject));
 									}
-									deadbody.name = ((UnityEngine.Object)model).name + "_D";
+									deadbody.name = model.name + "_D";
 									deadbody.transform.parent = deadbody_father.transform;
 									deadbody.transform.localPosition = new Vector3(0, 0, model.transform.localPosition.z);
 									int todoKey = npcId + 100;
@@ -491,7 +491,7 @@ public class GameControl : GameControlBase
 							ConstInstance.getEquipmentIndex(1),
 							ConstInstance.getEquipmentIndex(2)
 						};
-						this.createPlayerModel(false, ((string)character[0]), UnityScript.Lang.UnityBuiltins.parseInt(character[1]), UnityScript.Lang.UnityBuiltins.parseInt(character[2]), equipment, storeEquipment);
+						this.createPlayerModel(false, character[0], UnityScript.Lang.UnityBuiltins.parseInt(character[1]), UnityScript.Lang.UnityBuiltins.parseInt(character[2]), equipment, storeEquipment);
 						// Preloads the drop prefabs so the first kill does not stall. The grenade
 						// entry depends on the equipped grenade.
 						for (int itemIdx = 0; itemIdx < 9; itemIdx ++) 
@@ -522,7 +522,7 @@ public class GameControl : GameControlBase
 								this.ai_VIP.doStart();
 							}
 							this.AddShowStageLevelObject(0);
-							this.musicScript = ((UnityEngine.Object)UnityEngine.Object.FindObjectOfType(typeof(MusicObject)) as MusicObject);
+							this.musicScript = UnityEngine.Object.FindObjectOfType(typeof(MusicObject)) as MusicObject;
 							this.musicScript.PlayMusic(0,true);
 						}
 						return;
@@ -539,7 +539,7 @@ public class GameControl : GameControlBase
 							}
 							// Waits until past frame 50 before starting. VIP mode instead starts
 							// from ai_VIP.doStart.
-							if(((int)Time.frameCount)> 50)
+							if(Time.frameCount > 50)
 							{
 								this.doGameStart();
 							}
@@ -553,7 +553,7 @@ public class GameControl : GameControlBase
 							{
 								// Power-up timers divide by timeScale to count real seconds: 0.005
 								// s of scaled time at scale 0.5 adds 0.01.
-								this.bigHeadTimeCnt += ((float)Time.deltaTime) / ((float)Time.timeScale);
+								this.bigHeadTimeCnt += Time.deltaTime / Time.timeScale;
 								if(!(this.bigHeadTimeCnt < this.bigHeadTime))
 								{
 									this.isBigHeadMode = false;
@@ -563,7 +563,7 @@ public class GameControl : GameControlBase
 							// motion, which owns timeScale then.
 							if(!this.isSlowMotion && this.isSlowMotionMode)
 							{
-								this.slowMotionTimeModeCnt += ((float)Time.deltaTime) / ((float)Time.timeScale);
+								this.slowMotionTimeModeCnt += Time.deltaTime / Time.timeScale;
 								if(!(this.slowMotionTimeModeCnt < this.slowMotionTimeMode))
 								{
 									this.isSlowMotionMode = false;
@@ -572,7 +572,7 @@ public class GameControl : GameControlBase
 							}
 							if(this.isGodMode)
 							{
-								this.godModeTimeCnt += ((float)Time.deltaTime) / ((float)Time.timeScale);
+								this.godModeTimeCnt += Time.deltaTime / Time.timeScale;
 								if(!(this.godModeTimeCnt < this.godModeTime))
 								{
 									this.isGodMode = false;
@@ -580,7 +580,7 @@ public class GameControl : GameControlBase
 							}
 							if(this.isPowerUpMode)
 							{
-								this.powerUpModeTimeCnt += ((float)Time.deltaTime) / ((float)Time.timeScale);
+								this.powerUpModeTimeCnt += Time.deltaTime / Time.timeScale;
 								if(!(this.powerUpModeTimeCnt < this.powerUpModeTime))
 								{
 									this.isPowerUpMode = false;
@@ -592,7 +592,7 @@ public class GameControl : GameControlBase
 							}
 							if(this.isAmmoUnlimitedMode)
 							{
-								this.ammoUnlimitedModeTimeCnt += ((float)Time.deltaTime) / ((float)Time.timeScale);
+								this.ammoUnlimitedModeTimeCnt += Time.deltaTime / Time.timeScale;
 								if(!(this.ammoUnlimitedModeTimeCnt < this.ammoUnlimitedModeTime))
 								{
 									this.isAmmoUnlimitedMode = false;
@@ -866,7 +866,7 @@ public class GameControl : GameControlBase
 				{
 					modelObject = LevelData.LoadModelPrefab(model, equipment1, equipment2, animator_idx);
 				}
-				((UnityEngine.Object)modelObject).name = modelName;
+				modelObject.name = modelName;
 				modelObject.transform.parent = npcModel_parent.transform;
 				// Templates are spaced 5 units apart along -z per NPC type, so clones offset by
 				// their ordinal stay within that type's band.
@@ -1184,7 +1184,7 @@ public class GameControl : GameControlBase
 				int j = 0;
 				for (; j < pointArray.length; j++)
 				{
-					EnemyWayPoint wayPoint = ((UnityEngine.Object)EnemyWayPoint.Find(RuntimeServices.UnboxInt32(pointArray[j]))) as EnemyWayPoint;
+					EnemyWayPoint wayPoint = EnemyWayPoint.Find(RuntimeServices.UnboxInt32(pointArray[j]));
 					if((bool)wayPoint && !wayPoint.Follow_Camera)
 					{
 						fixPointArray.Add(pointArray[j]);
@@ -1435,7 +1435,7 @@ public class GameControl : GameControlBase
 		for (int level = 0; level < this.current_level_data[12]; level++)
 		{
 			npcProfileData = LevelData.getNpcProfileData(LevelData.getNpcProfile(this.current_level_data, level));
-			special = ((int)npcProfileData[1]);
+			special = npcProfileData[1];
 			if(this.checkSpecialNpc(special))
 			{
 				switch(special)
@@ -1855,7 +1855,7 @@ public class GameControl : GameControlBase
 		for (int i = 0; i < waveNpcIDs.length; i++)
 		{
 			npcProfileData = LevelData.getNpcProfileData(LevelData.getNpcProfile(this.current_level_data, RuntimeServices.UnboxInt32(waveNpcIDs[i])));
-			npcAIType = ((int)npcProfileData[1]);
+			npcAIType = npcProfileData[1];
 			if(setHostage)
 			{
 				if(npcAIType == (int)SPECIAL_NPC_AI.HOSTAGE)
@@ -1891,7 +1891,7 @@ public class GameControl : GameControlBase
 		for (; i < waveNpcIDs.length; i++)
 		{
 			npcProfileData = LevelData.getNpcProfileData(LevelData.getNpcProfile(this.current_level_data, RuntimeServices.UnboxInt32(waveNpcIDs[i])));
-			npcAIType = ((int)npcProfileData[1]);
+			npcAIType = npcProfileData[1];
 			if(setHostage)
 			{
 				if(npcAIType == (int)SPECIAL_NPC_AI.HOSTAGE)
@@ -2029,13 +2029,13 @@ public class GameControl : GameControlBase
 		GameObject newNpc = newNpcModel;
 		// The clone is moved to its holder's position and detached; the waypoint AI places it from
 		// there.
-		newNpc.transform.position = ((Transform)newNpcModel.transform.parent).transform.position;
+		newNpc.transform.position = newNpcModel.transform.parent.transform.position;
 		newNpc.transform.parent = null;
 		newNpc.name = newNpc.name + "_" + waveIndex + "-" + index;
 		ModelHP newNpcHP = newNpc.GetComponent<ModelHP>();
 		if((bool)newNpcHP)
 		{
-			newNpcHP.setDamageHP(((float)LevelData.getNpcAttack(this.current_level_data, npcID)), ((float)LevelData.getNpcHP(this.current_level_data, npcID)));
+			newNpcHP.setDamageHP(LevelData.getNpcAttack(this.current_level_data, npcID), LevelData.getNpcHP(this.current_level_data, npcID));
 			if(newNpcHP.isPerformDeath)
 			{
 				UnityEngine.GameObject deadModel = (this.NpcModel[(npcID + 100)] as UnityScript.Lang.Array)[this.NpcModelIdx[npcID]] as GameObject;
@@ -2094,7 +2094,7 @@ public class GameControl : GameControlBase
 			{
 				if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log("generateNpc setHostage=" + setHostage + ",tempArray = " + npcArray);
 				int[] npcProfileData = LevelData.getNpcProfileData(LevelData.getNpcProfile(this.current_level_data, RuntimeServices.UnboxInt32(npcArray[1])));
-				int special = ((int)npcProfileData[1]);
+				int special = npcProfileData[1];
 				// -3 tells setNpcAI to look the waypoint up. Group members reuse the leader's
 				// returned point instead.
 				int pointIndex = -3;
@@ -2244,9 +2244,9 @@ public class GameControl : GameControlBase
 			npcHP = npcModel.GetComponent<ModelHP>();
 			if((bool)npcHP)
 			{
-				UnityEngine.Object.Destroy((UnityEngine.Object)npcHP.deadObject);
+				UnityEngine.Object.Destroy(npcHP.deadObject);
 			}
-			UnityEngine.Object.Destroy((UnityEngine.Object)npcModel);
+			UnityEngine.Object.Destroy(npcModel);
 			// A failed spawn is destroyed but still counted off in the left totals, and the index
 			// and pending count advance below. This keeps the wave from stalling.
 			this.updateLeft(setHostage);
@@ -2268,7 +2268,7 @@ public class GameControl : GameControlBase
 	public override int setNpcAI(UnityEngine.GameObject model_go, UnityScript.Lang.Array npcData, int _pointIdx)
 	{
 		int[] npcProfileData = LevelData.getNpcProfileData(LevelData.getNpcProfile(this.current_level_data, RuntimeServices.UnboxInt32(npcData[1])));
-		int npcType = ((int)npcProfileData[1]);
+		int npcType = npcProfileData[1];
 		if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log("setNpcAI NpcAIType = " + npcType);
 		// Point source: the caller's value, or else the point stored at wave build time (fixed
 		// mode), or else a fresh pick (dynamic mode).
@@ -2283,7 +2283,7 @@ public class GameControl : GameControlBase
 		// shield flags. A point without flags keeps the NPC unconfigured and returns early.
 		if(npcType == 0 || npcType == 6)
 		{
-			EnemyWayPoint wayPoint = ((UnityEngine.Object)EnemyWayPoint.Find(pointIdx)) as EnemyWayPoint;
+			EnemyWayPoint wayPoint = EnemyWayPoint.Find(pointIdx);
 			if(!(bool)wayPoint || wayPoint.flags_AI_Type <= 0)
 			{
 				return pointIdx;
@@ -2327,8 +2327,8 @@ public class GameControl : GameControlBase
 		this.NpcAI = ((UnityEngine.Object)model_go.AddComponent(LevelData.NPC_AI_NAME[npcType][AIIndex * 2])) as AI_Base;
 		if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log("setNpcAI NpcAI = " + this.NpcAI);
 		this.NpcAI.isflashable = npcProfileData[3] == 1;
-		this.NpcAI.flashedTimeMin = ((int)npcProfileData[4]);
-		this.NpcAI.flashedTimeReduction = ((int)npcProfileData[5]);
+		this.NpcAI.flashedTimeMin = npcProfileData[4];
+		this.NpcAI.flashedTimeReduction = npcProfileData[5];
 		if(UnityEngine.Debug.isDebugBuild)
 		{
 			UnityEngine.Debug.Log("setNpcAI isflashable = " + this.NpcAI.isflashable + ",flashedTimeMin = " + this.NpcAI.flashedTimeMin + ",flashedTimeReduction = " + this.NpcAI.flashedTimeReduction);
@@ -2510,14 +2510,14 @@ public class GameControl : GameControlBase
 		{
 			hitScoreText = ((TextMesh)UnityEngine.Object.Instantiate(this.gui_hitScore));
 			hitScoreText.gameObject.active = true;
-			((Component)hitScoreText).transform.position = gameObject.transform.position;
+			hitScoreText.transform.position = gameObject.transform.position;
 			hitScoreText.text = string.Empty + reward[0];
-			((Component)hitScoreText).renderer.material.color = Color.red;
+			hitScoreText.renderer.material.color = Color.red;
 			hitMoneyText = ((TextMesh)UnityEngine.Object.Instantiate(this.gui_hitMoney));
 			hitMoneyText.gameObject.active = true;
-			((Component)hitMoneyText).transform.position = gameObject.transform.position;
+			hitMoneyText.transform.position = gameObject.transform.position;
 			hitMoneyText.text = "$" + reward[1];
-			((Component)hitMoneyText).renderer.material.color = new Color(1, 0.5f, 0);
+			hitMoneyText.renderer.material.color = new Color(1, 0.5f, 0);
 		} 
 		else
 		{
@@ -2525,9 +2525,9 @@ public class GameControl : GameControlBase
 			{
 				headShotText = ((TextMesh)UnityEngine.Object.Instantiate(this.gui_hitScore));
 				headShotText.gameObject.active = true;
-				((Component)headShotText).transform.position = gameObject.transform.position;
+				headShotText.transform.position = gameObject.transform.position;
 				headShotText.text = LevelData.Item_Text[(int)ConstInstance.buildLocal][8];
-				((Component)headShotText).renderer.material.color = Color.red;
+				headShotText.renderer.material.color = Color.red;
 			}
 		}
 	}
@@ -2607,7 +2607,7 @@ public class GameControl : GameControlBase
 				bool isBody = child.rigidbody != null;
 				if(isBody)
 				{
-					isBody = ((GameObject)child.gameObject) != itemModel;
+					isBody = child.gameObject != itemModel;
 				}
 				if(isBody)
 				{
@@ -2666,7 +2666,7 @@ public class GameControl : GameControlBase
 				bool hasCollider = child.collider != null;
 				if(hasCollider)
 				{
-					hasCollider = ((GameObject)child.gameObject) != itemModel;
+					hasCollider = child.gameObject != itemModel;
 				}
 				if(hasCollider)
 				{
@@ -2693,7 +2693,7 @@ public class GameControl : GameControlBase
 		{
 			scoreText = ((TextMesh)UnityEngine.Object.Instantiate(this.gui_hitScore));
 			scoreText.gameObject.active = true;
-			animated3DText = ((Animated3DText)((Component)scoreText).GetComponent(typeof(Animated3DText))) as Animated3DText;
+			animated3DText = ((Animated3DText)scoreText.GetComponent(typeof(Animated3DText))) as Animated3DText;
 			animated3DText.targetTransform = gameObject.transform;
 			animated3DText.posShift = new Vector3(0, 0.5f, 0);
 		}
@@ -2706,7 +2706,7 @@ public class GameControl : GameControlBase
 				{
 					// A picked-up medic restores 40% of MAX_HP. With MAX_HP 100 that is +40.
 					scoreText.text = "+" + Mathf.RoundToInt(PlayerInfo.MAX_HP * 40 / 100) + LevelData.Item_Text[(int)ConstInstance.buildLocal][0];
-					((Component)scoreText).renderer.material.color = Color.red;
+					scoreText.renderer.material.color = Color.red;
 					this.playerInfo.updateHP(PlayerInfo.MAX_HP * 40 / 100);
 				} 
 				else
@@ -2732,7 +2732,7 @@ public class GameControl : GameControlBase
 				if(!is_use)
 				{
 					scoreText.text = LevelData.Item_Text[(int)ConstInstance.buildLocal][1];
-					((Component)scoreText).renderer.material.color = new Color(1, 0.5f, 0);
+					scoreText.renderer.material.color = new Color(1, 0.5f, 0);
 				}
 				playerInfo.addSupplyBullet(0);
 				playerInfo.addSupplyBullet(1);
@@ -2744,7 +2744,7 @@ public class GameControl : GameControlBase
 				if(!is_use)
 				{
 					scoreText.text = "+" + LevelData.ItemFullData[2][ConstInstance.getLevelDataEquipmentID(2)][LevelData.ITEM_SUBITEM_SUPPLY] + LevelData.Item_Text[(int)ConstInstance.buildLocal][2];
-					((Component)scoreText).renderer.material.color = new Color(1, 0.5f, 0);
+					scoreText.renderer.material.color = new Color(1, 0.5f, 0);
 				}
 				playerInfo.addSupplyBullet(2);
 				this.inputControl.updateBulletText(2);
@@ -2755,7 +2755,7 @@ public class GameControl : GameControlBase
 				if(!is_use)
 				{
 					scoreText.text = LevelData.Item_Text[(int)ConstInstance.buildLocal][3];
-					((Component)scoreText).renderer.material.color = Color.blue;
+					scoreText.renderer.material.color = Color.blue;
 					this.bigHeadTime = LevelData.BIG_HEAD_TIME;
 				} 
 				else
@@ -2839,7 +2839,7 @@ public class GameControl : GameControlBase
 				if(!is_use)
 				{
 					scoreText.text = LevelData.Item_Text[(int)ConstInstance.buildLocal][4];
-					((Component)scoreText).renderer.material.color = Color.blue;
+					scoreText.renderer.material.color = Color.blue;
 					this.slowMotionTimeMode = LevelData.SLOW_MOTION_TIME;
 				} 
 				else
@@ -2858,7 +2858,7 @@ public class GameControl : GameControlBase
 				if(!is_use)
 				{
 					scoreText.text = LevelData.Item_Text[(int)ConstInstance.buildLocal][5];
-					((Component)scoreText).renderer.material.color = Color.blue;
+					scoreText.renderer.material.color = Color.blue;
 					this.godModeTime = LevelData.I_AM_GOD_TIME;
 				} 
 				else
@@ -2874,7 +2874,7 @@ public class GameControl : GameControlBase
 				if(!is_use)
 				{
 					scoreText.text = LevelData.Item_Text[(int)ConstInstance.buildLocal][6];
-					((Component)scoreText).renderer.material.color = Color.blue;
+					scoreText.renderer.material.color = Color.blue;
 				}
 				GameObject bomb = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load(LevelData.BigBomb_Prefab)));
 				// The drop point is shifted by 1.5 units when the first mover has a positive move
@@ -2899,7 +2899,7 @@ public class GameControl : GameControlBase
 				if(!is_use)
 				{
 					scoreText.text = LevelData.Item_Text[(int)ConstInstance.buildLocal][7];
-					((Component)scoreText).renderer.material.color = Color.blue;
+					scoreText.renderer.material.color = Color.blue;
 					this.powerUpModeTime = LevelData.ENERGY_TIME;
 					this.powerUpModeNum = LevelData.POWER_UP_NUMBER;
 				} 
@@ -2907,7 +2907,7 @@ public class GameControl : GameControlBase
 				{
 					this.powerUpModeTime = _value1;
 					// _value2 is a percentage: 150 becomes a multiplier of 1.5.
-					this.powerUpModeNum = ((float)(_value2 * 0.01f));
+					this.powerUpModeNum = _value2 * 0.01f;
 				}
 				this.isPowerUpMode = true;
 				if((bool)this.powerUpParticle)
@@ -2922,10 +2922,10 @@ public class GameControl : GameControlBase
 				if(!is_use)
 				{
 					scoreText.text = string.Empty + (money * 2);
-					((Component)scoreText).renderer.material.color = new Color(1, 0.5f, 0);
+					scoreText.renderer.material.color = new Color(1, 0.5f, 0);
 					MeshFilter cashIcon = ((MeshFilter)UnityEngine.Object.Instantiate(this.gui_hitTexture_icon));
 					cashIcon.gameObject.active = true;
-					Animated3DText cashIconText = ((Animated3DText)((Component)cashIcon).GetComponent(typeof(Animated3DText))) as Animated3DText;
+					Animated3DText cashIconText = ((Animated3DText)cashIcon.GetComponent(typeof(Animated3DText))) as Animated3DText;
 					cashIconText.targetTransform = gameObject.transform;
 					cashIconText.posShift.y = 0.315f;
 					cashIconText.aniOffset.y = 0.75f;
@@ -2943,11 +2943,11 @@ public class GameControl : GameControlBase
 			{
 				// The handler can sit on a child of the item prefab, so its root is destroyed. The
 				// short delay lets the floating text pick up the transform first.
-				UnityEngine.Object.Destroy((UnityEngine.Object)gameObject.transform.parent.gameObject, 0.1f);
+				UnityEngine.Object.Destroy(gameObject.transform.parent.gameObject, 0.1f);
 			} 
 			else
 			{
-				UnityEngine.Object.Destroy((UnityEngine.Object)gameObject, 0.1f);
+				UnityEngine.Object.Destroy(gameObject, 0.1f);
 			}
 		}
 	}
@@ -3205,7 +3205,7 @@ public class GameControl : GameControlBase
 		} 
 		else
 		{
-			this.slowMotionTimeCnt += ((float)Time.deltaTime) / ((float)Time.timeScale);
+			this.slowMotionTimeCnt += Time.deltaTime / Time.timeScale;
 			if(!(this.slowMotionTimeCnt < this.slowMotionTime))
 			{
 				this.isSlowMotion = false;
@@ -3527,14 +3527,14 @@ public class GameControl : GameControlBase
 		_hp.hitPointTF = ((Transform[])ModelHit.addHitPoint(_go, model_name).ToBuiltin(typeof(Transform)));
 		string particleTag = _go.tag.ToString();
 		_hp.hitParticle = this.inputControl.weaponMgrScript.getParticleGO(particleTag);
-		_hp.hitEffectKind = ((EFFECTKIND)this.inputControl.weaponMgrScript.getParticleEffectKind(particleTag));
+		_hp.hitEffectKind = this.inputControl.weaponMgrScript.getParticleEffectKind(particleTag);
 		_hp.helmetPointTF = ((Transform[])ModelHit.addHelmetPoint(_go, model_name).ToBuiltin(typeof(Transform)));
 		_hp.helmetParticle = this.inputControl.weaponMgrScript.getParticleGO(EFFECTKIND.Helmet);
 	}
 
 	public override void setStageHitPoint(bool y_n)
 	{
-		this.stageHitPointScript = ((UnityEngine.Object)UnityEngine.Object.FindObjectOfType(typeof(StageHitPoint))) as StageHitPoint;
+		this.stageHitPointScript = UnityEngine.Object.FindObjectOfType(typeof(StageHitPoint)) as StageHitPoint;
 		if(this.stageHitPointScript != null)
 		{
 			if(y_n)
@@ -3543,7 +3543,7 @@ public class GameControl : GameControlBase
 				hitPoint.transform.parent = this.transform.parent;
 				hitPoint.transform.localPosition = Vector3.zero;
 				hitPoint.transform.localRotation = Quaternion.identity;
-				EFFECTKIND effectKind = ((EFFECTKIND)this.stageHitPointScript.getHitPointEffectKind(0));
+				EFFECTKIND effectKind = this.stageHitPointScript.getHitPointEffectKind(0);
 				if(effectKind != EFFECTKIND.Max)
 				{
 					this.stageHitPointScript.setAllHitPointEffectKind(this.inputControl.weaponMgrScript.getParticleGO(effectKind));
@@ -3575,7 +3575,7 @@ public class GameControl : GameControlBase
 	{
 		if(myShowStageLevelObject != null)
 		{
-			UnityEngine.Object.Destroy((UnityEngine.Object)myShowStageLevelObject);
+			UnityEngine.Object.Destroy(myShowStageLevelObject);
 		}
 	}
 
@@ -3591,7 +3591,7 @@ public class GameControl : GameControlBase
 			{
 				if(myShowStageLevelObject != null)
 				{
-					UnityEngine.Object.Destroy((UnityEngine.Object)myShowStageLevelObject);
+					UnityEngine.Object.Destroy(myShowStageLevelObject);
 				}
 				this.myShowStageLevelObject = UnityEngine.Object.Instantiate(this.showStageLevelObject[idx], this.showStageLevelDummy.position, this.showStageLevelDummy.rotation) as GameObject;
 				// For banners 0 and 1 the children start hidden and only the root is active.
