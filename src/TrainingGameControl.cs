@@ -290,18 +290,18 @@ public class TrainingGameControl : GameControlBase {
 		
 		currentObject = new GameObject[NPCCount];
  		for (int i = 0; i < NPCCount; i++) {
-			int[] arr = new int[LevelData.TARGET_NPC_DATA_COL_COUNT];
+			int[] targetRow = new int[LevelData.TARGET_NPC_DATA_COL_COUNT];
 			// Target i, column j sits at TARGET_NPC_DATA_START + i * cols + j. Column 0 is the
 			// model ID and column 1 the HP given to ModelHP.
 			for (int j = 0; j < LevelData.TARGET_NPC_DATA_COL_COUNT; j++)
-				arr[j] = current_level_data[LevelData.TARGET_NPC_DATA_START + i * LevelData.TARGET_NPC_DATA_COL_COUNT + j];
+				targetRow[j] = current_level_data[LevelData.TARGET_NPC_DATA_START + i * LevelData.TARGET_NPC_DATA_COL_COUNT + j];
 			
-			current_level_npcs.Add(i, arr);
+			current_level_npcs.Add(i, targetRow);
 			
-			currentObject[i] = LevelData.LoadModelPrefab(arr[0]);
-			ModelHP mhp = currentObject[i].GetComponent<ModelHP>() as ModelHP;
+			currentObject[i] = LevelData.LoadModelPrefab(targetRow[0]);
+			ModelHP mhp = currentObject[i].GetComponent<ModelHP>();
 			if (mhp) {
-				mhp.setDamageHP(0, arr[1]);
+				mhp.setDamageHP(0, targetRow[1]);
 			}
 		
 			// The templates stay hidden; setNextWave clones them.
@@ -312,17 +312,17 @@ public class TrainingGameControl : GameControlBase {
  		currentWaveDataStart = LevelData.getTargetWaveDataStart(current_level_data);
 		generateTotalNpcCount = 0;
 		for (int i = 0; i < currentWaveTotle; i++) {
-			int[] arr = new int[currentWaveTotle * LevelData.TARGET_WAVE_DATA_COL_COUNT];
+			int[] waveRow = new int[currentWaveTotle * LevelData.TARGET_WAVE_DATA_COL_COUNT];
 			
 			for (int j = 0; j < LevelData.TARGET_WAVE_DATA_COL_COUNT; j++) {
-				arr[j] = current_level_data[currentWaveDataStart + i * LevelData.TARGET_WAVE_DATA_COL_COUNT + j];
+				waveRow[j] = current_level_data[currentWaveDataStart + i * LevelData.TARGET_WAVE_DATA_COL_COUNT + j];
 				
 				// Column 1 of a wave row is its target count. The sum over all waves feeds the
 				// total-enemy label.
 				if (j == 1)
-					generateTotalNpcCount += arr[j];
+					generateTotalNpcCount += waveRow[j];
 			}
-			current_level_waves.Add(i, arr);
+			current_level_waves.Add(i, waveRow);
 		}
 	}
 	
@@ -502,13 +502,13 @@ public class TrainingGameControl : GameControlBase {
 			if (inputControl) inputControl.Resume();
 		}
 		
-		int pp;
+		int timeScale;
 		if( pause )
-			pp = 0;
+			timeScale = 0;
 		else
-			pp = 1;
+			timeScale = 1;
 		// timeScale 0 stops deltaTime, which freezes reveal timers and wave time while paused.
-		Time.timeScale = pp;
+		Time.timeScale = timeScale;
 	}
 	
 	public override void resetEffect() {
