@@ -251,15 +251,15 @@ public class LevelResourceLoader : MonoBehaviour {
     }    
     
     public static string getLevelMapName(int mainIndex, int subIndex){
-        string levelPrefix = level_name[mainIndex][subIndex][0];
+        string mapName = level_name[mainIndex][subIndex][0];
         // The part before the first underscore is the map prefix: "Jungle_Move_001" gives
         // "Jungle". A name with no underscore makes IndexOf return -1, and Substring then throws.
-        string levelDesign = levelPrefix.Substring(0,levelPrefix.IndexOf("_"));        
-        if(Debug.isDebugBuild) Debug.LogWarning("LevelResourceLoader levelPrefix = "+levelDesign);
+        string mapPrefix = mapName.Substring(0,mapName.IndexOf("_"));        
+        if(Debug.isDebugBuild) Debug.LogWarning("LevelResourceLoader levelPrefix = "+mapPrefix);
         
         int index=0;
         for(index=0;index<Level_Map_Prefix.Length;index++){
-            if(levelDesign==Level_Map_Prefix[index]) break;
+            if(mapPrefix==Level_Map_Prefix[index]) break;
         }
         // An unknown prefix falls back to index 0 rather than failing, so the first map name is
         // shown.

@@ -20,15 +20,15 @@ public class ShowStageEvent : MonoBehaviour {
 	/// Shows the two level digits from LevelNumberObject; a level of 0 becomes 1, and a value above
 	/// the array length throws.
 	/// </summary>
-	public virtual void SetLevel( int lb, int ls) {
+	public virtual void SetLevel( int levelBig, int levelSmall) {
 		if( DummyLevelBig == null || DummyLevelSmall == null || LevelNumberObject.Length == 0 ) {
 			if( Debug.isDebugBuild )
 				Debug.LogError(" *SetLevel() - DummyLevelBig or DummyLevelSmall or LevelNumberObject is Empty !");			
 			return;
 		}
 		
-		LevelBig = lb;
-		LevelSmall = ls;
+		LevelBig = levelBig;
+		LevelSmall = levelSmall;
 		
 		if( LevelBig == 0 ) {
 			if( Debug.isDebugBuild )

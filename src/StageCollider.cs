@@ -9,28 +9,28 @@ public class StageCollider : MonoBehaviour
 	public virtual void Start ()
 	{
 		Effect_Level	effectLevel	= ConstInstance.getEffectLevel();
-		// Low-quality levels drop the "_low" suffix from the particle name and load that prefab
-		// instead. At High, nothing is swapped.
+		// At High the "_low" suffix is dropped from the particle name and that prefab is loaded
+		// instead. At the other levels nothing is swapped.
 		string			checkName	= (effectLevel != Effect_Level.High) ? "" : "_low";
 		if (checkName != "")
 		{
-			string			wStr;
+			string			plainName;
 			// object1
 			if (object1Particle)
 			{
-				wStr = object1Particle.name.Replace (checkName, "");
-				if (wStr != object1Particle.name)
+				plainName = object1Particle.name.Replace (checkName, "");
+				if (plainName != object1Particle.name)
 				{
-					object1Particle	= Resources.Load ("Prefab/particles/WeaponEffect/" + wStr) as GameObject;
+					object1Particle	= Resources.Load ("Prefab/particles/WeaponEffect/" + plainName) as GameObject;
 				}
 			}
 			// object2
 			if (object2Particle)
 			{
-				wStr = object2Particle.name.Replace (checkName, "");
-				if (wStr != object2Particle.name)
+				plainName = object2Particle.name.Replace (checkName, "");
+				if (plainName != object2Particle.name)
 				{
-					object2Particle	= Resources.Load ("Prefab/particles/WeaponEffect/" + wStr) as GameObject;
+					object2Particle	= Resources.Load ("Prefab/particles/WeaponEffect/" + plainName) as GameObject;
 				}
 			}
 		}
@@ -46,25 +46,25 @@ public class StageCollider : MonoBehaviour
 	/// </summary>
 	public virtual void OnTriggerEnter (Collider other)
 	{
-		Transform 	go		= other.transform.root;
-		int			layer	= go.gameObject.layer;
+		Transform 	root	= other.transform.root;
+		int			layer	= root.gameObject.layer;
 		// object1Particle is checked only for the Enemy case. A DeadObject or Hostage hit can
 		// therefore pass null on to addObject.
 		if ((object1Particle && layer == LayerMask.NameToLayer ("Enemy")) || layer == LayerMask.NameToLayer ("DeadObject") || layer == LayerMask.NameToLayer ("Hostage"))
 		{
 			// 初めて当たる物ならパーティクルをだす
-			if (checkEffect (go))
+			if (checkEffect (root))
 				EffectAmountManager.addObject ((int)EFFECTKIND.WeaponHit,	object1Particle, other.transform.position, Quaternion.FromToRotation(Vector3.forward, Vector3.up));
 		}
 		else
 		if ((object2Particle && layer == LayerMask.NameToLayer ("Item"))   || layer == LayerMask.NameToLayer ("Weapon")        ||
 				layer == LayerMask.NameToLayer ("StageWeapon") || layer == LayerMask.NameToLayer ("DefenseWeapon") || layer == LayerMask.NameToLayer ("PlayerWeapon"))
 		{
-			if (checkEffect (go))
+			if (checkEffect (root))
 			{
 				EffectAmountManager.addObject ((int)EFFECTKIND.ObjectHit, object2Particle, other.transform.position, Quaternion.FromToRotation(Vector3.forward, Vector3.up));
 				// 別の武器が貫通している場合のパーティクル対策でこれを追加
-				ignoreCollider (go);
+				ignoreCollider (root);
 			}
 		}
 	}

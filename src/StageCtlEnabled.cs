@@ -55,7 +55,6 @@ public class StageCtlEnabled : MonoBehaviour
 	}
 	public virtual void Update ()
 	{
-		bool			f		= true;
 		checkTimeCnt	+= Time.deltaTime;
 		if (checkTimeCnt < checkTime)
 			return;
@@ -68,7 +67,7 @@ public class StageCtlEnabled : MonoBehaviour
 			// 閉じる処理
 			if (targetTF.localPosition.x < closeDistance[lp])
 			{
-				if (closeGO[lp] && closeGO[lp].active == f)
+				if (closeGO[lp] && closeGO[lp].active)
 				{
 					Destroy (closeGO[lp]);
 					cnt	= lp + 1;
@@ -87,7 +86,7 @@ public class StageCtlEnabled : MonoBehaviour
 			// 閉じる処理
 			if (targetTF.localPosition.x < closeWayDistance[lp])
 			{
-				if (closeWayGO[lp] && closeWayGO[lp].active == f)
+				if (closeWayGO[lp] && closeWayGO[lp].active)
 				{
 					Destroy (closeWayGO[lp]);
 					cntWay	= lp + 1;

@@ -3,7 +3,7 @@ using UnityEngine;
 [System.Serializable]
 public class TrainingGamePauseHandler : GamePauseHandler {
 	public override void OnButtonOption(GameObject gameObject) {
-		ConstInstance.PlaySound(0);
+		ConstInstance.PlaySound(SoundType.Button);
 		if(Debug.isDebugBuild) Debug.Log("TrainingGamePauseHandler OnButtonOption()");
 		showPauseMenu(false);
 		optionHandler.setDisplayMode(OptionMode.SmallGamePage1);
@@ -11,7 +11,7 @@ public class TrainingGamePauseHandler : GamePauseHandler {
 	}
 	
 	public override void OnButtonExit(GameObject gameObject) {
-		ConstInstance.PlaySound(1);
+		ConstInstance.PlaySound(SoundType.Cancel);
 		if(Debug.isDebugBuild) Debug.Log("TrainingGamePauseHandler OnButtonExit()");
 		
 		// Ignored while a fade load is already running, so repeated taps start only one load.

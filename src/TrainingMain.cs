@@ -12,7 +12,7 @@ public class TrainingMain : MonoBehaviour {
 	public void OnClickItem (GameObject gameObject)
 	{
 		
-		ConstInstance.PlaySound(0);
+		ConstInstance.PlaySound(SoundType.Button);
 		
 		GunShopItem item =	gameObject.GetComponent( typeof(GunShopItem) )	as GunShopItem;
 		
@@ -26,7 +26,7 @@ public class TrainingMain : MonoBehaviour {
 	
 	public void OnButtonBack(GameObject gameObject)
 	{
-		ConstInstance.PlaySound(1);
+		ConstInstance.PlaySound(SoundType.Cancel);
 		
 		if(Debug.isDebugBuild)	Debug.Log("TrainingMain OnButtonBack - getItemType():"+gunShopItemHandler.getTabIndex()+" ,getEquitmentID():"+gunShopItemHandler.getItemIndex());
 		

@@ -7,7 +7,7 @@ public class objectInstantiate : MonoBehaviour {
     /// <summary>
     /// Next real time at which to spawn.
     /// </summary>
-    float outTimes;
+    float nextOutTime;
     
     public objectInstantiate()
     {   
@@ -17,15 +17,15 @@ public class objectInstantiate : MonoBehaviour {
     public void Start () {
         // Real time is unaffected by Time.timeScale, so spawning keeps its pace during slow motion
         // or pause.
-        outTimes = outTime + Time.realtimeSinceStartup;
+        nextOutTime = outTime + Time.realtimeSinceStartup;
     }
     
     public void Update () 
     {
         // Spawns at most one object per frame even if several intervals have passed.
-        if(Time.realtimeSinceStartup >= outTimes)
+        if(Time.realtimeSinceStartup >= nextOutTime)
         {
-            outTimes = outTime + Time.realtimeSinceStartup;
+            nextOutTime = outTime + Time.realtimeSinceStartup;
             GameObject _obj = Instantiate(obj) as GameObject;
             // obj must carry a Rigidbody, or rig is null and AddRelativeForce throws.
             Rigidbody rig = _obj.GetComponent(typeof(Rigidbody)) as Rigidbody;
