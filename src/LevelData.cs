@@ -143,16 +143,16 @@ public static partial class LevelData
 		return (int)LEVEL_DATA_COL.NPC_MODEL + npc * NPC_COLS + (col - LEVEL_DATA_COL.NPC_MODEL);
 	}
 
-	public static int getNpcModel(int[] current_level_data, int level) { return current_level_data[npcCol(level, LEVEL_DATA_COL.NPC_MODEL)]; }
-	public static int getNpcAnimatorIdx(int[] current_level_data, int level) { return current_level_data[npcCol(level, LEVEL_DATA_COL.NPC_ANIMATOR_IDX)]; }
-	public static int getNpcEquipment1(int[] current_level_data, int level) { return current_level_data[npcCol(level, LEVEL_DATA_COL.NPC_EQUIPMENT1)]; }
-	public static int getNpcEquipment2(int[] current_level_data, int level) { return current_level_data[npcCol(level, LEVEL_DATA_COL.NPC_EQUIPMENT2)]; }
-	public static int getNpcProfile(int[] current_level_data, int level) { return current_level_data[npcCol(level, LEVEL_DATA_COL.NPC_PROFILE)]; }
+	public static int getNpcModel(int[] current_level_data, int npcIdx) { return current_level_data[npcCol(npcIdx, LEVEL_DATA_COL.NPC_MODEL)]; }
+	public static int getNpcAnimatorIdx(int[] current_level_data, int npcIdx) { return current_level_data[npcCol(npcIdx, LEVEL_DATA_COL.NPC_ANIMATOR_IDX)]; }
+	public static int getNpcEquipment1(int[] current_level_data, int npcIdx) { return current_level_data[npcCol(npcIdx, LEVEL_DATA_COL.NPC_EQUIPMENT1)]; }
+	public static int getNpcEquipment2(int[] current_level_data, int npcIdx) { return current_level_data[npcCol(npcIdx, LEVEL_DATA_COL.NPC_EQUIPMENT2)]; }
+	public static int getNpcProfile(int[] current_level_data, int npcIdx) { return current_level_data[npcCol(npcIdx, LEVEL_DATA_COL.NPC_PROFILE)]; }
 	public static int getNpcPointKind(int[] current_level_data, int npcIdx) { return current_level_data[npcCol(npcIdx, LEVEL_DATA_COL.NPC_POINT_KIND)]; }
 	public static int getNpcWaveStart(int[] current_level_data, int npcIdx) { return current_level_data[npcCol(npcIdx, LEVEL_DATA_COL.NPC_WAVE_START)]; }
 	public static float getNpcAttack(int[] current_level_data, int npcID) { return current_level_data[npcCol(npcID, LEVEL_DATA_COL.NPC_ATTACK)]; }
 	public static float getNpcHP(int[] current_level_data, int npcID) { return current_level_data[npcCol(npcID, LEVEL_DATA_COL.NPC_HP)]; }
-	public static int getNpcCount(int[] current_level_data, int level) { return current_level_data[npcCol(level, LEVEL_DATA_COL.NPC_COUNT)]; }
+	public static int getNpcCount(int[] current_level_data, int npcIdx) { return current_level_data[npcCol(npcIdx, LEVEL_DATA_COL.NPC_COUNT)]; }
 	public static int getNpcCountLimit(int[] current_level_data, int newNpcIdx) { return current_level_data[npcCol(newNpcIdx, LEVEL_DATA_COL.NPC_COUNT_LIMIT)]; }
 	public static int getNpcWeight(int[] current_level_data, int npcID) { return current_level_data[npcCol(npcID, LEVEL_DATA_COL.NPC_WEIGHT)]; }
 	public static int getNpcScore(int[] current_level_data, int npcID) { return current_level_data[npcCol(npcID, LEVEL_DATA_COL.NPC_SCORE)]; }
@@ -243,11 +243,11 @@ public static partial class LevelData
 	/// Element 0 is the tuning values, 1 the wait actions and 2 the attack actions, each action an
 	/// Array of floats.
 	/// </summary>
-	public static UnityScript.Lang.Array getAIData(int aiData, int aI_Idx)
+	public static UnityScript.Lang.Array getAIData(int aiData, int aiIdx)
 	{
 		float[][][][] group = AI_OTHER[aiData / 100];
 		// Animals alternate land (even) and flying (odd) rows; the hostage group holds 700 and 701.
-		int row = aiData < 100 || aiData / 100 == 5 ? aI_Idx : aiData % (aiData / 100 == 6 ? 2 : 100);
+		int row = aiData < 100 || aiData / 100 == 5 ? aiIdx : aiData % (aiData / 100 == 6 ? 2 : 100);
 		float[][][] set = group[row < group.Length ? row : 0];
 		UnityScript.Lang.Array result = new UnityScript.Lang.Array();
 		UnityScript.Lang.Array values = new UnityScript.Lang.Array();
@@ -256,11 +256,11 @@ public static partial class LevelData
 		for (int part = 1; part < 3; part++)
 		{
 			UnityScript.Lang.Array rows = new UnityScript.Lang.Array();
-			foreach (float[] r in set[part])
+			foreach (float[] action in set[part])
 			{
-				UnityScript.Lang.Array a = new UnityScript.Lang.Array();
-				foreach (float f in r) a.Add(f);
-				rows.Add(a);
+				UnityScript.Lang.Array actionArray = new UnityScript.Lang.Array();
+				foreach (float f in action) actionArray.Add(f);
+				rows.Add(actionArray);
 			}
 			result.Add(rows);
 		}
@@ -295,15 +295,15 @@ public static partial class LevelData
 	/// A new NPC instance with its model, texture and animator data set and the EQUIPMENT weapons
 	/// (-1 none) given to its right and left hand.
 	/// </summary>
-	public static GameObject LoadModelPrefab(int model, int a1, int a2, int animator_idx)
+	public static GameObject LoadModelPrefab(int model, int equipment1, int equipment2, int animator_idx)
 	{
 		GameObject go = LoadModelPrefab(model);
 		ModelBodyAnimator body = go.GetComponent<ModelBodyAnimator>();
 		if (body != null)
 		{
 			body.SetModelIndex(MODELLIST[model][1], MODELLIST[model][2], animator_idx);
-			if (a1 != -1 || a2 != -1)
-				body.SetWeaponName(WEAPON_PATH, a1 != -1 ? weaponPrefab(a1) : string.Empty, a2 != -1 ? weaponPrefab(a2) : string.Empty);
+			if (equipment1 != -1 || equipment2 != -1)
+				body.SetWeaponName(WEAPON_PATH, equipment1 != -1 ? weaponPrefab(equipment1) : string.Empty, equipment2 != -1 ? weaponPrefab(equipment2) : string.Empty);
 		}
 		return go;
 	}
@@ -366,9 +366,9 @@ public static partial class LevelData
 		},
 	};
 
-	public static int getGunShopLayout(int tabIndex, int equitmentID)
+	public static int getGunShopLayout(int tabIndex, int equipmentID)
 	{
-		return int.Parse(ItemFullData[tabIndex][equitmentID][ITEM_LAYOUT]);
+		return int.Parse(ItemFullData[tabIndex][equipmentID][ITEM_LAYOUT]);
 	}
 
 	public static string getItemDataPrefabName(int equip_kind, int equip_idx)
@@ -465,42 +465,42 @@ public static partial class LevelData
 		return animator < 0 ? string.Empty : "Animator/" + characterName + "/" + AnimatorData.getAnimatorController(animator);
 	}
 
-	public static bool getWeaponIsShotgun(int weaponMode, int a1)
+	public static bool getWeaponIsShotgun(int weaponMode, int equip_idx)
 	{
-		return a1 >= 0 && weaponInt(weaponMode, a1, W_ANIMATOR) == ANIMATOR_SHOTGUN;
+		return equip_idx >= 0 && weaponInt(weaponMode, equip_idx, W_ANIMATOR) == ANIMATOR_SHOTGUN;
 	}
 
-	public static bool getWeaponIsFireLoad(int weaponMode, int a1)
+	public static bool getWeaponIsFireLoad(int weaponMode, int equip_idx)
 	{
-		return a1 >= 0 && weaponInt(weaponMode, a1, W_SHELL_MODE) == 2;
+		return equip_idx >= 0 && weaponInt(weaponMode, equip_idx, W_SHELL_MODE) == 2;
 	}
 
-	public static float getWeaponReloadTime(int weaponMode, int a1, int a2)
+	public static float getWeaponReloadTime(int weaponMode, int equip_idx, int reloadLevel)
 	{
-		return a1 < 0 ? -1 : Convert.ToSingle(Weapons_Data_List[weaponMode][a1][W_RELOAD + upgrade(a2)]);
+		return equip_idx < 0 ? -1 : Convert.ToSingle(Weapons_Data_List[weaponMode][equip_idx][W_RELOAD + upgrade(reloadLevel)]);
 	}
 
-	public static float getWeaponLoadTime(int weaponMode, int a1, int a2)
+	public static float getWeaponLoadTime(int weaponMode, int equip_idx, int loadLevel)
 	{
-		return a1 < 0 ? 0 : Convert.ToSingle(Weapons_Data_List[weaponMode][a1][W_LOAD + upgrade(a2)]);
+		return equip_idx < 0 ? 0 : Convert.ToSingle(Weapons_Data_List[weaponMode][equip_idx][W_LOAD + upgrade(loadLevel)]);
 	}
 
-	public static int getWeaponShotMode(int i, int idx)
+	public static int getWeaponShotMode(int weaponMode, int equip_idx)
 	{
-		return idx < 0 ? -1 : weaponInt(i, idx, W_SHOT_MODE);
+		return equip_idx < 0 ? -1 : weaponInt(weaponMode, equip_idx, W_SHOT_MODE);
 	}
 
-	public static int getWeaponDataMagazineCount(int i, int a1, int a2)
+	public static int getWeaponDataMagazineCount(int weaponMode, int equip_idx, int magazineLevel)
 	{
-		return weaponInt(i, a1, W_MAGAZINE + upgrade(a2));
+		return weaponInt(weaponMode, equip_idx, W_MAGAZINE + upgrade(magazineLevel));
 	}
 
 	/// <summary>
 	/// Pistols never spend their reserve (as InputControl does for the "Pistol" controller).
 	/// </summary>
-	public static bool isPistolWeapon(int i, int a1)
+	public static bool isPistolWeapon(int weaponMode, int equip_idx)
 	{
-		return a1 >= 0 && i < Weapons_Data_List.Length && weaponInt(i, a1, W_ANIMATOR) == ANIMATOR_PISTOL;
+		return equip_idx >= 0 && weaponMode < Weapons_Data_List.Length && weaponInt(weaponMode, equip_idx, W_ANIMATOR) == ANIMATOR_PISTOL;
 	}
 
 	//================ drops and power-ups
