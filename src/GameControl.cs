@@ -827,7 +827,7 @@ public class GameControl : GameControlBase
 		npcModel_parent.transform.position = new Vector3(25f, 1f, 0);
 		int[] npcProfileData = null;
 		int npcCount = 0;
-		int special = default(Int32);
+		int special = 0;
 		for (level = 0; level < this.current_level_data[12]; level++)
 		{
 			generateAllNpcCount += LevelData.getNpcCount(this.current_level_data, level);
@@ -1029,8 +1029,8 @@ public class GameControl : GameControlBase
 		}
 		Hashtable waveData = null;
 		level = 0;
-		UnityScript.Lang.Array generateTimes = default(UnityScript.Lang.Array);
-		UnityScript.Lang.Array npcPoints = default(UnityScript.Lang.Array);
+		UnityScript.Lang.Array generateTimes = null;
+		UnityScript.Lang.Array npcPoints = null;
 		for (; level < this.current_level_data[4]; level++)
 		{
 			generateTimes = new UnityScript.Lang.Array();
@@ -1164,7 +1164,7 @@ public class GameControl : GameControlBase
 		}
 		UnityScript.Lang.Array pointArray = (UnityScript.Lang.Array)pointObject;
 		int result;
-		if((RuntimeServices.EqualityOperator(pointArray, null)) || pointArray.length == 0)
+		if(pointArray == null || pointArray.length == 0)
 		{
 			if(UnityEngine.Debug.isDebugBuild)
 			{
@@ -1375,7 +1375,7 @@ public class GameControl : GameControlBase
 
 	public override void checkNpcWeight()
 	{
-		int weight = default(Int32);
+		int weight = 0;
 		for (int level = 0; level < this.current_level_data[12]; level++)
 		{
 			weight = LevelData.getNpcWeight(this.current_level_data, level);
@@ -1431,7 +1431,7 @@ public class GameControl : GameControlBase
 	public override void checkSpecialModelLimit()
 	{
 		int[] npcProfileData = null;
-		int special = default(Int32);
+		int special = 0;
 		for (int level = 0; level < this.current_level_data[12]; level++)
 		{
 			npcProfileData = LevelData.getNpcProfileData(LevelData.getNpcProfile(this.current_level_data, level));
@@ -1490,7 +1490,7 @@ public class GameControl : GameControlBase
 		}
 		randomWaveID = Utility.Shuffle(randomWaveID);
 		UnityScript.Lang.Array wave_npcs = null;
-		int extraNpcIdx = default(Int32);
+		int extraNpcIdx = 0;
 		i = 0;
 		for (; i < this.current_level_data[4]; i++)
 		{
@@ -1560,7 +1560,7 @@ public class GameControl : GameControlBase
 		}
 		randomWaveID = Utility.Shuffle(randomWaveID);
 		UnityScript.Lang.Array wave_npcs = null;
-		int extraNpcIdx = default(Int32);
+		int extraNpcIdx = 0;
 		i = 0;
 		for (; i < this.current_level_data[4]; i++)
 		{
@@ -1851,7 +1851,7 @@ public class GameControl : GameControlBase
 	{
 		int count = 0;
 		int[] npcProfileData = null;
-		int npcAIType = default(Int32);
+		int npcAIType = 0;
 		for (int i = 0; i < waveNpcIDs.length; i++)
 		{
 			npcProfileData = LevelData.getNpcProfileData(LevelData.getNpcProfile(this.current_level_data, RuntimeServices.UnboxInt32(waveNpcIDs[i])));
@@ -1886,7 +1886,7 @@ public class GameControl : GameControlBase
 	{
 		int count = 0;
 		int[] npcProfileData = null;
-		int npcAIType = default(Int32);
+		int npcAIType = 0;
 		int i = 0;
 		for (; i < waveNpcIDs.length; i++)
 		{
@@ -2453,7 +2453,7 @@ public class GameControl : GameControlBase
 		}
 		this.NpcAI = ((UnityEngine.Object)gameObject.GetComponent(typeof(AI_Base))) as AI_Base;
 		// The escorted VIP gives no reward or drop.
-		if(ConstInstance.gameMode == GameMode.VIP && RuntimeServices.EqualityOperator(((System.Type)UnityScript.Lang.UnityRuntimeServices.GetTypeOf(this.NpcAI)), typeof(AI_VIP)))
+		if(ConstInstance.gameMode == GameMode.VIP && UnityScript.Lang.UnityRuntimeServices.GetTypeOf(this.NpcAI) == typeof(AI_VIP))
 		{
 			return;
 		}
@@ -2540,7 +2540,7 @@ public class GameControl : GameControlBase
 	public override void generateItem(UnityEngine.GameObject gameObject)
 	{
 		bool[] supplyFlags = playerInfo.checkSupplyInfo();
-		int totalWeight = default(Int32);
+		int totalWeight = 0;
 		int i = 0;
 		for (; i < 8; i++)
 		{
