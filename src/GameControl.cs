@@ -494,7 +494,7 @@ public class GameControl : GameControlBase
 						this.createPlayerModel(false, character[0], UnityScript.Lang.UnityBuiltins.parseInt(character[1]), UnityScript.Lang.UnityBuiltins.parseInt(character[2]), equipment, storeEquipment);
 						// Preloads the drop prefabs so the first kill does not stall. The grenade
 						// entry depends on the equipped grenade.
-						for (int itemIdx = 0; itemIdx < 9; itemIdx ++) 
+						for (int itemIdx = 0; itemIdx < (int)DropItem.Max; itemIdx ++) 
 						{
 							if(itemIdx == (int)DropItem.Grenade)
 							{
@@ -2705,7 +2705,7 @@ public class GameControl : GameControlBase
 				if(!is_use)
 				{
 					// A picked-up medic restores 40% of MAX_HP. With MAX_HP 100 that is +40.
-					scoreText.text = "+" + Mathf.RoundToInt(PlayerInfo.MAX_HP * 40 / 100) + LevelData.Item_Text[(int)ConstInstance.buildLocal][0];
+					scoreText.text = "+" + Mathf.RoundToInt(PlayerInfo.MAX_HP * 40 / 100) + LevelData.Item_Text[(int)ConstInstance.buildLocal][(int)DropItem.Medic];
 					scoreText.renderer.material.color = Color.red;
 					this.playerInfo.updateHP(PlayerInfo.MAX_HP * 40 / 100);
 				} 
@@ -2731,7 +2731,7 @@ public class GameControl : GameControlBase
 			{
 				if(!is_use)
 				{
-					scoreText.text = LevelData.Item_Text[(int)ConstInstance.buildLocal][1];
+					scoreText.text = LevelData.Item_Text[(int)ConstInstance.buildLocal][(int)DropItem.Ammo];
 					scoreText.renderer.material.color = new Color(1, 0.5f, 0);
 				}
 				playerInfo.addSupplyBullet(0);
@@ -2743,7 +2743,7 @@ public class GameControl : GameControlBase
 			{
 				if(!is_use)
 				{
-					scoreText.text = "+" + LevelData.ItemFullData[2][ConstInstance.getLevelDataEquipmentID(2)][LevelData.ITEM_SUBITEM_SUPPLY] + LevelData.Item_Text[(int)ConstInstance.buildLocal][2];
+					scoreText.text = "+" + LevelData.ItemFullData[2][ConstInstance.getLevelDataEquipmentID(2)][LevelData.ITEM_SUBITEM_SUPPLY] + LevelData.Item_Text[(int)ConstInstance.buildLocal][(int)DropItem.Grenade];
 					scoreText.renderer.material.color = new Color(1, 0.5f, 0);
 				}
 				playerInfo.addSupplyBullet(2);
@@ -2754,7 +2754,7 @@ public class GameControl : GameControlBase
 			{
 				if(!is_use)
 				{
-					scoreText.text = LevelData.Item_Text[(int)ConstInstance.buildLocal][3];
+					scoreText.text = LevelData.Item_Text[(int)ConstInstance.buildLocal][(int)DropItem.Scope];
 					scoreText.renderer.material.color = Color.blue;
 					this.bigHeadTime = LevelData.BIG_HEAD_TIME;
 				} 
@@ -2838,7 +2838,7 @@ public class GameControl : GameControlBase
 			{
 				if(!is_use)
 				{
-					scoreText.text = LevelData.Item_Text[(int)ConstInstance.buildLocal][4];
+					scoreText.text = LevelData.Item_Text[(int)ConstInstance.buildLocal][(int)DropItem.SlowMotion];
 					scoreText.renderer.material.color = Color.blue;
 					this.slowMotionTimeMode = LevelData.SLOW_MOTION_TIME;
 				} 
@@ -2857,7 +2857,7 @@ public class GameControl : GameControlBase
 			{
 				if(!is_use)
 				{
-					scoreText.text = LevelData.Item_Text[(int)ConstInstance.buildLocal][5];
+					scoreText.text = LevelData.Item_Text[(int)ConstInstance.buildLocal][(int)DropItem.Helmet];
 					scoreText.renderer.material.color = Color.blue;
 					this.godModeTime = LevelData.I_AM_GOD_TIME;
 				} 
@@ -2873,7 +2873,7 @@ public class GameControl : GameControlBase
 			{
 				if(!is_use)
 				{
-					scoreText.text = LevelData.Item_Text[(int)ConstInstance.buildLocal][6];
+					scoreText.text = LevelData.Item_Text[(int)ConstInstance.buildLocal][(int)DropItem.WalkieTalkie];
 					scoreText.renderer.material.color = Color.blue;
 				}
 				GameObject bomb = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load(LevelData.BigBomb_Prefab)));
@@ -2898,7 +2898,7 @@ public class GameControl : GameControlBase
 			{
 				if(!is_use)
 				{
-					scoreText.text = LevelData.Item_Text[(int)ConstInstance.buildLocal][7];
+					scoreText.text = LevelData.Item_Text[(int)ConstInstance.buildLocal][(int)DropItem.Beverages];
 					scoreText.renderer.material.color = Color.blue;
 					this.powerUpModeTime = LevelData.ENERGY_TIME;
 					this.powerUpModeNum = LevelData.POWER_UP_NUMBER;

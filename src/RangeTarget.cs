@@ -20,7 +20,7 @@ public class RangeTarget : MonoBehaviour {
 	/// Places _go on a random free dummy; returns false when every slot is counted as taken.
 	/// </summary>
 	public virtual bool setDummyObj( GameObject _go) {
-		int[] notDummy = null;
+		int[] freeSlots = null;
 		int id = 0;
 		int len = 0;
 		bool isSpawn = false;
@@ -30,11 +30,11 @@ public class RangeTarget : MonoBehaviour {
 		
 		// Free slots are collected, at most as many as objNumber leaves; targets still falling hold
 		// their slots, so fewer may be found.
-		notDummy = new int[ dummyObj.Length - objNumber];
+		freeSlots = new int[ dummyObj.Length - objNumber];
 		for( ; id < dummyObj.Length; id++ ) {
 			if( dummyObj[id] == null) {
-				notDummy[ len++] = id;
-				if( len >= notDummy.Length ) {
+				freeSlots[ len++] = id;
+				if( len >= freeSlots.Length ) {
 					break;
 				}
 			}
@@ -44,7 +44,7 @@ public class RangeTarget : MonoBehaviour {
 			return false;
 		// Only the len free slots found are picked from, so the first pick is a null slot.
 		do {			
-			int rnd = notDummy[Random.Range(0, len)];			
+			int rnd = freeSlots[Random.Range(0, len)];			
 			if( dummyObj[rnd] == null ) {
 				dummyObj[rnd] = _go;
 			
