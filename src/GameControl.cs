@@ -2324,7 +2324,7 @@ public class GameControl : GameControlBase
 		if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log("setNpcAI NpcAI name = " + LevelData.NPC_AI_NAME[npcType][AIIndex * 2]);
 		// NPC_AI_NAME holds component name pairs per variant: AIIndex*2 is the AI script, and
 		// AIIndex*2 + 1 is added last as its companion.
-		this.NpcAI = ((UnityEngine.Object)model_go.AddComponent(LevelData.NPC_AI_NAME[npcType][AIIndex * 2])) as AI_Base;
+		this.NpcAI = model_go.AddComponent(LevelData.NPC_AI_NAME[npcType][AIIndex * 2]) as AI_Base;
 		if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log("setNpcAI NpcAI = " + this.NpcAI);
 		this.NpcAI.isflashable = npcProfileData[3] == 1;
 		this.NpcAI.flashedTimeMin = npcProfileData[4];
@@ -2451,7 +2451,7 @@ public class GameControl : GameControlBase
 				playerInfo.weaponKills[2] = playerInfo.weaponKills[2] + 1;
 			}
 		}
-		this.NpcAI = ((UnityEngine.Object)gameObject.GetComponent(typeof(AI_Base))) as AI_Base;
+		this.NpcAI = gameObject.GetComponent(typeof(AI_Base)) as AI_Base;
 		// The escorted VIP gives no reward or drop.
 		if(ConstInstance.gameMode == GameMode.VIP && UnityScript.Lang.UnityRuntimeServices.GetTypeOf(this.NpcAI) == typeof(AI_VIP))
 		{
@@ -2595,7 +2595,7 @@ public class GameControl : GameControlBase
 		Transform child;
 		if(itemModel.renderer != null)
 		{
-			itemHandler = ((ItemHandler)itemModel.AddComponent(typeof(ItemHandler))) as ItemHandler;
+			itemHandler = itemModel.AddComponent(typeof(ItemHandler)) as ItemHandler;
 			itemHandler.itemType = ((DropItem)itemIdx);
 		} 
 		else
@@ -2611,7 +2611,7 @@ public class GameControl : GameControlBase
 				}
 				if(isBody)
 				{
-					itemHandler = ((ItemHandler)child.gameObject.AddComponent(typeof(ItemHandler))) as ItemHandler;
+					itemHandler = child.gameObject.AddComponent(typeof(ItemHandler)) as ItemHandler;
 					itemHandler.itemType = ((DropItem)itemIdx);
 					// The item is popped upward and forward from the kill position.
 					child.rigidbody.AddForce(Vector3.up * 150 + Vector3.forward * 50);
@@ -2655,7 +2655,7 @@ public class GameControl : GameControlBase
 		Transform child;
 		if(itemModel.renderer != null)
 		{
-			itemHandler = ((ItemHandler)itemModel.AddComponent(typeof(ItemHandler))) as ItemHandler;
+			itemHandler = itemModel.AddComponent(typeof(ItemHandler)) as ItemHandler;
 		} 
 		else
 		{
@@ -2670,7 +2670,7 @@ public class GameControl : GameControlBase
 				}
 				if(hasCollider)
 				{
-					itemHandler = ((ItemHandler)child.gameObject.AddComponent(typeof(ItemHandler))) as ItemHandler;
+					itemHandler = child.gameObject.AddComponent(typeof(ItemHandler)) as ItemHandler;
 					break;
 				}
 			}
@@ -2693,7 +2693,7 @@ public class GameControl : GameControlBase
 		{
 			scoreText = ((TextMesh)UnityEngine.Object.Instantiate(this.gui_hitScore));
 			scoreText.gameObject.active = true;
-			animated3DText = ((Animated3DText)scoreText.GetComponent(typeof(Animated3DText))) as Animated3DText;
+			animated3DText = scoreText.GetComponent(typeof(Animated3DText)) as Animated3DText;
 			animated3DText.targetTransform = gameObject.transform;
 			animated3DText.posShift = new Vector3(0, 0.5f, 0);
 		}
@@ -2925,7 +2925,7 @@ public class GameControl : GameControlBase
 					scoreText.renderer.material.color = new Color(1, 0.5f, 0);
 					MeshFilter cashIcon = ((MeshFilter)UnityEngine.Object.Instantiate(this.gui_hitTexture_icon));
 					cashIcon.gameObject.active = true;
-					Animated3DText cashIconText = ((Animated3DText)cashIcon.GetComponent(typeof(Animated3DText))) as Animated3DText;
+					Animated3DText cashIconText = cashIcon.GetComponent(typeof(Animated3DText)) as Animated3DText;
 					cashIconText.targetTransform = gameObject.transform;
 					cashIconText.posShift.y = 0.315f;
 					cashIconText.aniOffset.y = 0.75f;
@@ -3378,10 +3378,10 @@ public class GameControl : GameControlBase
 	{
 		if(this.hostage_objects.length > 0)
 		{
-			AI_HOSTAGE_BASE script_hostage = ((UnityEngine.Object)hostageGO.GetComponent(typeof(AI_HOSTAGE_BASE))) as AI_HOSTAGE_BASE;
+			AI_HOSTAGE_BASE script_hostage = hostageGO.GetComponent(typeof(AI_HOSTAGE_BASE)) as AI_HOSTAGE_BASE;
 			for (int i = 0; i < this.hostage_objects.length; i++)
 			{
-				if(((UnityEngine.Object)(this.hostage_objects[i] as AI_HOSTAGE_BASE)) == ((UnityEngine.Object)script_hostage))
+				if((this.hostage_objects[i] as AI_HOSTAGE_BASE) == script_hostage)
 				{
 					return true;
 				}
