@@ -437,7 +437,7 @@ public class GameControl : GameControlBase
 								if(hp)
 								{
 									GameObject deadbody = null;
-									if(!((bool)hp.deadObject))
+									if(!hp.deadObject)
 									{
 										deadbody = ModelRagdoll.createDeadBody(model);
 									}
@@ -584,7 +584,7 @@ public class GameControl : GameControlBase
 								if(!(this.powerUpModeTimeCnt < this.powerUpModeTime))
 								{
 									this.isPowerUpMode = false;
-									if((bool)this.powerUpParticle)
+									if(this.powerUpParticle)
 									{
 										this.powerUpParticle.SetActive(false);
 									}
@@ -872,7 +872,7 @@ public class GameControl : GameControlBase
 				// their ordinal stay within that type's band.
 				modelObject.transform.localPosition = new Vector3(0f, 0f, ((float)(-1 * level * 5)));
 				Animator animator = modelObject.GetComponent<Animator>();
-				if((bool)animator)
+				if(animator)
 				{
 					animator.enabled = false;
 				}
@@ -1185,7 +1185,7 @@ public class GameControl : GameControlBase
 				for (; j < pointArray.length; j++)
 				{
 					EnemyWayPoint wayPoint = EnemyWayPoint.Find(RuntimeServices.UnboxInt32(pointArray[j]));
-					if((bool)wayPoint && !wayPoint.Follow_Camera)
+					if(wayPoint && !wayPoint.Follow_Camera)
 					{
 						fixPointArray.Add(pointArray[j]);
 					}
@@ -1274,7 +1274,7 @@ public class GameControl : GameControlBase
 				EnemyWayPoint wayPoint = EnemyWayPoint.Find(candidatePoints[i]);
 				// A two-way point also reserves its matching point, so no other NPC of the same
 				// wave gets the opposite end.
-				if(((bool)wayPoint) && wayPoint.TwoWay_Support && !this.WayPointCheck.Contains(wayPoint.TwoWay_Support_matchPoint))
+				if(wayPoint && wayPoint.TwoWay_Support && !this.WayPointCheck.Contains(wayPoint.TwoWay_Support_matchPoint))
 				{
 					this.WayPointCheck.Add(wayPoint.TwoWay_Support_matchPoint, 1);
 				}
@@ -1772,15 +1772,15 @@ public class GameControl : GameControlBase
 		{
 			this.LeftNpcCount += this.generateNpcCount;
 		}
-		if((bool)this.gui_leftCount)
+		if(this.gui_leftCount)
 		{
 			this.gui_leftCount.text = "En:" + this.LeftNpcCount;
 		}
-		if((bool)this.gui_waveCount)
+		if(this.gui_waveCount)
 		{
 			this.gui_waveCount.text = "W:" + this.currentWaveIndex;
 		}
-		if((bool)this.gui_totalEnemy)
+		if(this.gui_totalEnemy)
 		{
 			this.gui_totalEnemy.text = System.String.Format("{0:000}", this.generateTotalNpcCount);
 		}
@@ -1838,7 +1838,7 @@ public class GameControl : GameControlBase
 		if(_go == null) return;
 		for (int i = 0; i < this.saveUpWaveEnemyGameObject.Length; i++)
 		{
-			if((bool)this.saveUpWaveEnemyGameObject[i])
+			if(this.saveUpWaveEnemyGameObject[i])
 			{
 				continue;
 			}
@@ -1968,7 +1968,7 @@ public class GameControl : GameControlBase
 				// Types that perform a death animation need a matching dead-body clone for every
 				// live clone. The +100 entry must exist, which is ensured during the dead-body
 				// setup.
-				if((bool)hp && hp.isPerformDeath)
+				if(hp && hp.isPerformDeath)
 				{
 					specialModelList = this.NpcModel[(idx + 100)] as UnityScript.Lang.Array;
 					UnityRuntimeServices.Update(npcEnumerator, idx);
@@ -2033,7 +2033,7 @@ public class GameControl : GameControlBase
 		newNpc.transform.parent = null;
 		newNpc.name = newNpc.name + "_" + waveIndex + "-" + index;
 		ModelHP newNpcHP = newNpc.GetComponent<ModelHP>();
-		if((bool)newNpcHP)
+		if(newNpcHP)
 		{
 			newNpcHP.setDamageHP(LevelData.getNpcAttack(this.current_level_data, npcID), LevelData.getNpcHP(this.current_level_data, npcID));
 			if(newNpcHP.isPerformDeath)
@@ -2211,7 +2211,7 @@ public class GameControl : GameControlBase
 		if(this.isBigHeadMode)
 		{
 			npcHP = npcModel.GetComponent<ModelHP>();
-			if((bool)npcHP)
+			if(npcHP)
 			{
 				// An NPC that spawns mid-effect gets only the remaining big-head time.
 				npcHP.setBigHeadMode(this.bigHeadTime - this.bigHeadTimeCnt);
@@ -2221,7 +2221,7 @@ public class GameControl : GameControlBase
 		if(NpcPointIdx >= 0)
 		{
 			Animator animator = npcModel.GetComponent<Animator>();
-			if((bool)animator)
+			if(animator)
 			{
 				animator.enabled = true;
 			}
@@ -2242,7 +2242,7 @@ public class GameControl : GameControlBase
 				UnityEngine.Debug.LogError("generateNpc Failed! ");
 			}
 			npcHP = npcModel.GetComponent<ModelHP>();
-			if((bool)npcHP)
+			if(npcHP)
 			{
 				UnityEngine.Object.Destroy(npcHP.deadObject);
 			}
@@ -2284,7 +2284,7 @@ public class GameControl : GameControlBase
 		if(npcType == 0 || npcType == 6)
 		{
 			EnemyWayPoint wayPoint = EnemyWayPoint.Find(pointIdx);
-			if(!(bool)wayPoint || wayPoint.flags_AI_Type <= 0)
+			if(!wayPoint || wayPoint.flags_AI_Type <= 0)
 			{
 				return pointIdx;
 			}
@@ -2717,10 +2717,10 @@ public class GameControl : GameControlBase
 					this.playerInfo.updateHP(_value1);
 				}
 				this.gui_playerHP.text = System.String.Format("{0:000}", this.playerInfo.hp);
-				if((bool)this.medicParticle)
+				if(this.medicParticle)
 				{
 					this.medicParticle.SetActive(true);
-					if((bool)this.medicParticle.animation)
+					if(this.medicParticle.animation)
 					{
 						this.medicParticle.animation.Play();
 					}
@@ -2772,14 +2772,14 @@ public class GameControl : GameControlBase
 					key = 0;
 					for (; key < this.HostageObject.Length; key++)
 					{
-						if((bool)this.HostageObject[key])
+						if(this.HostageObject[key])
 						{
 							// Inactive hostages are switched on briefly so setBigHeadMode can act,
 							// then switched back off.
 							wasActive = this.HostageObject[key].active;
 							this.HostageObject[key].SetActive(true);
 							hp = this.HostageObject[key].GetComponent<ModelHP>();
-							if((bool)hp)
+							if(hp)
 							{
 								hp.setBigHeadMode(this.bigHeadTime);
 							}
@@ -2793,11 +2793,11 @@ public class GameControl : GameControlBase
 				key = 0;
 				for (; key < this.NpcObject.Length; key++)
 				{
-					if((bool)this.NpcObject[key])
+					if(this.NpcObject[key])
 					{
 						wasActive = this.NpcObject[key].active;
 						hp = this.NpcObject[key].GetComponent<ModelHP>();
-						if((bool)hp)
+						if(hp)
 						{
 							hp.setBigHeadMode(this.bigHeadTime);
 						}
@@ -2810,11 +2810,11 @@ public class GameControl : GameControlBase
 				key = 0;
 				for (; key < this.saveUpWaveEnemyGameObject.Length; key++)
 				{
-					if((bool)this.saveUpWaveEnemyGameObject[key])
+					if(this.saveUpWaveEnemyGameObject[key])
 					{
 						wasActive = this.saveUpWaveEnemyGameObject[key].active;
 						hp = this.saveUpWaveEnemyGameObject[key].GetComponent<ModelHP>();
-						if((bool)hp)
+						if(hp)
 						{
 							hp.setBigHeadMode(this.bigHeadTime);
 						}
@@ -2824,10 +2824,10 @@ public class GameControl : GameControlBase
 						}
 					}
 				}
-				if((bool)this.ai_VIP)
+				if(this.ai_VIP)
 				{
 					hp = this.ai_VIP.gameObject.GetComponent<ModelHP>();
-					if((bool)hp)
+					if(hp)
 					{
 						hp.setBigHeadMode(this.bigHeadTime);
 					}
@@ -2886,7 +2886,7 @@ public class GameControl : GameControlBase
 				if(is_use)
 				{
 					Grenade_Remover script_bomb_remove = bomb.GetComponent<Grenade_Remover>();
-					if((bool)script_bomb_remove)
+					if(script_bomb_remove)
 					{
 						script_bomb_remove.SetbombDamage(_value1);
 						script_bomb_remove.SetbombEnemyDamage(_value1);
@@ -2910,7 +2910,7 @@ public class GameControl : GameControlBase
 					this.powerUpModeNum = _value2 * 0.01f;
 				}
 				this.isPowerUpMode = true;
-				if((bool)this.powerUpParticle)
+				if(this.powerUpParticle)
 				{
 					this.powerUpParticle.SetActive(true);
 				}
@@ -2980,13 +2980,13 @@ public class GameControl : GameControlBase
 		{
 			this.LeftNpcCount--;
 		}
-		if((bool)this.gui_leftCount)
+		if(this.gui_leftCount)
 		{
 			this.gui_leftCount.text = "En:" + this.LeftNpcCount;
 		}
 		// The total counts down for enemies and hostages alike.
 		this.generateTotalNpcCount--;
-		if((bool)this.gui_totalEnemy)
+		if(this.gui_totalEnemy)
 		{
 			this.gui_totalEnemy.text = System.String.Format("{0:000}", this.generateTotalNpcCount);
 		}
@@ -3055,7 +3055,7 @@ public class GameControl : GameControlBase
 			}
 			case GameMode.VIP:
 			{
-				if((bool)this.ai_VIP)
+				if(this.ai_VIP)
 				{
 					this.gui_gameModeText1[(int)ConstInstance.gameMode].text = System.String.Format("{0:000}", Mathf.Max(0, ai_VIP.getLeftDistance()));
 				}
@@ -3106,11 +3106,11 @@ public class GameControl : GameControlBase
 	public override void updateShot()
 	{
 		this.playerInfo.updateShot();
-		if((bool)this.gui_totalShot)
+		if(this.gui_totalShot)
 		{
 			this.gui_totalShot.text = "TS:" + playerInfo.totalShotCount;
 		}
-		if((bool)this.gui_hitRate)
+		if(this.gui_hitRate)
 		{
 			// Whole percentage, rounded: 2 hits of 3 shots gives 67.
 			this.gui_hitRate.text = "HR:" + (this.playerInfo.totalShotCount <= 0 ? "0" : (object)Mathf.RoundToInt(playerInfo.hitCount * 100f / playerInfo.totalShotCount)) + "%";
@@ -3122,16 +3122,16 @@ public class GameControl : GameControlBase
 		this.playerInfo.updateHit(isHit);
 		if(isHit)
 		{
-			if((bool)this.gui_totalHit)
+			if(this.gui_totalHit)
 			{
 				this.gui_totalHit.text = "TH:" + playerInfo.hitCount;
 			}
-			if((bool)this.gui_hitRate)
+			if(this.gui_hitRate)
 			{
 				this.gui_hitRate.text = "HR:" + (this.playerInfo.totalShotCount <= 0 ? "0" : (object)Mathf.RoundToInt(playerInfo.hitCount * 100f / playerInfo.totalShotCount)) + "%";
 			}
 		}
-		if((bool)this.gui_hitRate)
+		if(this.gui_hitRate)
 		{
 			this.gui_hitRate.text = this.gui_hitRate.text + "\r\nBH:" + (!this.isBigHeadMode ? "0" : "1") + ",SM:" + (!this.isSlowMotionMode ? "0" : "1") + ",G:" + (!this.isGodMode ? "0" : "1") + ",P:" + (!this.isPowerUpMode ? "0" : "1");
 		}
@@ -3140,7 +3140,7 @@ public class GameControl : GameControlBase
 	public override void updateheadShot()
 	{
 		this.playerInfo.updateheadShot();
-		if((bool)this.gui_headShot)
+		if(this.gui_headShot)
 		{
 			this.gui_headShot.text = "HS:" + playerInfo.headShotCount;
 		}
@@ -3148,7 +3148,7 @@ public class GameControl : GameControlBase
 
 	public override void applyStageHitPoint()
 	{
-		if((bool)this.stageHitPointScript)
+		if(this.stageHitPointScript)
 		{
 			this.stageHitPointScript.createHitPointParticle();
 		}
@@ -3226,7 +3226,7 @@ public class GameControl : GameControlBase
 		if(pause)
 		{
 			this.Pause();
-			if((bool)this.inputControl)
+			if(this.inputControl)
 			{
 				this.inputControl.Pause();
 			}
@@ -3240,7 +3240,7 @@ public class GameControl : GameControlBase
 			{
 				this.inputControl.Resume();
 			}
-			if((bool)this.inputControl)
+			if(this.inputControl)
 			{
 				this.inputControl.Resume();
 			}
@@ -3254,7 +3254,7 @@ public class GameControl : GameControlBase
 		AI_Base[] aiList = (AI_Base[])aiObjects;
 		for (int i = 0; i < aiList.Length; i++)
 		{
-			if((bool)aiList[i])
+			if(aiList[i])
 			{
 				if(pause)
 				{
@@ -3631,11 +3631,11 @@ public class GameControl : GameControlBase
 		i = 0;
 		for (; i < this.NpcObject.Length; i++)
 		{
-			if((bool)this.NpcObject[i] && this.NpcObject[i].active)
+			if(this.NpcObject[i] && this.NpcObject[i].active)
 			{
 				hp = this.NpcObject[i].GetComponent<ModelHP>();
 				bodyAnimator = this.NpcObject[i].GetComponent("ModelBodyAnimator") as ModelBodyAnimator;
-				if((bool)hp && (bool)bodyAnimator && (bool)bodyAnimator.headObj)
+				if(hp && bodyAnimator && bodyAnimator.headObj)
 				{
 					if(!(hp.hp <= 0))
 					{
@@ -3652,11 +3652,11 @@ public class GameControl : GameControlBase
 		i = 0;
 		for (; i < this.saveUpWaveEnemyGameObject.Length; i++)
 		{
-			if((bool)this.saveUpWaveEnemyGameObject[i] && this.saveUpWaveEnemyGameObject[i].active)
+			if(this.saveUpWaveEnemyGameObject[i] && this.saveUpWaveEnemyGameObject[i].active)
 			{
 				hp = this.saveUpWaveEnemyGameObject[i].GetComponent<ModelHP>();
 				bodyAnimator = this.saveUpWaveEnemyGameObject[i].GetComponent("ModelBodyAnimator") as ModelBodyAnimator;
-				if((bool)hp && (bool)bodyAnimator && (bool)bodyAnimator.headObj)
+				if(hp && bodyAnimator && bodyAnimator.headObj)
 				{
 					if(!(hp.hp <= 0))
 					{
