@@ -314,7 +314,7 @@ public class GameControl : GameControlBase
 		ConstInstance.dynamicMode = this.current_level_data[1] == 1;
 		// Column 2 is the time limit for timed modes. Hostage mode reads the same column as the
 		// save target.
-		this.timeLeft = UnityScript.Lang.UnityBuiltins.parseFloat(this.current_level_data[2]);
+		this.timeLeft = this.current_level_data[2];
 		this.waveLimitTime = ((float)this.current_level_data[8]);
 		this.generateOverlap_count = this.current_level_data[10];
 		this.isWaveOverlap = this.generateOverlap_count > 0;

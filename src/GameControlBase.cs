@@ -139,14 +139,14 @@ public class GameControlBase : MonoBehaviour {
 	/// </summary>
 	public virtual void preAllocation()
 	{
-		System.Object[] temp = new System.Object[1024];
+		System.Object[] blocks = new System.Object[1024];
 		for(int i=0; i<1024; i++)
 		{
-		  temp[i] = new byte[1024];
+		  blocks[i] = new byte[1024];
 		}
 		// Discard the references so the memory gets
 		// garbage collected at some point
-		temp = null;
+		blocks = null;
 	}
 	
 	public virtual void killNpc(GameObject gameObject, bool updateKill, bool isGunShot) {}
@@ -343,8 +343,8 @@ public class GameControlBase : MonoBehaviour {
 				}
 				
 				playerScript.setWeaponMode(weaponMode);
-				int tempanimKey = LevelData.getWeaponAnimatorDataIndex(weaponMode, equip_idx[weaponMode]);
-				bodyAnimator.setAnimatorDataIdx(tempanimKey);
+				int weaponKey = LevelData.getWeaponAnimatorDataIndex(weaponMode, equip_idx[weaponMode]);
+				bodyAnimator.setAnimatorDataIdx(weaponKey);
 				playerScript.setIsShotgun(weaponMode, LevelData.getWeaponIsShotgun(weaponMode, equip_idx[weaponMode]));
 				playerScript.setIsFireLoad(weaponMode, LevelData.getWeaponIsFireLoad(weaponMode, equip_idx[weaponMode]));
 				playerScript.setReloadTime(weaponMode, LevelData.getWeaponReloadTime(weaponMode, equip_idx[weaponMode], ConstInstance.getStoreItemDataReload(weaponMode, store_item_idx[weaponMode])));
