@@ -1376,12 +1376,12 @@ public class GameControl : GameControlBase
 	public override void checkNpcWeight()
 	{
 		int weight = 0;
-		for (int level = 0; level < this.current_level_data[12]; level++)
+		for (int npcIdx = 0; npcIdx < this.current_level_data[12]; npcIdx++)
 		{
-			weight = LevelData.getNpcWeight(this.current_level_data, level);
+			weight = LevelData.getNpcWeight(this.current_level_data, npcIdx);
 			if((weight > this.current_level_data[6]))
 			{
-				if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.LogError("NPC Index " + level + " weight(" + weight + ") must smaller than wave limit(" + this.current_level_data[6] + ")");
+				if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.LogError("NPC Index " + npcIdx + " weight(" + weight + ") must smaller than wave limit(" + this.current_level_data[6] + ")");
 			}
 		}
 	}
@@ -1432,9 +1432,9 @@ public class GameControl : GameControlBase
 	{
 		int[] npcProfileData = null;
 		int special = 0;
-		for (int level = 0; level < this.current_level_data[12]; level++)
+		for (int npcIdx = 0; npcIdx < this.current_level_data[12]; npcIdx++)
 		{
-			npcProfileData = LevelData.getNpcProfileData(LevelData.getNpcProfile(this.current_level_data, level));
+			npcProfileData = LevelData.getNpcProfileData(LevelData.getNpcProfile(this.current_level_data, npcIdx));
 			special = npcProfileData[1];
 			if(this.checkSpecialNpc(special))
 			{
@@ -1446,7 +1446,7 @@ public class GameControl : GameControlBase
 						// per-wave type limit has to be at least 3 (2 for a kidnapper).
 						if(this.current_level_data[5] < 3)
 						{
-							if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.LogError("checkSpecialModelLimit() wave model limit(" + this.current_level_data[5] + ") must equal or larger than MOTORCYCLE idx " + level + " model(3)");
+							if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.LogError("checkSpecialModelLimit() wave model limit(" + this.current_level_data[5] + ") must equal or larger than MOTORCYCLE idx " + npcIdx + " model(3)");
 						}
 						break;
 					}
@@ -1454,7 +1454,7 @@ public class GameControl : GameControlBase
 					{
 						if(this.current_level_data[5] < 2)
 						{
-							if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.LogError("checkSpecialModelLimit() wave model limit(" + this.current_level_data[5] + ") must equal or larger than KIDNAPPED idx " + level + " model(2)");
+							if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.LogError("checkSpecialModelLimit() wave model limit(" + this.current_level_data[5] + ") must equal or larger than KIDNAPPED idx " + npcIdx + " model(2)");
 						}
 						break;
 					}
