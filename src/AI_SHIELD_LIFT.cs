@@ -109,17 +109,15 @@ public class AI_SHIELD_LIFT : AI_ENEMY_BASE
 			{
 				return;
 			}
-			int num = action_status;
-			if (num == 0)
+			if (action_status == 0)
 			{
-				AI_SHIELD_LIFT aI_SHIELD_LIFT = this;
-				object obj = AI_Attack_Wait_Action[action_index];
-				if (!(obj is UnityScript.Lang.Array))
+				object action = AI_Attack_Wait_Action[action_index];
+				if (!(action is UnityScript.Lang.Array))
 				{
-					obj = RuntimeServices.Coerce(obj, typeof(UnityScript.Lang.Array));
+					action = RuntimeServices.Coerce(action, typeof(UnityScript.Lang.Array));
 				}
-				aI_SHIELD_LIFT.tempArray = (UnityScript.Lang.Array)obj;
-				temp_wait_action = (float[])(object)tempArray.ToBuiltin(typeof(float));
+				tempArray = (UnityScript.Lang.Array)action;
+				temp_wait_action = (float[])tempArray.ToBuiltin(typeof(float));
 				if (temp_wait_action[0] != -1f)
 				{
 					aiAnimation.Play(aiAnimation.getState((int)temp_wait_action[0]));
@@ -132,7 +130,7 @@ public class AI_SHIELD_LIFT : AI_ENEMY_BASE
 					action_time = 0f;
 				}
 			}
-			else if (num == 1 && !aiAnimation.isPlaying())
+			else if (action_status == 1 && !aiAnimation.isPlaying())
 			{
 				action_index++;
 				action_status = 0;
@@ -160,23 +158,21 @@ public class AI_SHIELD_LIFT : AI_ENEMY_BASE
 				{
 					return;
 				}
-				int num = action_status;
-				if (num == 0)
+				if (action_status == 0)
 				{
-					AI_SHIELD_LIFT aI_SHIELD_LIFT = this;
-					object obj = AI_Attack_Action[action_index];
-					if (!(obj is UnityScript.Lang.Array))
+					object action = AI_Attack_Action[action_index];
+					if (!(action is UnityScript.Lang.Array))
 					{
-						obj = RuntimeServices.Coerce(obj, typeof(UnityScript.Lang.Array));
+						action = RuntimeServices.Coerce(action, typeof(UnityScript.Lang.Array));
 					}
-					aI_SHIELD_LIFT.tempArray = (UnityScript.Lang.Array)obj;
-					temp_attack_action = (float[])(object)tempArray.ToBuiltin(typeof(float));
+					tempArray = (UnityScript.Lang.Array)action;
+					temp_attack_action = (float[])tempArray.ToBuiltin(typeof(float));
 					aiAnimation.Play(aiAnimation.getState((int)temp_attack_action[0]));
 					aiAnimation.readyFire();
 					last_action = (int)temp_attack_action[0];
 					action_status++;
 				}
-				else if (num == 1)
+				else if (action_status == 1)
 				{
 					if (temp_attack_action[0] == AIAnimation_Shield.ANIMATION_ATTACK && !attackHandler && !(action_time < temp_attack_action[1]))
 					{
@@ -193,16 +189,16 @@ public class AI_SHIELD_LIFT : AI_ENEMY_BASE
 					}
 					else
 					{
-						int num2;
+						bool stepDone;
 						if (temp_attack_action[4] <= 0f)
 						{
-							num2 = (aiAnimation.isPlaying() ? 0 : 1);
+							stepDone = !aiAnimation.isPlaying();
 						}
 						else
 						{
-							num2 = ((!(action_time < temp_attack_action[4])) ? 1 : 0);
+							stepDone = !(action_time < temp_attack_action[4]);
 						}
-						if (num2 != 0)
+						if (stepDone)
 						{
 							action_index++;
 							action_status = 0;
@@ -245,16 +241,15 @@ public class AI_SHIELD_LIFT : AI_ENEMY_BASE
 		// speed 2 at 0.02 s per frame moves 0.04 per frame.
 		if (!(transform.position.y >= target_waypointPosition.y))
 		{
-			float num = transform.position.y + speed * Time.deltaTime;
+			float y = transform.position.y + speed * Time.deltaTime;
 			Vector3 vector = transform.position;
-			float num2 = (vector.y = num);
-			Vector3 vector3 = (transform.position = vector);
+			vector.y = y;
+			transform.position = vector;
 			if (!(transform.position.y < target_waypointPosition.y))
 			{
-				num = target_waypointPosition.y;
 				vector = transform.position;
-				num2 = (vector.y = num);
-				vector3 = (transform.position = vector);
+				vector.y = target_waypointPosition.y;
+				transform.position = vector;
 			}
 		}
 		// moveCnt == 0 marks the first frame of a move, so the start position is saved for the
@@ -265,14 +260,14 @@ public class AI_SHIELD_LIFT : AI_ENEMY_BASE
 		}
 		// x and z are lerped by moveCnt, which counts elapsed seconds, so the horizontal move
 		// takes about 1 s however tall the lift is. Lerp clamps the value at 1.
-		float num3 = Mathf.Lerp(savePos.x, target_waypointPosition.x, moveCnt);
-		Vector3 vector5 = transform.position;
-		float num4 = (vector5.x = num3);
-		Vector3 vector7 = (transform.position = vector5);
-		float num5 = Mathf.Lerp(savePos.z, target_waypointPosition.z, moveCnt);
-		Vector3 vector9 = transform.position;
-		float num6 = (vector9.z = num5);
-		Vector3 vector11 = (transform.position = vector9);
+		float x = Mathf.Lerp(savePos.x, target_waypointPosition.x, moveCnt);
+		Vector3 position = transform.position;
+		position.x = x;
+		transform.position = position;
+		float z = Mathf.Lerp(savePos.z, target_waypointPosition.z, moveCnt);
+		position = transform.position;
+		position.z = z;
+		transform.position = position;
 		moveCnt += Time.deltaTime;
 		// The move is done only when y reaches the target. The exact target position is then
 		// snapped to, which covers any x/z not yet reached, and moveCnt is reset for the next
@@ -294,30 +289,29 @@ public class AI_SHIELD_LIFT : AI_ENEMY_BASE
 	{
 		if (!(transform.position.y <= target_waypointPosition.y))
 		{
-			float num = transform.position.y - speed * Time.deltaTime;
+			float y = transform.position.y - speed * Time.deltaTime;
 			Vector3 vector = transform.position;
-			float num2 = (vector.y = num);
-			Vector3 vector3 = (transform.position = vector);
+			vector.y = y;
+			transform.position = vector;
 			if (!(transform.position.y > target_waypointPosition.y))
 			{
-				num = target_waypointPosition.y;
 				vector = transform.position;
-				num2 = (vector.y = num);
-				vector3 = (transform.position = vector);
+				vector.y = target_waypointPosition.y;
+				transform.position = vector;
 			}
 		}
 		if (moveCnt == 0f)
 		{
 			savePos = transform.position;
 		}
-		float num3 = Mathf.Lerp(savePos.x, target_waypointPosition.x, moveCnt);
-		Vector3 vector5 = transform.position;
-		float num4 = (vector5.x = num3);
-		Vector3 vector7 = (transform.position = vector5);
-		float num5 = Mathf.Lerp(savePos.z, target_waypointPosition.z, moveCnt);
-		Vector3 vector9 = transform.position;
-		float num6 = (vector9.z = num5);
-		Vector3 vector11 = (transform.position = vector9);
+		float x = Mathf.Lerp(savePos.x, target_waypointPosition.x, moveCnt);
+		Vector3 position = transform.position;
+		position.x = x;
+		transform.position = position;
+		float z = Mathf.Lerp(savePos.z, target_waypointPosition.z, moveCnt);
+		position = transform.position;
+		position.z = z;
+		transform.position = position;
 		moveCnt += Time.deltaTime;
 		if (!(transform.position.y > target_waypointPosition.y))
 		{
