@@ -33,10 +33,9 @@ public class AI_SHIELD_AWAKE : AI_ENEMY_BASE
 		// An enemy placed below y = 0 is lifted to y = 1 so it does not start under the floor.
 		if (!(transform.position.y >= 0f))
 		{
-			int num = 1;
 			Vector3 vector = transform.position;
-			float num2 = (vector.y = num);
-			Vector3 vector3 = (transform.position = vector);
+			vector.y = 1f;
+			transform.position = vector;
 		}
 		aiAnimation.setIdleAction(AIAnimation_Enemy.ANIMATION_AWAKE_IDLE);
 	}
@@ -115,17 +114,15 @@ public class AI_SHIELD_AWAKE : AI_ENEMY_BASE
 			{
 				return;
 			}
-			int num = action_status;
-			if (num == 0)
+			if (action_status == 0)
 			{
-				AI_SHIELD_AWAKE aI_SHIELD_AWAKE = this;
-				object obj = AI_Attack_Wait_Action[action_index];
-				if (!(obj is UnityScript.Lang.Array))
+				object action = AI_Attack_Wait_Action[action_index];
+				if (!(action is UnityScript.Lang.Array))
 				{
-					obj = RuntimeServices.Coerce(obj, typeof(UnityScript.Lang.Array));
+					action = RuntimeServices.Coerce(action, typeof(UnityScript.Lang.Array));
 				}
-				aI_SHIELD_AWAKE.tempArray = (UnityScript.Lang.Array)obj;
-				temp_wait_action = (float[])(object)tempArray.ToBuiltin(typeof(float));
+				tempArray = (UnityScript.Lang.Array)action;
+				temp_wait_action = (float[])tempArray.ToBuiltin(typeof(float));
 				// A first value of -1 marks an entry that plays nothing and is skipped at once.
 				if (temp_wait_action[0] != -1f)
 				{
@@ -139,7 +136,7 @@ public class AI_SHIELD_AWAKE : AI_ENEMY_BASE
 					action_time = 0f;
 				}
 			}
-			else if (num == 1 && !aiAnimation.isPlaying())
+			else if (action_status == 1 && !aiAnimation.isPlaying())
 			{
 				action_index++;
 				action_status = 0;
@@ -169,26 +166,24 @@ public class AI_SHIELD_AWAKE : AI_ENEMY_BASE
 				{
 					return;
 				}
-				int num = action_status;
-				if (num == 0)
+				if (action_status == 0)
 				{
-					AI_SHIELD_AWAKE aI_SHIELD_AWAKE = this;
-					object obj = AI_Attack_Action[action_index];
-					if (!(obj is UnityScript.Lang.Array))
+					object action = AI_Attack_Action[action_index];
+					if (!(action is UnityScript.Lang.Array))
 					{
-						obj = RuntimeServices.Coerce(obj, typeof(UnityScript.Lang.Array));
+						action = RuntimeServices.Coerce(action, typeof(UnityScript.Lang.Array));
 					}
-					aI_SHIELD_AWAKE.tempArray = (UnityScript.Lang.Array)obj;
+					tempArray = (UnityScript.Lang.Array)action;
 					// Attack entry layout: [0] animation, [1] fire time, [2] stage hit point, [3]
 					// chance of hitting the player, [4] end time (0 or less means wait for the
 					// animation).
-					temp_attack_action = (float[])(object)tempArray.ToBuiltin(typeof(float));
+					temp_attack_action = (float[])tempArray.ToBuiltin(typeof(float));
 					aiAnimation.Play(aiAnimation.getState((int)temp_attack_action[0]));
 					last_action = (int)temp_attack_action[0];
 					action_status++;
 					aiAnimation.readyFire();
 				}
-				else if (num == 1)
+				else if (action_status == 1)
 				{
 					// attackHandler makes the shot fire only once per entry, even though the check
 					// runs every frame.
@@ -210,16 +205,16 @@ public class AI_SHIELD_AWAKE : AI_ENEMY_BASE
 					}
 					else
 					{
-						int num2;
+						bool stepDone;
 						if (temp_attack_action[4] <= 0f)
 						{
-							num2 = (aiAnimation.isPlaying() ? 0 : 1);
+							stepDone = !aiAnimation.isPlaying();
 						}
 						else
 						{
-							num2 = ((!(action_time < temp_attack_action[4])) ? 1 : 0);
+							stepDone = !(action_time < temp_attack_action[4]);
 						}
-						if (num2 != 0)
+						if (stepDone)
 						{
 							action_index++;
 							action_status = 0;
