@@ -46,10 +46,9 @@ public class AI_SHIELD_MOVING : AI_ENEMY_BASE
 		base.Start();
 		if (!(transform.position.y >= 0f))
 		{
-			int num = 1;
 			Vector3 vector = transform.position;
-			float num2 = (vector.y = num);
-			Vector3 vector3 = (transform.position = vector);
+			vector.y = 1f;
+			transform.position = vector;
 		}
 	}
 
@@ -135,17 +134,15 @@ public class AI_SHIELD_MOVING : AI_ENEMY_BASE
 			{
 				return;
 			}
-			int num = action_status;
-			if (num == 0)
+			if (action_status == 0)
 			{
-				AI_SHIELD_MOVING aI_SHIELD_MOVING = this;
-				object obj = AI_Attack_Wait_Action[action_index];
-				if (!(obj is UnityScript.Lang.Array))
+				object action = AI_Attack_Wait_Action[action_index];
+				if (!(action is UnityScript.Lang.Array))
 				{
-					obj = RuntimeServices.Coerce(obj, typeof(UnityScript.Lang.Array));
+					action = RuntimeServices.Coerce(action, typeof(UnityScript.Lang.Array));
 				}
-				aI_SHIELD_MOVING.tempArray = (UnityScript.Lang.Array)obj;
-				temp_wait_action = (float[])(object)tempArray.ToBuiltin(typeof(float));
+				tempArray = (UnityScript.Lang.Array)action;
+				temp_wait_action = (float[])tempArray.ToBuiltin(typeof(float));
 				if (temp_wait_action[0] != -1f)
 				{
 					aiAnimation.Play(aiAnimation.getState((int)temp_wait_action[0]));
@@ -158,7 +155,7 @@ public class AI_SHIELD_MOVING : AI_ENEMY_BASE
 					action_time = 0f;
 				}
 			}
-			else if (num == 1 && !aiAnimation.isPlaying())
+			else if (action_status == 1 && !aiAnimation.isPlaying())
 			{
 				action_index++;
 				action_status = 0;
@@ -186,23 +183,21 @@ public class AI_SHIELD_MOVING : AI_ENEMY_BASE
 				{
 					return;
 				}
-				int num = action_status;
-				if (num == 0)
+				if (action_status == 0)
 				{
-					AI_SHIELD_MOVING aI_SHIELD_MOVING = this;
-					object obj = AI_Attack_Action[action_index];
-					if (!(obj is UnityScript.Lang.Array))
+					object action = AI_Attack_Action[action_index];
+					if (!(action is UnityScript.Lang.Array))
 					{
-						obj = RuntimeServices.Coerce(obj, typeof(UnityScript.Lang.Array));
+						action = RuntimeServices.Coerce(action, typeof(UnityScript.Lang.Array));
 					}
-					aI_SHIELD_MOVING.tempArray = (UnityScript.Lang.Array)obj;
-					temp_attack_action = (float[])(object)tempArray.ToBuiltin(typeof(float));
+					tempArray = (UnityScript.Lang.Array)action;
+					temp_attack_action = (float[])tempArray.ToBuiltin(typeof(float));
 					aiAnimation.Play(aiAnimation.getState((int)temp_attack_action[0]));
 					last_action = (int)temp_attack_action[0];
 					action_status++;
 					aiAnimation.readyFire();
 				}
-				else if (num == 1)
+				else if (action_status == 1)
 				{
 					if (temp_attack_action[0] == AIAnimation_Shield.ANIMATION_ATTACK && !attackHandler && !(action_time < temp_attack_action[1]))
 					{
@@ -219,16 +214,16 @@ public class AI_SHIELD_MOVING : AI_ENEMY_BASE
 					}
 					else
 					{
-						int num2;
+						bool stepDone;
 						if (temp_attack_action[4] <= 0f)
 						{
-							num2 = (aiAnimation.isPlaying() ? 0 : 1);
+							stepDone = !aiAnimation.isPlaying();
 						}
 						else
 						{
-							num2 = ((!(action_time < temp_attack_action[4])) ? 1 : 0);
+							stepDone = !(action_time < temp_attack_action[4]);
 						}
-						if (num2 != 0)
+						if (stepDone)
 						{
 							action_index++;
 							action_status = 0;
