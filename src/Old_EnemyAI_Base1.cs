@@ -71,7 +71,7 @@ public class Old_EnemyAI_Base1 : MonoBehaviour
 			if (GameObject.FindWithTag("Player")) {
 				target = GameObject.FindWithTag("Player").transform;
 				if (Debug.isDebugBuild) {
-					Debug.Log((((this.name) + ("-> EnemyAI_Base Start () target = ")) + (target)));
+					Debug.Log(this.name + "-> EnemyAI_Base Start () target = " + target);
 				}
 			}
 		}
@@ -83,29 +83,29 @@ public class Old_EnemyAI_Base1 : MonoBehaviour
 	public virtual void setAIData ()
 	{
 		if (Debug.isDebugBuild) {
-			Debug.Log((((name) + ("->EnemyAI_Base setAIData()"))));
+			Debug.Log(name + "->EnemyAI_Base setAIData()");
 		}
 		// Element 0 of the level entry is required. Elements 1 and 2 are copied only when present,
 		// otherwise those fields stay null.
 		int[] enemyData = Old_LevelData.getEnemyData(enemyID);
 		object[] array = Old_LevelData.ENEMY_AI_DATA[enemyData[Old_LevelData.ENEMY_DATA_AI_TYPE]][enemyData[Old_LevelData.ENEMY_DATA_AI_DATA]];
-		int num = 0;
+		int index = 0;
 		AI_Data = new Array();
 		foreach (var data in (IEnumerable)array[0]) {
-			AI_Data[num++] = data;
+			AI_Data[index++] = data;
 		}
 		if (array.Length > 1) {
 			AI_Attack_Wait_Action = new Array();
-			num = 0;
+			index = 0;
 			foreach (var data in (IEnumerable)array[1]) {
-				AI_Attack_Wait_Action[num++] = data;
+				AI_Attack_Wait_Action[index++] = data;
 			}
 		}
 		if (array.Length > 2) {
 			AI_Attack_Action = new Array();
-			num = 0;
+			index = 0;
 			foreach (var data in (IEnumerable)array[2]) {
-				AI_Attack_Action[num++] = data;
+				AI_Attack_Action[index++] = data;
 			}
 		}
 	}
@@ -188,7 +188,7 @@ public class Old_EnemyAI_Base1 : MonoBehaviour
 			if (isForwarding) {
 				if (!(Vector3.Angle(transform.forward, towardsVector) <= 10)) {
 					if (Debug.isDebugBuild) {
-						Debug.LogWarning(((this.name) + ("-> MoveTowards : Run over WayPoint!!!")));
+						Debug.LogWarning(this.name + "-> MoveTowards : Run over WayPoint!!!");
 					}
 					aiAnimation.SetSpeed(0);
 					// On overshoot the enemy snaps onto the waypoint's x and z, and also y when
