@@ -91,7 +91,7 @@ public class Old_AIAnimation_Base1 : MonoBehaviour {
     }
 
     public virtual void CrossFadeDeath(float crossFadeTime) {
-        this.modelAnimation.Play((string) this.stateName[this.deadAction + UnityEngine.Random.Range(0, 2)], (object) crossFadeTime);
+        this.modelAnimation.Play((string) this.stateName[this.deadAction + UnityEngine.Random.Range(0, 2)], crossFadeTime);
     }
 
     public virtual bool isPlaying() {
