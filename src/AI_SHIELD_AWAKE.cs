@@ -116,12 +116,7 @@ public class AI_SHIELD_AWAKE : AI_ENEMY_BASE
 			}
 			if (action_status == 0)
 			{
-				object action = AI_Attack_Wait_Action[action_index];
-				if (!(action is UnityScript.Lang.Array))
-				{
-					action = RuntimeServices.Coerce(action, typeof(UnityScript.Lang.Array));
-				}
-				tempArray = (UnityScript.Lang.Array)action;
+				tempArray = (UnityScript.Lang.Array)RuntimeServices.Coerce(AI_Attack_Wait_Action[action_index], typeof(UnityScript.Lang.Array));
 				temp_wait_action = (float[])tempArray.ToBuiltin(typeof(float));
 				// A first value of -1 marks an entry that plays nothing and is skipped at once.
 				if (temp_wait_action[0] != -1f)
@@ -168,12 +163,7 @@ public class AI_SHIELD_AWAKE : AI_ENEMY_BASE
 				}
 				if (action_status == 0)
 				{
-					object action = AI_Attack_Action[action_index];
-					if (!(action is UnityScript.Lang.Array))
-					{
-						action = RuntimeServices.Coerce(action, typeof(UnityScript.Lang.Array));
-					}
-					tempArray = (UnityScript.Lang.Array)action;
+					tempArray = (UnityScript.Lang.Array)RuntimeServices.Coerce(AI_Attack_Action[action_index], typeof(UnityScript.Lang.Array));
 					// Attack entry layout: [0] animation, [1] fire time, [2] stage hit point, [3]
 					// chance of hitting the player, [4] end time (0 or less means wait for the
 					// animation).

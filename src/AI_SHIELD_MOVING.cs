@@ -136,12 +136,7 @@ public class AI_SHIELD_MOVING : AI_ENEMY_BASE
 			}
 			if (action_status == 0)
 			{
-				object action = AI_Attack_Wait_Action[action_index];
-				if (!(action is UnityScript.Lang.Array))
-				{
-					action = RuntimeServices.Coerce(action, typeof(UnityScript.Lang.Array));
-				}
-				tempArray = (UnityScript.Lang.Array)action;
+				tempArray = (UnityScript.Lang.Array)RuntimeServices.Coerce(AI_Attack_Wait_Action[action_index], typeof(UnityScript.Lang.Array));
 				temp_wait_action = (float[])tempArray.ToBuiltin(typeof(float));
 				if (temp_wait_action[0] != -1f)
 				{
@@ -185,12 +180,7 @@ public class AI_SHIELD_MOVING : AI_ENEMY_BASE
 				}
 				if (action_status == 0)
 				{
-					object action = AI_Attack_Action[action_index];
-					if (!(action is UnityScript.Lang.Array))
-					{
-						action = RuntimeServices.Coerce(action, typeof(UnityScript.Lang.Array));
-					}
-					tempArray = (UnityScript.Lang.Array)action;
+					tempArray = (UnityScript.Lang.Array)RuntimeServices.Coerce(AI_Attack_Action[action_index], typeof(UnityScript.Lang.Array));
 					temp_attack_action = (float[])tempArray.ToBuiltin(typeof(float));
 					aiAnimation.Play(aiAnimation.getState((int)temp_attack_action[0]));
 					last_action = (int)temp_attack_action[0];
