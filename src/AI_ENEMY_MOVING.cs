@@ -70,10 +70,8 @@ public class AI_ENEMY_MOVING : AI_ENEMY_BASE
 
 		// Enemies placed below ground are lifted to y = 1 at start.
 		if( transform.position.y < 0 ){
-			int tempIndex = 1;
-
 			Vector3 pos = transform.position;
-			pos.y = tempIndex;
+			pos.y = 1;
 			transform.position = pos;
 		}
 	}

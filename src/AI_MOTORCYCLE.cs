@@ -23,9 +23,8 @@ isLookTarget = false;
 base.Start();
 // Clamps the bike up to y = 1 when it spawns below ground.
 if(transform.position.y < 0){
-int tempPos = 1; 
 Vector3 pos = transform.position;
-pos.y = tempPos;
+pos.y = 1;
 transform.position = pos;
 }
 }

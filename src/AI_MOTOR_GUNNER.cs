@@ -19,9 +19,8 @@ base.Start();
 isAttackableRight = false;
 isAttackableLeft = false;
 if(transform.position.y < 0){
-int tempPos = 1; 
 Vector3 pos = transform.position;
-pos.y = tempPos;
+pos.y = 1;
 transform.position = pos;
 }
 }

@@ -9,9 +9,8 @@ private AI_MOTORCYCLE motorcycleAI;
 public  override void Start(){
 base.Start();
 if(transform.position.y < 0){
-int tempPos = 1; 
 Vector3 pos = transform.position;
-pos.y = tempPos;
+pos.y = 1;
 transform.position = pos;
 }
 }
