@@ -154,8 +154,7 @@ public class AI_ANIMAL : AI_Base
 			// Pitch and roll are cleared so the animal stays upright while turning toward a target
 			// above or below it.
 			this.transform.eulerAngles = new Vector3 (0, this.transform.eulerAngles.y, 0);
-			Vector3 v = default(Vector3);
-			v = delta_distance.normalized * speed;
+			Vector3 v = delta_distance.normalized * speed;
 			Vector3 dodge_step = delta_distance + ((!this.isDynamic) ? Vector3.zero : ((!this.curWayPoint.Follow_Camera) ? Vector3.zero : new Vector3 ((this.aiAnimation.getDirection () != 0) ? -this.dynamicSpeed : this.dynamicSpeed, 0, 0))) * Time.deltaTime;
 			// Arrival counts when this frame's step would cover the remaining distance plus any
 			// sideways dodge drift, so the animal stops instead of overshooting and oscillating.
