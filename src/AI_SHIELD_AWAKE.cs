@@ -31,7 +31,7 @@ public class AI_SHIELD_AWAKE : AI_ENEMY_BASE
 	{
 		base.Start();
 		// An enemy placed below y = 0 is lifted to y = 1 so it does not start under the floor.
-		if (!(transform.position.y >= 0f))
+		if (transform.position.y < 0f)
 		{
 			Vector3 vector = transform.position;
 			vector.y = 1f;
@@ -85,7 +85,7 @@ public class AI_SHIELD_AWAKE : AI_ENEMY_BASE
 		RotateTowards(target.position);
 		// The wake phase lasts temp_data[ITEM_ID_IDLE_WAIT_TIME] seconds before the wait-attack
 		// phase begins.
-		if (!(action_totaltime < temp_data[ITEM_ID_IDLE_WAIT_TIME]))
+		if (action_totaltime >= temp_data[ITEM_ID_IDLE_WAIT_TIME])
 		{
 			ai_status = AI_ENEMY_BASE.STATUS_WAIT_ATTACK;
 			resetActionData();
@@ -99,7 +99,7 @@ public class AI_SHIELD_AWAKE : AI_ENEMY_BASE
 	public override void do_WAIT_ATTACK()
 	{
 		RotateTowards(target.position);
-		if (!(action_totaltime < temp_data[ITEM_ID_ATTACK_WAIT_TIME]))
+		if (action_totaltime >= temp_data[ITEM_ID_ATTACK_WAIT_TIME])
 		{
 			resetActionData();
 			ai_status = AI_ENEMY_BASE.STATUS_ATTACK;
@@ -110,7 +110,7 @@ public class AI_SHIELD_AWAKE : AI_ENEMY_BASE
 			action_totaltime += Time.deltaTime;
 			// Once every wait action has played, the enemy keeps facing the target until the wait
 			// time runs out.
-			if (!(action_index < AI_Attack_Wait_Action.length))
+			if (action_index >= AI_Attack_Wait_Action.length)
 			{
 				return;
 			}
@@ -145,9 +145,9 @@ public class AI_SHIELD_AWAKE : AI_ENEMY_BASE
 		RotateTowards(target.position);
 		// Each round lasts temp_data[ITEM_ID_ATTACK_PERIOD] seconds; the attack phase ends after
 		// temp_data[ITEM_ID_ATTACK_COUNT] rounds.
-		if (!(attackCount >= temp_data[ITEM_ID_ATTACK_COUNT]))
+		if (attackCount < temp_data[ITEM_ID_ATTACK_COUNT])
 		{
-			if (!(action_totaltime < temp_data[ITEM_ID_ATTACK_PERIOD]))
+			if (action_totaltime >= temp_data[ITEM_ID_ATTACK_PERIOD])
 			{
 				attackHandler = false;
 				resetActionData();
@@ -157,7 +157,7 @@ public class AI_SHIELD_AWAKE : AI_ENEMY_BASE
 			{
 				action_time += Time.deltaTime;
 				action_totaltime += Time.deltaTime;
-				if (!(action_index < AI_Attack_Action.length))
+				if (action_index >= AI_Attack_Action.length)
 				{
 					return;
 				}
@@ -177,14 +177,14 @@ public class AI_SHIELD_AWAKE : AI_ENEMY_BASE
 				{
 					// attackHandler makes the shot fire only once per entry, even though the check
 					// runs every frame.
-					if (temp_attack_action[0] == AIAnimation_Enemy.ANIMATION_ATTACK && !attackHandler && !(action_time < temp_attack_action[1]))
+					if (temp_attack_action[0] == AIAnimation_Enemy.ANIMATION_ATTACK && !attackHandler && action_time >= temp_attack_action[1])
 					{
 						attackHandler = true;
 						aiAnimation.fireLight();
 						// Example: with [3] = 0.3 the player is damaged on about 30% of shots, and
 						// otherwise a stage point is hit. With [3] at 0 or below, only stage
 						// points are hit.
-						if (!(temp_attack_action[3] <= 0f) && !(UnityEngine.Random.Range(0f, 1f) >= temp_attack_action[3]))
+						if (temp_attack_action[3] > 0f && UnityEngine.Random.Range(0f, 1f) < temp_attack_action[3])
 						{
 							applyDamage(hpScript.getWeaponDamage());
 						}
@@ -202,7 +202,7 @@ public class AI_SHIELD_AWAKE : AI_ENEMY_BASE
 						}
 						else
 						{
-							stepDone = !(action_time < temp_attack_action[4]);
+							stepDone = action_time >= temp_attack_action[4];
 						}
 						if (stepDone)
 						{
@@ -215,7 +215,7 @@ public class AI_SHIELD_AWAKE : AI_ENEMY_BASE
 				}
 			}
 		}
-		else if (!((attack_loop_count += 1) < temp_data[ITEM_ID_ATTACK_LOOP_COUNT]))
+		else if ((attack_loop_count += 1) >= temp_data[ITEM_ID_ATTACK_LOOP_COUNT])
 		{
 			aiAnimation.Play(aiAnimation.getState(AIAnimation_Enemy.ANIMATION_AWAKE_IDLE));
 			ai_status = AI_ENEMY_BASE.STATUS_IDLE;

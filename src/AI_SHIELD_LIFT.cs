@@ -42,7 +42,7 @@ public class AI_SHIELD_LIFT : AI_ENEMY_BASE
 		// The CharacterController is removed so that setting transform.position directly moves the
 		// enemy without collision getting in the way.
 		CharacterController characterController = gameObject.GetComponent(typeof(CharacterController)) as CharacterController;
-		if ((bool)characterController)
+		if (characterController)
 		{
 			UnityEngine.Object.Destroy(characterController);
 		}
@@ -82,7 +82,7 @@ public class AI_SHIELD_LIFT : AI_ENEMY_BASE
 	public override void do_IDLE()
 	{
 		RotateTowards(target.position);
-		if (!(action_totaltime < temp_data[ITEM_ID_IDLE_WAIT_TIME]))
+		if (action_totaltime >= temp_data[ITEM_ID_IDLE_WAIT_TIME])
 		{
 			ai_status = AI_ENEMY_BASE.STATUS_WAIT_ATTACK;
 			resetActionData();
@@ -96,7 +96,7 @@ public class AI_SHIELD_LIFT : AI_ENEMY_BASE
 	public override void do_WAIT_ATTACK()
 	{
 		RotateTowards(target.position);
-		if (!(action_totaltime < temp_data[ITEM_ID_ATTACK_WAIT_TIME]))
+		if (action_totaltime >= temp_data[ITEM_ID_ATTACK_WAIT_TIME])
 		{
 			resetActionData();
 			ai_status = AI_ENEMY_BASE.STATUS_ATTACK;
@@ -105,7 +105,7 @@ public class AI_SHIELD_LIFT : AI_ENEMY_BASE
 		{
 			action_time += Time.deltaTime;
 			action_totaltime += Time.deltaTime;
-			if (!(action_index < AI_Attack_Wait_Action.length))
+			if (action_index >= AI_Attack_Wait_Action.length)
 			{
 				return;
 			}
@@ -137,9 +137,9 @@ public class AI_SHIELD_LIFT : AI_ENEMY_BASE
 	public override void do_ATTACK()
 	{
 		RotateTowards(target.position);
-		if (!(attackCount >= temp_data[ITEM_ID_ATTACK_COUNT]))
+		if (attackCount < temp_data[ITEM_ID_ATTACK_COUNT])
 		{
-			if (!(action_totaltime < temp_data[ITEM_ID_ATTACK_PERIOD]))
+			if (action_totaltime >= temp_data[ITEM_ID_ATTACK_PERIOD])
 			{
 				attackHandler = false;
 				resetActionData();
@@ -149,7 +149,7 @@ public class AI_SHIELD_LIFT : AI_ENEMY_BASE
 			{
 				action_time += Time.deltaTime;
 				action_totaltime += Time.deltaTime;
-				if (!(action_index < AI_Attack_Action.length))
+				if (action_index >= AI_Attack_Action.length)
 				{
 					return;
 				}
@@ -164,11 +164,11 @@ public class AI_SHIELD_LIFT : AI_ENEMY_BASE
 				}
 				else if (action_status == 1)
 				{
-					if (temp_attack_action[0] == AIAnimation_Shield.ANIMATION_ATTACK && !attackHandler && !(action_time < temp_attack_action[1]))
+					if (temp_attack_action[0] == AIAnimation_Shield.ANIMATION_ATTACK && !attackHandler && action_time >= temp_attack_action[1])
 					{
 						attackHandler = true;
 						aiAnimation.fireLight();
-						if (!(temp_attack_action[3] <= 0f) && !(UnityEngine.Random.Range(0f, 1f) >= temp_attack_action[3]))
+						if (temp_attack_action[3] > 0f && UnityEngine.Random.Range(0f, 1f) < temp_attack_action[3])
 						{
 							applyDamage(hpScript.getWeaponDamage());
 						}
@@ -186,7 +186,7 @@ public class AI_SHIELD_LIFT : AI_ENEMY_BASE
 						}
 						else
 						{
-							stepDone = !(action_time < temp_attack_action[4]);
+							stepDone = action_time >= temp_attack_action[4];
 						}
 						if (stepDone)
 						{
@@ -199,7 +199,7 @@ public class AI_SHIELD_LIFT : AI_ENEMY_BASE
 				}
 			}
 		}
-		else if (!((attack_loop_count += 1) < temp_data[ITEM_ID_ATTACK_LOOP_COUNT]))
+		else if ((attack_loop_count += 1) >= temp_data[ITEM_ID_ATTACK_LOOP_COUNT])
 		{
 			ai_status = AI_ENEMY_BASE.STATUS_WITHDRAW;
 			aiAnimation.fixDirection(false);
@@ -229,13 +229,13 @@ public class AI_SHIELD_LIFT : AI_ENEMY_BASE
 	{
 		// Y moves at a constant speed and is clamped so it never overshoots the waypoint. Example:
 		// speed 2 at 0.02 s per frame moves 0.04 per frame.
-		if (!(transform.position.y >= target_waypointPosition.y))
+		if (transform.position.y < target_waypointPosition.y)
 		{
 			float y = transform.position.y + speed * Time.deltaTime;
 			Vector3 vector = transform.position;
 			vector.y = y;
 			transform.position = vector;
-			if (!(transform.position.y < target_waypointPosition.y))
+			if (transform.position.y >= target_waypointPosition.y)
 			{
 				vector = transform.position;
 				vector.y = target_waypointPosition.y;
@@ -262,7 +262,7 @@ public class AI_SHIELD_LIFT : AI_ENEMY_BASE
 		// The move is done only when y reaches the target. The exact target position is then
 		// snapped to, which covers any x/z not yet reached, and moveCnt is reset for the next
 		// move.
-		if (!(transform.position.y < target_waypointPosition.y))
+		if (transform.position.y >= target_waypointPosition.y)
 		{
 			moveCnt = 0f;
 			transform.position = target_waypointPosition;
@@ -277,13 +277,13 @@ public class AI_SHIELD_LIFT : AI_ENEMY_BASE
 	/// </summary>
 	public override bool GetDownMove(float speed)
 	{
-		if (!(transform.position.y <= target_waypointPosition.y))
+		if (transform.position.y > target_waypointPosition.y)
 		{
 			float y = transform.position.y - speed * Time.deltaTime;
 			Vector3 vector = transform.position;
 			vector.y = y;
 			transform.position = vector;
-			if (!(transform.position.y > target_waypointPosition.y))
+			if (transform.position.y <= target_waypointPosition.y)
 			{
 				vector = transform.position;
 				vector.y = target_waypointPosition.y;
@@ -303,7 +303,7 @@ public class AI_SHIELD_LIFT : AI_ENEMY_BASE
 		position.z = z;
 		transform.position = position;
 		moveCnt += Time.deltaTime;
-		if (!(transform.position.y > target_waypointPosition.y))
+		if (transform.position.y <= target_waypointPosition.y)
 		{
 			moveCnt = 0f;
 			transform.position = target_waypointPosition;

@@ -44,7 +44,7 @@ public class AI_SHIELD_MOVING : AI_ENEMY_BASE
 	public override void Start()
 	{
 		base.Start();
-		if (!(transform.position.y >= 0f))
+		if (transform.position.y < 0f)
 		{
 			Vector3 vector = transform.position;
 			vector.y = 1f;
@@ -107,7 +107,7 @@ public class AI_SHIELD_MOVING : AI_ENEMY_BASE
 	public override void do_IDLE()
 	{
 		RotateTowards(target.position);
-		if (!(action_totaltime < temp_data[ITEM_ID_IDLE_WAIT_TIME]))
+		if (action_totaltime >= temp_data[ITEM_ID_IDLE_WAIT_TIME])
 		{
 			ai_status = AI_ENEMY_BASE.STATUS_WAIT_ATTACK;
 			resetActionData();
@@ -121,7 +121,7 @@ public class AI_SHIELD_MOVING : AI_ENEMY_BASE
 	public override void do_WAIT_ATTACK()
 	{
 		RotateTowards(target.position);
-		if (!(action_totaltime < temp_data[ITEM_ID_ATTACK_WAIT_TIME]))
+		if (action_totaltime >= temp_data[ITEM_ID_ATTACK_WAIT_TIME])
 		{
 			resetActionData();
 			ai_status = AI_ENEMY_BASE.STATUS_ATTACK;
@@ -130,7 +130,7 @@ public class AI_SHIELD_MOVING : AI_ENEMY_BASE
 		{
 			action_time += Time.deltaTime;
 			action_totaltime += Time.deltaTime;
-			if (!(action_index < AI_Attack_Wait_Action.length))
+			if (action_index >= AI_Attack_Wait_Action.length)
 			{
 				return;
 			}
@@ -162,9 +162,9 @@ public class AI_SHIELD_MOVING : AI_ENEMY_BASE
 	public override void do_ATTACK()
 	{
 		RotateTowards(target.position);
-		if (!(attackCount >= temp_data[ITEM_ID_ATTACK_COUNT]))
+		if (attackCount < temp_data[ITEM_ID_ATTACK_COUNT])
 		{
-			if (!(action_totaltime < temp_data[ITEM_ID_ATTACK_PERIOD]))
+			if (action_totaltime >= temp_data[ITEM_ID_ATTACK_PERIOD])
 			{
 				attackHandler = false;
 				resetActionData();
@@ -174,7 +174,7 @@ public class AI_SHIELD_MOVING : AI_ENEMY_BASE
 			{
 				action_time += Time.deltaTime;
 				action_totaltime += Time.deltaTime;
-				if (!(action_index < AI_Attack_Action.length))
+				if (action_index >= AI_Attack_Action.length)
 				{
 					return;
 				}
@@ -189,11 +189,11 @@ public class AI_SHIELD_MOVING : AI_ENEMY_BASE
 				}
 				else if (action_status == 1)
 				{
-					if (temp_attack_action[0] == AIAnimation_Shield.ANIMATION_ATTACK && !attackHandler && !(action_time < temp_attack_action[1]))
+					if (temp_attack_action[0] == AIAnimation_Shield.ANIMATION_ATTACK && !attackHandler && action_time >= temp_attack_action[1])
 					{
 						attackHandler = true;
 						aiAnimation.fireLight();
-						if (!(temp_attack_action[3] <= 0f) && !(UnityEngine.Random.Range(0f, 1f) >= temp_attack_action[3]))
+						if (temp_attack_action[3] > 0f && UnityEngine.Random.Range(0f, 1f) < temp_attack_action[3])
 						{
 							applyDamage(hpScript.getWeaponDamage());
 						}
@@ -211,7 +211,7 @@ public class AI_SHIELD_MOVING : AI_ENEMY_BASE
 						}
 						else
 						{
-							stepDone = !(action_time < temp_attack_action[4]);
+							stepDone = action_time >= temp_attack_action[4];
 						}
 						if (stepDone)
 						{
@@ -266,7 +266,7 @@ public class AI_SHIELD_MOVING : AI_ENEMY_BASE
 	{
 		// The counter goes up before the comparison, so a loop count of 1 withdraws after the
 		// first pass.
-		if (!((attack_loop_count += 1) < temp_data[ITEM_ID_ATTACK_LOOP_COUNT]))
+		if ((attack_loop_count += 1) >= temp_data[ITEM_ID_ATTACK_LOOP_COUNT])
 		{
 			ai_status = AI_ENEMY_BASE.STATUS_WITHDRAW;
 			aiAnimation.fixDirection(false);
