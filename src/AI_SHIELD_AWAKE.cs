@@ -51,7 +51,7 @@ public class AI_SHIELD_AWAKE : AI_ENEMY_BASE
 		aiAnimation.Play(aiAnimation.getState(AIAnimation_Enemy.ANIMATION_AWAKE));
 		isLookTarget = true;
 		isContinuedLook = true;
-		ai_status = AI_ENEMY_BASE.STATUS_AWAKE;
+		ai_status = STATUS_AWAKE;
 	}
 
 	public override void stop_Attack()
@@ -59,7 +59,7 @@ public class AI_SHIELD_AWAKE : AI_ENEMY_BASE
 		isLookTarget = false;
 		isContinuedLook = false;
 		aiAnimation.Play(aiAnimation.getState(AIAnimation_Enemy.ANIMATION_AWAKE_IDLE));
-		ai_status = AI_ENEMY_BASE.STATUS_IDLE;
+		ai_status = STATUS_IDLE;
 		// Stopping an attack mid-round still calls addBullet, the same as finishing a full loop.
 		aiAnimation.addBullet();
 	}
@@ -69,7 +69,7 @@ public class AI_SHIELD_AWAKE : AI_ENEMY_BASE
 		isLookTarget = false;
 		isContinuedLook = false;
 		aiAnimation.Play(aiAnimation.getState(AIAnimation_Enemy.ANIMATION_AWAKE_IDLE));
-		ai_status = AI_ENEMY_BASE.STATUS_IDLE;
+		ai_status = STATUS_IDLE;
 	}
 
 	public override void do_ENTER()
@@ -87,7 +87,7 @@ public class AI_SHIELD_AWAKE : AI_ENEMY_BASE
 		// phase begins.
 		if (action_totaltime >= temp_data[ITEM_ID_IDLE_WAIT_TIME])
 		{
-			ai_status = AI_ENEMY_BASE.STATUS_WAIT_ATTACK;
+			ai_status = STATUS_WAIT_ATTACK;
 			resetActionData();
 		}
 		else
@@ -102,7 +102,7 @@ public class AI_SHIELD_AWAKE : AI_ENEMY_BASE
 		if (action_totaltime >= temp_data[ITEM_ID_ATTACK_WAIT_TIME])
 		{
 			resetActionData();
-			ai_status = AI_ENEMY_BASE.STATUS_ATTACK;
+			ai_status = STATUS_ATTACK;
 		}
 		else
 		{
@@ -218,12 +218,12 @@ public class AI_SHIELD_AWAKE : AI_ENEMY_BASE
 		else if ((attack_loop_count += 1) >= temp_data[ITEM_ID_ATTACK_LOOP_COUNT])
 		{
 			aiAnimation.Play(aiAnimation.getState(AIAnimation_Enemy.ANIMATION_AWAKE_IDLE));
-			ai_status = AI_ENEMY_BASE.STATUS_IDLE;
+			ai_status = STATUS_IDLE;
 			aiAnimation.addBullet();
 		}
 		else
 		{
-			ai_status = AI_ENEMY_BASE.STATUS_AWAKE;
+			ai_status = STATUS_AWAKE;
 			// On a repeat, the idle animation comes from AIAnimation_Shield and not the awake
 			// idle.
 			aiAnimation.Play(aiAnimation.getState(AIAnimation_Shield.ANIMATION_IDLE));

@@ -58,7 +58,7 @@ public class AI_SHIELD_LIFT : AI_ENEMY_BASE
 		aiAnimation.setMoveAction(AIAnimation_Shield.ANIMATION_LIFT_MOVE);
 		PickNextWaypoint(false);
 		aiAnimation.SetSpeed(2f);
-		ai_status = AI_ENEMY_BASE.STATUS_FORWARD;
+		ai_status = STATUS_FORWARD;
 	}
 
 	public override void do_FORWARD()
@@ -69,7 +69,7 @@ public class AI_SHIELD_LIFT : AI_ENEMY_BASE
 		{
 			aiAnimation.SetSpeed(0f);
 			aiAnimation.fixDirection(true);
-			ai_status = AI_ENEMY_BASE.STATUS_IDLE;
+			ai_status = STATUS_IDLE;
 			resetActionData();
 		}
 		// isInitDirection is only set here; this class never reads it.
@@ -84,7 +84,7 @@ public class AI_SHIELD_LIFT : AI_ENEMY_BASE
 		RotateTowards(target.position);
 		if (action_totaltime >= temp_data[ITEM_ID_IDLE_WAIT_TIME])
 		{
-			ai_status = AI_ENEMY_BASE.STATUS_WAIT_ATTACK;
+			ai_status = STATUS_WAIT_ATTACK;
 			resetActionData();
 		}
 		else
@@ -99,7 +99,7 @@ public class AI_SHIELD_LIFT : AI_ENEMY_BASE
 		if (action_totaltime >= temp_data[ITEM_ID_ATTACK_WAIT_TIME])
 		{
 			resetActionData();
-			ai_status = AI_ENEMY_BASE.STATUS_ATTACK;
+			ai_status = STATUS_ATTACK;
 		}
 		else
 		{
@@ -201,7 +201,7 @@ public class AI_SHIELD_LIFT : AI_ENEMY_BASE
 		}
 		else if ((attack_loop_count += 1) >= temp_data[ITEM_ID_ATTACK_LOOP_COUNT])
 		{
-			ai_status = AI_ENEMY_BASE.STATUS_WITHDRAW;
+			ai_status = STATUS_WITHDRAW;
 			aiAnimation.fixDirection(false);
 			// The withdraw always returns to step 0 of this enemy's waypoint path, the point the
 			// lift started from.
@@ -211,7 +211,7 @@ public class AI_SHIELD_LIFT : AI_ENEMY_BASE
 		}
 		else
 		{
-			ai_status = AI_ENEMY_BASE.STATUS_IDLE;
+			ai_status = STATUS_IDLE;
 			aiAnimation.Play(aiAnimation.getState(AIAnimation_Shield.ANIMATION_IDLE));
 			resetALL();
 		}
@@ -221,7 +221,7 @@ public class AI_SHIELD_LIFT : AI_ENEMY_BASE
 	{
 		if (GetDownMove(temp_data[ITEM_ID_LIFT_SPEED]))
 		{
-			ai_status = AI_ENEMY_BASE.STATUS_RUNAWAY;
+			ai_status = STATUS_RUNAWAY;
 		}
 	}
 
@@ -318,9 +318,9 @@ public class AI_SHIELD_LIFT : AI_ENEMY_BASE
 	/// </summary>
 	public override bool Stop()
 	{
-		if (ai_status == AI_ENEMY_BASE.STATUS_WAIT_ATTACK || ai_status == AI_ENEMY_BASE.STATUS_ATTACK)
+		if (ai_status == STATUS_WAIT_ATTACK || ai_status == STATUS_ATTACK)
 		{
-			ai_status = AI_ENEMY_BASE.STATUS_WAIT_ATTACK;
+			ai_status = STATUS_WAIT_ATTACK;
 			resetActionData();
 			attackHandler = false;
 			return true;

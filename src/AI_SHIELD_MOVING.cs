@@ -68,7 +68,7 @@ public class AI_SHIELD_MOVING : AI_ENEMY_BASE
 			// it.
 			returnPoint = enemyWayPointStepID;
 		}
-		ai_status = AI_ENEMY_BASE.STATUS_FORWARD;
+		ai_status = STATUS_FORWARD;
 	}
 
 	public override void do_ENTER()
@@ -98,7 +98,7 @@ public class AI_SHIELD_MOVING : AI_ENEMY_BASE
 			{
 				aiAnimation.fixDirection(true);
 				resetActionData();
-				ai_status = AI_ENEMY_BASE.STATUS_IDLE;
+				ai_status = STATUS_IDLE;
 				movingStauts = EnemyWayPoint.DODGE_SETTING_NONE;
 			}
 		}
@@ -109,7 +109,7 @@ public class AI_SHIELD_MOVING : AI_ENEMY_BASE
 		RotateTowards(target.position);
 		if (action_totaltime >= temp_data[ITEM_ID_IDLE_WAIT_TIME])
 		{
-			ai_status = AI_ENEMY_BASE.STATUS_WAIT_ATTACK;
+			ai_status = STATUS_WAIT_ATTACK;
 			resetActionData();
 		}
 		else
@@ -124,7 +124,7 @@ public class AI_SHIELD_MOVING : AI_ENEMY_BASE
 		if (action_totaltime >= temp_data[ITEM_ID_ATTACK_WAIT_TIME])
 		{
 			resetActionData();
-			ai_status = AI_ENEMY_BASE.STATUS_ATTACK;
+			ai_status = STATUS_ATTACK;
 		}
 		else
 		{
@@ -244,7 +244,7 @@ public class AI_SHIELD_MOVING : AI_ENEMY_BASE
 			}
 			else
 			{
-				ai_status = AI_ENEMY_BASE.STATUS_RUNAWAY;
+				ai_status = STATUS_RUNAWAY;
 			}
 		}
 	}
@@ -268,7 +268,7 @@ public class AI_SHIELD_MOVING : AI_ENEMY_BASE
 		// first pass.
 		if ((attack_loop_count += 1) >= temp_data[ITEM_ID_ATTACK_LOOP_COUNT])
 		{
-			ai_status = AI_ENEMY_BASE.STATUS_WITHDRAW;
+			ai_status = STATUS_WITHDRAW;
 			aiAnimation.fixDirection(false);
 			enemyWayPointStepID = FindReturnPointID(returnPoint, isReverse);
 			if (Debug.isDebugBuild)
@@ -280,7 +280,7 @@ public class AI_SHIELD_MOVING : AI_ENEMY_BASE
 		}
 		else
 		{
-			ai_status = AI_ENEMY_BASE.STATUS_IDLE;
+			ai_status = STATUS_IDLE;
 			aiAnimation.Play(aiAnimation.getState(AIAnimation_Shield.ANIMATION_IDLE));
 			resetALL();
 		}
