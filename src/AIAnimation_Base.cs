@@ -69,7 +69,7 @@ public class AIAnimation_Base : MonoBehaviour
 		{
 			// eulerAngles.y is always between 0 and 360, so angles 0 to 180 give 1 and all others
 			// give 0.
-			animationDirection = (!(transform.eulerAngles.y < 0) && !(transform.eulerAngles.y >= 180)) ? 1 : 0;
+			animationDirection = (transform.eulerAngles.y >= 0 && transform.eulerAngles.y < 180) ? 1 : 0;
 		}
 		return animationDirection;
 	}
