@@ -135,7 +135,7 @@ public class Old_EnemyAI_Base : MonoBehaviour
 	/// </summary>
 	public virtual bool CanSeeTarget ()
 	{
-		if (!(Vector3.Distance(transform.position, target.position) <= attackRange)) {
+		if (Vector3.Distance(transform.position, target.position) > attackRange) {
 			return false;
 		}
 		RaycastHit hit;
@@ -152,7 +152,7 @@ public class Old_EnemyAI_Base : MonoBehaviour
 		towardsVector.y = 0;
 		// Below 0.1 units the direction is unreliable, and LookRotation on a zero vector is
 		// undefined, so the turn is skipped.
-		if (!(towardsVector.magnitude >= 0.1F)) {
+		if (towardsVector.magnitude < 0.1F) {
 			return;
 		}
 		transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.LookRotation(towardsVector), rotationSpeed * Time.deltaTime);
@@ -179,16 +179,16 @@ public class Old_EnemyAI_Base : MonoBehaviour
 		// isForwarding latches once the enemy faces the target within 10 degrees. After that, a
 		// bearing beyond 10 degrees is treated as having passed the waypoint.
 		if (!isForwarding) {
-			if (!(Vector3.Angle(transform.forward, towardsVector) >= 10)) {
+			if (Vector3.Angle(transform.forward, towardsVector) < 10) {
 				isForwarding = true;
 			}
 		}
-		if (!(towardsVector.magnitude >= minumumStopRange)) {
+		if (towardsVector.magnitude < minumumStopRange) {
 			aiAnimation.SetSpeed(0);
 			return false;
 		} else {
 			if (isForwarding) {
-				if (!(Vector3.Angle(transform.forward, towardsVector) <= 10)) {
+				if (Vector3.Angle(transform.forward, towardsVector) > 10) {
 					if (Debug.isDebugBuild) {
 						Debug.LogWarning(this.name + "-> MoveTowards : Run over WayPoint!!!");
 					}
@@ -267,7 +267,7 @@ public class Old_EnemyAI_Base : MonoBehaviour
 		// Call this once per frame. The timer clamps at 0 and then clears the stun.
 		if (isFlashed) {
 			flashTime -= Time.deltaTime;
-			if (!(flashTime > 0)) {
+			if (flashTime <= 0) {
 				flashTime = 0;
 				isFlashed = false;
 			}

@@ -134,7 +134,7 @@ public class Old_EnemyAI_Base1 : MonoBehaviour
 	/// </summary>
 	public virtual bool CanSeeTarget ()
 	{
-		if (!(Vector3.Distance(transform.position, target.position) <= attackRange)) {
+		if (Vector3.Distance(transform.position, target.position) > attackRange) {
 			return false;
 		}
 		RaycastHit hit;
@@ -150,7 +150,7 @@ public class Old_EnemyAI_Base1 : MonoBehaviour
 		Vector3 towardsVector = position - transform.position;
 		towardsVector.y = 0;
 		// Skips tiny offsets, because LookRotation on a near-zero vector has no defined facing.
-		if (!(towardsVector.magnitude >= 0.1F)) {
+		if (towardsVector.magnitude < 0.1F) {
 			return;
 		}
 		transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.LookRotation(towardsVector), rotationSpeed * Time.deltaTime);
@@ -177,16 +177,16 @@ public class Old_EnemyAI_Base1 : MonoBehaviour
 		// Once the enemy is aligned within 10 degrees, a later bearing beyond 10 degrees counts as
 		// passing the waypoint.
 		if (!isForwarding) {
-			if (!(Vector3.Angle(transform.forward, towardsVector) >= 10)) {
+			if (Vector3.Angle(transform.forward, towardsVector) < 10) {
 				isForwarding = true;
 			}
 		}
-		if (!(towardsVector.magnitude >= minumumStopRange)) {
+		if (towardsVector.magnitude < minumumStopRange) {
 			aiAnimation.SetSpeed(0);
 			return false;
 		} else {
 			if (isForwarding) {
-				if (!(Vector3.Angle(transform.forward, towardsVector) <= 10)) {
+				if (Vector3.Angle(transform.forward, towardsVector) > 10) {
 					if (Debug.isDebugBuild) {
 						Debug.LogWarning(this.name + "-> MoveTowards : Run over WayPoint!!!");
 					}
@@ -265,7 +265,7 @@ public class Old_EnemyAI_Base1 : MonoBehaviour
 		// Per-frame countdown. At or below 0 it clamps and ends the stun.
 		if (isFlashed) {
 			flashTime -= Time.deltaTime;
-			if (!(flashTime > 0)) {
+			if (flashTime <= 0) {
 				flashTime = 0;
 				isFlashed = false;
 			}
