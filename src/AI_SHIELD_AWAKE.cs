@@ -31,12 +31,11 @@ public class AI_SHIELD_AWAKE : AI_ENEMY_BASE
 	{
 		base.Start();
 		// An enemy placed below y = 0 is lifted to y = 1 so it does not start under the floor.
-		if (!(transform.position.y >= 0f))
+		if (transform.position.y < 0f)
 		{
-			int num = 1;
 			Vector3 vector = transform.position;
-			float num2 = (vector.y = num);
-			Vector3 vector3 = (transform.position = vector);
+			vector.y = 1f;
+			transform.position = vector;
 		}
 		aiAnimation.setIdleAction(AIAnimation_Enemy.ANIMATION_AWAKE_IDLE);
 	}
@@ -52,7 +51,7 @@ public class AI_SHIELD_AWAKE : AI_ENEMY_BASE
 		aiAnimation.Play(aiAnimation.getState(AIAnimation_Enemy.ANIMATION_AWAKE));
 		isLookTarget = true;
 		isContinuedLook = true;
-		ai_status = AI_ENEMY_BASE.STATUS_AWAKE;
+		ai_status = STATUS_AWAKE;
 	}
 
 	public override void stop_Attack()
@@ -60,7 +59,7 @@ public class AI_SHIELD_AWAKE : AI_ENEMY_BASE
 		isLookTarget = false;
 		isContinuedLook = false;
 		aiAnimation.Play(aiAnimation.getState(AIAnimation_Enemy.ANIMATION_AWAKE_IDLE));
-		ai_status = AI_ENEMY_BASE.STATUS_IDLE;
+		ai_status = STATUS_IDLE;
 		// Stopping an attack mid-round still calls addBullet, the same as finishing a full loop.
 		aiAnimation.addBullet();
 	}
@@ -70,7 +69,7 @@ public class AI_SHIELD_AWAKE : AI_ENEMY_BASE
 		isLookTarget = false;
 		isContinuedLook = false;
 		aiAnimation.Play(aiAnimation.getState(AIAnimation_Enemy.ANIMATION_AWAKE_IDLE));
-		ai_status = AI_ENEMY_BASE.STATUS_IDLE;
+		ai_status = STATUS_IDLE;
 	}
 
 	public override void do_ENTER()
@@ -86,9 +85,9 @@ public class AI_SHIELD_AWAKE : AI_ENEMY_BASE
 		RotateTowards(target.position);
 		// The wake phase lasts temp_data[ITEM_ID_IDLE_WAIT_TIME] seconds before the wait-attack
 		// phase begins.
-		if (!(action_totaltime < temp_data[ITEM_ID_IDLE_WAIT_TIME]))
+		if (action_totaltime >= temp_data[ITEM_ID_IDLE_WAIT_TIME])
 		{
-			ai_status = AI_ENEMY_BASE.STATUS_WAIT_ATTACK;
+			ai_status = STATUS_WAIT_ATTACK;
 			resetActionData();
 		}
 		else
@@ -100,10 +99,10 @@ public class AI_SHIELD_AWAKE : AI_ENEMY_BASE
 	public override void do_WAIT_ATTACK()
 	{
 		RotateTowards(target.position);
-		if (!(action_totaltime < temp_data[ITEM_ID_ATTACK_WAIT_TIME]))
+		if (action_totaltime >= temp_data[ITEM_ID_ATTACK_WAIT_TIME])
 		{
 			resetActionData();
-			ai_status = AI_ENEMY_BASE.STATUS_ATTACK;
+			ai_status = STATUS_ATTACK;
 		}
 		else
 		{
@@ -111,21 +110,14 @@ public class AI_SHIELD_AWAKE : AI_ENEMY_BASE
 			action_totaltime += Time.deltaTime;
 			// Once every wait action has played, the enemy keeps facing the target until the wait
 			// time runs out.
-			if (!(action_index < AI_Attack_Wait_Action.length))
+			if (action_index >= AI_Attack_Wait_Action.length)
 			{
 				return;
 			}
-			int num = action_status;
-			if (num == 0)
+			if (action_status == 0)
 			{
-				AI_SHIELD_AWAKE aI_SHIELD_AWAKE = this;
-				object obj = AI_Attack_Wait_Action[action_index];
-				if (!(obj is UnityScript.Lang.Array))
-				{
-					obj = RuntimeServices.Coerce(obj, typeof(UnityScript.Lang.Array));
-				}
-				aI_SHIELD_AWAKE.tempArray = (UnityScript.Lang.Array)obj;
-				temp_wait_action = (float[])(object)tempArray.ToBuiltin(typeof(float));
+				tempArray = (UnityScript.Lang.Array)RuntimeServices.Coerce(AI_Attack_Wait_Action[action_index], typeof(UnityScript.Lang.Array));
+				temp_wait_action = (float[])tempArray.ToBuiltin(typeof(float));
 				// A first value of -1 marks an entry that plays nothing and is skipped at once.
 				if (temp_wait_action[0] != -1f)
 				{
@@ -139,7 +131,7 @@ public class AI_SHIELD_AWAKE : AI_ENEMY_BASE
 					action_time = 0f;
 				}
 			}
-			else if (num == 1 && !aiAnimation.isPlaying())
+			else if (action_status == 1 && !aiAnimation.isPlaying())
 			{
 				action_index++;
 				action_status = 0;
@@ -153,9 +145,9 @@ public class AI_SHIELD_AWAKE : AI_ENEMY_BASE
 		RotateTowards(target.position);
 		// Each round lasts temp_data[ITEM_ID_ATTACK_PERIOD] seconds; the attack phase ends after
 		// temp_data[ITEM_ID_ATTACK_COUNT] rounds.
-		if (!(attackCount >= temp_data[ITEM_ID_ATTACK_COUNT]))
+		if (attackCount < temp_data[ITEM_ID_ATTACK_COUNT])
 		{
-			if (!(action_totaltime < temp_data[ITEM_ID_ATTACK_PERIOD]))
+			if (action_totaltime >= temp_data[ITEM_ID_ATTACK_PERIOD])
 			{
 				attackHandler = false;
 				resetActionData();
@@ -165,41 +157,34 @@ public class AI_SHIELD_AWAKE : AI_ENEMY_BASE
 			{
 				action_time += Time.deltaTime;
 				action_totaltime += Time.deltaTime;
-				if (!(action_index < AI_Attack_Action.length))
+				if (action_index >= AI_Attack_Action.length)
 				{
 					return;
 				}
-				int num = action_status;
-				if (num == 0)
+				if (action_status == 0)
 				{
-					AI_SHIELD_AWAKE aI_SHIELD_AWAKE = this;
-					object obj = AI_Attack_Action[action_index];
-					if (!(obj is UnityScript.Lang.Array))
-					{
-						obj = RuntimeServices.Coerce(obj, typeof(UnityScript.Lang.Array));
-					}
-					aI_SHIELD_AWAKE.tempArray = (UnityScript.Lang.Array)obj;
+					tempArray = (UnityScript.Lang.Array)RuntimeServices.Coerce(AI_Attack_Action[action_index], typeof(UnityScript.Lang.Array));
 					// Attack entry layout: [0] animation, [1] fire time, [2] stage hit point, [3]
 					// chance of hitting the player, [4] end time (0 or less means wait for the
 					// animation).
-					temp_attack_action = (float[])(object)tempArray.ToBuiltin(typeof(float));
+					temp_attack_action = (float[])tempArray.ToBuiltin(typeof(float));
 					aiAnimation.Play(aiAnimation.getState((int)temp_attack_action[0]));
 					last_action = (int)temp_attack_action[0];
 					action_status++;
 					aiAnimation.readyFire();
 				}
-				else if (num == 1)
+				else if (action_status == 1)
 				{
 					// attackHandler makes the shot fire only once per entry, even though the check
 					// runs every frame.
-					if (temp_attack_action[0] == AIAnimation_Enemy.ANIMATION_ATTACK && !attackHandler && !(action_time < temp_attack_action[1]))
+					if (temp_attack_action[0] == AIAnimation_Enemy.ANIMATION_ATTACK && !attackHandler && action_time >= temp_attack_action[1])
 					{
 						attackHandler = true;
 						aiAnimation.fireLight();
 						// Example: with [3] = 0.3 the player is damaged on about 30% of shots, and
 						// otherwise a stage point is hit. With [3] at 0 or below, only stage
 						// points are hit.
-						if (!(temp_attack_action[3] <= 0f) && !(UnityEngine.Random.Range(0f, 1f) >= temp_attack_action[3]))
+						if (temp_attack_action[3] > 0f && UnityEngine.Random.Range(0f, 1f) < temp_attack_action[3])
 						{
 							applyDamage(hpScript.getWeaponDamage());
 						}
@@ -210,16 +195,16 @@ public class AI_SHIELD_AWAKE : AI_ENEMY_BASE
 					}
 					else
 					{
-						int num2;
+						bool stepDone;
 						if (temp_attack_action[4] <= 0f)
 						{
-							num2 = (aiAnimation.isPlaying() ? 0 : 1);
+							stepDone = !aiAnimation.isPlaying();
 						}
 						else
 						{
-							num2 = ((!(action_time < temp_attack_action[4])) ? 1 : 0);
+							stepDone = action_time >= temp_attack_action[4];
 						}
-						if (num2 != 0)
+						if (stepDone)
 						{
 							action_index++;
 							action_status = 0;
@@ -230,15 +215,15 @@ public class AI_SHIELD_AWAKE : AI_ENEMY_BASE
 				}
 			}
 		}
-		else if (!((attack_loop_count += 1) < temp_data[ITEM_ID_ATTACK_LOOP_COUNT]))
+		else if ((attack_loop_count += 1) >= temp_data[ITEM_ID_ATTACK_LOOP_COUNT])
 		{
 			aiAnimation.Play(aiAnimation.getState(AIAnimation_Enemy.ANIMATION_AWAKE_IDLE));
-			ai_status = AI_ENEMY_BASE.STATUS_IDLE;
+			ai_status = STATUS_IDLE;
 			aiAnimation.addBullet();
 		}
 		else
 		{
-			ai_status = AI_ENEMY_BASE.STATUS_AWAKE;
+			ai_status = STATUS_AWAKE;
 			// On a repeat, the idle animation comes from AIAnimation_Shield and not the awake
 			// idle.
 			aiAnimation.Play(aiAnimation.getState(AIAnimation_Shield.ANIMATION_IDLE));

@@ -42,7 +42,7 @@ public class AI_SHIELD_LIFT : AI_ENEMY_BASE
 		// The CharacterController is removed so that setting transform.position directly moves the
 		// enemy without collision getting in the way.
 		CharacterController characterController = gameObject.GetComponent(typeof(CharacterController)) as CharacterController;
-		if ((bool)characterController)
+		if (characterController)
 		{
 			UnityEngine.Object.Destroy(characterController);
 		}
@@ -58,7 +58,7 @@ public class AI_SHIELD_LIFT : AI_ENEMY_BASE
 		aiAnimation.setMoveAction(AIAnimation_Shield.ANIMATION_LIFT_MOVE);
 		PickNextWaypoint(false);
 		aiAnimation.SetSpeed(2f);
-		ai_status = AI_ENEMY_BASE.STATUS_FORWARD;
+		ai_status = STATUS_FORWARD;
 	}
 
 	public override void do_FORWARD()
@@ -69,7 +69,7 @@ public class AI_SHIELD_LIFT : AI_ENEMY_BASE
 		{
 			aiAnimation.SetSpeed(0f);
 			aiAnimation.fixDirection(true);
-			ai_status = AI_ENEMY_BASE.STATUS_IDLE;
+			ai_status = STATUS_IDLE;
 			resetActionData();
 		}
 		// isInitDirection is only set here; this class never reads it.
@@ -82,9 +82,9 @@ public class AI_SHIELD_LIFT : AI_ENEMY_BASE
 	public override void do_IDLE()
 	{
 		RotateTowards(target.position);
-		if (!(action_totaltime < temp_data[ITEM_ID_IDLE_WAIT_TIME]))
+		if (action_totaltime >= temp_data[ITEM_ID_IDLE_WAIT_TIME])
 		{
-			ai_status = AI_ENEMY_BASE.STATUS_WAIT_ATTACK;
+			ai_status = STATUS_WAIT_ATTACK;
 			resetActionData();
 		}
 		else
@@ -96,30 +96,23 @@ public class AI_SHIELD_LIFT : AI_ENEMY_BASE
 	public override void do_WAIT_ATTACK()
 	{
 		RotateTowards(target.position);
-		if (!(action_totaltime < temp_data[ITEM_ID_ATTACK_WAIT_TIME]))
+		if (action_totaltime >= temp_data[ITEM_ID_ATTACK_WAIT_TIME])
 		{
 			resetActionData();
-			ai_status = AI_ENEMY_BASE.STATUS_ATTACK;
+			ai_status = STATUS_ATTACK;
 		}
 		else
 		{
 			action_time += Time.deltaTime;
 			action_totaltime += Time.deltaTime;
-			if (!(action_index < AI_Attack_Wait_Action.length))
+			if (action_index >= AI_Attack_Wait_Action.length)
 			{
 				return;
 			}
-			int num = action_status;
-			if (num == 0)
+			if (action_status == 0)
 			{
-				AI_SHIELD_LIFT aI_SHIELD_LIFT = this;
-				object obj = AI_Attack_Wait_Action[action_index];
-				if (!(obj is UnityScript.Lang.Array))
-				{
-					obj = RuntimeServices.Coerce(obj, typeof(UnityScript.Lang.Array));
-				}
-				aI_SHIELD_LIFT.tempArray = (UnityScript.Lang.Array)obj;
-				temp_wait_action = (float[])(object)tempArray.ToBuiltin(typeof(float));
+				tempArray = (UnityScript.Lang.Array)RuntimeServices.Coerce(AI_Attack_Wait_Action[action_index], typeof(UnityScript.Lang.Array));
+				temp_wait_action = (float[])tempArray.ToBuiltin(typeof(float));
 				if (temp_wait_action[0] != -1f)
 				{
 					aiAnimation.Play(aiAnimation.getState((int)temp_wait_action[0]));
@@ -132,7 +125,7 @@ public class AI_SHIELD_LIFT : AI_ENEMY_BASE
 					action_time = 0f;
 				}
 			}
-			else if (num == 1 && !aiAnimation.isPlaying())
+			else if (action_status == 1 && !aiAnimation.isPlaying())
 			{
 				action_index++;
 				action_status = 0;
@@ -144,9 +137,9 @@ public class AI_SHIELD_LIFT : AI_ENEMY_BASE
 	public override void do_ATTACK()
 	{
 		RotateTowards(target.position);
-		if (!(attackCount >= temp_data[ITEM_ID_ATTACK_COUNT]))
+		if (attackCount < temp_data[ITEM_ID_ATTACK_COUNT])
 		{
-			if (!(action_totaltime < temp_data[ITEM_ID_ATTACK_PERIOD]))
+			if (action_totaltime >= temp_data[ITEM_ID_ATTACK_PERIOD])
 			{
 				attackHandler = false;
 				resetActionData();
@@ -156,33 +149,26 @@ public class AI_SHIELD_LIFT : AI_ENEMY_BASE
 			{
 				action_time += Time.deltaTime;
 				action_totaltime += Time.deltaTime;
-				if (!(action_index < AI_Attack_Action.length))
+				if (action_index >= AI_Attack_Action.length)
 				{
 					return;
 				}
-				int num = action_status;
-				if (num == 0)
+				if (action_status == 0)
 				{
-					AI_SHIELD_LIFT aI_SHIELD_LIFT = this;
-					object obj = AI_Attack_Action[action_index];
-					if (!(obj is UnityScript.Lang.Array))
-					{
-						obj = RuntimeServices.Coerce(obj, typeof(UnityScript.Lang.Array));
-					}
-					aI_SHIELD_LIFT.tempArray = (UnityScript.Lang.Array)obj;
-					temp_attack_action = (float[])(object)tempArray.ToBuiltin(typeof(float));
+					tempArray = (UnityScript.Lang.Array)RuntimeServices.Coerce(AI_Attack_Action[action_index], typeof(UnityScript.Lang.Array));
+					temp_attack_action = (float[])tempArray.ToBuiltin(typeof(float));
 					aiAnimation.Play(aiAnimation.getState((int)temp_attack_action[0]));
 					aiAnimation.readyFire();
 					last_action = (int)temp_attack_action[0];
 					action_status++;
 				}
-				else if (num == 1)
+				else if (action_status == 1)
 				{
-					if (temp_attack_action[0] == AIAnimation_Shield.ANIMATION_ATTACK && !attackHandler && !(action_time < temp_attack_action[1]))
+					if (temp_attack_action[0] == AIAnimation_Shield.ANIMATION_ATTACK && !attackHandler && action_time >= temp_attack_action[1])
 					{
 						attackHandler = true;
 						aiAnimation.fireLight();
-						if (!(temp_attack_action[3] <= 0f) && !(UnityEngine.Random.Range(0f, 1f) >= temp_attack_action[3]))
+						if (temp_attack_action[3] > 0f && UnityEngine.Random.Range(0f, 1f) < temp_attack_action[3])
 						{
 							applyDamage(hpScript.getWeaponDamage());
 						}
@@ -193,16 +179,16 @@ public class AI_SHIELD_LIFT : AI_ENEMY_BASE
 					}
 					else
 					{
-						int num2;
+						bool stepDone;
 						if (temp_attack_action[4] <= 0f)
 						{
-							num2 = (aiAnimation.isPlaying() ? 0 : 1);
+							stepDone = !aiAnimation.isPlaying();
 						}
 						else
 						{
-							num2 = ((!(action_time < temp_attack_action[4])) ? 1 : 0);
+							stepDone = action_time >= temp_attack_action[4];
 						}
-						if (num2 != 0)
+						if (stepDone)
 						{
 							action_index++;
 							action_status = 0;
@@ -213,9 +199,9 @@ public class AI_SHIELD_LIFT : AI_ENEMY_BASE
 				}
 			}
 		}
-		else if (!((attack_loop_count += 1) < temp_data[ITEM_ID_ATTACK_LOOP_COUNT]))
+		else if ((attack_loop_count += 1) >= temp_data[ITEM_ID_ATTACK_LOOP_COUNT])
 		{
-			ai_status = AI_ENEMY_BASE.STATUS_WITHDRAW;
+			ai_status = STATUS_WITHDRAW;
 			aiAnimation.fixDirection(false);
 			// The withdraw always returns to step 0 of this enemy's waypoint path, the point the
 			// lift started from.
@@ -225,7 +211,7 @@ public class AI_SHIELD_LIFT : AI_ENEMY_BASE
 		}
 		else
 		{
-			ai_status = AI_ENEMY_BASE.STATUS_IDLE;
+			ai_status = STATUS_IDLE;
 			aiAnimation.Play(aiAnimation.getState(AIAnimation_Shield.ANIMATION_IDLE));
 			resetALL();
 		}
@@ -235,7 +221,7 @@ public class AI_SHIELD_LIFT : AI_ENEMY_BASE
 	{
 		if (GetDownMove(temp_data[ITEM_ID_LIFT_SPEED]))
 		{
-			ai_status = AI_ENEMY_BASE.STATUS_RUNAWAY;
+			ai_status = STATUS_RUNAWAY;
 		}
 	}
 
@@ -243,18 +229,17 @@ public class AI_SHIELD_LIFT : AI_ENEMY_BASE
 	{
 		// Y moves at a constant speed and is clamped so it never overshoots the waypoint. Example:
 		// speed 2 at 0.02 s per frame moves 0.04 per frame.
-		if (!(transform.position.y >= target_waypointPosition.y))
+		if (transform.position.y < target_waypointPosition.y)
 		{
-			float num = transform.position.y + speed * Time.deltaTime;
+			float y = transform.position.y + speed * Time.deltaTime;
 			Vector3 vector = transform.position;
-			float num2 = (vector.y = num);
-			Vector3 vector3 = (transform.position = vector);
-			if (!(transform.position.y < target_waypointPosition.y))
+			vector.y = y;
+			transform.position = vector;
+			if (transform.position.y >= target_waypointPosition.y)
 			{
-				num = target_waypointPosition.y;
 				vector = transform.position;
-				num2 = (vector.y = num);
-				vector3 = (transform.position = vector);
+				vector.y = target_waypointPosition.y;
+				transform.position = vector;
 			}
 		}
 		// moveCnt == 0 marks the first frame of a move, so the start position is saved for the
@@ -265,19 +250,19 @@ public class AI_SHIELD_LIFT : AI_ENEMY_BASE
 		}
 		// x and z are lerped by moveCnt, which counts elapsed seconds, so the horizontal move
 		// takes about 1 s however tall the lift is. Lerp clamps the value at 1.
-		float num3 = Mathf.Lerp(savePos.x, target_waypointPosition.x, moveCnt);
-		Vector3 vector5 = transform.position;
-		float num4 = (vector5.x = num3);
-		Vector3 vector7 = (transform.position = vector5);
-		float num5 = Mathf.Lerp(savePos.z, target_waypointPosition.z, moveCnt);
-		Vector3 vector9 = transform.position;
-		float num6 = (vector9.z = num5);
-		Vector3 vector11 = (transform.position = vector9);
+		float x = Mathf.Lerp(savePos.x, target_waypointPosition.x, moveCnt);
+		Vector3 position = transform.position;
+		position.x = x;
+		transform.position = position;
+		float z = Mathf.Lerp(savePos.z, target_waypointPosition.z, moveCnt);
+		position = transform.position;
+		position.z = z;
+		transform.position = position;
 		moveCnt += Time.deltaTime;
 		// The move is done only when y reaches the target. The exact target position is then
 		// snapped to, which covers any x/z not yet reached, and moveCnt is reset for the next
 		// move.
-		if (!(transform.position.y < target_waypointPosition.y))
+		if (transform.position.y >= target_waypointPosition.y)
 		{
 			moveCnt = 0f;
 			transform.position = target_waypointPosition;
@@ -292,34 +277,33 @@ public class AI_SHIELD_LIFT : AI_ENEMY_BASE
 	/// </summary>
 	public override bool GetDownMove(float speed)
 	{
-		if (!(transform.position.y <= target_waypointPosition.y))
+		if (transform.position.y > target_waypointPosition.y)
 		{
-			float num = transform.position.y - speed * Time.deltaTime;
+			float y = transform.position.y - speed * Time.deltaTime;
 			Vector3 vector = transform.position;
-			float num2 = (vector.y = num);
-			Vector3 vector3 = (transform.position = vector);
-			if (!(transform.position.y > target_waypointPosition.y))
+			vector.y = y;
+			transform.position = vector;
+			if (transform.position.y <= target_waypointPosition.y)
 			{
-				num = target_waypointPosition.y;
 				vector = transform.position;
-				num2 = (vector.y = num);
-				vector3 = (transform.position = vector);
+				vector.y = target_waypointPosition.y;
+				transform.position = vector;
 			}
 		}
 		if (moveCnt == 0f)
 		{
 			savePos = transform.position;
 		}
-		float num3 = Mathf.Lerp(savePos.x, target_waypointPosition.x, moveCnt);
-		Vector3 vector5 = transform.position;
-		float num4 = (vector5.x = num3);
-		Vector3 vector7 = (transform.position = vector5);
-		float num5 = Mathf.Lerp(savePos.z, target_waypointPosition.z, moveCnt);
-		Vector3 vector9 = transform.position;
-		float num6 = (vector9.z = num5);
-		Vector3 vector11 = (transform.position = vector9);
+		float x = Mathf.Lerp(savePos.x, target_waypointPosition.x, moveCnt);
+		Vector3 position = transform.position;
+		position.x = x;
+		transform.position = position;
+		float z = Mathf.Lerp(savePos.z, target_waypointPosition.z, moveCnt);
+		position = transform.position;
+		position.z = z;
+		transform.position = position;
 		moveCnt += Time.deltaTime;
-		if (!(transform.position.y > target_waypointPosition.y))
+		if (transform.position.y <= target_waypointPosition.y)
 		{
 			moveCnt = 0f;
 			transform.position = target_waypointPosition;
@@ -334,9 +318,9 @@ public class AI_SHIELD_LIFT : AI_ENEMY_BASE
 	/// </summary>
 	public override bool Stop()
 	{
-		if (ai_status == AI_ENEMY_BASE.STATUS_WAIT_ATTACK || ai_status == AI_ENEMY_BASE.STATUS_ATTACK)
+		if (ai_status == STATUS_WAIT_ATTACK || ai_status == STATUS_ATTACK)
 		{
-			ai_status = AI_ENEMY_BASE.STATUS_WAIT_ATTACK;
+			ai_status = STATUS_WAIT_ATTACK;
 			resetActionData();
 			attackHandler = false;
 			return true;

@@ -44,12 +44,11 @@ public class AI_SHIELD_MOVING : AI_ENEMY_BASE
 	public override void Start()
 	{
 		base.Start();
-		if (!(transform.position.y >= 0f))
+		if (transform.position.y < 0f)
 		{
-			int num = 1;
 			Vector3 vector = transform.position;
-			float num2 = (vector.y = num);
-			Vector3 vector3 = (transform.position = vector);
+			vector.y = 1f;
+			transform.position = vector;
 		}
 	}
 
@@ -69,7 +68,7 @@ public class AI_SHIELD_MOVING : AI_ENEMY_BASE
 			// it.
 			returnPoint = enemyWayPointStepID;
 		}
-		ai_status = AI_ENEMY_BASE.STATUS_FORWARD;
+		ai_status = STATUS_FORWARD;
 	}
 
 	public override void do_ENTER()
@@ -99,7 +98,7 @@ public class AI_SHIELD_MOVING : AI_ENEMY_BASE
 			{
 				aiAnimation.fixDirection(true);
 				resetActionData();
-				ai_status = AI_ENEMY_BASE.STATUS_IDLE;
+				ai_status = STATUS_IDLE;
 				movingStauts = EnemyWayPoint.DODGE_SETTING_NONE;
 			}
 		}
@@ -108,9 +107,9 @@ public class AI_SHIELD_MOVING : AI_ENEMY_BASE
 	public override void do_IDLE()
 	{
 		RotateTowards(target.position);
-		if (!(action_totaltime < temp_data[ITEM_ID_IDLE_WAIT_TIME]))
+		if (action_totaltime >= temp_data[ITEM_ID_IDLE_WAIT_TIME])
 		{
-			ai_status = AI_ENEMY_BASE.STATUS_WAIT_ATTACK;
+			ai_status = STATUS_WAIT_ATTACK;
 			resetActionData();
 		}
 		else
@@ -122,30 +121,23 @@ public class AI_SHIELD_MOVING : AI_ENEMY_BASE
 	public override void do_WAIT_ATTACK()
 	{
 		RotateTowards(target.position);
-		if (!(action_totaltime < temp_data[ITEM_ID_ATTACK_WAIT_TIME]))
+		if (action_totaltime >= temp_data[ITEM_ID_ATTACK_WAIT_TIME])
 		{
 			resetActionData();
-			ai_status = AI_ENEMY_BASE.STATUS_ATTACK;
+			ai_status = STATUS_ATTACK;
 		}
 		else
 		{
 			action_time += Time.deltaTime;
 			action_totaltime += Time.deltaTime;
-			if (!(action_index < AI_Attack_Wait_Action.length))
+			if (action_index >= AI_Attack_Wait_Action.length)
 			{
 				return;
 			}
-			int num = action_status;
-			if (num == 0)
+			if (action_status == 0)
 			{
-				AI_SHIELD_MOVING aI_SHIELD_MOVING = this;
-				object obj = AI_Attack_Wait_Action[action_index];
-				if (!(obj is UnityScript.Lang.Array))
-				{
-					obj = RuntimeServices.Coerce(obj, typeof(UnityScript.Lang.Array));
-				}
-				aI_SHIELD_MOVING.tempArray = (UnityScript.Lang.Array)obj;
-				temp_wait_action = (float[])(object)tempArray.ToBuiltin(typeof(float));
+				tempArray = (UnityScript.Lang.Array)RuntimeServices.Coerce(AI_Attack_Wait_Action[action_index], typeof(UnityScript.Lang.Array));
+				temp_wait_action = (float[])tempArray.ToBuiltin(typeof(float));
 				if (temp_wait_action[0] != -1f)
 				{
 					aiAnimation.Play(aiAnimation.getState((int)temp_wait_action[0]));
@@ -158,7 +150,7 @@ public class AI_SHIELD_MOVING : AI_ENEMY_BASE
 					action_time = 0f;
 				}
 			}
-			else if (num == 1 && !aiAnimation.isPlaying())
+			else if (action_status == 1 && !aiAnimation.isPlaying())
 			{
 				action_index++;
 				action_status = 0;
@@ -170,9 +162,9 @@ public class AI_SHIELD_MOVING : AI_ENEMY_BASE
 	public override void do_ATTACK()
 	{
 		RotateTowards(target.position);
-		if (!(attackCount >= temp_data[ITEM_ID_ATTACK_COUNT]))
+		if (attackCount < temp_data[ITEM_ID_ATTACK_COUNT])
 		{
-			if (!(action_totaltime < temp_data[ITEM_ID_ATTACK_PERIOD]))
+			if (action_totaltime >= temp_data[ITEM_ID_ATTACK_PERIOD])
 			{
 				attackHandler = false;
 				resetActionData();
@@ -182,33 +174,26 @@ public class AI_SHIELD_MOVING : AI_ENEMY_BASE
 			{
 				action_time += Time.deltaTime;
 				action_totaltime += Time.deltaTime;
-				if (!(action_index < AI_Attack_Action.length))
+				if (action_index >= AI_Attack_Action.length)
 				{
 					return;
 				}
-				int num = action_status;
-				if (num == 0)
+				if (action_status == 0)
 				{
-					AI_SHIELD_MOVING aI_SHIELD_MOVING = this;
-					object obj = AI_Attack_Action[action_index];
-					if (!(obj is UnityScript.Lang.Array))
-					{
-						obj = RuntimeServices.Coerce(obj, typeof(UnityScript.Lang.Array));
-					}
-					aI_SHIELD_MOVING.tempArray = (UnityScript.Lang.Array)obj;
-					temp_attack_action = (float[])(object)tempArray.ToBuiltin(typeof(float));
+					tempArray = (UnityScript.Lang.Array)RuntimeServices.Coerce(AI_Attack_Action[action_index], typeof(UnityScript.Lang.Array));
+					temp_attack_action = (float[])tempArray.ToBuiltin(typeof(float));
 					aiAnimation.Play(aiAnimation.getState((int)temp_attack_action[0]));
 					last_action = (int)temp_attack_action[0];
 					action_status++;
 					aiAnimation.readyFire();
 				}
-				else if (num == 1)
+				else if (action_status == 1)
 				{
-					if (temp_attack_action[0] == AIAnimation_Shield.ANIMATION_ATTACK && !attackHandler && !(action_time < temp_attack_action[1]))
+					if (temp_attack_action[0] == AIAnimation_Shield.ANIMATION_ATTACK && !attackHandler && action_time >= temp_attack_action[1])
 					{
 						attackHandler = true;
 						aiAnimation.fireLight();
-						if (!(temp_attack_action[3] <= 0f) && !(UnityEngine.Random.Range(0f, 1f) >= temp_attack_action[3]))
+						if (temp_attack_action[3] > 0f && UnityEngine.Random.Range(0f, 1f) < temp_attack_action[3])
 						{
 							applyDamage(hpScript.getWeaponDamage());
 						}
@@ -219,16 +204,16 @@ public class AI_SHIELD_MOVING : AI_ENEMY_BASE
 					}
 					else
 					{
-						int num2;
+						bool stepDone;
 						if (temp_attack_action[4] <= 0f)
 						{
-							num2 = (aiAnimation.isPlaying() ? 0 : 1);
+							stepDone = !aiAnimation.isPlaying();
 						}
 						else
 						{
-							num2 = ((!(action_time < temp_attack_action[4])) ? 1 : 0);
+							stepDone = action_time >= temp_attack_action[4];
 						}
-						if (num2 != 0)
+						if (stepDone)
 						{
 							action_index++;
 							action_status = 0;
@@ -259,7 +244,7 @@ public class AI_SHIELD_MOVING : AI_ENEMY_BASE
 			}
 			else
 			{
-				ai_status = AI_ENEMY_BASE.STATUS_RUNAWAY;
+				ai_status = STATUS_RUNAWAY;
 			}
 		}
 	}
@@ -281,9 +266,9 @@ public class AI_SHIELD_MOVING : AI_ENEMY_BASE
 	{
 		// The counter goes up before the comparison, so a loop count of 1 withdraws after the
 		// first pass.
-		if (!((attack_loop_count += 1) < temp_data[ITEM_ID_ATTACK_LOOP_COUNT]))
+		if ((attack_loop_count += 1) >= temp_data[ITEM_ID_ATTACK_LOOP_COUNT])
 		{
-			ai_status = AI_ENEMY_BASE.STATUS_WITHDRAW;
+			ai_status = STATUS_WITHDRAW;
 			aiAnimation.fixDirection(false);
 			enemyWayPointStepID = FindReturnPointID(returnPoint, isReverse);
 			if (Debug.isDebugBuild)
@@ -295,7 +280,7 @@ public class AI_SHIELD_MOVING : AI_ENEMY_BASE
 		}
 		else
 		{
-			ai_status = AI_ENEMY_BASE.STATUS_IDLE;
+			ai_status = STATUS_IDLE;
 			aiAnimation.Play(aiAnimation.getState(AIAnimation_Shield.ANIMATION_IDLE));
 			resetALL();
 		}

@@ -71,7 +71,7 @@ public class Old_EnemyAI_Base1 : MonoBehaviour
 			if (GameObject.FindWithTag("Player")) {
 				target = GameObject.FindWithTag("Player").transform;
 				if (Debug.isDebugBuild) {
-					Debug.Log((((this.name) + ("-> EnemyAI_Base Start () target = ")) + (target)));
+					Debug.Log(this.name + "-> EnemyAI_Base Start () target = " + target);
 				}
 			}
 		}
@@ -83,29 +83,29 @@ public class Old_EnemyAI_Base1 : MonoBehaviour
 	public virtual void setAIData ()
 	{
 		if (Debug.isDebugBuild) {
-			Debug.Log((((name) + ("->EnemyAI_Base setAIData()"))));
+			Debug.Log(name + "->EnemyAI_Base setAIData()");
 		}
 		// Element 0 of the level entry is required. Elements 1 and 2 are copied only when present,
 		// otherwise those fields stay null.
 		int[] enemyData = Old_LevelData.getEnemyData(enemyID);
 		object[] array = Old_LevelData.ENEMY_AI_DATA[enemyData[Old_LevelData.ENEMY_DATA_AI_TYPE]][enemyData[Old_LevelData.ENEMY_DATA_AI_DATA]];
-		int num = 0;
+		int index = 0;
 		AI_Data = new Array();
 		foreach (var data in (IEnumerable)array[0]) {
-			AI_Data[num++] = data;
+			AI_Data[index++] = data;
 		}
 		if (array.Length > 1) {
 			AI_Attack_Wait_Action = new Array();
-			num = 0;
+			index = 0;
 			foreach (var data in (IEnumerable)array[1]) {
-				AI_Attack_Wait_Action[num++] = data;
+				AI_Attack_Wait_Action[index++] = data;
 			}
 		}
 		if (array.Length > 2) {
 			AI_Attack_Action = new Array();
-			num = 0;
+			index = 0;
 			foreach (var data in (IEnumerable)array[2]) {
-				AI_Attack_Action[num++] = data;
+				AI_Attack_Action[index++] = data;
 			}
 		}
 	}
@@ -134,7 +134,7 @@ public class Old_EnemyAI_Base1 : MonoBehaviour
 	/// </summary>
 	public virtual bool CanSeeTarget ()
 	{
-		if (!(Vector3.Distance(transform.position, target.position) <= attackRange)) {
+		if (Vector3.Distance(transform.position, target.position) > attackRange) {
 			return false;
 		}
 		RaycastHit hit;
@@ -150,7 +150,7 @@ public class Old_EnemyAI_Base1 : MonoBehaviour
 		Vector3 towardsVector = position - transform.position;
 		towardsVector.y = 0;
 		// Skips tiny offsets, because LookRotation on a near-zero vector has no defined facing.
-		if (!(towardsVector.magnitude >= 0.1F)) {
+		if (towardsVector.magnitude < 0.1F) {
 			return;
 		}
 		transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.LookRotation(towardsVector), rotationSpeed * Time.deltaTime);
@@ -177,18 +177,18 @@ public class Old_EnemyAI_Base1 : MonoBehaviour
 		// Once the enemy is aligned within 10 degrees, a later bearing beyond 10 degrees counts as
 		// passing the waypoint.
 		if (!isForwarding) {
-			if (!(Vector3.Angle(transform.forward, towardsVector) >= 10)) {
+			if (Vector3.Angle(transform.forward, towardsVector) < 10) {
 				isForwarding = true;
 			}
 		}
-		if (!(towardsVector.magnitude >= minumumStopRange)) {
+		if (towardsVector.magnitude < minumumStopRange) {
 			aiAnimation.SetSpeed(0);
 			return false;
 		} else {
 			if (isForwarding) {
-				if (!(Vector3.Angle(transform.forward, towardsVector) <= 10)) {
+				if (Vector3.Angle(transform.forward, towardsVector) > 10) {
 					if (Debug.isDebugBuild) {
-						Debug.LogWarning(((this.name) + ("-> MoveTowards : Run over WayPoint!!!")));
+						Debug.LogWarning(this.name + "-> MoveTowards : Run over WayPoint!!!");
 					}
 					aiAnimation.SetSpeed(0);
 					// On overshoot the enemy snaps onto the waypoint's x and z, and also y when
@@ -265,7 +265,7 @@ public class Old_EnemyAI_Base1 : MonoBehaviour
 		// Per-frame countdown. At or below 0 it clamps and ends the stun.
 		if (isFlashed) {
 			flashTime -= Time.deltaTime;
-			if (!(flashTime > 0)) {
+			if (flashTime <= 0) {
 				flashTime = 0;
 				isFlashed = false;
 			}
