@@ -35,9 +35,8 @@ public class Boom_Remover : MonoBehaviour {
 	}
 	
 	public virtual void Boom() {
-		bool isOtherTag = true;
 		Collider[] rangedColliders = Physics.OverlapSphere(transform.position, radius, layerMask);
-		Rigidbody rigidbodyget = null;
+		Rigidbody body = null;
 		float distance;
 		float damage = 0;
 		float playerDamage = 0;
@@ -45,8 +44,8 @@ public class Boom_Remover : MonoBehaviour {
 		ModelHP mhs = null;
 		// Hostages are matched on the hit collider's own layer, before any ColliderSet redirect
 		// below.
-		int defaultLayerFlag = LayerMask.NameToLayer("Hostage");
-		bool layerMaskFlag;
+		int hostageLayer = LayerMask.NameToLayer("Hostage");
+		bool isHostage;
 		// gameControl stays null when bombDamage is 0 or less, which turns off item hits and
 		// player damage.
 		GameControlBase gameControl = null;
@@ -63,8 +62,7 @@ public class Boom_Remover : MonoBehaviour {
 				int layer = obj.layer;
 				string objTag = obj.tag;
 
-				if(layer == defaultLayerFlag) layerMaskFlag = true;
-				else layerMaskFlag = false;
+				isHostage = layer == hostageLayer;
 				
 				ColliderSet colSet = col.GetComponent<ColliderSet>();
 				// A child collider stands for its main object, so tag, object and layer are taken
@@ -78,7 +76,7 @@ public class Boom_Remover : MonoBehaviour {
 					}
 				}
 				
-				if(layerMaskFlag == isOtherTag){
+				if(isHostage){
 					if(objTag != "Untagged"){
 						mhs = (ModelHP)obj.GetComponent(typeof(ModelHP));
 						if (mhs) {
@@ -128,19 +126,19 @@ public class Boom_Remover : MonoBehaviour {
 					}else if (col.transform.root != null){
 						// Untagged parts of an enemy fall back to the ModelHP on their root
 						// object.
-						GameObject obj2 = col.transform.root.gameObject;
-						mhs = (ModelHP)obj2.GetComponent(typeof(ModelHP));
+						GameObject rootObj = col.transform.root.gameObject;
+						mhs = (ModelHP)rootObj.GetComponent(typeof(ModelHP));
 						
 						if (mhs && !mhs.getIsHit()) {
 							
-							distance = Vector3.Distance(transform.position, obj2.transform.position);
+							distance = Vector3.Distance(transform.position, rootObj.transform.position);
 							
 							if(boomKind == BOOMKIND.BigBomb) damage = bombEnemyDamage;
 							else damage = Mathf.Lerp(bombDamageMin,bombEnemyDamage,(radius-distance)/radius);
 							
 							if(boomKind == BOOMKIND.Flash){
 								if(mhs.hp > 0){
-									aiScript = obj2.GetComponent(typeof(AI_Base)) as AI_Base;
+									aiScript = rootObj.GetComponent(typeof(AI_Base)) as AI_Base;
 									if(aiScript!=null) aiScript.setFlashTime(damage);
 								}
 							} else {
@@ -161,12 +159,10 @@ public class Boom_Remover : MonoBehaviour {
 				}else if(layer == LayerMask.NameToLayer("Item")){
 					if(boomKind == BOOMKIND.Normal || boomKind == BOOMKIND.BigBomb){
 						
-						ItemHandler itThandler = null;
+						ItemHandler itemHandler = (ItemHandler)obj.GetComponent(typeof(ItemHandler));
 						
-							itThandler = (ItemHandler)obj.GetComponent(typeof(ItemHandler));
-						
-						if(itThandler != null && gameControl!=null){
-							gameControl.hitItem(itThandler.setHit(), itThandler.gameObject, itThandler.GetMoney());
+						if(itemHandler != null && gameControl!=null){
+							gameControl.hitItem(itemHandler.setHit(), itemHandler.gameObject, itemHandler.GetMoney());
 							
 							if(!soundAlreadyPlayed){
 								soundAlreadyPlayed = true;
@@ -186,10 +182,9 @@ public class Boom_Remover : MonoBehaviour {
 				// Force goes to the redirected object once for each of its colliders in range.
 				if(boomKind == BOOMKIND.Normal || boomKind == BOOMKIND.BigBomb){
 					
-					rigidbodyget = null;
-					rigidbodyget = obj.rigidbody;
-					if (rigidbodyget != null)
-						rigidbodyget.AddExplosionForce(power, transform.position, radius,3.0F);
+					body = obj.rigidbody;
+					if (body != null)
+						body.AddExplosionForce(power, transform.position, radius,3.0F);
 				}
 			}
 			
