@@ -74,7 +74,6 @@ public class Grenade_Remover : RemoverBase {//手榴彈 移除觸發器
 	 public virtual void Dead(bool hitplayer)
 	 {
 	 	// The player takes bombDamage only when the caller passes true.
-	 	bool hitPlayer=true;
 	 	// isDead makes later calls do nothing, so the timer and a collision cannot both spawn a
 	 	// blast or deal damage.
 	 	if( isDead==false)
@@ -112,7 +111,7 @@ public class Grenade_Remover : RemoverBase {//手榴彈 移除觸發器
 				}
 			}
 			//住家受到攻擊才會有傷害
-			if(hitplayer==hitPlayer){
+			if(hitplayer){
 				//傷害Player
 				GameControlBase gameControl=ConstInstance.gameControl;
 				if(gameControl!=null){
@@ -153,13 +152,13 @@ public class Grenade_Remover : RemoverBase {//手榴彈 移除觸發器
 		//停止支援遊戲幻化系統
 		if(isUseITween)
 		{
-			iTween iWeenObj =(iTween)GetComponent("iTween");
-	        if( iWeenObj !=null)	
-				Destroy(iWeenObj);
+			iTween tween =(iTween)GetComponent("iTween");
+	        if( tween !=null)	
+				Destroy(tween);
 			// This reads transform.parent, so a tweened grenade needs a parent object.
-			iWeenObj =(iTween)transform.parent.GetComponent("iTween");
-	        if( iWeenObj !=null)	
-				Destroy(iWeenObj);
+			tween =(iTween)transform.parent.GetComponent("iTween");
+	        if( tween !=null)	
+				Destroy(tween);
 			
 			Rigidbody rbA = ( Rigidbody )GetComponent("Rigidbody");
 			rbA.useGravity = true;
