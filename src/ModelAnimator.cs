@@ -206,11 +206,9 @@ public class ModelAnimator : MonoBehaviour {
 	public void FixedUpdate()
 	{
 		
-		bool update=true;
-
 		int idx=0;
 		int j=0;
-		bool is_closed=false;
+		bool any_playing=false;
 		
 	
 
@@ -235,7 +233,7 @@ public class ModelAnimator : MonoBehaviour {
 				// currently in counts as a match.
 				string[] names = now_state.name.Split("|"[0]);
 				
-				bool is_loop = false;
+				bool is_matched = false;
 				
 				for(idx=0;idx<names.Length;idx++)
 				{
@@ -282,7 +280,7 @@ public class ModelAnimator : MonoBehaviour {
 							if(name_data.Length>1&&name_data[1] == "Load")
 								saveStateChangeHand[j]=1;
 						}
-						is_loop |= StateInfo.IsName(names[idx]);
+						is_matched |= StateInfo.IsName(names[idx]);
 						// A count of -1 marks the head as matched, so the timeout test below
 						// cannot remove it in the same frame.
 						now_state.cnt=-1;
@@ -291,7 +289,7 @@ public class ModelAnimator : MonoBehaviour {
 				}
 				
 				
-				if(is_loop)
+				if(is_matched)
 				{
 					if(saveNowStateArray[j].Count>1)
 					{
@@ -334,7 +332,7 @@ public class ModelAnimator : MonoBehaviour {
 					saveStatePlayThrowGrenade[j]=false;
 					
 					
-					if(saveStateHurt[j]==update)
+					if(saveStateHurt[j])
 						isHurt=false;
 					
 					saveStateHurt[j]=false;
@@ -356,7 +354,7 @@ public class ModelAnimator : MonoBehaviour {
 			if(saveStatePlay[j])
 			{
 				
-				is_closed=true;
+				any_playing=true;
 				
 				saveStateLengthCnt[j]+=Time.deltaTime*animator.speed;
 				
@@ -364,33 +362,33 @@ public class ModelAnimator : MonoBehaviour {
 				// is empty.
 				if(saveStateLengthCnt[j]>saveStateLength[j]-0.10f&&saveNowStateArray[j].Count==0)
 				{
-					bool do_reload = false;
+					bool do_finish = false;
 					// Past the end plus 0.10s with no transition seen, the action is forced to
 					// finish.
 					if(saveStateLengthCnt[j]>saveStateLength[j]+0.10f&&getTransitionInfoState[j]==0)
 					{
-						do_reload = true;
+						do_finish = true;
 					}
 					
 					// getTransitionInfoState goes 0 → 1 when a transition starts and 1 → 2 when it
 					// ends. Seeing a transition end finishes the action even before the timer
 					// does.
-					var anim_o = animator.GetAnimatorTransitionInfo(j);
+					var transition_info = animator.GetAnimatorTransitionInfo(j);
 					
-					if(anim_o.normalizedTime != 0)
+					if(transition_info.normalizedTime != 0)
 					{
 						if(getTransitionInfoState[j] == 0)
 							getTransitionInfoState[j] = 1;
 					}
-					else if(getTransitionInfoState[j] == 1 && anim_o.normalizedTime == 0)
+					else if(getTransitionInfoState[j] == 1 && transition_info.normalizedTime == 0)
 					{
 						getTransitionInfoState[j] = 2;
-						do_reload = true;
+						do_finish = true;
 					}
 					
 					
 					if(saveStateLengthCnt[j]>saveStateLength[j]
-						||do_reload)
+						||do_finish)
 					{
 						
 						saveStatePlayThrowGrenade[j]=false;
@@ -401,12 +399,12 @@ public class ModelAnimator : MonoBehaviour {
 					}
 					
 					
-					if(do_reload)
+					if(do_finish)
 					{
 						
 						saveStatePlay[j]=false;
 						
-						if(saveStateHurt[j]==update)
+						if(saveStateHurt[j])
 							isHurt=false;
 						
 						saveStateHurt[j]=false;
@@ -437,9 +435,9 @@ public class ModelAnimator : MonoBehaviour {
 		}
 		
 		
-		// is_closed is true if any layer is still in a one-shot. isHurt clears once no layer is
+		// any_playing is true if any layer is still in a one-shot. isHurt clears once no layer is
 		// playing.
-		if(is_closed)
+		if(any_playing)
 		{
 			playTime+=Time.deltaTime*animator.speed;
 			
@@ -663,9 +661,6 @@ public class ModelAnimator : MonoBehaviour {
 	/// </summary>
 	public void Play(string _name, object _obj, float _speed, bool _auto_close)
 	{
-		bool true_bool=true;
-		
-		
 		// An empty list is filled lazily from AnimatorData when an index is known.
 		if(myAnimationList.Length==0&&animatorDataIdx!=-1)
 		{
@@ -678,7 +673,7 @@ public class ModelAnimator : MonoBehaviour {
 				bool _bool=(bool)_obj;
 				
 				
-				if(_bool==true_bool)
+				if(_bool)
 				{
 					if(!AddStateArray(_name, _auto_close, _bool))
 						return;
@@ -771,8 +766,6 @@ public class ModelAnimator : MonoBehaviour {
 	/// </summary>
 	public bool AddStateArray(string _name, bool _auto_close, bool _is_true)
 	{
-		bool true_bool=true;
-		
 		int i=0;
 		int j=0;
 		int k=0;
@@ -803,18 +796,18 @@ public class ModelAnimator : MonoBehaviour {
 							is_already = true;
 							break;
 						}
-						bool mach_name = false;
+						bool match_name = false;
 						for(k=0; k<need_data.interName.Length; k++)
 						{
 							// An empty interName entry lets any new action on that layer end this
 							// pending loop.
 							if(need_data.interName[k]==""||need_data.interName[k] == _name)
 							{
-								mach_name = true;
+								match_name = true;
 								break;
 							}
 						}
-						if(mach_name)
+						if(match_name)
 						{
 							saveCloseStateArray.Add(new CloseData(need_data.name, 1));
 							saveNeedCloseArray[j] = null;
@@ -830,7 +823,7 @@ public class ModelAnimator : MonoBehaviour {
 				}
 				
 				
-				bool do_rm_state = false;
+				bool is_interrupted_reload = false;
 				
 				if(!Equals(myAnimationList[i].stateName, ""))
 				{
@@ -855,7 +848,7 @@ public class ModelAnimator : MonoBehaviour {
 							{
 								// An interrupted reload keeps its bool on longer (8 frames instead
 								// of 3) so the controller can still pick it up.
-								do_rm_state = true;
+								is_interrupted_reload = true;
 							}
 						}
 						
@@ -934,11 +927,11 @@ public class ModelAnimator : MonoBehaviour {
 				// Auto-close resets the bool after a few frames. Players without auto-close rely
 				// on FixedUpdate or the 1200-frame expiry instead.
 				if(_auto_close
-					&&_is_true== true_bool
+					&&_is_true
 					&&myAnimationList[i].oneTime)
 				{
 					int cnt = 0;
-					if(do_rm_state)
+					if(is_interrupted_reload)
 						cnt = 8;
 					else
 						cnt = 3;
@@ -946,7 +939,7 @@ public class ModelAnimator : MonoBehaviour {
 					saveCloseStateArray.Add(new CloseData(_name, cnt));
 				}
 				else if(!_auto_close
-					&&_is_true== true_bool
+					&&_is_true
 					&&myAnimationList[i].oneTime
 					&&bodyScript.isPlayer)
 				{
@@ -1128,7 +1121,7 @@ public class ModelAnimator : MonoBehaviour {
 	{
 		if(!onGUIDebug) return;
 		
-		float playThrowGrenadeTimeF;
+		float clipTime;
 		
 		var height = 5.0f;
 		var width = 5.0f;
@@ -1167,15 +1160,15 @@ public class ModelAnimator : MonoBehaviour {
 			
 			
 			
-			playThrowGrenadeTimeF = Mathf.Lerp(AnimatorData.getTimeReload(getAnimatorDataIdx()), AnimatorData.getTimeReloadMax(getAnimatorDataIdx()), animator.GetFloat("Reload Speed"));
-			Debug.Log("Reload save_speed : "+playThrowGrenadeTimeF
+			clipTime = Mathf.Lerp(AnimatorData.getTimeReload(getAnimatorDataIdx()), AnimatorData.getTimeReloadMax(getAnimatorDataIdx()), animator.GetFloat("Reload Speed"));
+			Debug.Log("Reload save_speed : "+clipTime
 				+" , Reload Speed :"+animator.GetFloat("Reload Speed"));
-			bodyScript.weaponSetReloadTime(playThrowGrenadeTimeF);
+			bodyScript.weaponSetReloadTime(clipTime);
 				
-			playThrowGrenadeTimeF = Mathf.Lerp(AnimatorData.getTimeLoad(getAnimatorDataIdx()), AnimatorData.getTimeLoadMax(getAnimatorDataIdx()), animator.GetFloat("Load Speed"));
-			Debug.Log("Load save_speed : "+playThrowGrenadeTimeF
+			clipTime = Mathf.Lerp(AnimatorData.getTimeLoad(getAnimatorDataIdx()), AnimatorData.getTimeLoadMax(getAnimatorDataIdx()), animator.GetFloat("Load Speed"));
+			Debug.Log("Load save_speed : "+clipTime
 				+" ,  Load Speed :"+animator.GetFloat("Load Speed"));
-			bodyScript.weaponSetLoadTime(playThrowGrenadeTimeF);
+			bodyScript.weaponSetLoadTime(clipTime);
 				
 				
 		}
@@ -1221,10 +1214,10 @@ public class ModelAnimator : MonoBehaviour {
 			Play("Load");
 			
 			
-			playThrowGrenadeTimeF = Mathf.Lerp(AnimatorData.getTimeLoad(getAnimatorDataIdx()), AnimatorData.getTimeLoadMax(getAnimatorDataIdx()), animator.GetFloat("Load Speed"));
-			Debug.Log("Load save_speed : "+playThrowGrenadeTimeF
+			clipTime = Mathf.Lerp(AnimatorData.getTimeLoad(getAnimatorDataIdx()), AnimatorData.getTimeLoadMax(getAnimatorDataIdx()), animator.GetFloat("Load Speed"));
+			Debug.Log("Load save_speed : "+clipTime
 				+" , Load Speed:"+animator.GetFloat("Load Speed"));
-			bodyScript.weaponSetLoadTime(playThrowGrenadeTimeF);
+			bodyScript.weaponSetLoadTime(clipTime);
 				
 		}
 		height += add_height;
