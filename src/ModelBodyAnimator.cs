@@ -230,7 +230,7 @@ public class ModelBodyAnimator : MonoBehaviour
 	{
 		string req = null;
 		GameObject go = null ;
-		GameObject go2 = null ;
+		GameObject prefab = null ;
 
 		// An empty name skips that hand completely, so its weapon script stays null and every
 		// passed-on call to it does nothing.
@@ -238,15 +238,15 @@ public class ModelBodyAnimator : MonoBehaviour
 		{
 		// リソースの呼び出し
 		req = _path+_weaponnameR;
-		go2 = (GameObject)Resources.Load(req,typeof(GameObject));
+		prefab = (GameObject)Resources.Load(req,typeof(GameObject));
 		
 		//右手か両手の場合
 		if( handKind == HandKind.Right || handKind == HandKind.TwoHand )
 		{		
-			rHandObj.weaponObj.go = go2 ;
+			rHandObj.weaponObj.go = prefab ;
 			
 			// 武器をインスタンス化
-			go = (GameObject)Instantiate(go2);
+			go = (GameObject)Instantiate(prefab);
 			go.name = _weaponnameR;
 			
 			// ボーンにオブジェクトのトランスフォームを合わせて親子付け
@@ -274,15 +274,15 @@ public class ModelBodyAnimator : MonoBehaviour
 					// level 1 and anything else maps to 0, e.g. {2,0,2,1} gives {1,0,1,0}.
 					if(mw && weaponsDataLv.Length > 0)
 					{	
-						int[] modullv = new int[4];
+						int[] moduleLv = new int[4];
 						for(int r = 0; r < 4; r++)
 						{
 							if(weaponsDataLv[r] == 2)
-								modullv[r] = 1;
+								moduleLv[r] = 1;
 							else
-								modullv[r] = 0;
+								moduleLv[r] = 0;
 						}
-						mw.moduleLv = modullv;
+						mw.moduleLv = moduleLv;
 					}
 
 					// Destroy takes effect at the end of the frame, so the rigidbody still exists
@@ -301,14 +301,14 @@ public class ModelBodyAnimator : MonoBehaviour
 		{
 		// リソースの呼び出し
 		req = _path+_weaponnameL;
-		go2 = (GameObject)Resources.Load(req,typeof(GameObject));
+		prefab = (GameObject)Resources.Load(req,typeof(GameObject));
 		
 		if( handKind == HandKind.Left || handKind == HandKind.TwoHand )
 		{
-			lHandObj.weaponObj.go = go2 ;
+			lHandObj.weaponObj.go = prefab ;
 			
 			// 武器をインスタンス化
-			go = (GameObject)Instantiate(go2);
+			go = (GameObject)Instantiate(prefab);
 			go.name = _weaponnameL;
 			
 			// ボーンにオブジェクトのトランスフォームを合わせて親子付け
