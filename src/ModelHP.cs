@@ -30,12 +30,11 @@ public class ModelHP : MonoBehaviour
 			// At High effect level, an explosion prefab whose name contains "_low" is replaced by
 			// the prefab of the same name without it, loaded from Resources. At other levels the
 			// assigned prefab is kept.
-			string str = (effectLevel != Effect_Level.High)? "" : "_low";
-			if(str!=""){
-				string tmp = null;
-				tmp=explosionObject.name.Replace(str,"");
-				if(tmp!=explosionObject.name){
-					explosionObject = (GameObject)Resources.Load("Prefab/particles/WeaponEffect/"+tmp);
+			string lowSuffix = (effectLevel != Effect_Level.High)? "" : "_low";
+			if(lowSuffix!=""){
+				string highName = explosionObject.name.Replace(lowSuffix,"");
+				if(highName!=explosionObject.name){
+					explosionObject = (GameObject)Resources.Load("Prefab/particles/WeaponEffect/"+highName);
 				}
 			}
 		}
@@ -351,17 +350,16 @@ public class ModelHP : MonoBehaviour
 		if(explosionObject){
 			// The explosion prefab deals this character's attackPower to both targets and is
 			// placed at the character's position.
-			GameObject gg;
-			gg=(GameObject)Instantiate(explosionObject);
-			Boom_Remover bmr = gg.transform.GetComponent ("Boom_Remover") as Boom_Remover;
+			GameObject explosion = (GameObject)Instantiate(explosionObject);
+			Boom_Remover bmr = explosion.transform.GetComponent ("Boom_Remover") as Boom_Remover;
 			if(bmr!=null){
 			bmr.SetbombDamage((float)attackPower);
 			bmr.SetbombEnemyDamage((float)attackPower);
 			}
-			if(gg!=null){
-				gg.transform.position=transform.position;
+			if(explosion!=null){
+				explosion.transform.position=transform.position;
 				
-				BombEffectAmountManager.Add(gg);
+				BombEffectAmountManager.Add(explosion);
 			}
 		}
 		
@@ -431,11 +429,8 @@ public class ModelHP : MonoBehaviour
 		dst.gameObject.active = true;
 		dst.position = src.position;
 		dst.rotation = src.rotation;
-		Transform d;
-		Transform s;
-		foreach (Transform _d in dst) {
-			d = _d;
-			s = src.Find (d.name);
+		foreach (Transform d in dst) {
+			Transform s = src.Find (d.name);
 
 			if (s) {
 				RecursiveDeepActivation (s, d);
