@@ -59,19 +59,19 @@ public class ModelWeapon : ModelWeaponBase {
 		Effect_Level level = ConstInstance.getEffectLevel();
 		// The suffix is "_low" for every level except High, so only High keeps the assigned effect
 		// prefabs.
-		string lottype = level != Effect_Level.High ? string.Empty : "_low";
+		string lowSuffix = level != Effect_Level.High ? string.Empty : "_low";
 
-		if (lottype != string.Empty) {
+		if (lowSuffix != string.Empty) {
 			string nameCheck = null;
 			if(goGunFire) {
-				nameCheck = goGunFire.name.Replace(lottype, string.Empty);
+				nameCheck = goGunFire.name.Replace(lowSuffix, string.Empty);
 				// A prefab whose name carries the suffix is swapped for the one without it, loaded
 				// from the WeaponEffect resources folder.
 				if(nameCheck != goGunFire.name) goGunFire = Resources.Load("Prefab/particles/WeaponEffect/" + nameCheck) as GameObject;
 			}
 			
 			if(goGunFire2) {
-				nameCheck = goGunFire2.name.Replace(lottype, string.Empty);
+				nameCheck = goGunFire2.name.Replace(lowSuffix, string.Empty);
 				if(nameCheck != goGunFire2.name) goGunFire2 = Resources.Load("Prefab/particles/WeaponEffect/" + nameCheck) as GameObject;
 			}
 		}
@@ -159,7 +159,7 @@ public class ModelWeapon : ModelWeaponBase {
 	public override void  outShell (){
 		if(goShell && dummyShell){
 			GameObject go = null ;
-			Vector3 vf = new Vector3();
+			Vector3 force = new Vector3();
 			// Shells spawn only while both spawn limiters allow, so under load a shot may eject
 			// none.
 			if(ShellAmountManager.getDistanceCanAdd(this.transform.position.z) && VRParticleMax.getCanMakeEnemyPar()) {
@@ -167,11 +167,11 @@ public class ModelWeapon : ModelWeaponBase {
 				if(shellVForce.x < 0){
 					// Both branches build the same vector: the x force is negated and 0 to 4 is
 					// added at random (Random.Range with ints excludes the maximum).
-					vf = new Vector3(-shellVForce.x + Random.Range(0, 5), shellVForce.y, shellVForce.z);
+					force = new Vector3(-shellVForce.x + Random.Range(0, 5), shellVForce.y, shellVForce.z);
 				}else{
-					vf = new Vector3(-shellVForce.x + Random.Range(0, 5), shellVForce.y, shellVForce.z);
+					force = new Vector3(-shellVForce.x + Random.Range(0, 5), shellVForce.y, shellVForce.z);
 				}
-				go.GetComponent<Rigidbody>().AddRelativeForce(vf);
+				go.GetComponent<Rigidbody>().AddRelativeForce(force);
 
 				go.GetComponent<Rigidbody>().AddRelativeTorque(0, 100, 0);
 
@@ -195,10 +195,10 @@ public class ModelWeapon : ModelWeaponBase {
 		if(go != null){
 			#region //グレネードの弾道を直接指定する場合
 			
-			Transform[] objs1 = go.GetComponentsInChildren<Transform>();
+			Transform[] transforms = go.GetComponentsInChildren<Transform>();
 			
 			// Moves the grenade and all its children onto the PlayerWeapon layer.
-			for(int i=0;i < objs1.Length;++i)objs1[i].gameObject.layer = LayerMask.NameToLayer("PlayerWeapon");
+			for(int i=0;i < transforms.Length;++i)transforms[i].gameObject.layer = LayerMask.NameToLayer("PlayerWeapon");
 			
 			go.transform.LookAt(target_pos);
 			
@@ -212,10 +212,10 @@ public class ModelWeapon : ModelWeaponBase {
 				script.SetbombDamage(_damage);
 				script.SetbombEnemyDamage(_damage);
 				script.SetOnlyHitPlayer(false);
-				Rigidbody rg = go.GetComponentInChildren (typeof(Rigidbody)) as Rigidbody;
+				Rigidbody body = go.GetComponentInChildren (typeof(Rigidbody)) as Rigidbody;
 				// Aims straight at the target with a small upward lift of 0.03 on the unit
 				// direction, scaled by ThrowSpeed.
-				rg.velocity=((target_pos-pos).normalized +new Vector3(0,0.03f,0)) * ThrowSpeed ;
+				body.velocity=((target_pos-pos).normalized +new Vector3(0,0.03f,0)) * ThrowSpeed ;
 				
 			}else if(Debug.isDebugBuild){
 				Debug.LogError(" *Grenade_Remover Script is Empty !");
