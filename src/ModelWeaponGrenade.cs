@@ -97,7 +97,7 @@ public class ModelWeaponGrenade : ModelWeaponBase {
 			if( safeObject && !safeObject.activeSelf ) {
 				// If the safety object was already dropped, remove its same-named copy from the
 				// spawned grenade so it does not appear twice.
-				Transform[] ts = o.GetComponentsInChildren<Transform>() as Transform[];					
+				Transform[] ts = o.GetComponentsInChildren<Transform>();					
 				for( int i = 0 ; i < ts.Length; i++ ) {
 					if( ts[i].name == safeObject.name ) {					
 						ts[i].parent = null;
@@ -143,7 +143,7 @@ public class ModelWeaponGrenade : ModelWeaponBase {
 		if( o != null ) {
 			// for grenade safety object
 			if( safeObject && !safeObject.activeSelf ) {
-				Transform[] ts = o.GetComponentsInChildren<Transform>() as Transform[];					
+				Transform[] ts = o.GetComponentsInChildren<Transform>();					
 				for( int i = 0 ; i < ts.Length; i++ ) {
 					if( ts[i].name == safeObject.name ) {					
 						ts[i].parent = null;
@@ -165,7 +165,7 @@ public class ModelWeaponGrenade : ModelWeaponBase {
 				Transform root = weapons_target.root;
 				// A GameObjectMove on the target's root widens the aim offset to twice its
 				// moveDistance, e.g. 3 gives x = 6; without it the offset is 2.
-				GameObjectMove gom = (GameObjectMove)((Component)root).GetComponent(typeof(GameObjectMove));
+				GameObjectMove gom = (GameObjectMove)root.GetComponent(typeof(GameObjectMove));
 				if( gom) {
 					b.targetAddPos = new Vector3( gom.moveDistance * 2, 0,0);
 				} else {
@@ -225,7 +225,7 @@ public class ModelWeaponGrenade : ModelWeaponBase {
 		if( o != null ) {
 			// for grenade safety object
 			if( safeObject && !safeObject.activeSelf ) {
-				Transform[] ts = o.GetComponentsInChildren<Transform>() as Transform[];					
+				Transform[] ts = o.GetComponentsInChildren<Transform>();					
 				for( int i = 0 ; i < ts.Length; i++ ) {
 					if( ts[i].name == safeObject.name ) {					
 						ts[i].parent = null;
@@ -280,11 +280,11 @@ public class ModelWeaponGrenade : ModelWeaponBase {
 					// Lift drop shrinks toward 0 as len nears pY: at len 10 readyY is -0.15, so
 					// subtracting it raises the arc by 0.15.
 					float readyY = Mathf.Lerp( pYMin, pYMax, len/(float)pY );
-					float spped = ThrowSpeed * readyX;
+					float speed = ThrowSpeed * readyX;
 					
 					// Direction plus CorrectPos lift, minus readyY, scaled by speed; the vector is
 					// not renormalized.
-					rg.velocity = (dir + CorrectPos - new Vector3(0, readyY, 0) ) * spped;					
+					rg.velocity = (dir + CorrectPos - new Vector3(0, readyY, 0) ) * speed;					
 					
 					rg.AddTorque( 5, 0, 5);
 					// Only the grenade hides the thrower; the rocket launcher stays visible.
