@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class WeaponsManager : MonoBehaviour
@@ -534,7 +533,7 @@ public class WeaponsManager : MonoBehaviour
 
 		if (objlayer == LayerMask.NameToLayer("Enemy") || objlayer == LayerMask.NameToLayer("Hostage") || objlayer == LayerMask.NameToLayer("RangeTarget"))
 		{
-			hp = obj.GetComponent<ModelHP>() as ModelHP;
+			hp = obj.GetComponent<ModelHP>();
 			if (hp != null)
 			{
 				// A model already flagged as hit ignores further hits and returns the empty
@@ -866,10 +865,10 @@ public class WeaponsManager : MonoBehaviour
 						effect = UnityEngine.MonoBehaviour.Instantiate(bulletMark, hit.point, Quaternion.FromToRotation(Vector3.forward, -hit.normal)) as GameObject;
 						if (effect != null)
 						{
-							BulletMarks _remcom = effect.GetComponent(typeof(BulletMarks)) as BulletMarks;
-							if (_remcom != null)
+							BulletMarks _marks = effect.GetComponent(typeof(BulletMarks)) as BulletMarks;
+							if (_marks != null)
 							{
-								_remcom.GenerateDecal(type, hit.collider.gameObject);
+								_marks.GenerateDecal(type, hit.collider.gameObject);
 							}
 							else
 							{
@@ -908,7 +907,7 @@ public class WeaponsManager : MonoBehaviour
 		if (_drop != null)
 		{
 			_drop.transform.LookAt(targetPos);
-			Grenade_Remover _remcom = _drop.GetComponentInChildren<Grenade_Remover>() as Grenade_Remover;
+			Grenade_Remover _remcom = _drop.GetComponentInChildren<Grenade_Remover>();
 			if (_remcom != null)
 			{
 				_remcom.SetbombDamage(damage);
