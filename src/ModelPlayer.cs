@@ -555,7 +555,7 @@ public class ModelPlayer : MonoBehaviour {
 		}
 		
 		string			_name	=LevelData.getItemDataPrefabName(equip_kind, equip_idx);
-		// The prefab name is compared with the instance name, which line 513 sets to match, so
+		// The prefab name is compared with the instance name, which is set below to match, so
 		// re-equipping the same weapon is skipped.
 		if (equip_kind == weaponMode && weaponGOs[equip_kind].name == _name)	return;
 		
