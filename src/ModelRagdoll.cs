@@ -65,7 +65,7 @@ public class ModelRagdoll : MonoBehaviour
 			nDead.ragdollRigidbody = new Rigidbody[arr.length];
 			for (i = 0; i < arr.length; i++)
 			{
-				nDead.ragdollRigidbody[i] = System.Convert.ChangeType(arr[i],typeof(Rigidbody)) as Rigidbody;
+				nDead.ragdollRigidbody[i] = arr[i] as Rigidbody;
 			}
 		}
 
