@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang;
 
 /// <summary>
 /// bipName is a bone name. pos is local to that bone, and rotation holds Euler angles in degrees.

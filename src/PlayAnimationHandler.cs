@@ -2,8 +2,6 @@ using System;
 
 using UnityEngine;
 
-using Paladin;
-
 /// <summary>
 /// This ties an animation name to a list of clip names.
 /// </summary>
