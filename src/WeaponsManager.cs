@@ -802,23 +802,10 @@ public class WeaponsManager : MonoBehaviour
 			}
 			if(Debug.isDebugBuild)Debug.Log("    Hit - DamageNum:" + _dmg + " , retReduce : " + retreduce + " , name:" + hit.transform.name + " , head_damage_rate : " + head_damage_rate);
 
-			bool _isForceDodgeLock = false;
-			if (hit_fly_pow >= 100 )
-			{
-				_isForceDodgeLock = true;
-			}
-			bool isHitForced = false;
+			bool _isForceDodgeLock = hit_fly_pow >= 100;
 			// Hostage and RangeTarget hits are forced. Only non-forced hits count in _Ret[2] and
 			// stop the shot through _Ret[1].
-			isHitForced = objlayer == LayerMask.NameToLayer("Hostage");
-			if (!isHitForced)
-			{
-				isHitForced = objlayer == LayerMask.NameToLayer("Hostage");
-			}
-			if (!isHitForced)
-			{
-				isHitForced = LayerMask.NameToLayer("RangeTarget") == objlayer;
-			}
+			bool isHitForced = objlayer == LayerMask.NameToLayer("Hostage") || LayerMask.NameToLayer("RangeTarget") == objlayer;
 			// hp was looked up for these layers above. A null ModelHP on an Enemy or Hostage layer
 			// already throws earlier, at getHP.
 			if (hp.applyDamage(_dmg, !isHitForced, (isHitHead ? HurtKind.HeadShot : HurtKind.Gun), hit_fly_pow, 0.5f, hit.point, _isForceDodgeLock))
