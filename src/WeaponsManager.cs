@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class WeaponsManager : MonoBehaviour
@@ -534,7 +533,7 @@ public class WeaponsManager : MonoBehaviour
 
 		if (objlayer == LayerMask.NameToLayer("Enemy") || objlayer == LayerMask.NameToLayer("Hostage") || objlayer == LayerMask.NameToLayer("RangeTarget"))
 		{
-			hp = obj.GetComponent<ModelHP>() as ModelHP;
+			hp = obj.GetComponent<ModelHP>();
 			if (hp != null)
 			{
 				// A model already flagged as hit ignores further hits and returns the empty
@@ -803,23 +802,10 @@ public class WeaponsManager : MonoBehaviour
 			}
 			if(Debug.isDebugBuild)Debug.Log("    Hit - DamageNum:" + _dmg + " , retReduce : " + retreduce + " , name:" + hit.transform.name + " , head_damage_rate : " + head_damage_rate);
 
-			bool _isForceDodgeLock = false;
-			if (hit_fly_pow >= 100 )
-			{
-				_isForceDodgeLock = true;
-			}
-			bool isHitForced = false;
+			bool _isForceDodgeLock = hit_fly_pow >= 100;
 			// Hostage and RangeTarget hits are forced. Only non-forced hits count in _Ret[2] and
 			// stop the shot through _Ret[1].
-			isHitForced = objlayer == LayerMask.NameToLayer("Hostage");
-			if (!isHitForced)
-			{
-				isHitForced = objlayer == LayerMask.NameToLayer("Hostage");
-			}
-			if (!isHitForced)
-			{
-				isHitForced = LayerMask.NameToLayer("RangeTarget") == objlayer;
-			}
+			bool isHitForced = objlayer == LayerMask.NameToLayer("Hostage") || LayerMask.NameToLayer("RangeTarget") == objlayer;
 			// hp was looked up for these layers above. A null ModelHP on an Enemy or Hostage layer
 			// already throws earlier, at getHP.
 			if (hp.applyDamage(_dmg, !isHitForced, (isHitHead ? HurtKind.HeadShot : HurtKind.Gun), hit_fly_pow, 0.5f, hit.point, _isForceDodgeLock))
@@ -866,10 +852,10 @@ public class WeaponsManager : MonoBehaviour
 						effect = UnityEngine.MonoBehaviour.Instantiate(bulletMark, hit.point, Quaternion.FromToRotation(Vector3.forward, -hit.normal)) as GameObject;
 						if (effect != null)
 						{
-							BulletMarks _remcom = effect.GetComponent(typeof(BulletMarks)) as BulletMarks;
-							if (_remcom != null)
+							BulletMarks _marks = effect.GetComponent(typeof(BulletMarks)) as BulletMarks;
+							if (_marks != null)
 							{
-								_remcom.GenerateDecal(type, hit.collider.gameObject);
+								_marks.GenerateDecal(type, hit.collider.gameObject);
 							}
 							else
 							{
@@ -908,7 +894,7 @@ public class WeaponsManager : MonoBehaviour
 		if (_drop != null)
 		{
 			_drop.transform.LookAt(targetPos);
-			Grenade_Remover _remcom = _drop.GetComponentInChildren<Grenade_Remover>() as Grenade_Remover;
+			Grenade_Remover _remcom = _drop.GetComponentInChildren<Grenade_Remover>();
 			if (_remcom != null)
 			{
 				_remcom.SetbombDamage(damage);
