@@ -533,24 +533,20 @@ public class InputControl : MonoBehaviour
 			
 			// Converts screen pixels to NGUI local units: shift to a centred origin, then scale. Y
 			// scale is used for both axes so the sprite is not stretched.
-			float width_tmp = (guiJoystick_pixelInset.x + NGUI_Offset.x) * NGUI_ScaleY;
 			Vector3 position_tmp_x = guiJoystick.transform.localPosition;
-			position_tmp_x.x = width_tmp;
+			position_tmp_x.x = (guiJoystick_pixelInset.x + NGUI_Offset.x) * NGUI_ScaleY;
 			guiJoystick.transform.localPosition = position_tmp_x;
 			
-			float height_tmp = (guiJoystick_pixelInset.y + NGUI_Offset.y) * NGUI_ScaleY;
 			Vector3 position_tmp_y = guiJoystick.transform.localPosition;
-			position_tmp_y.y = height_tmp;
+			position_tmp_y.y = (guiJoystick_pixelInset.y + NGUI_Offset.y) * NGUI_ScaleY;
 			guiJoystick.transform.localPosition = position_tmp_y;
 			
-			float width_tmp2 = guiJoystick_pixelInset.width * NGUI_ScaleY;
 			Vector3 scale_tmp_width = guiJoystick.transform.localScale;
-			scale_tmp_width.x = width_tmp2;
+			scale_tmp_width.x = guiJoystick_pixelInset.width * NGUI_ScaleY;
 			guiJoystick.transform.localScale = scale_tmp_width;
 			
-			float height_tmp2= guiJoystick_pixelInset.height * NGUI_ScaleY;
 			Vector3 scale_tmp_height = guiJoystick.transform.localScale;
-			scale_tmp_height.y = height_tmp2;
+			scale_tmp_height.y = guiJoystick_pixelInset.height * NGUI_ScaleY;
 			guiJoystick.transform.localScale = scale_tmp_height;
 			
 			if (Debug.isDebugBuild) Debug.Log ("setControlMode guiJoystick_pixelInset = " + guiJoystick_pixelInset);
@@ -579,22 +575,18 @@ public class InputControl : MonoBehaviour
 			
 			// Relative mode needs no panel, so it shrinks to a 1x1 rect at the origin.
 			guiJoystick_pixelInset = new Rect(0, 0, 1, 1);
-			int tmpZero = 0;
 			Vector3 position_tmp_x = guiJoystick.transform.localPosition;
-			position_tmp_x.x = tmpZero;
+			position_tmp_x.x = 0;
 			guiJoystick.transform.localPosition = position_tmp_x;
-			tmpZero = 0;
 			Vector3 position_tmp_y = guiJoystick.transform.localPosition;
-			position_tmp_y.y = tmpZero;
+			position_tmp_y.y = 0;
 			guiJoystick.transform.localPosition = position_tmp_y;
 
-			int width_tmp = 1;
 			Vector3 scale_tmp_width = guiJoystick.transform.localScale;
-			scale_tmp_width.x = width_tmp;
+			scale_tmp_width.x = 1;
 			guiJoystick.transform.localScale = scale_tmp_width;
-			int height_tmp= 1;
 			Vector3 scale_tmp_height = guiJoystick.transform.localScale;
-			scale_tmp_height.y = height_tmp;
+			scale_tmp_height.y = 1;
 			guiJoystick.transform.localScale = scale_tmp_height;
 
 			if (xplayInput != null)
@@ -1985,9 +1977,8 @@ public class InputControl : MonoBehaviour
 	
 	public virtual void setAimVisible()
 	{	
-		bool isforcehide = true;
 		// While paused, visibility is left alone.
-		if(isPause==isforcehide)	return;
+		if(isPause)	return;
 		if(sniperCamera)
 		{
 			sniperCamera.enabled = isSniperMode;
@@ -2032,7 +2023,6 @@ public class InputControl : MonoBehaviour
 	
 	public virtual void setAimPosition(Vector2 aimPivot)
 	{
-		bool fk = true;
 		if (isSniperMode)
 		{
 			// The sniper view's centre is clamped so the whole sniper viewport stays on screen.
@@ -2042,38 +2032,32 @@ public class InputControl : MonoBehaviour
 			aimPivot = fixAimPosition(aimPivot, new Rect(sniperCamera.pixelRect.width / 2, sniperCamera.pixelRect.height / 2,
 				Screen.width - (sniperCamera.pixelRect.width / 2), Screen.height - (sniperCamera.pixelRect.height / 2)));
 			
-			float width_tmp = (aimPivot.x + NGUI_Offset.x)*NGUI_ScaleY;
 			Vector3 position_tmp_x = sniperAimCurser.transform.localPosition;
-			position_tmp_x.x = width_tmp;
+			position_tmp_x.x = (aimPivot.x + NGUI_Offset.x)*NGUI_ScaleY;
 			sniperAimCurser.transform.localPosition = position_tmp_x;
 			
-			float height_tmp = (aimPivot.y + NGUI_Offset.y)*NGUI_ScaleY;
 			Vector3 position_tmp_y = sniperAimCurser.transform.localPosition;
-			position_tmp_y.y = height_tmp;
+			position_tmp_y.y = (aimPivot.y + NGUI_Offset.y)*NGUI_ScaleY;
 			sniperAimCurser.transform.localPosition = position_tmp_y;
 			
 			// according Camera width position
-			float widthSniperCommer_tmp = aimPivot.x - (sniperCamera.pixelRect.width/2);
 			Rect position_Camera_tmp = sniperCamera.pixelRect;
-			position_Camera_tmp.x = widthSniperCommer_tmp;
+			position_Camera_tmp.x = aimPivot.x - (sniperCamera.pixelRect.width/2);
 			sniperCamera.pixelRect = position_Camera_tmp;
 			
-			float heightSniperCommer_tmp = aimPivot.y - (sniperCamera.pixelRect.height/2);
 			Rect position_Camera_y = sniperCamera.pixelRect;
-			position_Camera_y.y = heightSniperCommer_tmp;
+			position_Camera_y.y = aimPivot.y - (sniperCamera.pixelRect.height/2);
 			sniperCamera.pixelRect = position_Camera_y;
 			
 			// to Ngui
-			Vector3 worldSniperCommerPosition = Camera.main.ScreenToWorldPoint(new Vector3(aimPivot.x, aimPivot.y, (float)sniperDummy_Z));
+			Vector3 worldAimPosition = Camera.main.ScreenToWorldPoint(new Vector3(aimPivot.x, aimPivot.y, (float)sniperDummy_Z));
 			
-			float width_tmp2 = worldSniperCommerPosition.x;
 			Vector3 position_tmp2_x = sniperDummy.transform.position;
-			position_tmp2_x.x = width_tmp2;
+			position_tmp2_x.x = worldAimPosition.x;
 			sniperDummy.transform.position = position_tmp2_x;
 			
-			float height_tmp2 = worldSniperCommerPosition.y;
 			Vector3 position_tmp2_y = sniperDummy.transform.position;
-			position_tmp2_y.y = height_tmp2;
+			position_tmp2_y.y = worldAimPosition.y;
 			sniperDummy.transform.position = position_tmp2_y;
 			
 			// The sniper camera looks at the dummy, which is placed at the aim point at the stored
@@ -2087,7 +2071,7 @@ public class InputControl : MonoBehaviour
 			if(controlMode == Game_Control.Relative)
 				aimPivot = fixAimPosition(aimPivot, new Rect(0, 0, Screen.width, Screen.height));
 			else if ( xplayInput != null )
-				if ( xplayInput.GetStickDownState() == fk || xplayInput.GetMoveDirectionState() == fk )
+				if ( xplayInput.GetStickDownState() || xplayInput.GetMoveDirectionState() )
 					aimPivot = fixAimPosition(aimPivot, new Rect(0, 0, Screen.width, Screen.height));
 			
 				
