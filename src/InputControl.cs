@@ -1272,12 +1272,11 @@ public class InputControl : MonoBehaviour
 		case RuntimePlatform.OSXEditor:
 		case RuntimePlatform.WindowsEditor:
 		{
-			Vector2 mouseButton;
-			mouseButton = (Vector2)Input.mousePosition;
+			Vector2 mousePosition = (Vector2)Input.mousePosition;
 			// Editor only: the mouse aims directly, and positions outside the screen are ignored.
-			if (mouseButton.x > Screen.width || mouseButton.y > Screen.height)
+			if (mousePosition.x > Screen.width || mousePosition.y > Screen.height)
 				break;
-			setAimPosition (mouseButton);
+			setAimPosition (mousePosition);
 			if (Input.GetKey(KeyCode.Mouse0))
 			{
 				if (isThrowGrenade == false) {
@@ -1487,19 +1486,18 @@ public class InputControl : MonoBehaviour
 		float reloadTime = bulletReloadTime[idx];
 		
 		if (Debug.isDebugBuild) Debug.Log ("reloadTime = " + reloadTime + "   , reload realtime = " + (reloadTime / Time.timeScale) + " , idx:" + idx);
-		float saverealtTime = Time.realtimeSinceStartup;
+		float reloadStartRealtime = Time.realtimeSinceStartup;
 		// Wait time adds up real elapsed time scaled by Time.timeScale, and the loop polls
 		// reloadInterrupt every frame. A weapon switch or a shotgun shot can therefore end it
 		// early.
 		while (reloadInterrupt == false && waitTime < reloadTime)
 		{
-			float save_realtTime = Time.realtimeSinceStartup;
-			var save_time = Time.deltaTime;
-			yield return new WaitForSeconds(save_time);
-			save_realtTime = (Time.realtimeSinceStartup - save_realtTime) * Time.timeScale;
-			waitTime += save_realtTime;
+			float stepRealtime = Time.realtimeSinceStartup;
+			yield return new WaitForSeconds(Time.deltaTime);
+			stepRealtime = (Time.realtimeSinceStartup - stepRealtime) * Time.timeScale;
+			waitTime += stepRealtime;
 		}
-		if (Debug.isDebugBuild) Debug.Log ("realtime = " + (Time.realtimeSinceStartup - saverealtTime));
+		if (Debug.isDebugBuild) Debug.Log ("realtime = " + (Time.realtimeSinceStartup - reloadStartRealtime));
 		
 		reloadAnimation.active = false;
 		
@@ -1739,11 +1737,10 @@ public class InputControl : MonoBehaviour
 			ray = Camera.main.ScreenPointToRay (new Vector2 (fireaim.x + sniperCamera.pixelRect.width/2, fireaim.y + sniperCamera.pixelRect.height/2));
 		else 
 			ray = Camera.main.ScreenPointToRay (new Vector2 (fireaim.x, fireaim.y));
-		RaycastHit[] hits = null;
 		
-		float damage_tmp = power;
+		float powerLeft = power;
 		int[] result = new int[2];
-		hits = Physics.RaycastAll (ray, range, fireLayerMask.value);
+		RaycastHit[] hits = Physics.RaycastAll (ray, range, fireLayerMask.value);
 		System.Array.Sort(hits, new RaycastSorter());
 		
 		for (int i=0; i<hits.Length ; i++)
@@ -1769,20 +1766,18 @@ public class InputControl : MonoBehaviour
 				continue;
 			}
 			
-			int[] tmpResult = new int[3];
-			
-			tmpResult = weaponMgrScript.HitGameObject (hits[i], (int)damage, damage_tmp, powerReduction, damage_rate, 2.0f, (float)hit_Fly_Power);
+			int[] hitResult = weaponMgrScript.HitGameObject (hits[i], (int)damage, powerLeft, powerReduction, damage_rate, 2.0f, (float)hit_Fly_Power);
 			
 			// Penetration. Each target absorbs part of the shot power, and the ray continues
 			// through further hits until the power reaches 0 or below.
-			damage_tmp -= tmpResult[0];
-			result[0] += tmpResult[1];
-			result[1] += tmpResult[2];
+			powerLeft -= hitResult[0];
+			result[0] += hitResult[1];
+			result[1] += hitResult[2];
 			
-			if (damage_tmp <= 0)
+			if (powerLeft <= 0)
 				break;
 		}
-		bool hitFloor = false;
+		bool itemSoundPlayed = false;
 		// A second pass over all hits, including those beyond where damage stopped. Enemy roots
 		// get setIsHit(false), and every ItemHandler hit is reported. Only the first such item
 		// plays its sound.
@@ -1799,9 +1794,9 @@ public class InputControl : MonoBehaviour
 				if (itemHandler != null)
 				{
 				    gameControl.hitItem (itemHandler.setHit (), itemHandler.gameObject, itemHandler.GetMoney ());
-					if (hitFloor == false)
+					if (itemSoundPlayed == false)
 					{
-						hitFloor = true;
+						itemSoundPlayed = true;
 						AudioDynamicObject audioDynamicObj = hits[i].transform.GetComponent ("AudioDynamicObject") as AudioDynamicObject;
 						audioDynamicObj.PlaySound();
 					}
@@ -1818,25 +1813,24 @@ public class InputControl : MonoBehaviour
 			ray = Camera.main.ScreenPointToRay (new Vector2 (sniperCamera.pixelRect.x + sniperCamera.pixelRect.width/2, sniperCamera.pixelRect.y + sniperCamera.pixelRect.height/2));
 		else 
 			ray = Camera.main.ScreenPointToRay (new Vector2 (aimCurserPos.x, aimCurserPos.y));
-		RaycastHit[] hits = null;
 		
-		hits = Physics.RaycastAll (ray, range, fireLayerMask.value);
+		RaycastHit[] hits = Physics.RaycastAll (ray, range, fireLayerMask.value);
 		System.Array.Sort(hits, new RaycastSorter());
 
-		float justS = 0;
+		float hitDistance = 0;
 		for (int i=0; i<hits.Length ; i++)
 		{
 			if (hits[i].distance <= 0) continue;
-			justS = hits[i].distance;
+			hitDistance = hits[i].distance;
 			break;
 		}
 		// Without a hit at positive distance, the throw or rocket target defaults to the end of
 		// the ray at range.
-		if (justS == 0) justS = range;
+		if (hitDistance == 0) hitDistance = range;
 		
 		if(isrocket == false){	// 芭樂
 			if(isCanPlayerThrowGrenade()){	// 不能火箭砲近距離發射
-				playerScript.aniPlayShot((int) damage, ray.GetPoint(justS), isrocket);
+				playerScript.aniPlayShot((int) damage, ray.GetPoint(hitDistance), isrocket);
 			}else{
 				return false;
 			}
@@ -1851,9 +1845,9 @@ public class InputControl : MonoBehaviour
 			if(isCanPlayerFire())	// 不能火箭砲射出去
 			{
 				if (is_gun_grenade)
-					playerScript.aniPlayShotGrenade((int)damage, ray.GetPoint(justS));
+					playerScript.aniPlayShotGrenade((int)damage, ray.GetPoint(hitDistance));
 				else
-					playerScript.aniPlayShot((int) damage, ray.GetPoint(justS), isrocket);
+					playerScript.aniPlayShot((int) damage, ray.GetPoint(hitDistance), isrocket);
 			}
 			else{
 				return false;
