@@ -213,7 +213,7 @@ public class InputControl : MonoBehaviour
 			
 			if (dataIndex != -1)
 			{
-				UITexture weaponImg = ((UIButtonColor)weaponButton[i + WEAPON_BUTTON_A]).tweenTarget.GetComponent(typeof(UITexture)) as UITexture;
+				UITexture weaponImg = weaponButton[i + WEAPON_BUTTON_A].tweenTarget.GetComponent(typeof(UITexture)) as UITexture;
 				weaponImg.mainTexture = Resources.Load ("GUI/btn_" + LevelData.ItemFullData[i][dataIndex][LevelData.ITEM_LARGE_TEXTURE]) as Texture;
 				
 				bulletShootMode[i]		= (int)GetWeaponsData (i, dataIndex, 0);
@@ -486,9 +486,9 @@ public class InputControl : MonoBehaviour
 		if (saveSkillValue[0] != -1)
 		{
 			skillType = (int)LevelData.SkillTypeToDropItemIdx[saveSkillValue[0]];
-			UISprite tmpImg = (UISprite)((UIButtonColor)weaponButton[(int)InputControl.SKILL]).tweenTarget.GetComponent(typeof(UISprite)) as UISprite;
+			UISprite skillImg = weaponButton[SKILL].tweenTarget.GetComponent(typeof(UISprite)) as UISprite;
 			string skillTexture = LevelData.getSkillTexture(saveSkillValue);
-			tmpImg.spriteName		= skillTexture;
+			skillImg.spriteName		= skillTexture;
 			skillMask.spriteName	= skillTexture;
 			skillValue = LevelData.getItemDataSkillDataValue (ConstInstance.getLevelDataEquipmentID (3));
 			// The cooldown length also serves as the denominator of the mask fill.
@@ -496,7 +496,7 @@ public class InputControl : MonoBehaviour
 		}
 		else
 		{
-			weaponButton[(int)InputControl.SKILL].gameObject.active = false;
+			weaponButton[SKILL].gameObject.active = false;
 		}
 		
 		setControlMode ();
