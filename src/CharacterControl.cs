@@ -30,11 +30,11 @@ public class CharacterControl : MonoBehaviour
 	
 	public void Start()
 	{
-		string[] tmp = LevelData.getCharacterData(ConstInstance.getLevelDataEquipmentID(3));
+		string[] characterData = LevelData.getCharacterData(ConstInstance.getLevelDataEquipmentID(3));
 		saveLastKind = 0;
 		saveLastEquipIdx = ConstInstance.getLevelDataEquipmentID(0);
 		saveLastStoreItemIdx = ConstInstance.getEquipmentIndex(0);
-		createCharacterModel(tmp[0], int.Parse(tmp[1]), int.Parse(tmp[2]), 0, saveLastEquipIdx, saveLastStoreItemIdx);
+		createCharacterModel(characterData[0], int.Parse(characterData[1]), int.Parse(characterData[2]), 0, saveLastEquipIdx, saveLastStoreItemIdx);
 		
 		loadObjCnt = 0;
 	}
@@ -206,13 +206,13 @@ public class CharacterControl : MonoBehaviour
 		checkHasModel();
 		
 		// The character instance also counts toward the weapon-cache purge limit.
-		GameObject characterPrefab = (GameObject)Instantiate(Resources.Load("Prefab/npc/" + model_name)); loadObjCnt++;
+		GameObject characterModel = (GameObject)Instantiate(Resources.Load("Prefab/npc/" + model_name)); loadObjCnt++;
 		characterName = model_name;
-		if(characterPrefab != null)
+		if(characterModel != null)
 		{
-			characterObject = characterPrefab;
-			animatorScript = characterPrefab.GetComponent<ModelAnimator>();
-			bodyScript = characterPrefab.GetComponent<ModelBodyAnimator>();
+			characterObject = characterModel;
+			animatorScript = characterModel.GetComponent<ModelAnimator>();
+			bodyScript = characterModel.GetComponent<ModelBodyAnimator>();
 			bodyScript.SetModelIndex(model_idx, texture_idx, LevelData.getWeaponAnimatorDataIndex(equip_kind, equip_idx));
 			bodyScript.isPlayer = true;
 			
@@ -223,19 +223,19 @@ public class CharacterControl : MonoBehaviour
 				Destroy(bodyScript.npcCollider.gameObject);
 				bodyScript.npcCollider = null;
 			}
-			CharacterController tmpCC = characterPrefab.GetComponent<CharacterController>();
+			CharacterController tmpCC = characterModel.GetComponent<CharacterController>();
 			if(tmpCC) Destroy(tmpCC);
-			ModelHP tmpMHP = characterPrefab.GetComponent<ModelHP>();
+			ModelHP tmpMHP = characterModel.GetComponent<ModelHP>();
 			if(tmpMHP) Destroy(tmpMHP);
-			AudioDynamicObjectOnEnemy tmpAoE = characterPrefab.GetComponent<AudioDynamicObjectOnEnemy>();
+			AudioDynamicObjectOnEnemy tmpAoE = characterModel.GetComponent<AudioDynamicObjectOnEnemy>();
 			if(tmpAoE) Destroy(tmpAoE);
 			
 			// #### Set Model position
-			characterPrefab.transform.parent = this.transform;
-			characterPrefab.transform.localPosition = Vector3.zero;
-			characterPrefab.transform.localRotation = Quaternion.identity;
+			characterModel.transform.parent = this.transform;
+			characterModel.transform.localPosition = Vector3.zero;
+			characterModel.transform.localRotation = Quaternion.identity;
 			
-			return characterPrefab;
+			return characterModel;
 		}
 		else
 		{
