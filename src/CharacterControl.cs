@@ -65,7 +65,7 @@ public class CharacterControl : MonoBehaviour
 	//===
 	public virtual IEnumerator setAnimatoriVictory()
 	{
-		actState = 1;
+		actState = CC_IDLE;
 		// A negative counter holds off the random act switching for 8 to 13 seconds, so the
 		// victory pose is not cut short.
 		timeToChangeActCnt = Random.Range(-10f,-5f);
