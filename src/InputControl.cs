@@ -1731,7 +1731,7 @@ public class InputControl : MonoBehaviour
 
 
 	public virtual int[] FireOneShot (Vector2 fireaim, float range, float force, float damage, float power, float powerReduction, int hit_Fly_Power, float damage_rate) {
-		Ray ray = new Ray();
+		Ray ray;
 		
 		if (isSniperMode)
 			ray = Camera.main.ScreenPointToRay (new Vector2 (fireaim.x + sniperCamera.pixelRect.width/2, fireaim.y + sniperCamera.pixelRect.height/2));
@@ -1808,7 +1808,7 @@ public class InputControl : MonoBehaviour
 	}
 	
 	public virtual bool FireOneShot (float range, float force, float damage, bool isrocket, bool is_gun_grenade) {
-		Ray ray = new Ray();
+		Ray ray;
 		if (isSniperMode)
 			ray = Camera.main.ScreenPointToRay (new Vector2 (sniperCamera.pixelRect.x + sniperCamera.pixelRect.width/2, sniperCamera.pixelRect.y + sniperCamera.pixelRect.height/2));
 		else 
