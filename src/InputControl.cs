@@ -213,7 +213,7 @@ public class InputControl : MonoBehaviour
 			
 			if (dataIndex != -1)
 			{
-				UITexture weaponImg = ((UIButtonColor)weaponButton[i + WEAPON_BUTTON_A]).tweenTarget.GetComponent(typeof(UITexture)) as UITexture;
+				UITexture weaponImg = weaponButton[i + WEAPON_BUTTON_A].tweenTarget.GetComponent(typeof(UITexture)) as UITexture;
 				weaponImg.mainTexture = Resources.Load ("GUI/btn_" + LevelData.ItemFullData[i][dataIndex][LevelData.ITEM_LARGE_TEXTURE]) as Texture;
 				
 				bulletShootMode[i]		= (int)GetWeaponsData (i, dataIndex, 0);
@@ -486,9 +486,9 @@ public class InputControl : MonoBehaviour
 		if (saveSkillValue[0] != -1)
 		{
 			skillType = (int)LevelData.SkillTypeToDropItemIdx[saveSkillValue[0]];
-			UISprite tmpImg = (UISprite)((UIButtonColor)weaponButton[(int)InputControl.SKILL]).tweenTarget.GetComponent(typeof(UISprite)) as UISprite;
+			UISprite skillImg = weaponButton[SKILL].tweenTarget.GetComponent(typeof(UISprite)) as UISprite;
 			string skillTexture = LevelData.getSkillTexture(saveSkillValue);
-			tmpImg.spriteName		= skillTexture;
+			skillImg.spriteName		= skillTexture;
 			skillMask.spriteName	= skillTexture;
 			skillValue = LevelData.getItemDataSkillDataValue (ConstInstance.getLevelDataEquipmentID (3));
 			// The cooldown length also serves as the denominator of the mask fill.
@@ -496,7 +496,7 @@ public class InputControl : MonoBehaviour
 		}
 		else
 		{
-			weaponButton[(int)InputControl.SKILL].gameObject.active = false;
+			weaponButton[SKILL].gameObject.active = false;
 		}
 		
 		setControlMode ();
@@ -533,24 +533,20 @@ public class InputControl : MonoBehaviour
 			
 			// Converts screen pixels to NGUI local units: shift to a centred origin, then scale. Y
 			// scale is used for both axes so the sprite is not stretched.
-			float width_tmp = (guiJoystick_pixelInset.x + NGUI_Offset.x) * NGUI_ScaleY;
 			Vector3 position_tmp_x = guiJoystick.transform.localPosition;
-			position_tmp_x.x = width_tmp;
+			position_tmp_x.x = (guiJoystick_pixelInset.x + NGUI_Offset.x) * NGUI_ScaleY;
 			guiJoystick.transform.localPosition = position_tmp_x;
 			
-			float height_tmp = (guiJoystick_pixelInset.y + NGUI_Offset.y) * NGUI_ScaleY;
 			Vector3 position_tmp_y = guiJoystick.transform.localPosition;
-			position_tmp_y.y = height_tmp;
+			position_tmp_y.y = (guiJoystick_pixelInset.y + NGUI_Offset.y) * NGUI_ScaleY;
 			guiJoystick.transform.localPosition = position_tmp_y;
 			
-			float width_tmp2 = guiJoystick_pixelInset.width * NGUI_ScaleY;
 			Vector3 scale_tmp_width = guiJoystick.transform.localScale;
-			scale_tmp_width.x = width_tmp2;
+			scale_tmp_width.x = guiJoystick_pixelInset.width * NGUI_ScaleY;
 			guiJoystick.transform.localScale = scale_tmp_width;
 			
-			float height_tmp2= guiJoystick_pixelInset.height * NGUI_ScaleY;
 			Vector3 scale_tmp_height = guiJoystick.transform.localScale;
-			scale_tmp_height.y = height_tmp2;
+			scale_tmp_height.y = guiJoystick_pixelInset.height * NGUI_ScaleY;
 			guiJoystick.transform.localScale = scale_tmp_height;
 			
 			if (Debug.isDebugBuild) Debug.Log ("setControlMode guiJoystick_pixelInset = " + guiJoystick_pixelInset);
@@ -579,22 +575,18 @@ public class InputControl : MonoBehaviour
 			
 			// Relative mode needs no panel, so it shrinks to a 1x1 rect at the origin.
 			guiJoystick_pixelInset = new Rect(0, 0, 1, 1);
-			int tmpZero = 0;
 			Vector3 position_tmp_x = guiJoystick.transform.localPosition;
-			position_tmp_x.x = tmpZero;
+			position_tmp_x.x = 0;
 			guiJoystick.transform.localPosition = position_tmp_x;
-			tmpZero = 0;
 			Vector3 position_tmp_y = guiJoystick.transform.localPosition;
-			position_tmp_y.y = tmpZero;
+			position_tmp_y.y = 0;
 			guiJoystick.transform.localPosition = position_tmp_y;
 
-			int width_tmp = 1;
 			Vector3 scale_tmp_width = guiJoystick.transform.localScale;
-			scale_tmp_width.x = width_tmp;
+			scale_tmp_width.x = 1;
 			guiJoystick.transform.localScale = scale_tmp_width;
-			int height_tmp= 1;
 			Vector3 scale_tmp_height = guiJoystick.transform.localScale;
-			scale_tmp_height.y = height_tmp;
+			scale_tmp_height.y = 1;
 			guiJoystick.transform.localScale = scale_tmp_height;
 
 			if (xplayInput != null)
@@ -1280,12 +1272,11 @@ public class InputControl : MonoBehaviour
 		case RuntimePlatform.OSXEditor:
 		case RuntimePlatform.WindowsEditor:
 		{
-			Vector2 mouseButton;
-			mouseButton = (Vector2)Input.mousePosition;
+			Vector2 mousePosition = (Vector2)Input.mousePosition;
 			// Editor only: the mouse aims directly, and positions outside the screen are ignored.
-			if (mouseButton.x > Screen.width || mouseButton.y > Screen.height)
+			if (mousePosition.x > Screen.width || mousePosition.y > Screen.height)
 				break;
-			setAimPosition (mouseButton);
+			setAimPosition (mousePosition);
 			if (Input.GetKey(KeyCode.Mouse0))
 			{
 				if (isThrowGrenade == false) {
@@ -1495,19 +1486,18 @@ public class InputControl : MonoBehaviour
 		float reloadTime = bulletReloadTime[idx];
 		
 		if (Debug.isDebugBuild) Debug.Log ("reloadTime = " + reloadTime + "   , reload realtime = " + (reloadTime / Time.timeScale) + " , idx:" + idx);
-		float saverealtTime = Time.realtimeSinceStartup;
+		float reloadStartRealtime = Time.realtimeSinceStartup;
 		// Wait time adds up real elapsed time scaled by Time.timeScale, and the loop polls
 		// reloadInterrupt every frame. A weapon switch or a shotgun shot can therefore end it
 		// early.
 		while (reloadInterrupt == false && waitTime < reloadTime)
 		{
-			float save_realtTime = Time.realtimeSinceStartup;
-			var save_time = Time.deltaTime;
-			yield return new WaitForSeconds(save_time);
-			save_realtTime = (Time.realtimeSinceStartup - save_realtTime) * Time.timeScale;
-			waitTime += save_realtTime;
+			float stepRealtime = Time.realtimeSinceStartup;
+			yield return new WaitForSeconds(Time.deltaTime);
+			stepRealtime = (Time.realtimeSinceStartup - stepRealtime) * Time.timeScale;
+			waitTime += stepRealtime;
 		}
-		if (Debug.isDebugBuild) Debug.Log ("realtime = " + (Time.realtimeSinceStartup - saverealtTime));
+		if (Debug.isDebugBuild) Debug.Log ("realtime = " + (Time.realtimeSinceStartup - reloadStartRealtime));
 		
 		reloadAnimation.active = false;
 		
@@ -1741,17 +1731,16 @@ public class InputControl : MonoBehaviour
 
 
 	public virtual int[] FireOneShot (Vector2 fireaim, float range, float force, float damage, float power, float powerReduction, int hit_Fly_Power, float damage_rate) {
-		Ray ray = new Ray();
+		Ray ray;
 		
 		if (isSniperMode)
 			ray = Camera.main.ScreenPointToRay (new Vector2 (fireaim.x + sniperCamera.pixelRect.width/2, fireaim.y + sniperCamera.pixelRect.height/2));
 		else 
 			ray = Camera.main.ScreenPointToRay (new Vector2 (fireaim.x, fireaim.y));
-		RaycastHit[] hits = null;
 		
-		float damage_tmp = power;
+		float powerLeft = power;
 		int[] result = new int[2];
-		hits = Physics.RaycastAll (ray, range, fireLayerMask.value);
+		RaycastHit[] hits = Physics.RaycastAll (ray, range, fireLayerMask.value);
 		System.Array.Sort(hits, new RaycastSorter());
 		
 		for (int i=0; i<hits.Length ; i++)
@@ -1777,20 +1766,18 @@ public class InputControl : MonoBehaviour
 				continue;
 			}
 			
-			int[] tmpResult = new int[3];
-			
-			tmpResult = weaponMgrScript.HitGameObject (hits[i], (int)damage, damage_tmp, powerReduction, damage_rate, 2.0f, (float)hit_Fly_Power);
+			int[] hitResult = weaponMgrScript.HitGameObject (hits[i], (int)damage, powerLeft, powerReduction, damage_rate, 2.0f, (float)hit_Fly_Power);
 			
 			// Penetration. Each target absorbs part of the shot power, and the ray continues
 			// through further hits until the power reaches 0 or below.
-			damage_tmp -= tmpResult[0];
-			result[0] += tmpResult[1];
-			result[1] += tmpResult[2];
+			powerLeft -= hitResult[0];
+			result[0] += hitResult[1];
+			result[1] += hitResult[2];
 			
-			if (damage_tmp <= 0)
+			if (powerLeft <= 0)
 				break;
 		}
-		bool hitFloor = false;
+		bool itemSoundPlayed = false;
 		// A second pass over all hits, including those beyond where damage stopped. Enemy roots
 		// get setIsHit(false), and every ItemHandler hit is reported. Only the first such item
 		// plays its sound.
@@ -1807,9 +1794,9 @@ public class InputControl : MonoBehaviour
 				if (itemHandler != null)
 				{
 				    gameControl.hitItem (itemHandler.setHit (), itemHandler.gameObject, itemHandler.GetMoney ());
-					if (hitFloor == false)
+					if (itemSoundPlayed == false)
 					{
-						hitFloor = true;
+						itemSoundPlayed = true;
 						AudioDynamicObject audioDynamicObj = hits[i].transform.GetComponent ("AudioDynamicObject") as AudioDynamicObject;
 						audioDynamicObj.PlaySound();
 					}
@@ -1821,30 +1808,29 @@ public class InputControl : MonoBehaviour
 	}
 	
 	public virtual bool FireOneShot (float range, float force, float damage, bool isrocket, bool is_gun_grenade) {
-		Ray ray = new Ray();
+		Ray ray;
 		if (isSniperMode)
 			ray = Camera.main.ScreenPointToRay (new Vector2 (sniperCamera.pixelRect.x + sniperCamera.pixelRect.width/2, sniperCamera.pixelRect.y + sniperCamera.pixelRect.height/2));
 		else 
 			ray = Camera.main.ScreenPointToRay (new Vector2 (aimCurserPos.x, aimCurserPos.y));
-		RaycastHit[] hits = null;
 		
-		hits = Physics.RaycastAll (ray, range, fireLayerMask.value);
+		RaycastHit[] hits = Physics.RaycastAll (ray, range, fireLayerMask.value);
 		System.Array.Sort(hits, new RaycastSorter());
 
-		float justS = 0;
+		float hitDistance = 0;
 		for (int i=0; i<hits.Length ; i++)
 		{
 			if (hits[i].distance <= 0) continue;
-			justS = hits[i].distance;
+			hitDistance = hits[i].distance;
 			break;
 		}
 		// Without a hit at positive distance, the throw or rocket target defaults to the end of
 		// the ray at range.
-		if (justS == 0) justS = range;
+		if (hitDistance == 0) hitDistance = range;
 		
 		if(isrocket == false){	// 芭樂
 			if(isCanPlayerThrowGrenade()){	// 不能火箭砲近距離發射
-				playerScript.aniPlayShot((int) damage, ray.GetPoint(justS), isrocket);
+				playerScript.aniPlayShot((int) damage, ray.GetPoint(hitDistance), isrocket);
 			}else{
 				return false;
 			}
@@ -1859,9 +1845,9 @@ public class InputControl : MonoBehaviour
 			if(isCanPlayerFire())	// 不能火箭砲射出去
 			{
 				if (is_gun_grenade)
-					playerScript.aniPlayShotGrenade((int)damage, ray.GetPoint(justS));
+					playerScript.aniPlayShotGrenade((int)damage, ray.GetPoint(hitDistance));
 				else
-					playerScript.aniPlayShot((int) damage, ray.GetPoint(justS), isrocket);
+					playerScript.aniPlayShot((int) damage, ray.GetPoint(hitDistance), isrocket);
 			}
 			else{
 				return false;
@@ -1985,9 +1971,8 @@ public class InputControl : MonoBehaviour
 	
 	public virtual void setAimVisible()
 	{	
-		bool isforcehide = true;
 		// While paused, visibility is left alone.
-		if(isPause==isforcehide)	return;
+		if(isPause)	return;
 		if(sniperCamera)
 		{
 			sniperCamera.enabled = isSniperMode;
@@ -2032,7 +2017,6 @@ public class InputControl : MonoBehaviour
 	
 	public virtual void setAimPosition(Vector2 aimPivot)
 	{
-		bool fk = true;
 		if (isSniperMode)
 		{
 			// The sniper view's centre is clamped so the whole sniper viewport stays on screen.
@@ -2042,38 +2026,32 @@ public class InputControl : MonoBehaviour
 			aimPivot = fixAimPosition(aimPivot, new Rect(sniperCamera.pixelRect.width / 2, sniperCamera.pixelRect.height / 2,
 				Screen.width - (sniperCamera.pixelRect.width / 2), Screen.height - (sniperCamera.pixelRect.height / 2)));
 			
-			float width_tmp = (aimPivot.x + NGUI_Offset.x)*NGUI_ScaleY;
 			Vector3 position_tmp_x = sniperAimCurser.transform.localPosition;
-			position_tmp_x.x = width_tmp;
+			position_tmp_x.x = (aimPivot.x + NGUI_Offset.x)*NGUI_ScaleY;
 			sniperAimCurser.transform.localPosition = position_tmp_x;
 			
-			float height_tmp = (aimPivot.y + NGUI_Offset.y)*NGUI_ScaleY;
 			Vector3 position_tmp_y = sniperAimCurser.transform.localPosition;
-			position_tmp_y.y = height_tmp;
+			position_tmp_y.y = (aimPivot.y + NGUI_Offset.y)*NGUI_ScaleY;
 			sniperAimCurser.transform.localPosition = position_tmp_y;
 			
 			// according Camera width position
-			float widthSniperCommer_tmp = aimPivot.x - (sniperCamera.pixelRect.width/2);
 			Rect position_Camera_tmp = sniperCamera.pixelRect;
-			position_Camera_tmp.x = widthSniperCommer_tmp;
+			position_Camera_tmp.x = aimPivot.x - (sniperCamera.pixelRect.width/2);
 			sniperCamera.pixelRect = position_Camera_tmp;
 			
-			float heightSniperCommer_tmp = aimPivot.y - (sniperCamera.pixelRect.height/2);
 			Rect position_Camera_y = sniperCamera.pixelRect;
-			position_Camera_y.y = heightSniperCommer_tmp;
+			position_Camera_y.y = aimPivot.y - (sniperCamera.pixelRect.height/2);
 			sniperCamera.pixelRect = position_Camera_y;
 			
 			// to Ngui
-			Vector3 worldSniperCommerPosition = Camera.main.ScreenToWorldPoint(new Vector3(aimPivot.x, aimPivot.y, (float)sniperDummy_Z));
+			Vector3 worldAimPosition = Camera.main.ScreenToWorldPoint(new Vector3(aimPivot.x, aimPivot.y, (float)sniperDummy_Z));
 			
-			float width_tmp2 = worldSniperCommerPosition.x;
 			Vector3 position_tmp2_x = sniperDummy.transform.position;
-			position_tmp2_x.x = width_tmp2;
+			position_tmp2_x.x = worldAimPosition.x;
 			sniperDummy.transform.position = position_tmp2_x;
 			
-			float height_tmp2 = worldSniperCommerPosition.y;
 			Vector3 position_tmp2_y = sniperDummy.transform.position;
-			position_tmp2_y.y = height_tmp2;
+			position_tmp2_y.y = worldAimPosition.y;
 			sniperDummy.transform.position = position_tmp2_y;
 			
 			// The sniper camera looks at the dummy, which is placed at the aim point at the stored
@@ -2087,7 +2065,7 @@ public class InputControl : MonoBehaviour
 			if(controlMode == Game_Control.Relative)
 				aimPivot = fixAimPosition(aimPivot, new Rect(0, 0, Screen.width, Screen.height));
 			else if ( xplayInput != null )
-				if ( xplayInput.GetStickDownState() == fk || xplayInput.GetMoveDirectionState() == fk )
+				if ( xplayInput.GetStickDownState() || xplayInput.GetMoveDirectionState() )
 					aimPivot = fixAimPosition(aimPivot, new Rect(0, 0, Screen.width, Screen.height));
 			
 				
