@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityScript.Lang;
 using Array = UnityScript.Lang.Array;
@@ -42,7 +41,7 @@ public class GunShopItemHandler : MonoBehaviour
         this.viewCameraBasePos = this.viewCamera.transform.localPosition.x;
         // Number of whole item cells that fit across the screen; e.g. 800 px wide / 160 gives 5.
         // Used to decide whether arrows and scroll offset apply.
-        this.item_column = ((int) Mathf.FloorToInt(Screen.width / this.item_width));
+        this.item_column = Mathf.FloorToInt(Screen.width / this.item_width);
         for (int i = 0; i < this.itemTypeCount; i++)
         {
             // A trial opened from the store restores the trial selection for the active tab once,
@@ -63,7 +62,7 @@ public class GunShopItemHandler : MonoBehaviour
             }
             if (Debug.isDebugBuild)
             {
-                Debug.Log(RuntimeServices.op_Addition("currentItemIndex[i]=", this.currentItemIndex[i]));
+                Debug.Log("currentItemIndex[i]=" + this.currentItemIndex[i]);
             }
             // Scroll offset is one item width per index, only once the saved item lies past the
             // first screenful; e.g. index 7 with width 160 gives base + 1120, index 3 with 5
@@ -93,22 +92,21 @@ public class GunShopItemHandler : MonoBehaviour
     /// </summary>
     public virtual void createItems(int tabIndex)
     {
-        int integer = ConstInstance.StoreItemData[tabIndex].Length;
-        this.itemsGroup[tabIndex] = new Array(integer);
-        GameObject gameObject = null;
-        for (int i = 0; i < integer; i++)
+        int itemCount = ConstInstance.StoreItemData[tabIndex].Length;
+        this.itemsGroup[tabIndex] = new Array(itemCount);
+        GameObject itemObject = null;
+        for (int i = 0; i < itemCount; i++)
         {
-            gameObject = Instantiate(this.gunShopItemPrefab) as GameObject;
-            gameObject.SetActive(true);
-            gameObject.name = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Item_", tabIndex), "_"), i);
-            gameObject.transform.parent = this.itemsGroupRoot[tabIndex].transform;
-            gameObject.transform.localPosition = Vector3.zero;
-            gameObject.transform.localScale = Vector3.one;
-            float x = i * this.item_width;
-            Vector3 localPosition = gameObject.transform.localPosition;
-            localPosition.x = x;
-            gameObject.transform.localPosition = localPosition;
-            this.gunShopItem = (gameObject.GetComponent(typeof(GunShopItem)) as GunShopItem);
+            itemObject = Instantiate(this.gunShopItemPrefab) as GameObject;
+            itemObject.SetActive(true);
+            itemObject.name = "Item_" + tabIndex + "_" + i;
+            itemObject.transform.parent = this.itemsGroupRoot[tabIndex].transform;
+            itemObject.transform.localPosition = Vector3.zero;
+            itemObject.transform.localScale = Vector3.one;
+            Vector3 localPosition = itemObject.transform.localPosition;
+            localPosition.x = i * this.item_width;
+            itemObject.transform.localPosition = localPosition;
+            this.gunShopItem = itemObject.GetComponent(typeof(GunShopItem)) as GunShopItem;
             this.gunShopItem.setFocus(this.itemFocus);
             this.gunShopItem.setViewCamera(this.viewCamera);
             this.gunShopItem.setButtonMessageTarget(this.gameObject);
@@ -117,7 +115,7 @@ public class GunShopItemHandler : MonoBehaviour
             // Relies on gunShopItem having just been set to this new item; the two-argument
             // overload does not look it up again.
             this.setItemProperty(tabIndex, i);
-            (this.itemsGroup[tabIndex] as Array)[i] = gameObject;
+            (this.itemsGroup[tabIndex] as Array)[i] = itemObject;
         }
     }
 
@@ -169,16 +167,15 @@ public class GunShopItemHandler : MonoBehaviour
             {
                 this.itemsGroupRoot[i].SetActive(i == this.currentTabIndex);
             }
-            this.gunShopItem = (((this.itemsGroup[this.currentTabIndex] as Array)[this.currentItemIndex[this.currentTabIndex]] as GameObject).GetComponent(typeof(GunShopItem)) as GunShopItem);
+            this.gunShopItem = ((this.itemsGroup[this.currentTabIndex] as Array)[this.currentItemIndex[this.currentTabIndex]] as GameObject).GetComponent(typeof(GunShopItem)) as GunShopItem;
             // Re-selects the stored item so focus and info panels follow the new tab.
             this.gunShopItem.OnClick(this.isCanPlaySound);
             if (this.gunshopMainInfo)
             {
                 this.gunshopMainInfo.setLayout(this.gunShopItem);
             }
-            float x = this.viewCameraPos[this.currentTabIndex];
             Vector3 localPosition = this.viewCamera.transform.localPosition;
-            localPosition.x = x;
+            localPosition.x = this.viewCameraPos[this.currentTabIndex];
             this.viewCamera.transform.localPosition = localPosition;
             // Nudges the draggable camera as if pressed, so it applies its bounds to the newly set
             // position.
@@ -192,15 +189,15 @@ public class GunShopItemHandler : MonoBehaviour
                 {
                     if (Debug.isDebugBuild)
                     {
-                        Debug.Log(RuntimeServices.op_Addition("currentItemIndex=", this.currentItemIndex[this.currentTabIndex]));
+                        Debug.Log("currentItemIndex=" + this.currentItemIndex[this.currentTabIndex]);
                     }
                     if (Debug.isDebugBuild)
                     {
-                        Debug.Log(RuntimeServices.op_Addition("length=", (this.itemsGroup[this.currentTabIndex] as Array).length));
+                        Debug.Log("length=" + (this.itemsGroup[this.currentTabIndex] as Array).length);
                     }
                     if (Debug.isDebugBuild)
                     {
-                        Debug.Log(RuntimeServices.op_Addition("item_column=", this.item_column));
+                        Debug.Log("item_column=" + this.item_column);
                     }
                     this.arrowRight.gameObject.SetActive(this.currentItemIndex[this.currentTabIndex] < ((this.itemsGroup[this.currentTabIndex] as Array).length - this.item_column));
                     this.arrowLeft.gameObject.SetActive(this.currentItemIndex[this.currentTabIndex] >= this.item_column);
@@ -223,7 +220,7 @@ public class GunShopItemHandler : MonoBehaviour
         GunShopItem gunShopItem = gameObject.GetComponent(typeof(GunShopItem)) as GunShopItem;
         if (Debug.isDebugBuild)
         {
-            Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("GunShopItemHandler OnClickItem - getItemType():", gunShopItem.getItemType()), " ,getEquitmentID():"), gunShopItem.getEquitmentID()));
+            Debug.Log("GunShopItemHandler OnClickItem - getItemType():" + gunShopItem.getItemType() + " ,getEquitmentID():" + gunShopItem.getEquitmentID());
         }
         // Locked items change nothing except clearing the double-click state.
         if (gunShopItem.isLocked())
@@ -245,7 +242,7 @@ public class GunShopItemHandler : MonoBehaviour
             {
                 this.gunshopMainInfo.setLayout(this.gunShopItem);
             }
-            if (this.isGunShop && ((bool) this.characterCtlScript))
+            if (this.isGunShop && this.characterCtlScript)
             {
                 // Tab 3 holds characters, so a model is built from the character data; other tabs
                 // swap weapon and animator on the current model.
