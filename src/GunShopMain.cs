@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using Paladin.Util;
 using UnityEngine;
 
@@ -19,7 +18,7 @@ public class GunShopMain : MonoBehaviour
     /// </summary>
     public virtual void showAD(bool isShow)
     {
-        if (RuntimeServices.EqualityOperator(this.adViewer, null))
+        if (this.adViewer == null)
         {
             if (ConstInstance.useAdMob)
             {
@@ -54,7 +53,7 @@ public class GunShopMain : MonoBehaviour
         }
         // Stays null when only an offer wall is enabled, in which case no banner is shown or
         // hidden.
-        if (!RuntimeServices.EqualityOperator(this.adViewer, null))
+        if (this.adViewer != null)
         {
             // The cast must match the branch that created the viewer, so both chains must keep the
             // same flag order.
