@@ -1,7 +1,5 @@
 using UnityEngine;
 using System;
-using UnityScript.Lang;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class ButtonGroupHandler : MonoBehaviour
@@ -17,9 +15,9 @@ public class ButtonGroupHandler : MonoBehaviour
 
 		// An empty Tabs array leaves TabSprite null, so later tint calls do nothing, but
 		// setTabIndex still indexes Tabs.
-		if (Extensions.get_length(Tabs) != 0) {
-		     TabSprite = (new UISprite[Extensions.get_length(Tabs)]);
-		     for (int i = 0; i<Extensions.get_length(Tabs); i++) {
+		if (Tabs.Length != 0) {
+		     TabSprite = new UISprite[Tabs.Length];
+		     for (int i = 0; i<Tabs.Length; i++) {
 		        TabSprite[i] = Tabs[i].GetComponentInChildren(typeof(UISprite)) as UISprite;
 		     }
 		     // Applies the initial tint: tabIndex tab gets OnFocusColor, all others OnNormalColor.
@@ -40,7 +38,7 @@ public class ButtonGroupHandler : MonoBehaviour
 	
 	public void OnClick (GameObject gameObject)
 	{
-		for (int i = 0; i < Extensions.get_length(Tabs); i++) {
+		for (int i = 0; i < Tabs.Length; i++) {
 			if (gameObject== Tabs[i]) {
 				getFocus(i);
 				// tabIndex follows the clicked tab; a GameObject not in Tabs leaves it unchanged
