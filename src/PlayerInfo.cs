@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using UnityScript.Lang;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class PlayerInfo
@@ -113,7 +112,7 @@ public class PlayerInfo
 		 // Only slots 0 to 2 are filled; slot 3 stays zero.
 		 for (int i = 0; i < 3; i++) {
 		        if (UnityEngine.Debug.isDebugBuild) {
-					UnityEngine.Debug.Log(RuntimeServices.op_Addition("PlayerInfo getEquipmentInfo() EquipmentIndex[i]=", EquipmentIndex[i]));
+					UnityEngine.Debug.Log("PlayerInfo getEquipmentInfo() EquipmentIndex[i]=" + EquipmentIndex[i]);
 		        }  
 		    	
 				if (EquipmentIndex[i] != -1) {
@@ -129,7 +128,7 @@ public class PlayerInfo
 					}
 				} 
 				if (UnityEngine.Debug.isDebugBuild) {
-					UnityEngine.Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("PlayerInfo getEquipmentInfo() bullet = ", bulletCurrentCount[i]), "/"), bulletCurrentTotal[i]));
+					UnityEngine.Debug.Log("PlayerInfo getEquipmentInfo() bullet = " + bulletCurrentCount[i] + "/" + bulletCurrentTotal[i]);
 				} 
 
 		 	}
@@ -139,7 +138,7 @@ public class PlayerInfo
 	public virtual bool updateEquipmentInfo ()
 	{
 		//for update player application level CPlayerInfo
-		bool neetRequest = false;
+		bool needRequest = false;
 		for (int i = 0; i < 3; i++) {
 			if (EquipmentIndex[i] != -1) {
 				if (!LevelData.isPistolWeapon(i, ConstInstance.getLevelDataEquipmentID(i))) { //為了判斷刀只是單純給0.1版新加的條件!!
@@ -149,12 +148,12 @@ public class PlayerInfo
 					ConstInstance.StoreItemData[i][EquipmentIndex[i]][2] = Mathf.Min(UnityBuiltins.parseInt(LevelData.ItemFullData[i][ConstInstance.getLevelDataEquipmentID(i)][LevelData.ITEM_SUBITEM_LIMIT]),  bulletCurrentTotal[i] + bulletCurrentCount[i]);
 										
 					if (ConstInstance.StoreItemData[i][EquipmentIndex[i]][2] < UnityBuiltins.parseInt(LevelData.ItemFullData[i][ConstInstance.getLevelDataEquipmentID(i)][LevelData.ITEM_SUBITEM_LIMIT])) {
-						neetRequest = true;
+						needRequest = true;
 					}
 				}
 			} 
 		}
-	    return neetRequest;
+	    return needRequest;
 	}
 	
 	public virtual bool[] checkSupplyInfo ()
@@ -183,7 +182,7 @@ public class PlayerInfo
 	{  
 	
 		if (UnityEngine.Debug.isDebugBuild) {
-			UnityEngine.Debug.Log( RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("PlayerInfo updatePlayerCash() cash = ", cash), "+"), updateCash));
+			UnityEngine.Debug.Log("PlayerInfo updatePlayerCash() cash = " + cash + "+" + updateCash);
 		
 		}  
 		// No lower bound, so a negative updateCash can push cash below zero.
@@ -194,7 +193,7 @@ public class PlayerInfo
 	{
 	 
 		if (UnityEngine.Debug.isDebugBuild) {
-			UnityEngine.Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("PlayerInfo updatePlayerCoin() coin = ", coin), "+"), updateCoin));
+			UnityEngine.Debug.Log("PlayerInfo updatePlayerCoin() coin = " + coin + "+" + updateCoin);
 		} 
 		
 		coin = coin + updateCoin;
@@ -204,7 +203,7 @@ public class PlayerInfo
 	{
 	 
 		if (UnityEngine.Debug.isDebugBuild) {
-			UnityEngine.Debug.Log(RuntimeServices.op_Addition("PlayerInfo updateShowHelpCnt() showHelpCnt = ", showHelpCnt));
+			UnityEngine.Debug.Log("PlayerInfo updateShowHelpCnt() showHelpCnt = " + showHelpCnt);
 		} 
 		
 		// Counts down and stays at zero.
