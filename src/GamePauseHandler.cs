@@ -39,7 +39,7 @@ public class GamePauseHandler : MonoBehaviour {
 			if(Debug.isDebugBuild)
 				Debug.Log("GamePauseHandler OnButtonPause()");
 			
-			(gameControl as GameControlBase).showPauseMenu(true);
+			gameControl.showPauseMenu(true);
 		}
 	}
 	
@@ -54,7 +54,7 @@ public class GamePauseHandler : MonoBehaviour {
 	
 	public virtual void OnButtonResume()
 	{
-		(gameControl as GameControlBase).showPauseMenu(false);
+		gameControl.showPauseMenu(false);
 	}
 	
 	public virtual void OnButtonOption(GameObject gameObject)
@@ -74,9 +74,9 @@ public class GamePauseHandler : MonoBehaviour {
 		if(Debug.isDebugBuild)
 			Debug.Log("GamePauseHandler OnButtonExit()");
 		
-		(gameControl as GameControlBase).setGameOver(false, false);//with false slow motion
+		gameControl.setGameOver(false, false);//with false slow motion
 		
-		(gameControl as GameControlBase).showPauseMenu(false);
+		gameControl.showPauseMenu(false);
 		isQuit = true;
 	}
 
