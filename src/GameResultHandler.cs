@@ -388,10 +388,9 @@ public class GameResultHandler : MonoBehaviour {
 	{
 		bool[] gunRemind = ConstInstance.getGunRemindState();
 
-		if((Alerts[1] as UISprite) != null)
+		if(Alerts[1] != null)
 		{
-			GameObject isShow = (Alerts[1] as UISprite).gameObject;
-			(isShow as GameObject).SetActive((gunRemind[0] || gunRemind[1] || gunRemind[2] || gunRemind[3]));
+			Alerts[1].gameObject.SetActive(gunRemind[0] || gunRemind[1] || gunRemind[2] || gunRemind[3]);
 		}else if(Debug.isDebugBuild){
 			Debug.LogError("Alerts is Empty!");
 		}
@@ -399,8 +398,8 @@ public class GameResultHandler : MonoBehaviour {
 		// gunRemind[0] is reused here to carry the buy-bullet reminder for the ammo alert.
 		gunRemind[0] = ConstInstance.checkBuyBulletRemind();
 		
-		if((Alerts[0] as UISprite) != null)
-			(Alerts[0] as UISprite).gameObject.SetActive(gunRemind[0]);
+		if(Alerts[0] != null)
+			Alerts[0].gameObject.SetActive(gunRemind[0]);
 		else if(Debug.isDebugBuild){
 			Debug.LogError("Alerts is Empty!");
 		}
