@@ -95,7 +95,7 @@ public class GameStoreHandler : MonoBehaviour
     public virtual void storeData()
     {
         ConstInstance.storeData(StoreDataType.Equipments, true);
-        ConstInstance.storeData((StoreDataType.PlayerInfo), true);
+        ConstInstance.storeData(StoreDataType.PlayerInfo, true);
         ConstInstance.writeFile();
     }
 
@@ -137,12 +137,12 @@ public class GameStoreHandler : MonoBehaviour
         if (Debug.isDebugBuild)
             Debug.Log("GameShopSubInfo OnClickBuyAmmo");
         // The buy button must be a direct child of the object holding GunShopSubInfo.
-        var temp = (GunShopSubInfo) gameObject.transform.parent.gameObject.GetComponent (typeof(GunShopSubInfo)) as GunShopSubInfo;
-        if (ConstInstance.getPlayerCash() >= temp.getAmmoCost()) {
-            temp.doBuyAmmo();
+        var subInfo = gameObject.transform.parent.gameObject.GetComponent (typeof(GunShopSubInfo)) as GunShopSubInfo;
+        if (ConstInstance.getPlayerCash() >= subInfo.getAmmoCost()) {
+            subInfo.doBuyAmmo();
             // setPlayerCash takes the negated cost here, so it is used as an adjustment, not as
             // the new total.
-            ConstInstance.setPlayerCash(-temp.getAmmoCost());
+            ConstInstance.setPlayerCash(-subInfo.getAmmoCost());
             this.updateCash();
         }
     }
