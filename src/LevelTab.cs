@@ -56,26 +56,26 @@ public class LevelTab : MonoBehaviour {
     //view
     public virtual void setViewCamera(UIDraggableCamera viewCamera){
     	// Needs a UIDragCamera already on the tab.
-    	UIDragCamera script = (UIDragCamera) this.GetComponent(typeof(UIDragCamera)) as UIDragCamera;
+    	UIDragCamera script = this.GetComponent(typeof(UIDragCamera)) as UIDragCamera;
     	script.draggableCamera = viewCamera;
     }
     
     public virtual void setButtonMessageTarget(GameObject gameObject){
         // Changes the UIButtonMessage already on the tab, while addButtonMessageTarget adds
         // another, so one click can notify two targets.
-        UIButtonMessage script = (UIButtonMessage) this.GetComponent(typeof(UIButtonMessage)) as UIButtonMessage;
+        UIButtonMessage script = this.GetComponent(typeof(UIButtonMessage)) as UIButtonMessage;
         script.target = gameObject;
     }
     
     public virtual void addButtonMessageTarget(GameObject targetGO,string functionName){
-        UIButtonMessage script = (UIButtonMessage) this.gameObject.AddComponent(typeof(UIButtonMessage)) as UIButtonMessage;
+        UIButtonMessage script = this.gameObject.AddComponent(typeof(UIButtonMessage)) as UIButtonMessage;
         script.target = targetGO;
         script.functionName = functionName;
     }
     
     public virtual void setDragTarget(UIDraggableCamera viewCamera,UIButton arrowLeft, UIButton arrowRight){
     	// Needs a TabArrowHandler on the tab.
-    	TabArrowHandler script = (TabArrowHandler) this.gameObject.GetComponent(typeof(TabArrowHandler)) as TabArrowHandler;
+    	TabArrowHandler script = this.gameObject.GetComponent(typeof(TabArrowHandler)) as TabArrowHandler;
     	script.draggableCamera = viewCamera;
     	script.arrowLeft = arrowLeft;
     	script.arrowRight = arrowRight;

@@ -68,7 +68,7 @@ public class LevelTabHandler : MonoBehaviour {
 			//Update Tab Position by index
          	tabGameObject.transform.localPosition = new Vector3((i*item_width),tabGameObject.transform.localPosition.y,tabGameObject.transform.localPosition.z);
          	//initialTab
-         	levelTab = (LevelTab) tabGameObject.GetComponent(typeof(LevelTab)) as LevelTab;
+         	levelTab = tabGameObject.GetComponent(typeof(LevelTab)) as LevelTab;
          	levelTab.setViewCamera(viewCamera);//for change the Tab Sprite come with Drag
          	//OnClick==> Call tab Sprite change (could call back)
          	levelTab.setButtonMessageTarget(this.gameObject);
@@ -131,7 +131,7 @@ public class LevelTabHandler : MonoBehaviour {
                 setTabSprite(i,true);
                 tabIndex = i;
                 //check tab Status
-                levelTab = (LevelTab) gameObject.GetComponent(typeof(LevelTab)) as LevelTab;
+                levelTab = gameObject.GetComponent(typeof(LevelTab)) as LevelTab;
                 levelLockTip.SetActive(levelTab.getTabLocked());
                 if(levelTab.getTabLocked())
                 	levelLockText.spriteName = MainLevelLockSprite[i];
