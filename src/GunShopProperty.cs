@@ -62,7 +62,7 @@ public class GunShopProperty : MonoBehaviour
 			Vector3 _scale 	= 	progressbar_plus.transform.localScale;
 			// The bar width is a share of the background width; with a width of 200, a value of 50
 			// and a max of 100 give 100.
-			float	_plus	=	progressbar_bg.transform.localScale.x * progressbar_plus_value / (float)value_Max;
+			float	_plus	=	progressbar_bg.transform.localScale.x * progressbar_plus_value / value_Max;
 			
 			_scale.x 		= 	_plus;
 			
@@ -73,7 +73,7 @@ public class GunShopProperty : MonoBehaviour
 			progressbar_base_value = Mathf.Min( value_Max, baseValue );
 			// Base values above value_Max are capped so the bar never grows wider than the
 			// background.
-			float	_base 	=	progressbar_bg.transform.localScale.x * progressbar_base_value / (float)value_Max;
+			float	_base 	=	progressbar_bg.transform.localScale.x * progressbar_base_value / value_Max;
 			
 			Vector3 _base_scale	=	progressbar_base.transform.localScale;
 			
