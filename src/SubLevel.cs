@@ -11,7 +11,7 @@ public class SubLevel : MonoBehaviour
 	int mainLevelIndex = 1;
 	int itemIndex;
 	int starLevel;
-	bool isLocaked = true;
+	bool isLocked = true;
 	bool isFocus;
 	
 	public virtual int setLevelData(int mainIndex, int subIndex, string map, bool focus) //set Level Data
@@ -20,8 +20,8 @@ public class SubLevel : MonoBehaviour
 		setItemIndex(subIndex);
 		levelmap.spriteName = map;
 		
-		int[] tmp = LevelData.getLevelData(mainIndex, subIndex);
-		int cLevelNameIndex = tmp[0];
+		int[] levelData = LevelData.getLevelData(mainIndex, subIndex);
+		int cLevelNameIndex = levelData[0];
 		// Chapter 0 shows only the stage name, and other chapters prefix "chapter-stage" with the
 		// stage counted from 1, so main 2, sub 0 reads "2-1 ".
 		levelText.text = ((mainIndex != 0)?mainIndex+"-"+(subIndex+1) + " " : string.Empty) + LevelData.GameMode_Mission_Text[(int)ConstInstance.buildLocal][0][cLevelNameIndex];
@@ -32,7 +32,7 @@ public class SubLevel : MonoBehaviour
 		setStarLevel(ConstInstance.CampaignLevelData[mainIndex][subIndex][1]);
 		// A locked stage never gets focus, so its dimming mask stays on even when it is the saved
 		// selection.
-		this.setFocus((focus && !isLocaked)? true : false);
+		this.setFocus((focus && !isLocked)? true : false);
 		return 0;
 	}
 	
@@ -48,13 +48,13 @@ public class SubLevel : MonoBehaviour
 	
 	public virtual int setLocked(bool locked) //set locked
 	{
-		isLocaked = locked;
+		isLocked = locked;
 		lockSprite.gameObject.SetActive(locked);
 		return 0;
 	}
 	public virtual bool getLocked() //Get locked
 	{
-		return isLocaked;
+		return isLocked;
 	}
 	
 	public virtual void setStarLevel(int _starLevel)
