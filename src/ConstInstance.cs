@@ -269,9 +269,9 @@ public class ConstInstance : MonoBehaviour
 	public static void setPlayerCash(int cash) { playerInfo.updatePlayerCash(cash); }
 	public static void setPlayerCoin(int coin) { playerInfo.updatePlayerCoin(coin); }
 
-	public static void updatePlayerCash(int draw_coin)
+	public static void updatePlayerCash(int cash)
 	{
-		playerInfo.updatePlayerCash(draw_coin);
+		playerInfo.updatePlayerCash(cash);
 		storeData(StoreDataType.PlayerInfo, true);
 	}
 
