@@ -62,9 +62,9 @@ public class SubLevelHandler : MonoBehaviour {
 			Vector3 lowerRight = sourceCamera.WorldToScreenPoint(bottomRight.position);
 			// The table spans the full screen width and only the vertical band between the two
 			// anchors.
-			Rect _r = new Rect(0, lowerRight.y, Screen.width, upperLeft.y-lowerRight.y);
-			if (mRect != _r)
-				mRect = _r;
+			Rect rect = new Rect(0, lowerRight.y, Screen.width, upperLeft.y-lowerRight.y);
+			if (mRect != rect)
+				mRect = rect;
 		}
 	}
 	
