@@ -24,14 +24,14 @@ public class LoadMainButtonScene : MonoBehaviour
 		{
 			ConstInstance.isFlurryInit = true;
 
-			var articleParams = new System.Collections.Generic.Dictionary<string,string>();
-			articleParams.Add("Device", SystemInfo.deviceModel+"_"+SystemInfo.operatingSystem);
+			var buildInfoParams = new System.Collections.Generic.Dictionary<string,string>();
+			buildInfoParams.Add("Device", SystemInfo.deviceModel+"_"+SystemInfo.operatingSystem);
 			FlurryAndroid.setContinueSessionMillis((long)SessionContinueMillis);
 			FlurryAndroid.onStartSession("YOUR_FLURRY_API_KEY", false, false, false);
 
 			// Both Device and Channel go out together in the single BuildInfo event below.
-			articleParams.Add("Channel", ConstInstance.operatorChannel + "_" + ConstInstance.buildLocal);
-			FlurryAndroid.logEvent("BuildInfo", articleParams);
+			buildInfoParams.Add("Channel", ConstInstance.operatorChannel + "_" + ConstInstance.buildLocal);
+			FlurryAndroid.logEvent("BuildInfo", buildInfoParams);
 			FlurryAndroid.onPageView();
 		}
 
