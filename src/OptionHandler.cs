@@ -110,20 +110,20 @@ public class OptionHandler : MonoBehaviour {
 		temp_GameSetting	= ConstInstance.getGameSetting();
 		
 		// Init Control Panel
-		control_Mode.setTabIndex(temp_GameSetting[0]);
+		control_Mode.setTabIndex(temp_GameSetting[(int)GameSetting.ControlMode]);
 		// Sensitivity and anti-shake depend on the mode, so they are loaded only after the mode is
 		// set.
 		updateModeValue();
 		
 	   	// Init Effect Panel
-		effect_Level.setTabIndex(temp_GameSetting[3]);
+		effect_Level.setTabIndex(temp_GameSetting[(int)GameSetting.EffectLevel]);
 		// Stored volumes run 0 to 100 and sliders 0.0 to 1.0; for example 75 becomes 0.75.
-		effect_Sound.sliderValue = (float)temp_GameSetting[2]/100.0f;
-		effect_Music.sliderValue = (float)temp_GameSetting[5]/100.0f;
+		effect_Sound.sliderValue = (float)temp_GameSetting[(int)GameSetting.SoundVolume]/100.0f;
+		effect_Music.sliderValue = (float)temp_GameSetting[(int)GameSetting.MusicVolume]/100.0f;
 		
 	   	// Init social Panel
-		profile_Country.setTabIndex(temp_GameSetting[8]);
-		profile_CloudSave.setTabIndex(temp_GameSetting[9]);
+		profile_Country.setTabIndex(temp_GameSetting[(int)GameSetting.Country]);
+		profile_CloudSave.setTabIndex(temp_GameSetting[(int)GameSetting.CloudSave]);
 		
 	}
 	
@@ -173,7 +173,7 @@ public class OptionHandler : MonoBehaviour {
 	public virtual void OnButtonMode(GameObject gameObject) {
 		if(isCanPlaySound) ConstInstance.PlaySound(0);
 		if(Debug.isDebugBuild) Debug.Log("OptionHandler OnButtonMode()="+control_Mode.getTabIndex());
-		temp_GameSetting[0] = control_Mode.getTabIndex();
+		temp_GameSetting[(int)GameSetting.ControlMode] = control_Mode.getTabIndex();
 		updateModeValue();
 	}
 	
@@ -181,22 +181,22 @@ public class OptionHandler : MonoBehaviour {
 		if(Debug.isDebugBuild) Debug.Log("OptionHandler OnButtonAntiShake()="+control_AntiShake.getTabIndex());
 		// Mode 1 keeps its anti-shake in slot 4; every other mode keeps its accuracy aid in slot
 		// 7.
-		if(temp_GameSetting[0]==1) {
-			temp_GameSetting[4] = control_AntiShake.getTabIndex();
+		if(temp_GameSetting[(int)GameSetting.ControlMode]==(int)Game_Control.Touch) {
+			temp_GameSetting[(int)GameSetting.TouchShakeLevel] = control_AntiShake.getTabIndex();
 		} else {
-			temp_GameSetting[7] = control_AntiShake.getTabIndex();
+			temp_GameSetting[(int)GameSetting.RelativeAccuracyLevel] = control_AntiShake.getTabIndex();
 		}
 	}
 	
 	public virtual void updateModeValue() {
-		if(temp_GameSetting[0]==1) {
-			control_Sensitivity.sliderValue = (float)temp_GameSetting[1]/100.0f;
-			control_AntiShake.setTabIndex(temp_GameSetting[4]);
+		if(temp_GameSetting[(int)GameSetting.ControlMode]==(int)Game_Control.Touch) {
+			control_Sensitivity.sliderValue = (float)temp_GameSetting[(int)GameSetting.TouchSensitivity]/100.0f;
+			control_AntiShake.setTabIndex(temp_GameSetting[(int)GameSetting.TouchShakeLevel]);
 			// The same toggle is relabelled to match the meaning it has in the current mode.
 			control_AntiShake_Label.spriteName = "option_font_anti shake";
 		} else {
-			control_Sensitivity.sliderValue = (float)temp_GameSetting[6]/100.0f;
-			control_AntiShake.setTabIndex(temp_GameSetting[7]);
+			control_Sensitivity.sliderValue = (float)temp_GameSetting[(int)GameSetting.RelativeSensitivity]/100.0f;
+			control_AntiShake.setTabIndex(temp_GameSetting[(int)GameSetting.RelativeAccuracyLevel]);
 			control_AntiShake_Label.spriteName = "option_font_enhance accuracy";
 		}
 	}	
@@ -205,11 +205,11 @@ public class OptionHandler : MonoBehaviour {
 		if(temp_GameSetting==null) return;
 		
 		if(Debug.isDebugBuild) Debug.Log("OptionHandler OnSliderSensitivity()="+sliderValue);
-		if(temp_GameSetting[0]==1) {
+		if(temp_GameSetting[(int)GameSetting.ControlMode]==(int)Game_Control.Touch) {
 			// Slider 0.0 ~ 1.0 = 0~100%
-			temp_GameSetting[1] = (int)(sliderValue*100);			
+			temp_GameSetting[(int)GameSetting.TouchSensitivity] = (int)(sliderValue*100);			
 		}else{
-			temp_GameSetting[6] = (int)(sliderValue*100);			
+			temp_GameSetting[(int)GameSetting.RelativeSensitivity] = (int)(sliderValue*100);			
 		}
 	}
 		
@@ -220,22 +220,22 @@ public class OptionHandler : MonoBehaviour {
 	public virtual void OnButtonEffect(GameObject gameObject) {
 		if(isCanPlaySound) ConstInstance.PlaySound(0);
 		if(Debug.isDebugBuild) Debug.Log("OptionHandler OnButtonEffect()="+effect_Level.getTabIndex());
-		temp_GameSetting[3] = effect_Level.getTabIndex();
+		temp_GameSetting[(int)GameSetting.EffectLevel] = effect_Level.getTabIndex();
 	}
 	
 	public virtual void OnSliderSound(float sliderValue) {
 		if(temp_GameSetting==null) return;
 		if(Debug.isDebugBuild) Debug.Log("OptionHandler OnSliderSound()="+sliderValue);
-		temp_GameSetting[2] = (int)(sliderValue*100);
+		temp_GameSetting[(int)GameSetting.SoundVolume] = (int)(sliderValue*100);
 		// Applied at once so the player hears the change; Cancel puts it back.
-		ConstInstance.setAudioVolume(temp_GameSetting[2]);
+		ConstInstance.setAudioVolume(temp_GameSetting[(int)GameSetting.SoundVolume]);
 	}
 	
 	public virtual void OnSliderMusic(float sliderValue) {
 		if(temp_GameSetting==null) return;
 		if(Debug.isDebugBuild) Debug.Log("OptionHandler OnSliderMusic()="+sliderValue);
-		temp_GameSetting[5] = (int)(sliderValue*100);
-		ConstInstance.setMusicVolume(temp_GameSetting[5]);
+		temp_GameSetting[(int)GameSetting.MusicVolume] = (int)(sliderValue*100);
+		ConstInstance.setMusicVolume(temp_GameSetting[(int)GameSetting.MusicVolume]);
 	}	
 	//-----------------------------------------------------------
 	//-    Profile Control
@@ -243,13 +243,13 @@ public class OptionHandler : MonoBehaviour {
 	public virtual void OnButtonCountry(GameObject gameObject) {
 		if(isCanPlaySound) ConstInstance.PlaySound(0);
 		if(Debug.isDebugBuild) Debug.Log("OptionHandler OnButtonCountry()="+profile_Country.getTabIndex());
-		temp_GameSetting[8] = profile_Country.getTabIndex();
+		temp_GameSetting[(int)GameSetting.Country] = profile_Country.getTabIndex();
 	}
 	
 	public virtual void OnButtonCloudSave(GameObject gameObject) {
 		if(isCanPlaySound) ConstInstance.PlaySound(0);
 		if(Debug.isDebugBuild) Debug.Log("OptionHandler OnButtonCloudSave()="+profile_CloudSave.getTabIndex());
-		temp_GameSetting[9] = profile_CloudSave.getTabIndex();
+		temp_GameSetting[(int)GameSetting.CloudSave] = profile_CloudSave.getTabIndex();
 	}	
 	
 	//-----------------------------------------------------------
