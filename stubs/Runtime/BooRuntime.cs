@@ -39,10 +39,6 @@ namespace Boo.Lang.Runtime
 				|| o is long || o is ulong || o is float || o is double || o is decimal;
 		}
 
-		public static string op_Addition(string lhs, string rhs) { return lhs + rhs; }
-		public static string op_Addition(string lhs, object rhs) { return lhs + rhs; }
-		public static string op_Addition(object lhs, string rhs) { return lhs + rhs; }
-
 		public static bool ToBool(object value)
 		{
 			if (value == null) return false;

@@ -1,5 +1,4 @@
-// Stand-in for the UnityScript runtime's dynamic Array (UnityScript.Lang.Array) and
-// UnityScript.Lang.Extensions.
+// Stand-in for the UnityScript runtime's dynamic Array (UnityScript.Lang.Array).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -60,10 +59,5 @@ namespace UnityScript.Lang
 				result.SetValue(Boo.Lang.Runtime.RuntimeServices.Coerce(list[i], type), i);
 			return result;
 		}
-	}
-
-	public static class Extensions
-	{
-		public static int get_length(System.Array a) { return a.Length; }
 	}
 }

@@ -8,7 +8,6 @@ namespace UnityScript.Lang
 {
 	public static class UnityBuiltins
 	{
-		public static float parseFloat(int value) { return value; }
 		public static int parseInt(string value) { return int.Parse(value, CultureInfo.InvariantCulture); }
 	}
 
