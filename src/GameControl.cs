@@ -310,13 +310,13 @@ public class GameControl : GameControlBase
 		this.inputControl = ((InputControl)this.GetComponent(typeof(InputControl)));
 		this.current_level_data = LevelData.getLevelData(ConstInstance.mainLevelSelectIndex, ConstInstance.subLevelSelectIndex);
 		if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log("GameControl ConstInstance.subLevelSelectIndex = " + ConstInstance.subLevelSelectIndex);
-		ConstInstance.gameMode = (GameMode)this.current_level_data[0];
-		ConstInstance.dynamicMode = this.current_level_data[1] == 1;
+		ConstInstance.gameMode = (GameMode)this.current_level_data[(int)LEVEL_DATA_COL.LEVEL_GAME_MODE];
+		ConstInstance.dynamicMode = this.current_level_data[(int)LEVEL_DATA_COL.LEVEL_IS_DYNAMIC] == 1;
 		// Column 2 is the time limit for timed modes. Hostage mode reads the same column as the
 		// save target.
-		this.timeLeft = this.current_level_data[2];
-		this.waveLimitTime = ((float)this.current_level_data[8]);
-		this.generateOverlap_count = this.current_level_data[10];
+		this.timeLeft = this.current_level_data[(int)LEVEL_DATA_COL.LEVEL_PASS_VALUE1];
+		this.waveLimitTime = ((float)this.current_level_data[(int)LEVEL_DATA_COL.WAVE_LIMIT_TIME]);
+		this.generateOverlap_count = this.current_level_data[(int)LEVEL_DATA_COL.WAVE_OVERLAP_COUNT];
 		this.isWaveOverlap = this.generateOverlap_count > 0;
 		this.current_level_npcs = new Hashtable();
 		this.current_level_waves_id = new Hashtable();
@@ -348,15 +348,15 @@ public class GameControl : GameControlBase
 		}
 		// Column 6 (wave capacity) sizes the slot arrays, which assumes no wave spawns more
 		// entries than that.
-		this.NpcObject = new GameObject[this.current_level_data[6]];
-		this.NpcIndex = new int[this.current_level_data[6]];
+		this.NpcObject = new GameObject[this.current_level_data[(int)LEVEL_DATA_COL.WAVE_WEIGHT_LIMIT]];
+		this.NpcIndex = new int[this.current_level_data[(int)LEVEL_DATA_COL.WAVE_WEIGHT_LIMIT]];
 		this.isHostageMode = ConstInstance.gameMode == GameMode.Hostage;
 		if(this.isHostageMode)
 		{
-			this.HostageObject = new GameObject[this.current_level_data[6]];
-			this.HostageIndex = new int[this.current_level_data[6]];
+			this.HostageObject = new GameObject[this.current_level_data[(int)LEVEL_DATA_COL.WAVE_WEIGHT_LIMIT]];
+			this.HostageIndex = new int[this.current_level_data[(int)LEVEL_DATA_COL.WAVE_WEIGHT_LIMIT]];
 		}
-		this.saveUpWaveEnemyGameObject = new GameObject[this.current_level_data[6]];
+		this.saveUpWaveEnemyGameObject = new GameObject[this.current_level_data[(int)LEVEL_DATA_COL.WAVE_WEIGHT_LIMIT]];
 		this.isHuntingMode = ConstInstance.gameMode == GameMode.Hunting;
 		if(this.isHuntingMode)
 		{
@@ -621,16 +621,16 @@ public class GameControl : GameControlBase
 									// Column 2 is the number of hostages to save and column 3 the
 									// number of hostage deaths allowed. Reaching either ends the
 									// level, and it clears only if enough were saved.
-									bool isHostageFinished = this.hostageSaveCount >= this.current_level_data[2] || this.hostageKillCount >= this.current_level_data[3];
+									bool isHostageFinished = this.hostageSaveCount >= this.current_level_data[(int)LEVEL_DATA_COL.LEVEL_PASS_VALUE1] || this.hostageKillCount >= this.current_level_data[(int)LEVEL_DATA_COL.LEVEL_PASS_VALUE2];
 									if(isHostageFinished)
 									{
-										this.gameResult = this.hostageSaveCount < this.current_level_data[2] ? GameControl.GAME_RESULT.LEVEL_FAIL : GameControl.GAME_RESULT.LEVEL_CLEAR;
+										this.gameResult = this.hostageSaveCount < this.current_level_data[(int)LEVEL_DATA_COL.LEVEL_PASS_VALUE1] ? GameControl.GAME_RESULT.LEVEL_FAIL : GameControl.GAME_RESULT.LEVEL_CLEAR;
 										this.doGameOver();
 										return;
 									}
 									if(this.currentHostageCount <= this.generateOverlap_count && this.generateHostageCount <= 0)
 									{
-										if(this.currentHostageWaveIndex < this.current_level_data[4])
+										if(this.currentHostageWaveIndex < this.current_level_data[(int)LEVEL_DATA_COL.WAVE_TOTAL_COUNT])
 										{
 											if(this.checkWaveInterval(true))
 											{
@@ -675,7 +675,7 @@ public class GameControl : GameControlBase
 									this.updateGUI();
 									if(!(0 < timeLeft))
 									{
-										this.gameResult = this.huntingMeat < this.current_level_data[3] ? GameControl.GAME_RESULT.LEVEL_FAIL : GameControl.GAME_RESULT.LEVEL_CLEAR;
+										this.gameResult = this.huntingMeat < this.current_level_data[(int)LEVEL_DATA_COL.LEVEL_PASS_VALUE2] ? GameControl.GAME_RESULT.LEVEL_FAIL : GameControl.GAME_RESULT.LEVEL_CLEAR;
 										this.doGameOver();
 										return;
 									}
@@ -709,7 +709,7 @@ public class GameControl : GameControlBase
 							}
 							if(isWaveDone)
 							{
-								if(this.currentWaveIndex < this.current_level_data[4])
+								if(this.currentWaveIndex < this.current_level_data[(int)LEVEL_DATA_COL.WAVE_TOTAL_COUNT])
 								{
 									if(this.checkWaveInterval(false))
 									{
@@ -816,7 +816,7 @@ public class GameControl : GameControlBase
 		UnityScript.Lang.Array wave_npcs = null;
 		UnityScript.Lang.Array waveNpcIDs = null;
 		int level = 0;
-		for (; level < this.current_level_data[4]; level++)
+		for (; level < this.current_level_data[(int)LEVEL_DATA_COL.WAVE_TOTAL_COUNT]; level++)
 		{
 			this.current_level_waves_id.Add(level, new UnityScript.Lang.Array());
 		}
@@ -828,7 +828,7 @@ public class GameControl : GameControlBase
 		int[] npcProfileData = null;
 		int npcCount = 0;
 		int special = 0;
-		for (level = 0; level < this.current_level_data[12]; level++)
+		for (level = 0; level < this.current_level_data[(int)LEVEL_DATA_COL.NPC_TYPE_COUNT]; level++)
 		{
 			generateAllNpcCount += LevelData.getNpcCount(this.current_level_data, level);
 			int model = LevelData.getNpcModel(this.current_level_data, level);
@@ -880,20 +880,20 @@ public class GameControl : GameControlBase
 				((UnityScript.Lang.Array)this.NpcModel[level]).Add(modelObject);
 			}
 		}
-		for (level = 0; level < this.current_level_data[4]; level++)
+		for (level = 0; level < this.current_level_data[(int)LEVEL_DATA_COL.WAVE_TOTAL_COUNT]; level++)
 		{
-			this.usedModel.Add(level, new int[this.current_level_data[12]]);
+			this.usedModel.Add(level, new int[this.current_level_data[(int)LEVEL_DATA_COL.NPC_TYPE_COUNT]]);
 		}
 		if(UnityEngine.Debug.isDebugBuild)
 		{
 			UnityEngine.Debug.Log(">>Wave Total NpcCount = " + generateAllNpcCount);
 		}
 		bool isDebugBuild = UnityEngine.Debug.isDebugBuild;
-		if(generateAllNpcCount < this.current_level_data[4])
+		if(generateAllNpcCount < this.current_level_data[(int)LEVEL_DATA_COL.WAVE_TOTAL_COUNT])
 		{
 			if(isDebugBuild) UnityEngine.Debug.LogError("NpcCount must large than WaveCount");
 		}
-		if(this.current_level_data[5] < 1)
+		if(this.current_level_data[(int)LEVEL_DATA_COL.WAVE_MODLE_LIMIT] < 1)
 		{
 			if(isDebugBuild) UnityEngine.Debug.LogError("LEVEL_DATA_COL.WAVE_MODLE_LIMIT must large than 1");
 		}
@@ -905,7 +905,7 @@ public class GameControl : GameControlBase
 		{
 			this.checkNpcWeight();
 		}
-		for (level = 0; level < this.current_level_data[12]; level++)
+		for (level = 0; level < this.current_level_data[(int)LEVEL_DATA_COL.NPC_TYPE_COUNT]; level++)
 		{
 			npcProfileData = LevelData.getNpcProfileData(LevelData.getNpcProfile(this.current_level_data, level));
 			special = npcProfileData[1];
@@ -951,7 +951,7 @@ public class GameControl : GameControlBase
 		if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log(">>Wave Normal NpcCount = " + generateAllNpcCount);
 		int[] allNpcID = new int[generateAllNpcCount];
 		int idIndex = 0;
-		for (; level < this.current_level_data[12]; level++)
+		for (; level < this.current_level_data[(int)LEVEL_DATA_COL.NPC_TYPE_COUNT]; level++)
 		{
 			npcCount = LevelData.getNpcCount(this.current_level_data, level);
 			for (int n = 0; n < npcCount; n++)
@@ -966,7 +966,7 @@ public class GameControl : GameControlBase
 		// Seeds each wave with one NPC from the shuffled list so that no wave starts empty. Waves
 		// that already hold special NPCs are skipped, and startIdx counts how many list entries
 		// were used this way.
-		for(; level < this.current_level_data[4]; level++)
+		for(; level < this.current_level_data[(int)LEVEL_DATA_COL.WAVE_TOTAL_COUNT]; level++)
 		{
 			if(level < allNpcID.Length)
 			{
@@ -985,7 +985,7 @@ public class GameControl : GameControlBase
 				// used as swap candidates.
 				if(level < LevelData.getNpcWaveStart(this.current_level_data, allNpcID[startIdx]))
 				{
-					allNpcID = this.resetNpctoWave(allNpcID, startIdx, this.current_level_data[4]);
+					allNpcID = this.resetNpctoWave(allNpcID, startIdx, this.current_level_data[(int)LEVEL_DATA_COL.WAVE_TOTAL_COUNT]);
 				}
 				wave_npcs.Add(allNpcID[startIdx]);
 				((int[])this.usedModel[level])[allNpcID[startIdx]] = 1;
@@ -1031,7 +1031,7 @@ public class GameControl : GameControlBase
 		level = 0;
 		UnityScript.Lang.Array generateTimes = null;
 		UnityScript.Lang.Array npcPoints = null;
-		for (; level < this.current_level_data[4]; level++)
+		for (; level < this.current_level_data[(int)LEVEL_DATA_COL.WAVE_TOTAL_COUNT]; level++)
 		{
 			generateTimes = new UnityScript.Lang.Array();
 			object waveObject = this.current_level_waves_id[level];
@@ -1046,7 +1046,7 @@ public class GameControl : GameControlBase
 				// Spawn delays are random in [0, column 7) seconds. They are sorted so that entry
 				// n is always due no earlier than entry n-1, and generateNpcCheck consumes them in
 				// order.
-				generateTimes.Add(UnityEngine.Random.Range(0f, ((float)this.current_level_data[7])));
+				generateTimes.Add(UnityEngine.Random.Range(0f, ((float)this.current_level_data[(int)LEVEL_DATA_COL.WAVE_GENERATE_TIME])));
 			}
 			generateTimes.Sort();
 			if(!ConstInstance.dynamicMode)
@@ -1294,16 +1294,16 @@ public class GameControl : GameControlBase
 
 	public override void setNpctoWave(int NpcIdx)
 	{
-		int[] randomWaveID = new int[this.current_level_data[4]];
+		int[] randomWaveID = new int[this.current_level_data[(int)LEVEL_DATA_COL.WAVE_TOTAL_COUNT]];
 		int i = 0;
-		for (; i < this.current_level_data[4]; i++)
+		for (; i < this.current_level_data[(int)LEVEL_DATA_COL.WAVE_TOTAL_COUNT]; i++)
 		{
 			randomWaveID[i] = i;
 		}
 		randomWaveID = Utility.Shuffle(randomWaveID);
 		UnityScript.Lang.Array wave_npcs = null;
 		i = 0;
-		for (; i < this.current_level_data[4]; i++)
+		for (; i < this.current_level_data[(int)LEVEL_DATA_COL.WAVE_TOTAL_COUNT]; i++)
 		{
 			if((this.chectWaveLimit(randomWaveID[i], NpcIdx)) && (this.checkModelLimit(randomWaveID[i], NpcIdx)))
 			{
@@ -1318,7 +1318,7 @@ public class GameControl : GameControlBase
 				break;
 			}
 		}
-		if(i == this.current_level_data[4])
+		if(i == this.current_level_data[(int)LEVEL_DATA_COL.WAVE_TOTAL_COUNT])
 		{
 			if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.LogError("NpcIdx " + NpcIdx + " can not set to any Wave");
 		}
@@ -1361,7 +1361,7 @@ public class GameControl : GameControlBase
 				newNpc_cnt++;
 			}
 		}
-		bool isAllowed = total_cnt + LevelData.getNpcWeight(this.current_level_data, newNpcIdx) <= this.current_level_data[6];
+		bool isAllowed = total_cnt + LevelData.getNpcWeight(this.current_level_data, newNpcIdx) <= this.current_level_data[(int)LEVEL_DATA_COL.WAVE_WEIGHT_LIMIT];
 		if(isAllowed)
 		{
 			isAllowed = LevelData.getNpcCountLimit(this.current_level_data, newNpcIdx) == 0;
@@ -1376,12 +1376,12 @@ public class GameControl : GameControlBase
 	public override void checkNpcWeight()
 	{
 		int weight = 0;
-		for (int npcIdx = 0; npcIdx < this.current_level_data[12]; npcIdx++)
+		for (int npcIdx = 0; npcIdx < this.current_level_data[(int)LEVEL_DATA_COL.NPC_TYPE_COUNT]; npcIdx++)
 		{
 			weight = LevelData.getNpcWeight(this.current_level_data, npcIdx);
-			if((weight > this.current_level_data[6]))
+			if((weight > this.current_level_data[(int)LEVEL_DATA_COL.WAVE_WEIGHT_LIMIT]))
 			{
-				if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.LogError("NPC Index " + npcIdx + " weight(" + weight + ") must smaller than wave limit(" + this.current_level_data[6] + ")");
+				if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.LogError("NPC Index " + npcIdx + " weight(" + weight + ") must smaller than wave limit(" + this.current_level_data[(int)LEVEL_DATA_COL.WAVE_WEIGHT_LIMIT] + ")");
 			}
 		}
 	}
@@ -1397,9 +1397,9 @@ public class GameControl : GameControlBase
 		{
 			isAccepted = true;
 		} 
-		else if(this.getModelCount(waveID) >= this.current_level_data[5])
+		else if(this.getModelCount(waveID) >= this.current_level_data[(int)LEVEL_DATA_COL.WAVE_MODLE_LIMIT])
 		{
-			if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log("checkModelLimit: Wave " + waveID + " has up to ModelLimit = " + this.current_level_data[5]);
+			if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log("checkModelLimit: Wave " + waveID + " has up to ModelLimit = " + this.current_level_data[(int)LEVEL_DATA_COL.WAVE_MODLE_LIMIT]);
 			isAccepted = false;
 		} 
 		else
@@ -1432,7 +1432,7 @@ public class GameControl : GameControlBase
 	{
 		int[] npcProfileData = null;
 		int special = 0;
-		for (int npcIdx = 0; npcIdx < this.current_level_data[12]; npcIdx++)
+		for (int npcIdx = 0; npcIdx < this.current_level_data[(int)LEVEL_DATA_COL.NPC_TYPE_COUNT]; npcIdx++)
 		{
 			npcProfileData = LevelData.getNpcProfileData(LevelData.getNpcProfile(this.current_level_data, npcIdx));
 			special = npcProfileData[1];
@@ -1444,17 +1444,17 @@ public class GameControl : GameControlBase
 					{
 						// A motorcycle group brings three distinct types into its wave, so the
 						// per-wave type limit has to be at least 3 (2 for a kidnapper).
-						if(this.current_level_data[5] < 3)
+						if(this.current_level_data[(int)LEVEL_DATA_COL.WAVE_MODLE_LIMIT] < 3)
 						{
-							if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.LogError("checkSpecialModelLimit() wave model limit(" + this.current_level_data[5] + ") must equal or larger than MOTORCYCLE idx " + npcIdx + " model(3)");
+							if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.LogError("checkSpecialModelLimit() wave model limit(" + this.current_level_data[(int)LEVEL_DATA_COL.WAVE_MODLE_LIMIT] + ") must equal or larger than MOTORCYCLE idx " + npcIdx + " model(3)");
 						}
 						break;
 					}
 					case (int)SPECIAL_NPC_AI.KIDNAPPED :
 					{
-						if(this.current_level_data[5] < 2)
+						if(this.current_level_data[(int)LEVEL_DATA_COL.WAVE_MODLE_LIMIT] < 2)
 						{
-							if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.LogError("checkSpecialModelLimit() wave model limit(" + this.current_level_data[5] + ") must equal or larger than KIDNAPPED idx " + npcIdx + " model(2)");
+							if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.LogError("checkSpecialModelLimit() wave model limit(" + this.current_level_data[(int)LEVEL_DATA_COL.WAVE_MODLE_LIMIT] + ") must equal or larger than KIDNAPPED idx " + npcIdx + " model(2)");
 						}
 						break;
 					}
@@ -1482,9 +1482,9 @@ public class GameControl : GameControlBase
 
 	public override void setMotorcycletoWave(int NpcIdx)
 	{
-		int[] randomWaveID = new int[this.current_level_data[4]];
+		int[] randomWaveID = new int[this.current_level_data[(int)LEVEL_DATA_COL.WAVE_TOTAL_COUNT]];
 		int i = 0;
-		for (; i < this.current_level_data[4]; i++)
+		for (; i < this.current_level_data[(int)LEVEL_DATA_COL.WAVE_TOTAL_COUNT]; i++)
 		{
 			randomWaveID[i] = i;
 		}
@@ -1492,7 +1492,7 @@ public class GameControl : GameControlBase
 		UnityScript.Lang.Array wave_npcs = null;
 		int extraNpcIdx = 0;
 		i = 0;
-		for (; i < this.current_level_data[4]; i++)
+		for (; i < this.current_level_data[(int)LEVEL_DATA_COL.WAVE_TOTAL_COUNT]; i++)
 		{
 			if((this.chectWaveLimit(randomWaveID[i], NpcIdx)) && (this.checkModelLimit(randomWaveID[i], NpcIdx)))
 			{
@@ -1532,7 +1532,7 @@ public class GameControl : GameControlBase
 			}
 		}
 		bool isDebug = UnityEngine.Debug.isDebugBuild;
-		if((i == this.current_level_data[4]) && (isDebug))
+		if((i == this.current_level_data[(int)LEVEL_DATA_COL.WAVE_TOTAL_COUNT]) && (isDebug))
 		{
 			UnityEngine.Debug.LogWarning("setMotorcycle NpcIdx " + NpcIdx + " can not set to any Wave");
 		}
@@ -1552,9 +1552,9 @@ public class GameControl : GameControlBase
 
 	public override void setKidnappertoWave(int NpcIdx)
 	{
-		int[] randomWaveID = new int[this.current_level_data[4]];
+		int[] randomWaveID = new int[this.current_level_data[(int)LEVEL_DATA_COL.WAVE_TOTAL_COUNT]];
 		int i = 0;
-		for (; i < this.current_level_data[4]; i++)
+		for (; i < this.current_level_data[(int)LEVEL_DATA_COL.WAVE_TOTAL_COUNT]; i++)
 		{
 			randomWaveID[i] = i;
 		}
@@ -1562,7 +1562,7 @@ public class GameControl : GameControlBase
 		UnityScript.Lang.Array wave_npcs = null;
 		int extraNpcIdx = 0;
 		i = 0;
-		for (; i < this.current_level_data[4]; i++)
+		for (; i < this.current_level_data[(int)LEVEL_DATA_COL.WAVE_TOTAL_COUNT]; i++)
 		{
 			if((this.chectWaveLimit(randomWaveID[i], NpcIdx)) && (this.checkModelLimit(randomWaveID[i], NpcIdx)))
 			{
@@ -1588,7 +1588,7 @@ public class GameControl : GameControlBase
 				break;
 			}
 		}
-		if(i == this.current_level_data[4])
+		if(i == this.current_level_data[(int)LEVEL_DATA_COL.WAVE_TOTAL_COUNT])
 		{
 			if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.LogWarning("NpcIdx " + NpcIdx + " can not set to any Wave");
 		}
@@ -1602,7 +1602,7 @@ public class GameControl : GameControlBase
 	{
 		UnityScript.Lang.Array wave_npcs = null;
 		int i = 0;
-		for (; i < this.current_level_data[4]; i++)
+		for (; i < this.current_level_data[(int)LEVEL_DATA_COL.WAVE_TOTAL_COUNT]; i++)
 		{
 			if(i < NpcCount)
 			{
@@ -1628,16 +1628,16 @@ public class GameControl : GameControlBase
 
 	public override void setHostagetoWave(int NpcIdx)
 	{
-		int[] randomWaveID = new int[this.current_level_data[4]];
+		int[] randomWaveID = new int[this.current_level_data[(int)LEVEL_DATA_COL.WAVE_TOTAL_COUNT]];
 		int i = 0;
-		for (; i < this.current_level_data[4]; i++)
+		for (; i < this.current_level_data[(int)LEVEL_DATA_COL.WAVE_TOTAL_COUNT]; i++)
 		{
 			randomWaveID[i] = i;
 		}
 		randomWaveID = Utility.Shuffle(randomWaveID);
 		UnityScript.Lang.Array wave_npcs = null;
 		i = 0;
-		for (; i < this.current_level_data[4]; i++)
+		for (; i < this.current_level_data[(int)LEVEL_DATA_COL.WAVE_TOTAL_COUNT]; i++)
 		{
 			if((this.chectWaveLimit(randomWaveID[i], NpcIdx)) && (this.checkModelLimit(randomWaveID[i], NpcIdx)))
 			{
@@ -1652,7 +1652,7 @@ public class GameControl : GameControlBase
 				break;
 			}
 		}
-		if(i == this.current_level_data[4])
+		if(i == this.current_level_data[(int)LEVEL_DATA_COL.WAVE_TOTAL_COUNT])
 		{
 			if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.LogWarning("NpcIdx " + NpcIdx + " can not set to any Wave");
 		}
@@ -1759,7 +1759,7 @@ public class GameControl : GameControlBase
 		// Column 9 is a percentage and integer division rounds down: 7 NPCs at 30 gives 210 / 100
 		// = 2. This uses generateNpcCount as it stands after the branch above, so a hostage call
 		// reuses the enemy count of the current wave.
-		this.generateFixPoint_count = this.generateNpcCount * this.current_level_data[9] / 100;
+		this.generateFixPoint_count = this.generateNpcCount * this.current_level_data[(int)LEVEL_DATA_COL.WAVE_FIXPOINT_PERCENT] / 100;
 		if(UnityEngine.Debug.isDebugBuild)
 		{
 			UnityEngine.Debug.Log("generateFixPoint_count = " + this.generateFixPoint_count);
@@ -1926,8 +1926,8 @@ public class GameControl : GameControlBase
 	public override void prepareGenerateAllNpc()
 	{
 		if(UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log("prepareGenerateAllNpc");
-		this.NpcModelIdx = new int[this.current_level_data[12]];
-		int[] checkNewNpcSpecial = new int[this.current_level_data[12]];
+		this.NpcModelIdx = new int[this.current_level_data[(int)LEVEL_DATA_COL.NPC_TYPE_COUNT]];
+		int[] checkNewNpcSpecial = new int[this.current_level_data[(int)LEVEL_DATA_COL.NPC_TYPE_COUNT]];
 		int waveID;
 		int idx;
 		UnityScript.Lang.Array modelList;
@@ -2338,7 +2338,7 @@ public class GameControl : GameControlBase
 		this.NpcAI.setAIData(AIIndex);
 		this.NpcAI.setWayPoint(pointIdx);
 		this.NpcAI.setDynamic((ConstInstance.dynamicMode));
-		this.NpcAI.setWaveAttackHostageWeight((this.current_level_data[11]));
+		this.NpcAI.setWaveAttackHostageWeight((this.current_level_data[(int)LEVEL_DATA_COL.WAVE_ATTACK_HOSTAGE_WEIGHT]));
 		model_go.AddComponent(LevelData.NPC_AI_NAME[npcType][AIIndex * 2 + 1]);
 		return pointIdx;
 	}
@@ -3049,8 +3049,8 @@ public class GameControl : GameControlBase
 			}
 			case GameMode.Hostage:
 			{
-				this.gui_gameModeText1[(int)ConstInstance.gameMode].text = System.String.Format("{0:0}/" + this.current_level_data[3], this.hostageKillCount);
-				this.gui_gameModeText2[(int)ConstInstance.gameMode].text = System.String.Format("{0:00}", this.hostageSaveCount) + "/" + System.String.Format("{0:00}", this.current_level_data[2]);
+				this.gui_gameModeText1[(int)ConstInstance.gameMode].text = System.String.Format("{0:0}/" + this.current_level_data[(int)LEVEL_DATA_COL.LEVEL_PASS_VALUE2], this.hostageKillCount);
+				this.gui_gameModeText2[(int)ConstInstance.gameMode].text = System.String.Format("{0:00}", this.hostageSaveCount) + "/" + System.String.Format("{0:00}", this.current_level_data[(int)LEVEL_DATA_COL.LEVEL_PASS_VALUE1]);
 				break;
 			}
 			case GameMode.VIP:
@@ -3071,7 +3071,7 @@ public class GameControl : GameControlBase
 			{
 				int timeLeftInt = ((int)this.timeLeft);
 				this.gui_gameModeText1[(int)ConstInstance.gameMode].text = System.String.Format("{0:0}", (timeLeftInt / 60)) + ":" + System.String.Format("{0:00}", (timeLeftInt % 60));
-				this.gui_gameModeText2[(int)ConstInstance.gameMode].text = System.String.Format("{0:00}", this.huntingMeat) + "/" + System.String.Format("{0:00}", this.current_level_data[3]);
+				this.gui_gameModeText2[(int)ConstInstance.gameMode].text = System.String.Format("{0:00}", this.huntingMeat) + "/" + System.String.Format("{0:00}", this.current_level_data[(int)LEVEL_DATA_COL.LEVEL_PASS_VALUE2]);
 				break;
 			}
 			case GameMode.Assault:

@@ -207,7 +207,7 @@ public class LevelResourceLoader : MonoBehaviour {
         // Element 0 of the level data is used as the game mode and indexes prefab_resource, so it
         // must lie in 0..6. A larger value throws IndexOutOfRange before anything is loaded.
         current_level_data=LevelData.getLevelData(ConstInstance.mainLevelSelectIndex, ConstInstance.subLevelSelectIndex);
-        gameMode = current_level_data[0];
+        gameMode = current_level_data[(int)LEVEL_DATA_COL.LEVEL_GAME_MODE];
         
         
         // In each path, "##0" becomes the map part of the level_name entry and "##1" becomes the

@@ -120,8 +120,8 @@ public class TrainingGameControl : GameControlBase {
 		
 		if(Debug.isDebugBuild) Debug.Log("TrainingGameControl ConstInstance.subLevelSelectIndex = " + ConstInstance.subLevelSelectIndex);
 		
-		ConstInstance.gameMode = (GameMode)current_level_data[0];
-		waveLimitTime = current_level_data[3];
+		ConstInstance.gameMode = (GameMode)current_level_data[(int)TARGET_DATA_COL.LEVEL_GAME_MODE];
+		waveLimitTime = current_level_data[(int)TARGET_DATA_COL.WAVE_LIMIT_TIME];
 		// The tables are rebuilt here because InitWaves fills them with Hashtable.Add, which
 		// throws on a key already present.
 		current_level_npcs = new Hashtable();
@@ -235,7 +235,7 @@ public class TrainingGameControl : GameControlBase {
 			// A wave ends when all its targets are down, or when its time runs out if a limit is
 			// set.
 			if (LeftNpcCount <= 0 || (waveLimitTime!=-1 && wavePassTime >= waveLimitTime)) {
-				if (currentWaveIndex < current_level_data[2]) {
+				if (currentWaveIndex < current_level_data[(int)TARGET_DATA_COL.WAVE_TOTAL_COUNT]) {
 					setNextWave();
 				} else {
 					switch(ConstInstance.gameMode){
@@ -282,11 +282,11 @@ public class TrainingGameControl : GameControlBase {
 	/// current_level_data, which is loaded in Start.
 	/// </summary>
 	public override void InitWaves() {
-		int NPCCount = current_level_data[4];
+		int NPCCount = current_level_data[(int)TARGET_DATA_COL.NPC_TYPE_COUNT];
 		
 		
 		timeToShowObj.Clear();
-		rangeTargetKind = current_level_data[1];
+		rangeTargetKind = current_level_data[(int)TARGET_DATA_COL.LEVEL_KIND];
 		
 		currentObject = new GameObject[NPCCount];
  		for (int i = 0; i < NPCCount; i++) {
@@ -308,7 +308,7 @@ public class TrainingGameControl : GameControlBase {
 			currentObject[i].SetActive(false);
 		}
 		
-		currentWaveTotle = current_level_data[2];
+		currentWaveTotle = current_level_data[(int)TARGET_DATA_COL.WAVE_TOTAL_COUNT];
  		currentWaveDataStart = LevelData.getTargetWaveDataStart(current_level_data);
 		generateTotalNpcCount = 0;
 		for (int i = 0; i < currentWaveTotle; i++) {
