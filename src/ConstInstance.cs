@@ -189,18 +189,18 @@ public class ConstInstance : MonoBehaviour
 	//-- sound
 	/// <summary>Puts the SoundIdx clip on this object's AudioSource at the applied volume; nothing is played
 	/// here (a development build names the sound).</summary>
-	public static void PlaySound(int index)
+	public static void PlaySound(SoundIdx index)
 	{
 		if(instance == null || audioVolume <= 0) return;
-		if(Debug.isDebugBuild) Debug.Log("sound " + (SoundIdx)index);
-		if(instance.soundClips == null || index < 0 || index >= instance.soundClips.Length) return;
+		if(Debug.isDebugBuild) Debug.Log("sound " + index);
+		if(instance.soundClips == null || index < 0 || (int)index >= instance.soundClips.Length) return;
 		AudioSource source = instance.GetComponent(typeof(AudioSource)) as AudioSource;
-		if(source != null) source.clip = instance.soundClips[index];
+		if(source != null) source.clip = instance.soundClips[(int)index];
 	}
 
 	public static void PlaySound(SoundType type)
 	{
-		PlaySound((int)type);
+		PlaySound((SoundIdx)type);
 	}
 
 	//-- settings (GameSetting layout)

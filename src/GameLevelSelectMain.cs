@@ -51,7 +51,7 @@ public class GameLevelSelectMain : MonoBehaviour {
 	/// NGUI button handlers get the sender. They play a sound, then share the plain method.
 	/// </summary>
 	public virtual void openStore(GameObject gameObject){
-	    ConstInstance.PlaySound(0);
+	    ConstInstance.PlaySound(SoundType.Button);
 	    openStore();
 	}
 	public virtual void openStore () {
@@ -62,7 +62,7 @@ public class GameLevelSelectMain : MonoBehaviour {
 	}
  
 	public virtual void openMainMenu(GameObject gameObject){
-	    ConstInstance.PlaySound(1);
+	    ConstInstance.PlaySound(SoundType.Cancel);
 	    openMainMenu();
 	}
 	

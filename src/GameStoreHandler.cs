@@ -101,7 +101,7 @@ public class GameStoreHandler : MonoBehaviour
 
     public virtual void OnClickPlay(GameObject gameObject)
     {
-        ConstInstance.PlaySound(0);
+        ConstInstance.PlaySound(SoundType.Button);
         if (Debug.isDebugBuild)
             Debug.Log("GameResultHandler OnClickPlay");
         // Pausing stops Update from reading the back key while the level is loading.
@@ -126,14 +126,14 @@ public class GameStoreHandler : MonoBehaviour
 
     public virtual void OnClikBack(GameObject gameObject) 
     {
-        ConstInstance.PlaySound(1);
+        ConstInstance.PlaySound(SoundType.Cancel);
         this.isPause = true;
         this.handleBack();
     }
 
     public virtual void OnClickBuyAmmo(GameObject gameObject) 
     {
-        ConstInstance.PlaySound(0);
+        ConstInstance.PlaySound(SoundType.Button);
         if (Debug.isDebugBuild)
             Debug.Log("GameShopSubInfo OnClickBuyAmmo");
         // The buy button must be a direct child of the object holding GunShopSubInfo.

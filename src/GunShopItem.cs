@@ -183,7 +183,7 @@ public class GunShopItem : MonoBehaviour
 		if(!isLock)
 		{
 			if(is_play_sound)
-				ConstInstance.PlaySound(0);
+				ConstInstance.PlaySound(SoundType.Button);
 			// Only the focus marker's x moves to this item, and its y and z are kept.
 			Vector3 focusPos = uiFocus.gameObject.transform.position;
 			focusPos.x = gameObject.transform.position.x;
@@ -191,7 +191,7 @@ public class GunShopItem : MonoBehaviour
 		}
 		else if(is_play_sound)
 		{
-			ConstInstance.PlaySound(2);
+			ConstInstance.PlaySound(SoundIdx.Error);
 		}
 	}
 	public void Main(){}

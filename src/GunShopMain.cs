@@ -87,7 +87,7 @@ public class GunShopMain : MonoBehaviour
 
     public virtual void openLevelSelect(GameObject gameObject)
     {
-        ConstInstance.PlaySound(1);
+        ConstInstance.PlaySound(SoundType.Cancel);
         this.openLevelSelect();
     }
 

@@ -488,7 +488,7 @@ public void OnClickButton1(GameObject gameObject)
 	// A purchase goes through the TRY status, and setItemStatus then moves the item straight to
 	// EQUIP.
 	if(itemStatus == (int)WEAPON_STATUS.BUY){
-		ConstInstance.PlaySound(3);
+		ConstInstance.PlaySound(SoundIdx.Buy);
 		
 		if(Debug.isDebugBuild) Debug.Log("GameShopMainInfo OnClickButton Buy");
 		
@@ -496,7 +496,7 @@ public void OnClickButton1(GameObject gameObject)
 	}
 	else if(itemStatus == (int)WEAPON_STATUS.TRY){
 		
-		ConstInstance.PlaySound(4);
+		ConstInstance.PlaySound(SoundIdx.BuyArmor);
 		
 		if(Debug.isDebugBuild) Debug.Log("GameShopMainInfo OnClickButton EQUIP(SELECT)");
 		
@@ -593,7 +593,7 @@ public void doEquip()
 */
 public void OnClickButton2(GameObject gameObject)
 {
-	ConstInstance.PlaySound(0);
+	ConstInstance.PlaySound(SoundType.Button);
 	
 	// Try the gun shop item in a play mode...
 	if( itemStatus == (int)WEAPON_STATUS.BUY)
@@ -634,7 +634,7 @@ public void OnClickBuyAmmo(GameObject gameObject)
 	// GunShopSubInfo.setLayout.
 	if(ConstInstance.getPlayerCash() >= gunShopSubInfo.getAmmoCost())
 	{
-		ConstInstance.PlaySound(5);
+		ConstInstance.PlaySound(SoundIdx.BuyBullet);
 		
 		gunShopSubInfo.doBuyAmmo();
 		
@@ -657,7 +657,7 @@ public void OnClickBuyAmmo(GameObject gameObject)
  */
 public void OnClickAddCash(GameObject gameObject)
 {
-	ConstInstance.PlaySound(0);
+	ConstInstance.PlaySound(SoundType.Button);
 	
 	if(Debug.isDebugBuild) Debug.Log("GameShopMainInfo OnClickAddCash");
 	
@@ -703,7 +703,7 @@ public void setAllItemProperty()
  */
 public void OnClickAddCoin(GameObject gameObject)
 {
-	ConstInstance.PlaySound(0);
+	ConstInstance.PlaySound(SoundType.Button);
 	
 	if(Debug.isDebugBuild) Debug.Log("GameShopMainInfo OnClickAddCoin");
 	

@@ -28,7 +28,7 @@ public class HelpHandler : MonoBehaviour
 	/// </summary>
 	public virtual void  OnButtonBack (GameObject gameObject)
 	{
-		ConstInstance.PlaySound(1);
+		ConstInstance.PlaySound(SoundType.Cancel);
 		if(Debug.isDebugBuild)Debug.Log("HelpHandler OnButtonBack()");
 		OnButtonBack();
 	}
@@ -41,7 +41,7 @@ public class HelpHandler : MonoBehaviour
 	
 	public virtual void  OnButtonMail (GameObject gameObject)
 	{
-		ConstInstance.PlaySound(0);
+		ConstInstance.PlaySound(SoundType.Button);
 		if(Debug.isDebugBuild)Debug.Log("HelpHandler OnButtonMail()");
 		// Index 2 of the shared table is the mail link, so this matches the main menu's mail
 		// button.

@@ -153,11 +153,11 @@ public class LevelTabHandler : MonoBehaviour {
     	
 		if(canPlay()){
     		//for sound
-    		ConstInstance.PlaySound(0);
+    		ConstInstance.PlaySound(SoundType.Button);
     		AudioAmountManager.StopMusic();
     		LoadLevel();
     	}else
-    		ConstInstance.PlaySound(2);
+    		ConstInstance.PlaySound(SoundIdx.Error);
     }
     
     public virtual bool canPlay(){

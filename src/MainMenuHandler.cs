@@ -186,7 +186,7 @@ public class MainMenuHandler : MonoBehaviour
 	
 	public virtual void  OnButtonQuitGame (GameObject gameObject)
 	{
-		ConstInstance.PlaySound(1);
+		ConstInstance.PlaySound(SoundType.Cancel);
 		if(Debug.isDebugBuild)Debug.Log("MainMenuHandler OnButtonQuitGame()");
 		StartCoroutine(OnButtonQuitGame());
 	}
@@ -231,7 +231,7 @@ public class MainMenuHandler : MonoBehaviour
 	
 	public virtual void  OnButtonPlayGame (GameObject gameObject)
 	{
-		ConstInstance.PlaySound(0);
+		ConstInstance.PlaySound(SoundType.Button);
 		if(Debug.isDebugBuild)Debug.Log("MainMenuHandler OnButtonPlayGame()");
 		// Hides the banner before leaving for level select.
 		showAD(false);
@@ -241,7 +241,7 @@ public class MainMenuHandler : MonoBehaviour
 	
 	public virtual void  OnButtonChallenge (GameObject gameObject)
 	{
-		ConstInstance.PlaySound(0);
+		ConstInstance.PlaySound(SoundType.Button);
 		if(Debug.isDebugBuild)Debug.Log("MainMenuHandler OnButtonChallenge()");
 		showPage(false, false);
 	}
@@ -249,14 +249,14 @@ public class MainMenuHandler : MonoBehaviour
 	
 	public virtual void  OnButtonGameCenter (GameObject gameObject)
 	{
-		ConstInstance.PlaySound(0);
+		ConstInstance.PlaySound(SoundType.Button);
 		if(Debug.isDebugBuild)Debug.Log("MainMenuHandler OnButtonGameCenter()");
 		showPage(false, false);
 	}
 	
 	public virtual void  OnButtonIAPStore (GameObject gameObject)
 	{
-		ConstInstance.PlaySound(0);
+		ConstInstance.PlaySound(SoundType.Button);
 		if(Debug.isDebugBuild)Debug.Log("MainMenuHandler OnButtonIAPStore()");
 		showPage(false, false);
 	}
@@ -264,7 +264,7 @@ public class MainMenuHandler : MonoBehaviour
 	
 	public virtual void  OnButtonOption (GameObject gameObject)
 	{
-		ConstInstance.PlaySound(0);
+		ConstInstance.PlaySound(SoundType.Button);
 		if(Debug.isDebugBuild)Debug.Log("MainMenuHandler OnButtonOption()");
 		showPage(false, false);
 		optionHandler.setDisplayMode(OptionMode.MainPage);
@@ -277,7 +277,7 @@ public class MainMenuHandler : MonoBehaviour
 	/// </summary>
 	public virtual void  OnButtonHelp (GameObject gameObject)
 	{
-		ConstInstance.PlaySound(0);
+		ConstInstance.PlaySound(SoundType.Button);
 		if(Debug.isDebugBuild)Debug.Log("MainMenuHandler OnButtonHelp()");
 		showPage(false);
 		helpHandler.showPage(true);
@@ -285,7 +285,7 @@ public class MainMenuHandler : MonoBehaviour
 	
 	public virtual void  OnButtonMoreGame (GameObject gameObject)
 	{
-		ConstInstance.PlaySound(0);
+		ConstInstance.PlaySound(SoundType.Button);
 		if(Debug.isDebugBuild)Debug.Log("MainMenuHandler OnButtonMoreGame()");
 		// Records that the AppBrain wall was shown so quitting does not show an interstitial on
 		// top of it.
@@ -306,7 +306,7 @@ public class MainMenuHandler : MonoBehaviour
 	
 	public virtual void  OnButtonMoreCash (GameObject gameObject)
 	{
-		ConstInstance.PlaySound(0);
+		ConstInstance.PlaySound(SoundType.Button);
 		if(Debug.isDebugBuild)Debug.Log("MainMenuHandler OnButtonMoreCash()");
 		if(ConstInstance.useTapJoy)
 			StartCoroutine(getMoreCash());
@@ -343,7 +343,7 @@ public class MainMenuHandler : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator getMoreCash()
 	{
-		ConstInstance.PlaySound(0);
+		ConstInstance.PlaySound(SoundType.Button);
 		isPause = true;
 		TapjoyAndroid.init("YOUR_TAPJOY_APP_ID", "YOUR_TAPJOY_SECRET_KEY", false);
 		yield return new WaitForSeconds(1f);
@@ -354,7 +354,7 @@ public class MainMenuHandler : MonoBehaviour
 	
 	public virtual void  OnButtonGunStrike (GameObject gameObject)
 	{
-		ConstInstance.PlaySound(0);
+		ConstInstance.PlaySound(SoundType.Button);
 		if(Debug.isDebugBuild)Debug.Log("MainMenuHandler OnButtonGunStrike()");
 		// Index 4 is the store page entry of the URL table.
 		Application.OpenURL(webURL[4]);
@@ -363,7 +363,7 @@ public class MainMenuHandler : MonoBehaviour
 	
 	public virtual void  OnButtonFacebook (GameObject gameObject)
 	{
-		ConstInstance.PlaySound(0);
+		ConstInstance.PlaySound(SoundType.Button);
 		if(Debug.isDebugBuild)Debug.Log("MainMenuHandler OnButtonFacebook()");
 		Application.OpenURL(webURL[0]);
 		FlurryUtil.FlurryWebLink(webURL[0]);
@@ -371,7 +371,7 @@ public class MainMenuHandler : MonoBehaviour
 	
 	public virtual void  OnButtonTwitter (GameObject gameObject)
 	{
-		ConstInstance.PlaySound(0);
+		ConstInstance.PlaySound(SoundType.Button);
 		if(Debug.isDebugBuild)Debug.Log("MainMenuHandler OnButtonTwitter()");
 		Application.OpenURL(webURL[1]);
 		FlurryUtil.FlurryWebLink(webURL[1]);
@@ -380,7 +380,7 @@ public class MainMenuHandler : MonoBehaviour
 	public virtual void  OnButtonMail (GameObject gameObject)
 	{
 		if(Debug.isDebugBuild)Debug.Log("HelpHandler OnButtonMail()");
-		ConstInstance.PlaySound(0);
+		ConstInstance.PlaySound(SoundType.Button);
 		Application.OpenURL(webURL[2]);	
 		FlurryUtil.FlurryWebLink(webURL[2]);
 	}

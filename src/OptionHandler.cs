@@ -128,13 +128,13 @@ public class OptionHandler : MonoBehaviour {
 	}
 	
 	public virtual void OnButtonBack(GameObject gameObject) {
-		if(isCanPlaySound) ConstInstance.PlaySound(1);
+		if(isCanPlaySound) ConstInstance.PlaySound(SoundType.Cancel);
 		if(Debug.isDebugBuild) Debug.Log("OptionHandler OnButtonBack()");
 		OnButtonBack();
 	}
 	
 	public virtual void OnButtonCancel(GameObject gameObject) {
-		if(isCanPlaySound) ConstInstance.PlaySound(1);
+		if(isCanPlaySound) ConstInstance.PlaySound(SoundType.Cancel);
 		if(Debug.isDebugBuild) Debug.Log("OptionHandler OnButtonCancel()");
 		// Re-applies the stored volumes, undoing the live volume changes made by the sliders.
 		ConstInstance.setAudioVolume(ConstInstance.getAudioVolume());
@@ -143,7 +143,7 @@ public class OptionHandler : MonoBehaviour {
 	}
 	
 	public virtual void OnButtonAccept(GameObject gameObject) {
-		if(isCanPlaySound) ConstInstance.PlaySound(0);
+		if(isCanPlaySound) ConstInstance.PlaySound(SoundType.Button);
 		if(Debug.isDebugBuild) Debug.Log("OptionHandler OnButtonAccept()");
 		ConstInstance.updateGameSetting(temp_GameSetting);
 		OnButtonBack();
@@ -171,7 +171,7 @@ public class OptionHandler : MonoBehaviour {
 	//-    Game Control
 	//-----------------------------------------------------------
 	public virtual void OnButtonMode(GameObject gameObject) {
-		if(isCanPlaySound) ConstInstance.PlaySound(0);
+		if(isCanPlaySound) ConstInstance.PlaySound(SoundType.Button);
 		if(Debug.isDebugBuild) Debug.Log("OptionHandler OnButtonMode()="+control_Mode.getTabIndex());
 		temp_GameSetting[(int)GameSetting.ControlMode] = control_Mode.getTabIndex();
 		updateModeValue();
@@ -218,7 +218,7 @@ public class OptionHandler : MonoBehaviour {
 	//-----------------------------------------------------------
 
 	public virtual void OnButtonEffect(GameObject gameObject) {
-		if(isCanPlaySound) ConstInstance.PlaySound(0);
+		if(isCanPlaySound) ConstInstance.PlaySound(SoundType.Button);
 		if(Debug.isDebugBuild) Debug.Log("OptionHandler OnButtonEffect()="+effect_Level.getTabIndex());
 		temp_GameSetting[(int)GameSetting.EffectLevel] = effect_Level.getTabIndex();
 	}
@@ -241,13 +241,13 @@ public class OptionHandler : MonoBehaviour {
 	//-    Profile Control
 	//-----------------------------------------------------------
 	public virtual void OnButtonCountry(GameObject gameObject) {
-		if(isCanPlaySound) ConstInstance.PlaySound(0);
+		if(isCanPlaySound) ConstInstance.PlaySound(SoundType.Button);
 		if(Debug.isDebugBuild) Debug.Log("OptionHandler OnButtonCountry()="+profile_Country.getTabIndex());
 		temp_GameSetting[(int)GameSetting.Country] = profile_Country.getTabIndex();
 	}
 	
 	public virtual void OnButtonCloudSave(GameObject gameObject) {
-		if(isCanPlaySound) ConstInstance.PlaySound(0);
+		if(isCanPlaySound) ConstInstance.PlaySound(SoundType.Button);
 		if(Debug.isDebugBuild) Debug.Log("OptionHandler OnButtonCloudSave()="+profile_CloudSave.getTabIndex());
 		temp_GameSetting[(int)GameSetting.CloudSave] = profile_CloudSave.getTabIndex();
 	}	

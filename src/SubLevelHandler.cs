@@ -156,7 +156,7 @@ public class SubLevelHandler : MonoBehaviour {
 	//----------Callback Function-----------------
 	public virtual void OnClickTab(GameObject gameObject)
 	{
-		ConstInstance.PlaySound(0);
+		ConstInstance.PlaySound(SoundType.Button);
 		if (Debug.isDebugBuild) Debug.Log("SubLevelHandler OnClickTab");
 		setTabItemView();
 	}
@@ -165,10 +165,10 @@ public class SubLevelHandler : MonoBehaviour {
 		if (Debug.isDebugBuild) Debug.Log("SubLevelHandler OnClickItem");
 		subLevel = (gameObject.GetComponent(typeof(SubLevel)) as SubLevel);
 		if(subLevel.getLocked())
-			ConstInstance.PlaySound(2);
+			ConstInstance.PlaySound(SoundIdx.Error);
 		else
 		{
-			ConstInstance.PlaySound(0);
+			ConstInstance.PlaySound(SoundType.Button);
 			
 			// A second tap on the already focused stage starts play, and a tap on a different
 			// unlocked stage only moves the focus.

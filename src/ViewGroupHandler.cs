@@ -13,7 +13,7 @@ public class ViewGroupHandler : MonoBehaviour {
 	}
 	
 	public virtual void OnClickTab (GameObject gameObject) {
-		if(isCanPlaySound) ConstInstance.PlaySound(0);
+		if(isCanPlaySound) ConstInstance.PlaySound(SoundType.Button);
 		// Exactly one group, the one at the current tab index, stays active.
 		for(int i=0; i<viewGroups.Length;i++) {
 			if(tabHandler.getTabIndex()==i) {
