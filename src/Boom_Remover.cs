@@ -202,7 +202,4 @@ public class Boom_Remover : MonoBehaviour {
 			Boom();
 		}
 	}
-	
-	public virtual void Main () {
-	}
 }

@@ -14,7 +14,4 @@ public class GameLevelSelect : MonoBehaviour {
 
         ConstInstance.instance.levelLoadFade.FadeAndLoadLevel(LevelResourceLoader.getLevelName());
     }
-	
-	public virtual void Main(){
-	}
 }

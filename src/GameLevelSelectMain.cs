@@ -70,7 +70,4 @@ public class GameLevelSelectMain : MonoBehaviour {
 		showAD(false);
 		ConstInstance.instance.levelLoadFade.FadeAndLoadLevel("MainMenu");
 	}
-	
-	public virtual void Main(){
-	}
 }

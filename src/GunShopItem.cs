@@ -194,6 +194,4 @@ public class GunShopItem : MonoBehaviour
 			ConstInstance.PlaySound(SoundIdx.Error);
 		}
 	}
-	public void Main(){}
-
 }

@@ -289,8 +289,4 @@ public class GunShopItemHandler : MonoBehaviour
     {
         return this.gunShopItem.getEquitmentID();
     }
-
-    public virtual void Main()
-    {
-    }
 }

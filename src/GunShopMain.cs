@@ -112,8 +112,4 @@ public class GunShopMain : MonoBehaviour
         // them together.
         ConstInstance.writeFile();
     }
-
-    public virtual void Main()
-    {
-    }
 }

@@ -83,7 +83,4 @@ public class LevelTab : MonoBehaviour {
     
     //OnClick event
     public virtual void OnClick(){}
-    
-    public virtual void Main(){
-    }
 }

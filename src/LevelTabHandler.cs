@@ -223,7 +223,4 @@ public class LevelTabHandler : MonoBehaviour {
     	if(Debug.isDebugBuild)
     		Debug.Log("LevelTabHandler OnSpringFinished() spring.target = " + spring.target);
     }
-    
-    public virtual void Main(){
-    }
 }

@@ -614,7 +614,4 @@ public class ModelPlayer : MonoBehaviour {
 			_go.SetActive (false);
 	}
  
-	
-	public virtual void Main(){}
-	
 }

@@ -278,8 +278,4 @@ public class Old_EnemyAI_Base : MonoBehaviour
 	{
 		return false;
 	}
-	
-	public virtual void Main ()
-	{
-	}
 }

@@ -276,8 +276,4 @@ public class Old_EnemyAI_Base1 : MonoBehaviour
 	{
 		return false;
 	}
-	
-	public virtual void Main ()
-	{
-	}
 }

@@ -10,7 +10,4 @@ public class RemoverBase : MonoBehaviour {
 	public virtual void HitDead(){
 		
 	}
-	
-	public virtual void Main(){
-	}
 }

@@ -194,6 +194,4 @@ public class SubLevelHandler : MonoBehaviour {
 		return currentSubLevelIndex;
 	}
 	
-	
-	public void Main(){}
 }
