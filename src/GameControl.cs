@@ -554,7 +554,7 @@ public class GameControl : GameControlBase
 								// Power-up timers divide by timeScale to count real seconds: 0.005
 								// s of scaled time at scale 0.5 adds 0.01.
 								this.bigHeadTimeCnt += Time.deltaTime / Time.timeScale;
-								if(!(this.bigHeadTimeCnt < this.bigHeadTime))
+								if(this.bigHeadTimeCnt >= this.bigHeadTime)
 								{
 									this.isBigHeadMode = false;
 								}
@@ -564,7 +564,7 @@ public class GameControl : GameControlBase
 							if(!this.isSlowMotion && this.isSlowMotionMode)
 							{
 								this.slowMotionTimeModeCnt += Time.deltaTime / Time.timeScale;
-								if(!(this.slowMotionTimeModeCnt < this.slowMotionTimeMode))
+								if(this.slowMotionTimeModeCnt >= this.slowMotionTimeMode)
 								{
 									this.isSlowMotionMode = false;
 									Time.timeScale = 1f;
@@ -573,7 +573,7 @@ public class GameControl : GameControlBase
 							if(this.isGodMode)
 							{
 								this.godModeTimeCnt += Time.deltaTime / Time.timeScale;
-								if(!(this.godModeTimeCnt < this.godModeTime))
+								if(this.godModeTimeCnt >= this.godModeTime)
 								{
 									this.isGodMode = false;
 								}
@@ -581,7 +581,7 @@ public class GameControl : GameControlBase
 							if(this.isPowerUpMode)
 							{
 								this.powerUpModeTimeCnt += Time.deltaTime / Time.timeScale;
-								if(!(this.powerUpModeTimeCnt < this.powerUpModeTime))
+								if(this.powerUpModeTimeCnt >= this.powerUpModeTime)
 								{
 									this.isPowerUpMode = false;
 									if(this.powerUpParticle)
@@ -593,7 +593,7 @@ public class GameControl : GameControlBase
 							if(this.isAmmoUnlimitedMode)
 							{
 								this.ammoUnlimitedModeTimeCnt += Time.deltaTime / Time.timeScale;
-								if(!(this.ammoUnlimitedModeTimeCnt < this.ammoUnlimitedModeTime))
+								if(this.ammoUnlimitedModeTimeCnt >= this.ammoUnlimitedModeTime)
 								{
 									this.isAmmoUnlimitedMode = false;
 								}
@@ -608,7 +608,7 @@ public class GameControl : GameControlBase
 								{
 									this.timeLeft -= Time.deltaTime;
 									this.updateGUI();
-									if(!(0 < timeLeft))
+									if(timeLeft <= 0)
 									{
 										this.gameResult = GameControl.GAME_RESULT.LEVEL_CLEAR;
 										this.doGameOver();
@@ -673,7 +673,7 @@ public class GameControl : GameControlBase
 								{
 									this.timeLeft -= Time.deltaTime;
 									this.updateGUI();
-									if(!(0 < timeLeft))
+									if(timeLeft <= 0)
 									{
 										this.gameResult = this.huntingMeat < this.current_level_data[(int)LEVEL_DATA_COL.LEVEL_PASS_VALUE2] ? GameControl.GAME_RESULT.LEVEL_FAIL : GameControl.GAME_RESULT.LEVEL_CLEAR;
 										this.doGameOver();
@@ -685,7 +685,7 @@ public class GameControl : GameControlBase
 								{
 									this.timeLeft -= Time.deltaTime;
 									this.updateGUI();
-									if(!(0 < timeLeft))
+									if(timeLeft <= 0)
 									{
 										this.gameResult = GameControl.GAME_RESULT.LEVEL_CLEAR;
 										this.doGameOver();
@@ -698,7 +698,7 @@ public class GameControl : GameControlBase
 							// at most column-10 enemies remain alive, and nothing is still waiting
 							// to spawn. When the time limit has not passed, time runs on and
 							// spawning continues.
-							bool isWaveDone = !(this.wavePassTime < this.waveLimitTime);
+							bool isWaveDone = this.wavePassTime >= this.waveLimitTime;
 							if(isWaveDone)
 							{
 								isWaveDone = this.currentNpcCount <= this.generateOverlap_count;
@@ -2880,7 +2880,7 @@ public class GameControl : GameControlBase
 				// The drop point is shifted by 1.5 units when the first mover has a positive move
 				// distance. This reads movegameobjects[0], so the scene needs at least one
 				// GameObjectMove.
-				bool isSceneMoving = !(movegameobjects[0].moveDistance <= 0);
+				bool isSceneMoving = movegameobjects[0].moveDistance > 0;
 				bomb.transform.position = this.transform.position + new Vector3(-4.7f + (!isSceneMoving ? 0 : -1.5f), 10, -15);
 				bomb.rigidbody.velocity = new Vector3(3, 0, 0);
 				if(is_use)
@@ -3206,7 +3206,7 @@ public class GameControl : GameControlBase
 		else
 		{
 			this.slowMotionTimeCnt += Time.deltaTime / Time.timeScale;
-			if(!(this.slowMotionTimeCnt < this.slowMotionTime))
+			if(this.slowMotionTimeCnt >= this.slowMotionTime)
 			{
 				this.isSlowMotion = false;
 				Time.timeScale = 1f;
@@ -3637,7 +3637,7 @@ public class GameControl : GameControlBase
 				bodyAnimator = this.NpcObject[i].GetComponent("ModelBodyAnimator") as ModelBodyAnimator;
 				if(hp && bodyAnimator && bodyAnimator.headObj)
 				{
-					if(!(hp.hp <= 0))
+					if(hp.hp > 0)
 					{
 						// Kills at most one live enemy per call, with a head hit on the current
 						// wave first, then on kept objects from earlier waves.
@@ -3658,7 +3658,7 @@ public class GameControl : GameControlBase
 				bodyAnimator = this.saveUpWaveEnemyGameObject[i].GetComponent("ModelBodyAnimator") as ModelBodyAnimator;
 				if(hp && bodyAnimator && bodyAnimator.headObj)
 				{
-					if(!(hp.hp <= 0))
+					if(hp.hp > 0)
 					{
 						hp.applyDamage(10000, true, HurtKind.Gun, 100, 0.5f, bodyAnimator.headObj.transform.position, true);
 						isKilled = true;

@@ -765,7 +765,7 @@ public class WeaponsManager : MonoBehaviour
 			}
 			// Every enemy hit deals at least 10 damage, even when falloff drove the kinetic to
 			// zero or below. The negated comparison also maps NaN to 10.
-			if (!(10 < _dmg))
+			if (_dmg <= 10)
 			{
 				_dmg = 10;
 			}
