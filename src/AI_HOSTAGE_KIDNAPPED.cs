@@ -24,7 +24,7 @@ public class AI_HOSTAGE_KIDNAPPED : AI_HOSTAGE_BASE
 		
 		// The character controller is removed so the position can be set directly while riding the
 		// lift.
-		CharacterController cc = (CharacterController)GetComponent(typeof(CharacterController)) as CharacterController;
+		CharacterController cc = GetComponent(typeof(CharacterController)) as CharacterController;
 		if(cc) Destroy(cc);
 		
 		aiAnimation.setMoveAction(AIAnimation_Hostage.ANIMATION_LIFT_MOVE_KIDNAPPED);

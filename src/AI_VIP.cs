@@ -35,7 +35,7 @@ public class AI_VIP : AI_HOSTAGE_BASE
 	{
 		ModelBodyAnimator mba = GetComponent<ModelBodyAnimator>();
         int key = AnimatorData.Hostage;
-        mba.SetModelIndex((int)LevelData.MODELLIST[15][1], (int)LevelData.MODELLIST[15][2], key);
+        mba.SetModelIndex(LevelData.MODELLIST[15][1], LevelData.MODELLIST[15][2], key);
 		int[] data = LevelData.getLevelData(ConstInstance.mainLevelSelectIndex, ConstInstance.subLevelSelectIndex);
 		ModelHP modelHP = GetComponent<ModelHP>();
 		modelHP.setHP((float)data[2]);

@@ -201,7 +201,7 @@ public class BulletMarkPath : MonoBehaviour
 				Debug.Log("hit=2");
 				hitType = HitType.WOOD;
 				if(OpenWoodEffect)
-				effect = EffectAmountManager.addObject(0, woodParticle, PositionRef, Quaternion.FromToRotation(Vector3.up, normalRef)) as GameObject;
+				effect = EffectAmountManager.addObject(0, woodParticle, PositionRef, Quaternion.FromToRotation(Vector3.up, normalRef));
 			}
 		}
 		else if (hit.collider.tag == "Tag_Metal")
@@ -210,7 +210,7 @@ public class BulletMarkPath : MonoBehaviour
 			{
 				hitType = HitType.METAL;
 				if(OpenMetalEffect)
-				effect = EffectAmountManager.addObject(1, metalParticle, PositionRef, Quaternion.FromToRotation(Vector3.up, normalRef)) as GameObject;
+				effect = EffectAmountManager.addObject(1, metalParticle, PositionRef, Quaternion.FromToRotation(Vector3.up, normalRef));
 			}
 		}
 		else if (hit.collider.tag == "Tag_Concrete")
@@ -219,7 +219,7 @@ public class BulletMarkPath : MonoBehaviour
 			{
 				hitType = HitType.CONCRETE;
 				if(OpenConcreteEffect)
-				effect = EffectAmountManager.addObject(2, concreteParticle, PositionRef, Quaternion.FromToRotation(Vector3.up, normalRef)) as GameObject;
+				effect = EffectAmountManager.addObject(2, concreteParticle, PositionRef, Quaternion.FromToRotation(Vector3.up, normalRef));
 			}
 		}
 		else if (hit.collider.tag == "Tag_Snow")
@@ -229,7 +229,7 @@ public class BulletMarkPath : MonoBehaviour
 				// Snow and enemy hits pass CONCRETE as their decal type.
 				hitType = HitType.CONCRETE;
 				if(OpenSnowEffect)
-				effect = EffectAmountManager.addObject(3, snowParticle, PositionRef, Quaternion.FromToRotation(Vector3.up, normalRef)) as GameObject;
+				effect = EffectAmountManager.addObject(3, snowParticle, PositionRef, Quaternion.FromToRotation(Vector3.up, normalRef));
 			}
 		}
 
@@ -239,7 +239,7 @@ public class BulletMarkPath : MonoBehaviour
 			{
 				hitType = HitType.CONCRETE;
 				if(OpenBloodEffect)
-				effect = EffectAmountManager.addObject(4, bloodParticle, PositionRef, Quaternion.FromToRotation(Vector3.up, normalRef)) as GameObject;
+				effect = EffectAmountManager.addObject(4, bloodParticle, PositionRef, Quaternion.FromToRotation(Vector3.up, normalRef));
 			}				
 		}
 		

@@ -315,7 +315,7 @@ public class GameControl : GameControlBase
 		// Column 2 is the time limit for timed modes. Hostage mode reads the same column as the
 		// save target.
 		this.timeLeft = this.current_level_data[(int)LEVEL_DATA_COL.LEVEL_PASS_VALUE1];
-		this.waveLimitTime = ((float)this.current_level_data[(int)LEVEL_DATA_COL.WAVE_LIMIT_TIME]);
+		this.waveLimitTime = this.current_level_data[(int)LEVEL_DATA_COL.WAVE_LIMIT_TIME];
 		this.generateOverlap_count = this.current_level_data[(int)LEVEL_DATA_COL.WAVE_OVERLAP_COUNT];
 		this.isWaveOverlap = this.generateOverlap_count > 0;
 		this.current_level_npcs = new Hashtable();
@@ -762,7 +762,7 @@ public class GameControl : GameControlBase
 										{
 											if(ConstInstance.gameMode == GameMode.VIP)
 											{
-												results[2] = ((int)Mathf.Max(0f, ((float)this.ai_VIP.getHP())));
+												results[2] = (int)Mathf.Max(0f, this.ai_VIP.getHP());
 											}
 											else
 											{
@@ -870,7 +870,7 @@ public class GameControl : GameControlBase
 				modelObject.transform.parent = npcModel_parent.transform;
 				// Templates are spaced 5 units apart along -z per NPC type, so clones offset by
 				// their ordinal stay within that type's band.
-				modelObject.transform.localPosition = new Vector3(0f, 0f, ((float)(-1 * level * 5)));
+				modelObject.transform.localPosition = new Vector3(0f, 0f, -1 * level * 5);
 				Animator animator = modelObject.GetComponent<Animator>();
 				if(animator)
 				{
@@ -1046,7 +1046,7 @@ public class GameControl : GameControlBase
 				// Spawn delays are random in [0, column 7) seconds. They are sorted so that entry
 				// n is always due no earlier than entry n-1, and generateNpcCheck consumes them in
 				// order.
-				generateTimes.Add(UnityEngine.Random.Range(0f, ((float)this.current_level_data[(int)LEVEL_DATA_COL.WAVE_GENERATE_TIME])));
+				generateTimes.Add(UnityEngine.Random.Range(0f, this.current_level_data[(int)LEVEL_DATA_COL.WAVE_GENERATE_TIME]));
 			}
 			generateTimes.Sort();
 			if(!ConstInstance.dynamicMode)
@@ -3601,7 +3601,7 @@ public class GameControl : GameControlBase
 					this.myShowStageLevelObject.active = true;
 					if(idx == 0)
 					{
-						ShowStageEvent _showStageEvent = ((ShowStageEvent)this.myShowStageLevelObject.GetComponent(typeof(ShowStageEvent))) as ShowStageEvent;
+						ShowStageEvent _showStageEvent = this.myShowStageLevelObject.GetComponent(typeof(ShowStageEvent)) as ShowStageEvent;
 						if(_showStageEvent != null)
 						{
 							// The sub-level is shown 1-based.

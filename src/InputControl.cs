@@ -485,7 +485,7 @@ public class InputControl : MonoBehaviour
 		// null.
 		if (saveSkillValue[0] != -1)
 		{
-			skillType = (int)LevelData.SkillTypeToDropItemIdx[saveSkillValue[0]];
+			skillType = LevelData.SkillTypeToDropItemIdx[saveSkillValue[0]];
 			UISprite skillImg = weaponButton[SKILL].tweenTarget.GetComponent(typeof(UISprite)) as UISprite;
 			string skillTexture = LevelData.getSkillTexture(saveSkillValue);
 			skillImg.spriteName		= skillTexture;
