@@ -2511,7 +2511,7 @@ public class GameControl : GameControlBase
 			hitScoreText = ((TextMesh)UnityEngine.Object.Instantiate(this.gui_hitScore));
 			hitScoreText.gameObject.active = true;
 			hitScoreText.transform.position = gameObject.transform.position;
-			hitScoreText.text = string.Empty + reward[0];
+			hitScoreText.text = reward[0].ToString();
 			hitScoreText.renderer.material.color = Color.red;
 			hitMoneyText = ((TextMesh)UnityEngine.Object.Instantiate(this.gui_hitMoney));
 			hitMoneyText.gameObject.active = true;
@@ -2921,7 +2921,7 @@ public class GameControl : GameControlBase
 			{
 				if(!is_use)
 				{
-					scoreText.text = string.Empty + (money * 2);
+					scoreText.text = (money * 2).ToString();
 					scoreText.renderer.material.color = new Color(1, 0.5f, 0);
 					MeshFilter cashIcon = ((MeshFilter)UnityEngine.Object.Instantiate(this.gui_hitTexture_icon));
 					cashIcon.gameObject.active = true;
